@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CommonBossThrowData : MonoBehaviour
+{
+	public CommonBossThrowTrackData[] trackData;	
+}

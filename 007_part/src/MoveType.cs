@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serialized by value, so reordering changes saved choices.
+/// </summary>
+[Serializable]
+public enum MoveType
+{
+	Line,
+	Curve,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Matches SpawnEndPointsMode member for member.
+/// </summary>
+public enum ObstacleEndPointsMode
+{
+	AUTO,
+	AUTOCLOSED,
+	EXPLICIT
+}

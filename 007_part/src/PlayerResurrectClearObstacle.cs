@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback given a distance when resurrection clears obstacles.
+/// </summary>
+public delegate void PlayerResurrectClearObstacle(float distance);

@@ -1,0 +1,8 @@
+/// <summary>
+/// Same members and order as eOrientationMode.
+/// </summary>
+public enum SpawnOrientationMode
+{
+	NODE,
+	TANGENT
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// None is the zero default.
+/// </summary>
+public enum TurnDir
+{
+    None,
+    Left,
+    Right,
+}

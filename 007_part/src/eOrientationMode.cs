@@ -1,0 +1,8 @@
+/// <summary>
+/// Matches SpawnOrientationMode member for member.
+/// </summary>
+public enum eOrientationMode
+{
+	NODE,
+	TANGENT
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Matches SpawnWrapMode member for member.
+/// </summary>
+public enum eWrapMode
+{
+	ONCE,
+	LOOP
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// CG is the zero default.
+/// </summary>
+public enum humansState
+{
+    CG,
+    Game,
+    Over,
+	RideShark    
+}

@@ -1,0 +1,1 @@
+using Data;using System.Collections;using System.Collections.Generic;using UnityEngine;using UnityEngine.UI;[System.Serializable]public class BallonRewardItem{public GameObject m_objectContain;public Text m_labelNameAndNumber;public Image m_spriteIcon;}

@@ -1,0 +1,1 @@
+using UnityEngine;using UnityEngine.UI;using System.Collections.Generic;using System;public class BallonTimeSystem{private static ShipTimeSystem s_instance;public static ShipTimeSystem instance{get{if(s_instance==null){s_instance=new ShipTimeSystem();}return s_instance;}}private float m_showTime;}

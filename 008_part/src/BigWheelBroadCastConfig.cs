@@ -1,0 +1,1 @@
+using UnityEngine;using System.Collections;using System.Collections.Generic;[System.Serializable]public class BigWheelBroadCastConfig{public int id;public string desc="";public string itemname="";public int itemnum;public int chance;public int competition_version;}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using UnityEngine.UI;using UnityEngine;using Data;[System.Serializable]public class BigWheelHintPanel{public GameObject HintPanelObj;public Text FreeItemName1;public Text FreeItemName2;public Image FreeItemSprite1;public Image FreeItemSprite2;}

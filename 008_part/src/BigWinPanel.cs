@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using UnityEngine;using UnityEngine.UI;[System.Serializable]public class BigWinPanel{public GameObject BigWinPanelObj;public Image rewardItemSprite;public Text rewardItemName;public Text HintLabel;}

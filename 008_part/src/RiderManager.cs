@@ -1,0 +1,41 @@
+using Pet;
+using System.Collections.Generic;
+
+public class RiderManager
+{
+    private const string Rider_Attr_Config_Name = "riderAttrCfg";
+    private const string Rider_Level_Config_Name = "riderLevelCfg";
+
+    private const string Rider_Config_Name = "rideUrlrCfg";
+    private Dictionary<int, Rider> riderMap;
+    public static RiderManager instance;
+
+    public RiderConfig mConfig;
+    /// <summary>
+    /// Throws if riderMap was never assigned.
+    /// </summary>
+    public int RiderCount
+    {
+        get
+        {
+            return riderMap.Count;
+        }
+    }
+
+    /// <summary>
+    /// Ids below 930 are treated as offsets and shifted. For example, 5 looks up 935. Returns null
+    /// when the id is absent.
+    /// </summary>
+    public Rider getRider(int riderId)
+    {
+        if (riderId < 930)
+        {
+            riderId = riderId + 930;
+        }
+        if (riderMap.ContainsKey(riderId))
+        {
+            return riderMap[riderId];
+        }
+        return null;
+    }
+}

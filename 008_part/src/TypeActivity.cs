@@ -1,0 +1,8 @@
+/// <summary>
+/// Two activity kinds, with Fish as the default.
+/// </summary>
+public enum TypeActivity
+{
+    Fish = 0,
+    Shoot = 1
+}
