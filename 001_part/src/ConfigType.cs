@@ -1,0 +1,6 @@
+public enum ConfigType
+{
+    XML,
+    IMAGE,
+    PREFAB,
+}

@@ -1,0 +1,6 @@
+public enum G_ValueType
+{
+    Int,
+    Float,
+    String,
+}

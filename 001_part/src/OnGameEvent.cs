@@ -1,0 +1,1 @@
+public delegate void OnGameEvent(object sender, GameEvent evt);

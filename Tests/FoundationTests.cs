@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class FoundationTests : GameTest
+{
+    [Fact]
+    public void GameValuesKeepTheHighestScoreDispatchTheirEventsAndResetPerRun()
+    {
+        GameDataManager.Initialize();
+        int statusEvents = 0;
+        OnGameEvent onStatus = (sender, evt) => statusEvents++;
+        GameEventDispatcher.addListener(G_GameStatusEvent.Tag, onStatus);
+        int startedLevel = int.MinValue;
+        OnGameEvent onStart = (sender, evt) => startedLevel = ((G_StartGameEvent)evt).curLevelId;
+        GameEventDispatcher.addListener(G_StartGameEvent.EVT_TAG, onStart);
+
+        GameDataManager.setVal(G_DataType.Score_Highest, 100);
+        GameDataManager.setVal(G_DataType.Score_Game, 120);
+        GameDataManager.setVal(G_DataType.Game_Status, 3);
+        GameDataManager.setVal(G_DataType.Game_Level, 4);
+        GameDataManager.ResetInGame();
+
+        GameEventDispatcher.removeListener(G_GameStatusEvent.Tag, onStatus);
+        GameEventDispatcher.removeListener(G_StartGameEvent.EVT_TAG, onStart);
+        Assert.Equal(1, statusEvents);
+        Assert.Equal(120, GameDataManager.getVali(G_DataType.Score_Highest));
+        Assert.Equal(0, GameDataManager.getVali(G_DataType.Score_Game));
+        Assert.Equal(4, startedLevel);
+        Assert.True(GameDataManager.HasEnterLevelMode);
+        Assert.True(GameDataManager.CurrentGaming);
+    }
+
+    [Fact]
+    public void AListenerRemovedDuringADispatchIsStillCalledInItAndGoneAfter()
+    {
+        List<string> calls = new List<string>();
+        OnGameEvent second = (sender, evt) => calls.Add("second");
+        OnGameEvent first = (sender, evt) =>
+        {
+            calls.Add("first");
+            GameEventDispatcher.removeListener("BusTest", second);
+        };
+        GameEventDispatcher.addListener("BusTest", first);
+        GameEventDispatcher.addListener("BusTest", second);
+
+        GameEventDispatcher.dispatcherEvent(null, new GameEvent("BusTest"));
+        GameEventDispatcher.dispatcherEvent(null, new GameEvent("BusTest"));
+
+        GameEventDispatcher.removeListener("BusTest", first);
+        Assert.Equal(new[] { "first", "second", "first" }, calls);
+    }
+
+    [Fact]
+    public void TheInventoryAddsUsesAndUpgradesAnnouncesEachChangeAndKeepsItSaved()
+    {
+        ItemManager items = new ItemManager();
+        List<int> counted = new List<int>();
+        List<int> upgraded = new List<int>();
+        OnGameEvent onCount = (sender, evt) => counted.Add((int)((ItemCountChangeEvent)evt).itemId);
+        OnGameEvent onUpgrade = (sender, evt) => upgraded.Add((int)((ItemUpgradeEvent)evt).itemId);
+        GameEventDispatcher.addListener(ItemCountChangeEvent.ITEM_COUNT_CHANGE_EVENT_TAG, onCount);
+        GameEventDispatcher.addListener(ItemUpgradeEvent.ITEM_UPGRADE_EVENT_TAG, onUpgrade);
+
+        items.AddItem(2, 50);
+        bool usedTooMany = items.UseItem(2, 80);
+        bool used = items.UseItem(2, 30);
+        items.UpgradeItemTo(1100, 3);
+
+        GameEventDispatcher.removeListener(ItemCountChangeEvent.ITEM_COUNT_CHANGE_EVENT_TAG, onCount);
+        GameEventDispatcher.removeListener(ItemUpgradeEvent.ITEM_UPGRADE_EVENT_TAG, onUpgrade);
+        Assert.False(usedTooMany);
+        Assert.True(used);
+        Assert.Equal(new[] { 2, 2 }, counted);
+        Assert.Equal(new[] { 1100 }, upgraded);
+        ItemManager reopened = new ItemManager();
+        Assert.Equal(20, reopened.GetItem(2).Count);
+        Assert.Equal(3, reopened.GetItem(1100).Level);
+        Assert.Equal("金币", reopened.GetItem(2).name);
+    }
+
+    [Fact]
+    public void Md5CodeDecodeGivesBackTheEncodedText()
+    {
+        foreach (string text in new[] { "_key_v__c_v_k_", "0", "12", "版本7" })
+        {
+            Assert.Equal(text, MD5Code.Decode(MD5Code.Encode(text)));
+        }
+    }
+
+    [Fact]
+    public void FishSplineDistanceLogsTheSegmentLengthsOfItsSpline()
+    {
+        GameObject path = new GameObject("Path");
+        path.AddComponent<HowinSpline>();
+        FishSplineDistance tool = path.AddComponent<FishSplineDistance>();
+        foreach (Vector3 p in new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 4, 0) })
+        {
+            new GameObject("P").transform.SetParent(path.transform);
+            path.transform.GetChild(path.transform.childCount - 1).position = p;
+        }
+
+        string log = CaptureOut(() => tool.SendMessage("CheckDistance"));
+
+        Assert.Contains("Path 分点长度： [0, 3, 7]", log);
+        Assert.Contains("Path 总长度： 7", log);
+    }
+
+    [Fact]
+    public void ConfigUpdateWithNoServerLogsTheErrorAndKeepsTheLocalConfig()
+    {
+        GameDataManager.Initialize();
+        GameDataManager.setVal(G_DataType.CONFIG_VERSION, 2);
+        ConfigUpdateManager manager = new GameObject("ConfigUpdateManager").AddComponent<ConfigUpdateManager>();
+
+        string log = CaptureOut(() =>
+        {
+            manager.Initialize();
+            Engine.Run(2);
+        });
+
+        Assert.Contains("check update list error", log);
+        Assert.Equal("updateConfig2", manager.defaultFileName);
+        Assert.False(File.Exists(PathConfig.getFilePath(ConfigType.XML, "updateConfig2", true)));
+    }
+
+    protected static string CaptureOut(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter writer = new StringWriter();
+        Console.SetOut(writer);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return writer.ToString();
+    }
+}

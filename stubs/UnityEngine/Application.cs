@@ -1,0 +1,69 @@
+// Engine stand-in: Application. persistentDataPath is UNITY_PERSISTENT_DATA_PATH, or a folder under the system temp folder.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.LinuxPlayer; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(dataPath, "StreamingAssets"); }
+        }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(Path.GetTempPath(), "GamePersistentData");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return Path.Combine(persistentDataPath, "cache"); }
+        }
+
+        public static void Quit()
+        {
+            Engine.QuitRequested = true;
+        }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+    }
+}

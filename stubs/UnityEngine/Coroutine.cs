@@ -1,0 +1,133 @@
+// Engine stand-in: coroutines and the yield instructions. A yielded value the loop does not know waits one frame.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float m_seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            m_seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current
+        {
+            get { return null; }
+        }
+
+        public bool MoveNext()
+        {
+            return keepWaiting;
+        }
+
+        public void Reset()
+        {
+        }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+        private float m_resumeAt;
+        private Coroutine m_waitFor;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            Owner = owner;
+            Routine = routine;
+            MethodName = methodName;
+            StartFrame = Time.frameCount;
+            if (routine != null)
+            {
+                m_stack.Push(routine);
+            }
+        }
+
+        internal MonoBehaviour Owner { get; }
+
+        internal IEnumerator Routine { get; }
+
+        internal string MethodName { get; }
+
+        internal int StartFrame { get; }
+
+        internal bool Done { get; set; }
+
+        internal bool WaitsForEndOfFrame { get; private set; }
+
+        /// <summary>Runs the routine up to its next yield, unless what it waits for is not over.</summary>
+        internal void Step(bool endOfFrame)
+        {
+            if (Done || Time.time < m_resumeAt || (m_waitFor != null && !m_waitFor.Done))
+            {
+                return;
+            }
+            m_waitFor = null;
+            WaitsForEndOfFrame = false;
+            while (m_stack.Count > 0)
+            {
+                IEnumerator top = m_stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                    Done = true;
+                    return;
+                }
+                if (!more)
+                {
+                    m_stack.Pop();
+                    continue;
+                }
+                object current = top.Current;
+                if (current is WaitForSeconds wait)
+                {
+                    m_resumeAt = Time.time + wait.m_seconds;
+                }
+                else if (current is WaitForEndOfFrame)
+                {
+                    WaitsForEndOfFrame = true;
+                }
+                else if (current is Coroutine other)
+                {
+                    m_waitFor = other;
+                }
+                else if (current is IEnumerator nested)
+                {
+                    m_stack.Push(nested);
+                    if (nested is CustomYieldInstruction)
+                    {
+                        return;
+                    }
+                    continue;
+                }
+                return;
+            }
+            Done = true;
+        }
+    }
+}

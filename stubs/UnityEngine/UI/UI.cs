@@ -1,0 +1,105 @@
+// Engine stand-in: the uGUI components keep what the code sets and reads; nothing is drawn.
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : EventSystems.UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+    }
+
+    public class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField]
+        private string m_Text = "";
+
+        public int fontSize = 14;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+        public Type type;
+
+        public enum Type
+        {
+            Simple,
+            Sliced,
+            Tiled,
+            Filled,
+        }
+    }
+
+    public class Selectable : EventSystems.UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        [SerializeField]
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [SerializeField]
+        private float m_Value;
+
+        public float minValue;
+        public float maxValue = 1f;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (v != m_Value)
+                {
+                    m_Value = v;
+                    onValueChanged.Invoke(v);
+                }
+            }
+        }
+
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+    }
+}

@@ -1,0 +1,75 @@
+// Engine stand-in: WWW reads file:// addresses; any other address answers an error, as an unreachable server would.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private readonly byte[] m_bytes = new byte[0];
+
+        public WWW(string url)
+        {
+            this.url = url;
+            if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                string path = url.Substring("file://".Length);
+                if (File.Exists(path))
+                {
+                    m_bytes = File.ReadAllBytes(path);
+                }
+                else
+                {
+                    error = "Couldn't open file " + path;
+                }
+            }
+            else
+            {
+                error = "Cannot connect to destination host";
+            }
+        }
+
+        public string url { get; }
+
+        public string error { get; }
+
+        public bool isDone
+        {
+            get { return true; }
+        }
+
+        public float progress
+        {
+            get { return 1f; }
+        }
+
+        public override bool keepWaiting
+        {
+            get { return false; }
+        }
+
+        public byte[] bytes
+        {
+            get { return m_bytes; }
+        }
+
+        public string text
+        {
+            get { return System.Text.Encoding.UTF8.GetString(m_bytes); }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                Texture2D t = new Texture2D();
+                t.LoadImage(m_bytes);
+                return t;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
