@@ -19,9 +19,19 @@ public static class Program
     private static void BuildLoadingScene()
     {
         new GameObject("ConfigUpdateManager").AddComponent<ConfigUpdateManager>();
+        BuildUIRoot();
     }
 
     private static void BuildGameScene()
     {
+        BuildUIRoot();
+    }
+
+    /// <summary>The scene's canvas: the UI root that panels open under.</summary>
+    public static UIManager BuildUIRoot()
+    {
+        GameObject root = new GameObject("UIRoot", typeof(RectTransform));
+        ((RectTransform)root.transform).sizeDelta = new Vector2(1280f, 720f);
+        return root.AddComponent<UIManager>();
     }
 }

@@ -105,6 +105,9 @@ public enum ItemIDCustom
     /// </summary>
     张小杰 = 103,
     红包炸弹 = 808,
+    点券 = 1, DIAMOND = 1,
+    金币 = 2, COIN = 2,
+    Vip = 803,
 
     实物转盘消耗 = 300,
 
@@ -147,6 +150,8 @@ public enum DealReason
 
     Other,
     Intelligent,
+
+    BUY = Unlock,
 }
 //货币的类型
 public enum PayType
@@ -322,5 +327,7 @@ public enum PayPosCustom
     首页 = 68,
     关卡详情界面 = 69,
     选人界面限时奖励按钮 = 70,
-    选人界面幸运奖励按钮 = 71
+    选人界面幸运奖励按钮 = 71,
+
+    PosVip = VIP界面,
 }

@@ -484,7 +484,7 @@ public class GameModelHelper : MonoBehaviour
         // refill it.
         if (m_dictModelName.Count > 0) return;
         List<ModelConfig> n = new List<ModelConfig>();
-        FileUtil.loadConfig(c_pathName, out n, new CallBack_Void_S(OnCfg));
+        FileUtil.loadConfig(c_pathName, ref n, new CallBack_Void_S(OnCfg));
 
         foreach (ModelConfig mc in n)
         {

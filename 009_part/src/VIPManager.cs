@@ -12,6 +12,16 @@ public class VIPManager
 
     private static Dictionary<int, VipMessage> messages = new Dictionary<int, VipMessage>();
 
+    static VIPManager()
+    {
+        List<VipMessage> list = new List<VipMessage>();
+        FileUtil.loadConfig<List<VipMessage>>(CFG_NAME, ref list, null);
+        foreach (VipMessage message in list)
+        {
+            messages[message.level] = message;
+        }
+    }
+
     /// <summary>
     /// With a negative level the tier comes from the Vip item's count, raised to at least 1 so a
     /// non-member still gets tier 1; an unknown tier gives null.

@@ -97,6 +97,21 @@ public class VipMessage : IItemData, IPayData
         return unlock;
     }
 
+    public int getPayConfigIDUpgradeByLevel(int level)
+    {
+        return unlock;
+    }
+
+    public int getPayConfigIDQuickReborn()
+    {
+        return unlock;
+    }
+
+    public int getPayConfigIDQuickUpgrade()
+    {
+        return unlock;
+    }
+
     /// <summary>
     /// A tier counts as owned when its level is at or below the owned item count.
     /// </summary>

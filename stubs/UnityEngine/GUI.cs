@@ -15,6 +15,11 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        public Vector2 size
+        {
+            get { return new Vector2(width, height); }
+        }
     }
 
     public static class GUI

@@ -166,6 +166,26 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
+        public static bool operator ==(Quaternion a, Quaternion b)
+        {
+            return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
+        }
+
+        public static bool operator !=(Quaternion a, Quaternion b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
+        }
+
+        public override int GetHashCode()
+        {
+            return HashCode.Combine(x, y, z, w);
+        }
+
         public override string ToString()
         {
             return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);

@@ -253,6 +253,16 @@ namespace UnityEngine
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
 
+        public void Translate(float x, float y, float z)
+        {
+            Translate(new Vector3(x, y, z));
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            Rotate(new Vector3(xAngle, yAngle, zAngle));
+        }
+
         public void Rotate(Vector3 eulers)
         {
             Rotate(eulers, Space.Self);

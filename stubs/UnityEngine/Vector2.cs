@@ -40,6 +40,12 @@ namespace UnityEngine
             }
         }
 
+        public void Set(float newX, float newY)
+        {
+            x = newX;
+            y = newY;
+        }
+
         public static float Distance(Vector2 a, Vector2 b)
         {
             return (a - b).magnitude;

@@ -231,7 +231,7 @@ namespace UnityEngine
             {
                 type = AppDomain.CurrentDomain.GetAssemblies()
                     .SelectMany(a => a.GetTypes())
-                    .FirstOrDefault(t => t.FullName == name || t.Name == name);
+                    .FirstOrDefault(t => (t.FullName == name || t.Name == name) && typeof(Component).IsAssignableFrom(t));
                 if (type == null)
                 {
                     throw new TypeLoadException("No component type " + name);

@@ -4,6 +4,23 @@ using System.IO;
 
 namespace UnityEngine
 {
+    public class AssetBundle : Asset
+    {
+        public T LoadAsset<T>(string name) where T : Object
+        {
+            return null;
+        }
+    }
+
+    public static class Caching
+    {
+        /// <summary>Nothing is ever cached here.</summary>
+        public static bool IsVersionCached(string url, int version)
+        {
+            return false;
+        }
+    }
+
     public class WWW : CustomYieldInstruction, IDisposable
     {
         private readonly byte[] m_bytes = new byte[0];
@@ -66,6 +83,17 @@ namespace UnityEngine
                 t.LoadImage(m_bytes);
                 return t;
             }
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url);
+        }
+
+        /// <summary>No bundle format is read here: a fetched bundle holds no assets.</summary>
+        public AssetBundle assetBundle
+        {
+            get { return error == null ? new AssetBundle() : null; }
         }
 
         public void Dispose()

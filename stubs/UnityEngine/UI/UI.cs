@@ -45,6 +45,21 @@ namespace UnityEngine.UI
         public float fillAmount = 1f;
         public Type type;
 
+        /// <summary>Blank sprites have no size.</summary>
+        public float preferredWidth
+        {
+            get { return 0f; }
+        }
+
+        public float preferredHeight
+        {
+            get { return 0f; }
+        }
+
+        public void SetNativeSize()
+        {
+        }
+
         public enum Type
         {
             Simple,
@@ -57,6 +72,7 @@ namespace UnityEngine.UI
     public class Selectable : EventSystems.UIBehaviour
     {
         public bool interactable = true;
+        public Graphic targetGraphic;
     }
 
     public class Button : Selectable
@@ -101,5 +117,23 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float>
         {
         }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public Vector2 position;
+    }
+
+    public interface IBeginDragHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
     }
 }

@@ -1,0 +1,9 @@
+namespace LanbeRa
+{
+    /// <summary>
+    /// The same logger under the other company namespace.
+    /// </summary>
+    public class Logger : ZPStudio.Logger
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Analytics stand-in: each report is one log line, nothing is sent.
+public class LogSender
+{
+    public static void SaveIntentPayInfo(PayReason reason, int itemId, int level, int extra, PayPosCustom pos)
+    {
+        UnityEngine.Debug.Log("LogSender.SaveIntentPayInfo " + reason + " " + itemId + " " + level + " " + extra + " " + pos);
+    }
+}
