@@ -25,6 +25,7 @@ public static class Program
     private static void BuildGameScene()
     {
         BuildUIRoot();
+        new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
     }
 
     /// <summary>The scene's canvas: the UI root that panels open under.</summary>

@@ -50,7 +50,7 @@ public class FileUtil
         return LTool.OpenSerializedInfoByContent<T>(asset.text, ref obj);
     }
 
-    public static void writeConfigToFile<T>(string name, T obj, bool external)
+    public static void writeConfigToFile<T>(string name, T obj, bool external = false)
     {
         string path = PathConfig.getFilePath(ConfigType.XML, name, external);
         makesureFileExist(path, false);

@@ -106,8 +106,13 @@ public enum ItemIDCustom
     张小杰 = 103,
     红包炸弹 = 808,
     点券 = 1, DIAMOND = 1,
-    金币 = 2, COIN = 2,
+    金币 = 2, COIN = 2, GoldCoin = 2,
     Vip = 803,
+    Null = 0,
+    PHYSICAL = 240,
+    MODEL_LEVEL = 1150,
+    HorizonPhysical = 241,
+    BallonTransportedPackage = 809,
 
     实物转盘消耗 = 300,
 
@@ -330,4 +335,6 @@ public enum PayPosCustom
     选人界面幸运奖励按钮 = 71,
 
     PosVip = VIP界面,
+    ONLINE = 在线奖励界面,
+    PHYSICAL_BUY_PANEL = 72,
 }

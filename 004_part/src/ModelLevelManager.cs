@@ -24,6 +24,11 @@ public class ModelLevelManager : MonoBehaviour
     int curLevelID;
     private float m_point;
 
+    public enum PlayStyle
+    {
+        Infinite3 = 3,
+    }
+
 
     private static ModelLevelManager _instance;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HotelHR;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameResource;
-using CustomLitJson;
-using Assets.Script.Common;
 
     /// <summary>
     /// Keeps the egg info for each kind together with its reward packs; the dictionaries group

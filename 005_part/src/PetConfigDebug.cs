@@ -1,7 +1,4 @@
 using UnityEngine;
-using GameResource;
-using CustomLitJson;
-using ArrowUI;
 
 
 public class PetConfigDebug : MonoBehaviour

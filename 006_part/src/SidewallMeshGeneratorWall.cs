@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dortanor;
 
 /// <summary>
 /// Builds a vertical wall of sideWallHeight hanging below each track edge, with U sweeping back and

@@ -5,4 +5,9 @@ public class LogSender
     {
         UnityEngine.Debug.Log("LogSender.SaveIntentPayInfo " + reason + " " + itemId + " " + level + " " + extra + " " + pos);
     }
+
+    public static void SaveIntentPayInfo(PayReason reason, int itemId, int level, int extra, int pos, string info)
+    {
+        UnityEngine.Debug.Log("LogSender.SaveIntentPayInfo " + reason + " " + itemId + " " + level + " " + extra + " " + pos + " " + info);
+    }
 }

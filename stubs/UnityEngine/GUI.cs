@@ -20,6 +20,16 @@ namespace UnityEngine
         {
             get { return new Vector2(width, height); }
         }
+
+        public float xMax
+        {
+            get { return x + width; }
+        }
+
+        public float yMax
+        {
+            get { return y + height; }
+        }
     }
 
     public static class GUI

@@ -73,6 +73,13 @@ namespace UnityEngine
             get { return m_activeSelf; }
         }
 
+        /// <summary>The old name of activeInHierarchy and SetActive.</summary>
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
         public bool activeInHierarchy
         {
             get

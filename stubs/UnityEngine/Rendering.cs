@@ -8,5 +8,11 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        private readonly System.Collections.Generic.Dictionary<string, int> m_integers = new System.Collections.Generic.Dictionary<string, int>();
+
+        public void SetInteger(string name, int value)
+        {
+            m_integers[name] = value;
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Engine stand-in: Resources loads from the Resources/ folder beside the program: text files as TextAsset,
-// `<path>.prefab.json` views as GameObject; art it has no file for is a blank placeholder of that name.
+// `<path>.prefab.json` views as GameObject; art it has no file for is a blank placeholder of that name (a texture
+// when the load names no type).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,9 +44,10 @@ namespace UnityEngine
             {
                 return ViewLoader.Load(file + ".prefab.json");
             }
-            if (typeof(Asset).IsAssignableFrom(type) && !type.IsAbstract)
+            Type artType = type == typeof(Object) ? typeof(Texture2D) : type;
+            if (typeof(Asset).IsAssignableFrom(artType) && !artType.IsAbstract)
             {
-                Object placeholder = (Object)Activator.CreateInstance(type, true);
+                Object placeholder = (Object)Activator.CreateInstance(artType, true);
                 placeholder.name = Path.GetFileName(path);
                 return placeholder;
             }

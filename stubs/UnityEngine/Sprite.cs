@@ -3,5 +3,10 @@ namespace UnityEngine
 {
     public class Sprite : Asset
     {
+        /// <summary>The blank sprite takes the texture's name.</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { name = texture.name };
+        }
     }
 }

@@ -83,6 +83,11 @@ namespace UnityEngine
             set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
 
+        public Matrix4x4 localToWorldMatrix
+        {
+            get { return Matrix4x4.TRS(position, rotation, lossyScale); }
+        }
+
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }

@@ -56,6 +56,16 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y;
         }
 
+        public static float Angle(Vector2 from, Vector2 to)
+        {
+            float denom = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+            if (denom < 1E-15f)
+            {
+                return 0f;
+            }
+            return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / denom, -1f, 1f)) * Mathf.Rad2Deg;
+        }
+
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
             t = Mathf.Clamp01(t);

@@ -1,0 +1,6 @@
+/// <summary>
+/// Ids of the level-mode buttons in the debug log.
+/// </summary>
+public enum ModelLevelButtonID
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Ids of the level-mode pages in the debug log.
+/// </summary>
+public enum ModelLevelPageID
+{
+}

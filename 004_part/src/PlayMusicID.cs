@@ -1,0 +1,4 @@
+public enum PlayMusicID
+{
+    获得奖励,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// One pet's row of the pet configs.
+/// </summary>
+public class PetConfig
+{
+}

@@ -1,0 +1,4 @@
+public enum ObstacleMoreItemType
+{
+    显示
+}

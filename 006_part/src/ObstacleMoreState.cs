@@ -1,0 +1,4 @@
+public enum ObstacleMoreState
+{
+    初始化
+}

@@ -1,0 +1,5 @@
+public enum TrackMaterialType
+{
+    TRACK_GROUND,
+    River
+}

@@ -1,0 +1,7 @@
+public enum TrackMeshGeneratorType
+{
+    None,
+    Default,
+    Empty,
+    Water
+}

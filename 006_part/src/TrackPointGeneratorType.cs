@@ -1,0 +1,5 @@
+public enum TrackPointGeneratorType
+{
+    None,
+    Default
+}

@@ -1,0 +1,422 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelModeTests : GameTest, IDisposable
+{
+    private readonly UIManager m_ui;
+    private readonly GameSide m_game = new GameSide();
+
+    /// <summary>
+    /// A fresh start of the program: the stamina system reads its saved state again, and the items
+    /// this mode touches start empty.
+    /// </summary>
+    public LevelModeTests()
+    {
+        m_ui = Program.BuildUIRoot();
+        ModelLevelUIController.ModelLevelImpl = m_game;
+        typeof(PhysicalSystem).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        foreach (int id in new[] { 1, 2, 31, 240, 241, 803, 809, 1150 })
+        {
+            Items.AddItemTo(id, 0);
+        }
+    }
+
+    void IDisposable.Dispose()
+    {
+        GameEventDispatcher.removeListener(ItemCountChangeEvent.ITEM_COUNT_CHANGE_EVENT_TAG, ModelLevelCompleteManager.instance.OnItemCountChangeEvent);
+        ModelLevelUIController.ModelLevelImpl = null;
+        Dispose();
+    }
+
+    private static ItemManager Items
+    {
+        get { return ItemManager.instance; }
+    }
+
+    /// <summary>
+    /// The scene's ModelLevelManager, set up as start-up does.
+    /// </summary>
+    private static ModelLevelManager StartLevelMode()
+    {
+        ModelLevelManager manager = new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
+        manager.Initialize();
+        return manager;
+    }
+
+    private Transform ShowMap()
+    {
+        return m_ui.ShowPanel(LevelMapUI.PanelName).transform;
+    }
+
+    private static string TextOf(Transform root, string path)
+    {
+        return root.Find(path).GetComponent<Text>().text;
+    }
+
+    private static void Click(Transform root, string path)
+    {
+        root.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    private string AlertTip()
+    {
+        GameObject tip = m_ui.GetPanel("AlertTip");
+        return tip != null && tip.activeSelf ? tip.GetComponentInChildren<Text>().text : null;
+    }
+
+    private static void SaveStamina(int remainTime, int secondsAgo)
+    {
+        PlayerUtils.Save("Physical_RemainTime", remainTime);
+        PlayerUtils.Save("Physical_LastChangeTime", ModelLevelUtil.GetNowTime().AddSeconds(-secondsAgo).Ticks.ToString());
+    }
+
+    [Fact]
+    public void TheLevelTableLoadsSortedAndSavesTheClearedLevelsAsOpen()
+    {
+        Items.AddItemTo(1150, 2);
+
+        ModelLevelManager manager = StartLevelMode();
+
+        Assert.Equal(3, manager.getLevelCount());
+        Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Select(l => manager.getModelLevelMessage(l).levelID));
+        Assert.Equal(new[] { 1, 1, 0 }, new[] { 1, 2, 3 }.Select(l => PlayerUtils.GetInt("game_level_statue_" + l)));
+    }
+
+    [Fact]
+    public void ChoosingAnOpenLevelOnTheMapAndEnteringItSpendsEightStamina()
+    {
+        Items.AddItemTo(1150, 1);
+        ModelLevelManager manager = StartLevelMode();
+        Transform map = ShowMap();
+        Items.AddItemTo(240, 20);
+
+        Click(map, "Map/Point2");
+        EnterGameResult result = manager.CheckCanGame(true);
+        Engine.Run(7);
+
+        Assert.Equal(new[] { 2 }, m_game.levelInfoShown);
+        Assert.Equal(EnterGameResult.Success, result);
+        Assert.Equal("x12", TextOf(map, "Physical/Point"));
+        Assert.False(LevelMapUI.instance.m_objectFinger.activeSelf);
+    }
+
+    [Fact]
+    public void ALockedLevelOrTooLittleStaminaIsRefusedAndSpendsNothing()
+    {
+        Items.AddItemTo(1150, 1);
+        ModelLevelManager manager = StartLevelMode();
+        Transform map = ShowMap();
+        Items.AddItemTo(240, 20);
+
+        Click(map, "Map/Point3");
+        Assert.Equal("关卡尚未解锁", AlertTip());
+        manager.CurLevelID = 3;
+        Assert.Equal(EnterGameResult.Last_Level_Not_Complete, manager.CheckCanGame(true));
+        manager.CurLevelID = 2;
+        Items.AddItemTo(240, 5);
+        Assert.Equal(EnterGameResult.Lock_Physical, manager.CheckCanGame(true));
+        Assert.Equal(5, Items.GetItem(240).Count);
+        Assert.Empty(m_game.levelInfoShown);
+    }
+
+    [Fact]
+    public void FinishingALevelTurnsTheScoreIntoStarsGrantsTheRewardsAndSavesProgress()
+    {
+        ModelLevelManager manager = StartLevelMode();
+        manager.CurLevelID = 1;
+
+        ChallengeFailedResultMessage result = manager.challengeFailed(250);
+        GameOverMessage over = manager.gameOverAndGetReward(result.targetPoint, true);
+
+        Assert.Equal("分", result.Unit);
+        Assert.Equal(2, over.starNumber);
+        Assert.Equal(80, Items.GetItem(2).Count);
+        Assert.Equal(10, Items.GetItem(1).Count);
+        Assert.Equal(2, PlayerUtils.GetInt("game_level_start_1"));
+        Assert.Equal(1, Items.GetItem(1150).Count);
+        Assert.Equal(1, PlayerUtils.GetInt("game_level_statue_1"));
+    }
+
+    [Fact]
+    public void StarsFollowRisingThresholdsOrFallingTimesAndOnlyNewStarsPay()
+    {
+        ModelLevelManager manager = StartLevelMode();
+        int[] scores = { 0, 99, 100, 250, 300, 5000 };
+        int[] times = { 61, 60, 40, 30, 10 };
+        Assert.Equal(new[] { 0, 0, 1, 2, 3, 3 }, scores.Select(s => manager.getModelLevelMessage(1).getResultStarNum(s)));
+        Assert.Equal(new[] { 0, 1, 2, 3, 3 }, times.Select(s => manager.getModelLevelMessage(3).getResultStarNum(s)));
+
+        manager.CurLevelID = 1;
+        manager.gameOverAndGetReward(50, true);
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count, Items.GetItem(1150).Count });
+
+        manager.gameOverAndGetReward(150, true);
+        manager.gameOverAndGetReward(350, true);
+        manager.gameOverAndGetReward(150, true);
+        Assert.Equal(new[] { 180, 15 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count });
+        Assert.Equal(3, PlayerUtils.GetInt("game_level_start_1"));
+
+        manager.CurLevelID = 2;
+        manager.gameOverAndGetReward(600, false);
+        Assert.Equal(0, PlayerUtils.GetInt("game_level_start_2"));
+        Assert.Equal(1, Items.GetItem(1150).Count);
+    }
+
+    [Fact]
+    public void StaminaComesBackOnePointEachFiveMinutesWhileAway()
+    {
+        SaveStamina(100, 850);
+        Items.AddItemTo(240, 50);
+        StartLevelMode();
+
+        Transform map = ShowMap();
+        Engine.Run(1);
+
+        Assert.Equal("x53", TextOf(map, "Physical/Point"));
+        Assert.StartsWith("2:", TextOf(map, "Physical/Time"));
+    }
+
+    [Fact]
+    public void StaminaStopsAtTheCapAndPermanentStaminaShowsUnlimited()
+    {
+        SaveStamina(300, 1200);
+        Items.AddItemTo(240, 98);
+        StartLevelMode();
+        Transform map = ShowMap();
+        Engine.Run(1);
+
+        Assert.Equal("x100", TextOf(map, "Physical/Point"));
+        Assert.Equal("", TextOf(map, "Physical/Time"));
+        Click(map, "Physical/Buy");
+        Click(m_ui.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform, "Add");
+        Assert.Equal("体力已满，无需购买体力！", AlertTip());
+
+        Items.AddItemTo(240, 40);
+        Items.AddItemTo(241, 1);
+        Engine.Run(7);
+        Assert.Equal("无限", TextOf(map, "Physical/Point"));
+        Assert.Equal(100, Items.GetItem(240).Count);
+    }
+
+    [Fact]
+    public void TheBuyStaminaScreenSpendsCoinsForStaminaAndMoneyAsksBillingWhichRefuses()
+    {
+        StartLevelMode();
+        Transform map = ShowMap();
+        Items.AddItemTo(240, 50);
+        Items.AddItemTo(2, 3000);
+
+        Click(map, "Physical/Buy");
+        Transform panel = m_ui.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform;
+        Assert.Equal("购买10点体力", TextOf(panel, "Add/Text"));
+        Assert.Equal("X2500", TextOf(panel, "Add/Price"));
+        Click(panel, "Add");
+        Assert.Equal("消耗2500金币，体力增加10点！", AlertTip());
+        Engine.Run(31);
+        Assert.Equal("60/100", TextOf(panel, "Info"));
+        Assert.Equal(500, Items.GetItem(2).Count);
+
+        Click(panel, "Endless");
+        Assert.Equal("购买失败！", AlertTip());
+        Assert.False(ModelLevelManager.instance.isPermanent());
+        Assert.Equal(60, Items.GetItem(240).Count);
+    }
+
+    [Fact]
+    public void TooFewCoinsAskTheGameForTheShortfallAndARefusalGrantsNothing()
+    {
+        StartLevelMode();
+        Transform map = ShowMap();
+        Items.AddItemTo(240, 50);
+        Items.AddItemTo(2, 1000);
+
+        Click(map, "Physical/Buy");
+        Click(m_ui.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform, "Add");
+
+        Assert.Equal(new[] { "BuyPermanentPhysical 2 2500" }, m_game.asked);
+        Assert.Equal("购买失败！", AlertTip());
+        Assert.Equal(1000, Items.GetItem(2).Count);
+        Assert.Equal(50, Items.GetItem(240).Count);
+    }
+
+    [Fact]
+    public void TheLevelRewardScreenShowsTheScaledCountsAndCollectGrantsThem()
+    {
+        List<Item> drops = new List<Item> { Items.CloneItem(2, 5), Items.CloneItem(1, 2) };
+
+        LevelOverRewardUI.Show(drops, null, true, 1.5f, 0f);
+        Transform panel = m_ui.GetPanel(LevelOverRewardUI.Name).transform;
+        Transform rewards = panel.Find("Rewards");
+        Assert.Equal(new[] { "X7", "X3" }, new[] { 0, 1 }.Select(i => rewards.GetChild(i).GetComponent<LevelRewardItemUI>().labNums.text));
+        Click(panel, "Get");
+
+        Assert.Equal(7, Items.GetItem(2).Count);
+        Assert.Equal(3, Items.GetItem(1).Count);
+        Assert.Equal("获得金币 x 7\n获得点券 x 3\n", AlertTip());
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheOnlineRewardCountsDownAndItsNormalRewardIsGrantedWhenTheTimeIsUp()
+    {
+        GameDataManager.Initialize();
+        StartLevelMode();
+        Transform map = ShowMap();
+        Engine.Run(1);
+        Assert.Equal("05:00", TextOf(map, "OnlineReward/Time"));
+        Assert.False(map.Find("OnlineReward/Effect").gameObject.activeSelf);
+
+        PlayerUtils.Save(Online_Reward_Mananger.LastGetTime(), DateTime.Now.AddMinutes(-6).Ticks.ToString());
+        Engine.Run(1);
+        Click(map, "OnlineReward");
+        Transform panel = m_ui.GetPanel("Online_Reward_Panel").transform;
+        Assert.Equal("X 100", TextOf(panel, "Normal/Reward1/Nums"));
+        Engine.Run(1);
+        Click(panel, "Normal");
+        Engine.Run(1);
+
+        Assert.Equal(100, Items.GetItem(2).Count);
+        Assert.Equal("获得金币 100个！\n", AlertTip());
+        Assert.Equal("10:00", TextOf(map, "OnlineReward/Time"));
+        Assert.Equal("X 150", TextOf(panel, "Normal/Reward1/Nums"));
+    }
+
+    [Fact]
+    public void TheFirstDoubleOnlineRewardIsFreeLaterOnesCostAndTheRewardWaitsForItsTime()
+    {
+        GameDataManager.Initialize();
+        StartLevelMode();
+        Transform map = ShowMap();
+        Engine.Run(1);
+        Click(map, "OnlineReward");
+        Transform panel = m_ui.GetPanel("Online_Reward_Panel").transform;
+        Engine.Run(1);
+
+        Click(panel, "Normal");
+        Assert.Equal("时间未到，不可领取", AlertTip());
+        Assert.True(panel.Find("Double/Free").gameObject.activeSelf);
+        Click(panel, "Double");
+        Assert.Equal(200, Items.GetItem(2).Count);
+        Assert.Equal("X20", TextOf(panel, "Double/Cost/Number"));
+
+        Items.AddItemTo(1, 30);
+        Click(panel, "Double");
+        Assert.Equal(new[] { 400, 10 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count });
+        Click(panel, "Double");
+        Assert.Equal(new[] { 400, 10 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count });
+    }
+
+    [Fact]
+    public void APetModelShowsItsLevelAnnouncesItsAnimationsAndBindsItsIcon()
+    {
+        GameObject pet = new GameObject("PetWrapper");
+        new GameObject("Pet", typeof(Animator)).transform.SetParent(pet.transform);
+        PetModelCtrl models = pet.AddComponent<PetModelCtrl>();
+        models.petID = 31;
+        models.LevelModels = new GameObject[PetModelCtrl.MaxPetLevel];
+        for (int i = 0; i < models.LevelModels.Length; i++)
+        {
+            models.LevelModels[i] = new GameObject("level" + (i + 1));
+        }
+        PetAnimsCtrl anims = pet.AddComponent<PetAnimsCtrl>();
+        List<PetAnimState> announced = new List<PetAnimState>();
+        OnGameEvent onAnim = (sender, evt) => announced.Add(((PetUIAnimChangeEvent)evt).animState);
+        GameEventDispatcher.addListener(PetUIAnimChangeEvent.TAG, onAnim);
+        GameObject icon = new GameObject("PetIcon");
+        icon.SetActive(false);
+        DefaultPetGameModel iconModel = icon.AddComponent<DefaultPetGameModel>();
+        iconModel.spLogo = new GameObject("Logo", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+        icon.SetActive(true);
+
+        pet.SendMessage("Init", 0, SendMessageOptions.DontRequireReceiver);
+        pet.SendMessage("UpdateSkin", 2, SendMessageOptions.DontRequireReceiver);
+        Engine.Run(1);
+        anims.PlayFeed();
+        anims.PlayFeed();
+        anims.PlayLevelUp();
+        anims.OtherAnimaOver();
+        iconModel.BindPet(32);
+        string petIcon = iconModel.spLogo.sprite.name;
+        iconModel.BindPet(20);
+
+        GameEventDispatcher.removeListener(PetUIAnimChangeEvent.TAG, onAnim);
+        Assert.Equal(new[] { false, true, false, false, false }, models.LevelModels.Select(m => m.activeSelf));
+        Assert.Equal(2, announced.Count);
+        Assert.Contains(announced[0], new[] { PetAnimState.Feed1, PetAnimState.Feed2 });
+        Assert.Equal(PetAnimState.LevelUp, announced[1]);
+        Assert.Equal(AnimatorState.Idle, anims.petAnimatorState);
+        Assert.Equal("pet_2", petIcon);
+        Assert.Equal("petGift", iconModel.spLogo.sprite.name);
+    }
+
+    /// <summary>
+    /// The rest of the game as the level-mode screens reach it (its implementation comes with the
+    /// 008 screens): rewards get no bonus, and every top-up purchase is refused.
+    /// </summary>
+    private class GameSide : ModelLevelInterface
+    {
+        public List<int> levelInfoShown = new List<int>();
+        public List<string> asked = new List<string>();
+
+        public void ShowVIP()
+        {
+            asked.Add("ShowVIP");
+        }
+
+        public void ShowLevelInfoPanel(int level)
+        {
+            levelInfoShown.Add(level);
+        }
+
+        public void EnterModelLevel()
+        {
+        }
+
+        public void GameToMapUI(bool win)
+        {
+        }
+
+        public void EndEndless()
+        {
+        }
+
+        public void OpenRecommendGunSwitch()
+        {
+        }
+
+        public float CalcRewardResult(float count)
+        {
+            return count;
+        }
+
+        public void PlayMusic(PlayMusicID id)
+        {
+        }
+
+        public bool ShowBallonPackage(CallBack_Void_B callback)
+        {
+            return false;
+        }
+
+        public void BuyPermanentPhysical(ItemIDCustom costItem, int price, CallBack_Void_B callback)
+        {
+            asked.Add("BuyPermanentPhysical " + (int)costItem + " " + price);
+            callback(false);
+        }
+
+        public string getSpriteName(int itemId)
+        {
+            return ItemManager.instance.GetItem(itemId).spriteName;
+        }
+
+        public string GetLevelTypeSpriteName(int level)
+        {
+            return "level_type_" + level;
+        }
+    }
+}
