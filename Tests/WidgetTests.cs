@@ -36,8 +36,8 @@ public class WidgetTests : GameTest
     private static void Swipe(GameObject panel, float fromX, float toX)
     {
         TouchListener touch = panel.GetComponent<TouchListener>();
-        touch.OnBeginDrag(new PointerEventData { position = new Vector2(fromX, 300f) });
-        touch.OnEndDrag(new PointerEventData { position = new Vector2(toX, 320f) });
+        touch.OnBeginDrag(new PointerEventData(null) { position = new Vector2(fromX, 300f) });
+        touch.OnEndDrag(new PointerEventData(null) { position = new Vector2(toX, 320f) });
     }
 
     /// <summary>The role models' helper with the inspector values of the scene that holds it.</summary>

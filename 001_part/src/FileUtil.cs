@@ -50,6 +50,20 @@ public class FileUtil
         return LTool.OpenSerializedInfoByContent<T>(asset.text, ref obj);
     }
 
+    public delegate void OnLoadResResult<T>(T ret, bool isNewVerResDirty = false);
+
+    /// <summary>
+    /// A picture by name from Resources, handed to the callback at once (null when there is none).
+    /// </summary>
+    public static void getImg(string name, OnLoadResResult<Texture> callback)
+    {
+        Texture texture = Resources.Load<Texture>(name);
+        if (callback != null)
+        {
+            callback(texture, false);
+        }
+    }
+
     public static void writeConfigToFile<T>(string name, T obj, bool external = false)
     {
         string path = PathConfig.getFilePath(ConfigType.XML, name, external);

@@ -10,6 +10,29 @@ public enum TypeButtonPay
     QuickUpgrade,
     QuickReborn,
     Revive,
+    freeItemPay,
+    junGong,
+    BillPriceInDiamond,
+
+    level = Upgrade,
+    payItemInfo = Upgrade,
+
+    Normal,
+    Double,
+    NoLimit,
+    IconPayButton,
+    Common_Pay08,
+    kPayCustom,
+    Gold,
+    Diamond,
+    TypeRMB,
+    TypeButtonPay_Text,
+
+    kPayUpgrade = Upgrade,
+    TypeGold = Gold,
+    TypeCoin = Gold,
+    TypeDiamond = Diamond,
+    diamond = Diamond,
 }
 
 public enum EPanelType
@@ -18,6 +41,8 @@ public enum EPanelType
     Panel_Game,
     Panel_UI,
     Panel_Constant,
+    Result,
+    Menu,
 }
 
 public enum UIType
@@ -25,6 +50,10 @@ public enum UIType
     MapUI,
     RevivePanel,
     PrepareGamePanel,
+
+    UIPrepareGame = PrepareGamePanel,
+    MainPage = PrepareGamePanel,
+    WeaponMenu = PrepareGamePanel,
 }
 
 public enum TypeSkill
@@ -107,6 +136,11 @@ public enum ItemIDCustom
     红包炸弹 = 808,
     点券 = 1, DIAMOND = 1,
     金币 = 2, COIN = 2, GoldCoin = 2,
+    diamond = 1, dunpai = 3, FanbeiIcon = 4, dianciIcon = 20, Xiaobai = 30,
+    Role_00 = 100, Prop_00 = 800,
+    ROLE_ID_JIA = 100, GIFT_ID_ROLE = 120, VIP_ID = 803, GUN_ID_ = 1100,
+    ChooseRole = 100, LifeIron = 3, LifeAttackGaint = 1000,
+    TOY_CARD_1 = 201, TOY_CARD_2 = 202, TOY_CARD_3 = 203, TOY_CARD_4 = 204,
     Vip = 803,
     Null = 0,
     PHYSICAL = 240,
@@ -157,6 +191,16 @@ public enum DealReason
     Intelligent,
 
     BUY = Unlock,
+    unlock = Unlock,
+    Get = Unlock,
+    NormalBean = Unlock,
+    upgrade = Upgrade,
+    normalUpgrade = Upgrade,
+    quickUpgrade = QuickUpgrade,
+    Default = Intelligent,
+
+    FreeFlag = 100,
+    NoticeMeFlag = 101,
 }
 //货币的类型
 public enum PayType
@@ -204,7 +248,9 @@ public enum GameType
     兑换券入口 = 0,
     话费赛 = 1,
     红包赛 = 2,
-    普通比赛 = 3
+    普通比赛 = 3,
+
+    gr = 普通比赛,
 }
 
 // 游戏模式
@@ -216,7 +262,15 @@ public enum GameModel
     竞技场模式,
     话费模式,
     全明星模式,
-    无尽模式特殊入口
+    无尽模式特殊入口,
+
+    NORMAL = 普通模式,
+    NormalMode = 普通模式,
+    BattleField = 普通模式,
+    COMMON = 普通模式,
+    ENDLESS = 无尽模式,
+    EndlessMode = 无尽模式,
+    Unlimited = 无尽模式,
 }
 // 关卡配置
 public class ModelConfig
@@ -233,6 +287,7 @@ public enum Axis
     X = 0,
     Y = 1,
     Z = 2,
+    RightVector = X,
 }
 
 //onGamePanel显示的人物位置
@@ -240,6 +295,9 @@ public enum GunPosType
 {
     Main = 0,
     Side = 1,
+
+    NULL = -1,
+    MainWeapon = Main,
 }
 
 //携带人物的品级类型
@@ -337,4 +395,52 @@ public enum PayPosCustom
     PosVip = VIP界面,
     ONLINE = 在线奖励界面,
     PHYSICAL_BUY_PANEL = 72,
+
+    kPayDefaultPos = 选人界面,
+    kPayConsumeHallStore = 选人界面幸运奖励按钮,
+    kPayConsumeHallTimeGift = 选人界面限时奖励按钮,
+    YGunMainPage_PayFromItemIcon = 武器界面,
+    PetMainPage = 宠物界面,
+    YJJY_RowingUI_RowingPlayerRankRecommend = 军衔界面,
+    YYDJ_RowingUI_RowingPrepareGame = 战前准备界面,
+    YJJY_RowingUI_RowingPrepareGame = 战前准备界面,
+    PayPosCustom_ListenPushCenter = 暂停界面,
+    GameFailPanel = 失败界面,
+    SHOP_SKILL = GameBuySkillPanel,
+    BuyPetPanel = GameBuyPetPanel,
+    GameGunBuyPanel = GameBuyGunPanel,
+    GunBuySuccess = GameBuyGunPanel,
+    GunGetCustom = RecommendGunPanelOnMap,
+    LEVEL = 关卡结算界面,
+    ENDLESS = 结算界面,
+    levelIndoPage = 关卡详情界面,
+    游戏内商店 = 运行界面,
+    RoleUnlockTip = 80,
+    BuyGoods = 81,
+
+    INVALID = None,
+    HighSoaring = VIP界面,
+    UpgradeInGame = 游戏中升级界面,
+    ResurrectUiResurrect = 死亡复活界面,
+    PushPageResurrectUI = 推送界面,
+    DieFrontReUpgrade = 推送界面,
+    ACTIVITY_BUY_ITEM = 商店界面,
+    pcPanel_storePanel = 商店界面,
+    pcPanel_pennyGift = PennyGiftPanel,
+    BackpackShow = 提升能力界面,
+    backpack = 背包界面,
+    背包 = 背包界面,
+    帽子 = 帽子界面,
+    大厅帽子按钮 = 帽子界面,
+    宠物 = 宠物界面,
+    装备 = 装备界面,
+    FISH_UI = 鱼界面,
+    fishermanWomanBuyAndSell = 鱼界面,
+    p36 = 导演的礼物界面,
+    BUY_CANNON = 73,
+    msgBox = 74,
+    进入捏脸界面 = 75,
+    RowingUIRowingPayPanel = 76,
+    lufei_gouxueguan = 77,
+    lufei_jiesuogouxueguan = 78,
 }

@@ -16,4 +16,5 @@ public enum PayReason
     Shopping,
     USE_PROPS,
     buygood,
+    前方吃宝箱,
 }

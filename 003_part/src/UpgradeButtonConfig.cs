@@ -5,7 +5,10 @@ public enum PushTypeY
 {
     None,
     Upgrade,
-    Unlock
+    Unlock,
+
+    UpgradeUI = Upgrade,
+    Compound = Unlock,
 }
 // 升级按钮相关文本及图片
 public class UpgradeButtonConfig : MonoBehaviour {

@@ -26,7 +26,9 @@ public class DataSerializer
         IntArray,
         Vector3Array,
         Record,
-        RecordArray
+        RecordArray,
+        QuaternionArray,
+        StringArray
     }
 
     private class Record
@@ -110,6 +112,16 @@ public class DataSerializer
     }
 
     public void Serialize(string key, ref Vector3[] value)
+    {
+        Value(key, ref value);
+    }
+
+    public void Serialize(string key, ref Quaternion[] value)
+    {
+        Value(key, ref value);
+    }
+
+    public void Serialize(string key, ref string[] value)
     {
         Value(key, ref value);
     }
@@ -298,6 +310,25 @@ public class DataSerializer
                     WriteVector3(writer, p);
                 }
                 break;
+            case Quaternion[] rotations:
+                writer.Write((byte)Tag.QuaternionArray);
+                writer.Write(rotations.Length);
+                foreach (Quaternion q in rotations)
+                {
+                    writer.Write(q.x);
+                    writer.Write(q.y);
+                    writer.Write(q.z);
+                    writer.Write(q.w);
+                }
+                break;
+            case string[] texts:
+                writer.Write((byte)Tag.StringArray);
+                writer.Write(texts.Length);
+                foreach (string t in texts)
+                {
+                    writer.Write(t ?? string.Empty);
+                }
+                break;
             case Record record:
                 writer.Write((byte)Tag.Record);
                 writer.Write(record.type);
@@ -366,6 +397,20 @@ public class DataSerializer
                     points[i] = ReadVector3(reader);
                 }
                 return points;
+            case Tag.QuaternionArray:
+                Quaternion[] rotations = new Quaternion[reader.ReadInt32()];
+                for (int i = 0; i < rotations.Length; i++)
+                {
+                    rotations[i] = new Quaternion(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
+                }
+                return rotations;
+            case Tag.StringArray:
+                string[] texts = new string[reader.ReadInt32()];
+                for (int i = 0; i < texts.Length; i++)
+                {
+                    texts[i] = reader.ReadString();
+                }
+                return texts;
             case Tag.Record:
                 Record record = new Record();
                 record.type = reader.ReadInt32();

@@ -8,7 +8,7 @@ public static class AnimationExpend
     /// Any playing clip is stopped first; the wrap mode is set after playing, and a non-looping
     /// clip holds on its last frame.
     /// </summary>
-    public static void PlayAnimation(this Animation ani, string name, bool loop, bool isCrossFade = false)
+    public static void PlayAnimation(this Animation ani, string name, bool loop = false, bool isCrossFade = false)
     {
         if (ani.isPlaying)
             ani.Stop();
@@ -26,7 +26,7 @@ public static class AnimationExpend
 
 
     //播放动画
-    public static bool SafePlayAnim(this Animation ani, string clipName, bool isLoop, bool isCrossFade = false)
+    public static bool SafePlayAnim(this Animation ani, string clipName, bool isLoop = false, bool isCrossFade = false)
     {
         // An unknown clip name returns false and leaves the current animation untouched.
         if (ani[clipName] != null)
@@ -65,7 +65,7 @@ public static class AnimationExpend
     /// Plays the clip at normal speed, switches to speed at percent of its length for
     /// pauseDuration, then waits out the rest before onComplete.
     /// </summary>
-    public static IEnumerator PlayPause(this Animation anim, string clipName, float percent, float pauseDuration, float speed, Action onComplete)
+    public static IEnumerator PlayPause(this Animation anim, string clipName, float percent, float pauseDuration, float speed, Action onComplete = null)
     {
         float time = anim.GetLength(clipName);
         anim[clipName].normalizedTime = 0;

@@ -93,8 +93,8 @@ public class BossDataManager : MonoBehaviour
 [Serializable]
 public class BossCallInterval
 {
-    public int[] id;
-    public int delay;
+    public int id;
+    public float interval;
 }
 
 [Serializable]
@@ -184,7 +184,7 @@ public class BossWeakPoint : EnemyBase
 /// 普通小怪抛出部分
 /// </summary>
 [Serializable]
-public class CommonBossThrowList
+public partial class CommonBossThrowList
 {
     public CommonBossThrowData[] commonThrowData;
 }
@@ -193,7 +193,7 @@ public class CommonBossThrowList
 /// 大怪通关前小怪丢出数据
 /// </summary>
 [Serializable]
-public class CommonBossThrowData
+public partial class CommonBossThrowData
 {
     public CommonBossThrowStandData trackType1;
     public CommonBossThrowStandData trackType2;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LTFrame;
 
 /// <summary>
 /// Camera preset; Deserialize copies every field onto a CameraFollow.

@@ -143,7 +143,7 @@ public class CatBoss : EnemyBase
 
     void CreateObstacle(CommonBossThrowTrackData trackData)
     {
-        int obstacleID = trackData.throwType == CommonBossThrowTrackData.ThrowType.Bomb ? bombID : bellID;
+        int obstacleID = trackData.throwType == CommonBossThrowType.雷管 ? bombID : bellID;
         GameObject obs = LTPoolManager.Instance.Spawn("Enemy", obstacleID);
         obs.transform.position = start.position;
         obs.SetActive(true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MapRandom;
 using DG.Tweening;
 
 /// <summary>
@@ -306,7 +305,7 @@ public class CharacterGetObstacleEvent : GameEvent
     public int type;
     public int trackId;
 
-    public CharacterGetObstacleEvent(object obstacleComp, CharacterControl playerControl, int type, int trackId=0)
+    public CharacterGetObstacleEvent(object obstacleComp, CharacterControl playerControl, int type = 0, int trackId=0)
         : base(Name)
     {
         this.obstacleComp = obstacleComp;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CommonBossThrowData : MonoBehaviour
+public partial class CommonBossThrowData : MonoBehaviour
 {
 	public CommonBossThrowTrackData[] trackData;	
 }

@@ -5,8 +5,7 @@ using UnityEngine;
 /// <summary>
 /// List of boss call intervals.
 /// </summary>
-[Serializable]
-public class CommonBossThrowList
+public partial class CommonBossThrowList
 {
     public BossCallInterval[] ids;
 

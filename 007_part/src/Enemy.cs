@@ -1,5 +1,4 @@
 using UnityEngine;
-using SelveLin;
 
 public class Enemy : EnemyBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZPInterface;
 
 /// <summary>
 /// 抛出

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZPInterface;
 
 /// <summary>
 /// Base for enemy components; the virtual members here are no-op defaults for subclasses to

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ZPInterface;
 using ZPStudio;
 
 public class EnemyContainer : MonoBehaviour {

@@ -7,6 +7,7 @@ public class FlyToHero : MonoBehaviour
 	public enum Kind
 	{
 		None = 0,
+		none = None,
 		Weapon = 1,
 		Item = 2,
 	}

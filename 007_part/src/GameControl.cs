@@ -51,6 +51,7 @@ public class GameControl : MonoBehaviour
         spawnManager = SpawnManager.Instance;
         assetManager = AssetManager.instance;
         skillManager = SkillController.Instance;
+        playerFlags = PlayerFlags.instance;
 
         if (isLevelMode)
         {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using zFrame.UI;
 
 /// <summary>
 /// A coin is collected once per enable, by touch or by magnet, and then goes back to the pool.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using zFrame.UI;
 
 /// <summary>
 /// Places pooled pickups at the saved local positions, one per frame.

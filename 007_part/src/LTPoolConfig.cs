@@ -40,6 +40,14 @@ public static class LTPoolConfig {
         Treasure = 6,
     };
 
+    /// <summary>
+    /// Pool categories named by their member, e.g. Kind_Prefab.Weapon.ToString() is Weapon.
+    /// </summary>
+    public enum Kind_Prefab
+    {
+        Weapon,
+    };
+
     public enum Kind_PickUp
     {
         Gold = 1,

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System;
 using ZPStudio;
-using Dratavia.Scripts;
 using Data;
 
 public class Master : MonoBehaviour

@@ -1,11 +1,17 @@
 /// <summary>
-/// One obstacle layout of a segment: its props, buffs, pickups, camera and story triggers, enemy
-/// containers and enemies.
+/// One obstacle layout of a segment: its obstacles and their containers, props, buffs, pickups,
+/// camera, multi-function and story triggers, enemy containers and enemies.
 /// </summary>
 public class ObstacleGroupData : IDataSerializable
 {
     [DataSerializable]
     public bool canUseDriver;
+
+    [DataSerializable(visible = false)]
+    public ObstacleComponentFieldInfoData[] obstacleInfoList;
+
+    [DataSerializable(visible = false)]
+    public ObstacleContainerFieldInfoData[] obstacleContainerList;
 
     [DataSerializable(visible = false)]
     public PropSpawnInfoData[] propSpawnInfos;
@@ -18,6 +24,9 @@ public class ObstacleGroupData : IDataSerializable
 
     [DataSerializable(visible = false)]
     public CameraParameterRecorderData[] cameraParameterRecord;
+
+    [DataSerializable(visible = false)]
+    public MultiFuncTriggerData[] multiTriggerData;
 
     [DataSerializable(visible = false)]
     public EnemyControlData[] enemys;
@@ -43,10 +52,13 @@ public class ObstacleGroupData : IDataSerializable
     public void Serialize(DataSerializer dataSerializer)
     {
         dataSerializer.Serialize("canUseDriver", ref canUseDriver);
+        dataSerializer.Serialize<ObstacleComponentFieldInfoData>("obstacleInfoList", ref obstacleInfoList, DefaultDataSerializableFactory<ObstacleComponentFieldInfoData>.Instance);
+        dataSerializer.Serialize<ObstacleContainerFieldInfoData>("obstacleContainerList", ref obstacleContainerList, DefaultDataSerializableFactory<ObstacleContainerFieldInfoData>.Instance);
         dataSerializer.Serialize<PropSpawnInfoData>("propSpawnInfos", ref propSpawnInfos, DefaultDataSerializableFactory<PropSpawnInfoData>.Instance);
         dataSerializer.Serialize<BuffPropInfoData>("buffPropInfos", ref buffPropInfos, DefaultDataSerializableFactory<BuffPropInfoData>.Instance);
         dataSerializer.Serialize<PickupSpawnGroupData>("pickupGroups", ref pickupGroups, DefaultDataSerializableFactory<PickupSpawnGroupData>.Instance);
         dataSerializer.Serialize<CameraParameterRecorderData>("cameraParameterRecord", ref cameraParameterRecord, DefaultDataSerializableFactory<CameraParameterRecorderData>.Instance);
+        dataSerializer.Serialize<MultiFuncTriggerData>("multiTriggerData", ref multiTriggerData, DefaultDataSerializableFactory<MultiFuncTriggerData>.Instance);
         dataSerializer.Serialize<EnemyControlData>("enemys", ref enemys, DefaultDataSerializableFactory<EnemyControlData>.Instance);
         dataSerializer.Serialize<AirEnemyControlData>("airEnemys", ref airEnemys, DefaultDataSerializableFactory<AirEnemyControlData>.Instance);
         dataSerializer.Serialize<WalkerData>("walkerDataArray", ref walkerDataArray, DefaultDataSerializableFactory<WalkerData>.Instance);

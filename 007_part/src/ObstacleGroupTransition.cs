@@ -1,5 +1,4 @@
 using System;
-using CommLib;
 using UnityEngine;
 
 /// <summary>

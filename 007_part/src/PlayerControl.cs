@@ -550,7 +550,7 @@ public class PlayerControl : CharacterControl
                     }
                     else
                     {
-                        PushUI.Show(PushPageType.体力推送, PushType.游戏失败);
+                        PushUI.Show(PushPageType.体力推送, PushType.游戏失败, RoleManager.instance.curRoleID);
                     }
                 }
             }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using ZPStudio;
 using DG.Tweening;
-using GameHelper;
 
 public class PlayerFlags : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using RowingUI;
 
 /// <summary>
 /// 角色的模型 动画相关的逻辑等等

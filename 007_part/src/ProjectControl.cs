@@ -1,4 +1,3 @@
-using RowingUI;
 using UnityEngine;
 
 public class ProjectControl : MonoBehaviour

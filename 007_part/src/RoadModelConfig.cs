@@ -59,7 +59,7 @@ public class RoadModelConfig
 
             trackChunkBehavior.Init(
                 nextChunk,
-                TrackPointGeneratorFactory.GetGenerator(TrackPointGeneratorType.TYPE_STRAIGHT),
+                TrackPointGeneratorFactory.GetGenerator(TrackPointGeneratorType.Default),
                 null,
                 modelTransform.gameObject);
 

@@ -1,13 +1,7 @@
 using UnityEngine;
-using UI;
-using CommanStructDefines;
 using UnityEngine.UI;
 using ServerLib;
-using CommanLooT;
-using SocketTool;
 using DG.Tweening;
-using Dortanor;
-using GameStructDefines;
 
 public class RowingUIGameInterface : UIInterface
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZP.Note;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using ZPStudio;

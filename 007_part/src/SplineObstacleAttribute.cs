@@ -1,5 +1,4 @@
 using UnityEngine;
-using SylaVioFrame;
 
 [System.Serializable]
 public class SplineObstacleAttribute

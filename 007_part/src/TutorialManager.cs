@@ -1,4 +1,3 @@
-using Howin.Map;
 using System;
 using UnityEngine;
 using ZPStudio;

@@ -38,7 +38,7 @@ public static class Utils
         return IsAInFrontOfB_FromBView(A, PlayerControl.Instance.characterModelCtrl.ParentTrans);
     }
 
-    public static T GetComponentOK<T>(GameObject go) where T : MonoBehaviour
+    public static T GetComponentOK<T>(this GameObject go) where T : MonoBehaviour
     {
         T component = go.GetComponent<T>();
         if (component == null)
@@ -178,7 +178,7 @@ public static class Utils
     }
 
     // 解析字符串返回字符串列表
-    public static List<string> ParseStringToStrList(string parseString, char[] splitCharArray)
+    public static List<string> ParseStringToStrList(string parseString, params char[] splitCharArray)
     {
         // Null or empty input gives null instead of an empty list, and empty pieces are skipped.
         if (string.IsNullOrEmpty(parseString)) return null;
@@ -203,7 +203,7 @@ public static class Utils
     }
 
     // 解析成整数列表
-    public static List<int> ParseStringToIntList(string parseString, char[] splitCharArray)
+    public static List<int> ParseStringToIntList(string parseString, params char[] splitCharArray)
     {
         if (string.IsNullOrEmpty(parseString)) return null;
         List<int> ints = new List<int>();
@@ -234,7 +234,7 @@ public static class Utils
     }
 
     // 解析成浮点数列表
-    public static List<float> ParseStringToFloatList(string parseString, char[] splitCharArray)
+    public static List<float> ParseStringToFloatList(string parseString, params char[] splitCharArray)
     {
         if (string.IsNullOrEmpty(parseString)) return null;
         List<float> floats = new List<float>();

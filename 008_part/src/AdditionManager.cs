@@ -123,7 +123,7 @@ public class AdditionCount
 /// <summary>
 /// Lazily created singleton that loads the addition config once and sums bonuses on request.
 /// </summary>
-public class AdditionManager
+public class AdditionManager : VIPInf
 {
     const string CFG_NAME = "additionCfg";
     private static AdditionManager _instance;
@@ -189,6 +189,11 @@ public class AdditionManager
             return itemMap[additionId];
         }
         return EmptyItem;
+    }
+
+    public string GetAdditionDesc(int additionId)
+    {
+        return GetAddition(additionId).desc;
     }
 
     /**

@@ -1,8 +1,6 @@
-/// <summary>
-/// Values start at 1, so the default value 0 matches no member.
-/// </summary>
 public enum BuyDiamondType
 {
+    None = 0,
     Type_6_d70 = 1,
     Type_d20_magnet4 = 2,
     Type_d20_shield4 = 3,

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RowingPacket;
-using Protocol;
-using ResData;
-using GameHelper;
 
 public class CallsManager
 {

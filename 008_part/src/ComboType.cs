@@ -6,5 +6,7 @@ public enum ComboType
     MeshRoom = 0,
     Hit = 1,
     Track = 2,
-    Star = 3
+    Star = 3,
+
+    毁灭者 = Hit,
 }

@@ -104,6 +104,7 @@ public class GameRetreatPanel : MonoBehaviour
         {
             m_privilegeFreeUseCount++;
         }
+        Retreat();
     }
 
     private void Retreat()

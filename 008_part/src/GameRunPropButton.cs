@@ -1,4 +1,3 @@
-using cs;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
@@ -79,7 +78,7 @@ public class GameRunPropButton : MonoBehaviour
         {
             // UseProp may write a cooldown into m_time; the item is only spent when it returns
             // true.
-            if (LTUIInterface.instance.mInf.UseProp(m_itemID, ref m_time))
+            if (LTUIInterface.instance.mInf.UseProp((PropType)m_itemID, ref m_time))
             {
                 ItemManager.instance.UseItem((int)m_itemID);
                 GameDataManager.addCostItem(m_itemID, 1);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CardinalInterface;
 public class GameRunSkillButton : MonoBehaviour {
     CompanionConfig m_compaionConfig;
     public Image m_imageCD;
@@ -167,7 +166,7 @@ public class GameRunSkillButton : MonoBehaviour {
 
     bool useSkill(SkillV2 skill)
     {
-        GameHelper.ShowPanelExpand(UIManager.instance, "技能使用成功!");
+        UIManager.instance.showAlertTip("技能使用成功!");
 
         return true;
     }

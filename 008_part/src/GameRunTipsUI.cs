@@ -1,4 +1,3 @@
-using cs;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -27,9 +26,9 @@ public class GameRunTipsUI : MonoBehaviour
     public void initBufferPoor()
     {
         // Ten of each popup are prepared so the first ones need not be created during play.
-        GameHelper.initPoor(m_textCoinAdd.gameObject, 10);
-        GameHelper.initPoor(m_crit.gameObject, 10);
-        GameHelper.initPoor(m_objectClick.gameObject, 10);
+        GameHelper.initPoor(m_textCoinAdd.gameObject, 10, false);
+        GameHelper.initPoor(m_crit.gameObject, 10, false);
+        GameHelper.initPoor(m_objectClick.gameObject, 10, false);
     }
     public void ShowNumberFlyingCrit(int showNumber, Vector3 position)
     {

@@ -15,5 +15,12 @@ public enum Gesture
     SlingShot_2 = 9,
     River = 10,
     End = 11,
-    None = 12
+    None = 12,
+
+    left = Left,
+    right = Right,
+    up = Up,
+    down = Down,
+    end = End,
+    NONE = None,
 }

@@ -1,12 +1,18 @@
 using System;
 using System.Collections.Generic;
 using ZPStudio;
+using Howin;
 /// <summary>
 /// Singleton that owns the gift-bundle table keyed by bundle item id and the bought flags for the
 /// gun, pet, role and penny bundles.
 /// </summary>
 public class GiftManager
 {
+    public enum GiftType
+    {
+        Pet = (int)ItemIDCustom.PetGift,
+    }
+
     private static GiftManager m_instance;
 
     private const string m_xmlName = "GiftInfo";

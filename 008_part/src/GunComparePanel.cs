@@ -1,4 +1,3 @@
-using ZhuXianData;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using CommLib;
 using UnityEngine.UI;
 
 public class GunMainPage : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using HWCOMMON;
 
 
 
@@ -221,7 +220,7 @@ public class GunManager
         if (m_callBackOnGun == null || m_currentGunNum >= m_gunDataDic.Count)
             return;
         ItemUpgradeEvent e = (ItemUpgradeEvent)ge;
-        if (e.itemId == m_gunDataDic[m_currentGunNum].m_itemID)
+        if ((int)e.itemId == m_gunDataDic[m_currentGunNum].m_itemID)
         {
             m_callBackOnGun();
         }
@@ -235,7 +234,7 @@ public class GunManager
         // A saved index past the end of the pool makes the handler do nothing instead of throwing.
         if(m_gunDataDic.ContainsKey(m_currentGunNum))
         {
-            if (e.itemId == m_gunDataDic[m_currentGunNum].m_itemID)
+            if ((int)e.itemId == m_gunDataDic[m_currentGunNum].m_itemID)
             {
                 m_callBackOnGun();
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using HWCOMMON;
 
 /// <summary>
 /// 推荐枪面板

@@ -33,6 +33,13 @@ public class LoadingGameUI : MonoBehaviour
 
     void Awake()
     {
+        GameDataManager.Initialize();
+        ModelLevelUIController.ModelLevelImpl = new RowingModelLevelInterface();
+        VIPManager.mInf = AdditionManager.instance;
+        PlayerManager.instance.Init();
+        VIPManagerY.instance.Init();
+        LevelManager.instance.Init();
+        ImageShareManager.instance.Init();
     }
     void Start()
     {

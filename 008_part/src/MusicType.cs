@@ -14,5 +14,7 @@ public enum MusicType
     Die = 8,
     Upgrade = 9,
     UpgradeMax = 10,
-    EnterRainbow = 11
+    EnterRainbow = 11,
+
+    Dead = Die,
 }

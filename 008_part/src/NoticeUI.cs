@@ -20,7 +20,7 @@ public class NoticeUI : MonoBehaviour
     /// If the panel is already showing, the new message is stored and shown 0.1 s later instead of
     /// replacing the current one at once. A later call before then overwrites the stored values.
     /// </summary>
-    public static void Show(string message, CallBack_Void_B callback, float timeToClose, int depth = 0)
+    public static void Show(string message, CallBack_Void_B callback, float timeToClose = 0, int depth = 0)
     {
         if (instance != null && instance.gameObject.activeSelf)
         {

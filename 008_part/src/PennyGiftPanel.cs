@@ -91,7 +91,7 @@ public class PennyGiftPanel : MonoBehaviour
                 ()=>{return true;},
                 m_stringUnlock,
                 " ",
-                ButtonPayConfig.TypeButtonPay.TypeButtonPay_Text
+                TypeButtonPay.TypeButtonPay_Text
                 );
         }
 

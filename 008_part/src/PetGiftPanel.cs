@@ -90,7 +90,7 @@ public class PetGiftPanel : MonoBehaviour
                 ()=>{return true;},//需要添加的判断方法，非必选
                 m_stringUnlock, //默认文字，必选
                 " ",//格式化文字,，可空
-                ButtonPayConfig.TypeButtonPay.TypeButtonPay_Text//枚举样式选择，必选
+                TypeButtonPay.TypeButtonPay_Text//枚举样式选择，必选
                 );
         }
     }

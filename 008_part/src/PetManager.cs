@@ -115,7 +115,7 @@ public class PetManagerY
         ItemCountChangeEvent eve = (ItemCountChangeEvent)ge;
         if (m_petDataDic.ContainsKey(m_currentPetNum))
         {
-            if (eve.itemId == m_petDataDic[m_currentPetNum].m_itemID)
+            if ((int)eve.itemId == m_petDataDic[m_currentPetNum].m_itemID)
             {
                 if (m_callBack != null)
                 {
@@ -130,7 +130,7 @@ public class PetManagerY
         ItemUpgradeEvent eve = (ItemUpgradeEvent)ge;
         if (m_petDataDic.ContainsKey(m_currentPetNum))
         {
-            if (eve.itemId == m_petDataDic[m_currentPetNum].m_itemID)
+            if ((int)eve.itemId == m_petDataDic[m_currentPetNum].m_itemID)
             {
                 if (m_callBack != null)
                 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using UnityEngine;
 using ZPStudio;
-using XMLData;
 using System;
 
 
@@ -134,7 +133,7 @@ public class PlayerManager : IItemData
     private void OnItemUpgrade(object sender, GameEvent ge)
     {
         ItemUpgradeEvent eve = (ItemUpgradeEvent)ge;
-        if (eve.itemId == m_itemID)
+        if ((int)eve.itemId == m_itemID)
         {
             CheckRecommendGun();
             if (m_callBack != null)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZPStudio;
 using UnityEngine.UI;
-using XMLData;
 
 
 

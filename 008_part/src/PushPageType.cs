@@ -4,5 +4,7 @@
 public enum PushPageType
 {
     Normal = 0,
-    Resurrect = 1
+    Resurrect = 1,
+
+    体力推送 = Resurrect,
 }

@@ -195,7 +195,7 @@ public class PushPanel : MonoBehaviour
         // Assumes the dispatcher delivers ItemCountChangeEvent under this name. Any other type
         // becomes null through the as cast.
         ItemCountChangeEvent itemUpgradeEvent = ge as ItemCountChangeEvent;
-        if (itemUpgradeEvent.itemId == m_item.itemId)
+        if ((int)itemUpgradeEvent.itemId == m_item.itemId)
         {
             Refresh();
         }
@@ -204,7 +204,7 @@ public class PushPanel : MonoBehaviour
     void OnItemUpgradeEvent(object sender, GameEvent ge)
     {
         ItemUpgradeEvent itemUpgradeEvent = ge as ItemUpgradeEvent;
-        if (itemUpgradeEvent.itemId == m_item.itemId)
+        if ((int)itemUpgradeEvent.itemId == m_item.itemId)
         {
             Refresh();
         }

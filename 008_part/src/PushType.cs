@@ -19,5 +19,6 @@ public enum PushType
     Equip = 9,
     Backpack = 10,
     Hat = 11,
-    Ship = 12
+    Ship = 12,
+    游戏失败 = 13,
 }

@@ -382,7 +382,7 @@ public class PushUI : MonoBehaviour {
         }
         else
         {
-            GameObject obj = GameHelper.ShowPanelExpand(UIManager.instance, "GameOverPanel");
+            GameHelper.ShowPanelExpand(UIManager.instance, "GameOverPanel");
 
             RankManager.instance.HandlePlayerScoreOnGameOver(LTUIInterface.instance.GetPlayerRunScoreWithAdd()); 
             //如果每局增加主角等级，要同步改GameOverUI里的排行榜计算方式

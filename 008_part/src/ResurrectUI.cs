@@ -238,7 +238,7 @@ public class ResurrectUI : MonoBehaviour
         else
         {
 
-            GameObject obj = GameHelper.ShowPanelExpand(UIManager.instance, "GameOverPanel");
+            GameHelper.ShowPanelExpand(UIManager.instance, "GameOverPanel");
         }
     }
 

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using HighlightingSystem;
-using MeleamNetwork;
-using Pet;
 using UnityEngine;
 
 public partial class Rider : IItemData, IPayData

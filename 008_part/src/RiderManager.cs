@@ -1,4 +1,3 @@
-using Pet;
 using System.Collections.Generic;
 
 public class RiderManager
@@ -8,7 +7,24 @@ public class RiderManager
 
     private const string Rider_Config_Name = "rideUrlrCfg";
     private Dictionary<int, Rider> riderMap;
-    public static RiderManager instance;
+    private static RiderManager s_instance;
+
+    public static RiderManager instance
+    {
+        get
+        {
+            if (s_instance == null)
+            {
+                s_instance = new RiderManager();
+                s_instance.riderMap = new Dictionary<int, Rider>();
+                foreach (Rider rider in ReflectionUtils.ReadXmlTest_SerializeData<Rider>("data/" + Rider_Attr_Config_Name))
+                {
+                    s_instance.riderMap.Add(rider.itemId, rider);
+                }
+            }
+            return s_instance;
+        }
+    }
 
     public RiderConfig mConfig;
     /// <summary>

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using MissionSystem;
-using PetSystem;
 using UILib;
 using UnityEngine;
-using VIPSystem;
 using ZPStudio;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using PetSystem;
 using UILib;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MissionSystem;
-using PetSystem;
 using UILib;
 using UnityEngine;
 using ZPStudio;

@@ -1,5 +1,4 @@
 using System;
-using PetSystem;
 using UILib;
 using UnityEngine;
 using UnityEngine.UI;

@@ -78,6 +78,11 @@ public class ShipConfig : IItemData, IPayData
         return QuickUpgradeID;
     }
 
+    public int getPayConfigIDQuickReborn()
+    {
+        return -1;
+    }
+
     public int getPayConfigIDUnlock()
     {
         return unlockPayID;

@@ -99,6 +99,24 @@ public class ShipManager : IManager {
         }
     }
 
+    /// <summary>
+    /// The one ship in use, as a list.
+    /// </summary>
+    public List<int> ICurrentIDs
+    {
+        get
+        {
+            return new List<int> { ICurrentID };
+        }
+        set
+        {
+            if (value != null && value.Count > 0)
+            {
+                ICurrentID = value[0];
+            }
+        }
+    }
+
     private List<IPayData> _IData;
     /// <summary>
     /// Built once on first use and cached, so later changes to the map are not reflected here.

@@ -1,11 +1,10 @@
 using UnityEngine;
 using DG.Tweening;
-using SimpleLitJson;
 using UnityEngine.UI;
 
 public class StoreGiftItemUI : MonoBehaviour
 {
-    const PayPosCustom m_payPos = null;
+    const PayPosCustom m_payPos = PayPosCustom.None;
     public Image m_icon;
 
     public Text m_priceLabel;

@@ -1,4 +1,3 @@
-using SimpleLitJson;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UILib;
 using UnityEngine.UI;
-using ProtInterface;
 
 public class ToyExchangeUI : MonoBehaviour
 {

@@ -53,9 +53,9 @@ public class UIActivity : MonoBehaviour
     {
         // The spend is capped at the coins held: with m_coinCost 100 and 60 coins, the run starts
         // with 60 and 60 are used. The start value is set before UseItem lowers the count.
-        ShipManager.instance.setStartCoins(Mathf.Min(m_coinCost, ItemManager.instance.GetItem(ProtInterface.ItemID.COIN).Count));
-        LogSender.SaveIntentPayInfo(ProtInterface.PayReason.FEATURE, 2, -1, -1, ProtInterface.PayPos.FISH_UI, "");
-        ItemManager.instance.UseItem(ProtInterface.ItemID.COIN, Mathf.Min(m_coinCost, ItemManager.instance.GetItem(ProtInterface.ItemID.COIN).Count));
+        ShipManager.instance.setStartCoins(Mathf.Min(m_coinCost, ItemManager.instance.GetItem(ItemID.COIN).Count));
+        LogSender.SaveIntentPayInfo(PayReason.FEATURE, 2, -1, -1, PayPos.FISH_UI, "");
+        ItemManager.instance.UseItem(ItemID.COIN, Mathf.Min(m_coinCost, ItemManager.instance.GetItem(ItemID.COIN).Count));
         ShipManager.instance.setCurrentShipByItemID(1300);
         // clear Val
         GameDataManager.setVal(G_DataType.shootFishActivity, -1);

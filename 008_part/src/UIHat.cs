@@ -6,12 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using UnityEngine.UI;
-using GameHelper;
 
-using CommLib;
-using ZPSdk.Log;
-using ZPSdk;
-using ZPSdkUnity;
 
 
 public class UIHat : MonoBehaviour
@@ -60,14 +55,14 @@ public class UIHat : MonoBehaviour
         // Show() relies on this static being set by Awake, so the panel must have been
         // instantiated first.
         s_instance = this;
-        GameHelper.GameHelper.addTouchListener(this, OnClickPreviousHat, OnClickNextHat);
+        GameHelper.addTouchListener(this, OnClickPreviousHat, OnClickNextHat);
     }
 
     public static void Show()
     {
         // The panel is opened before init so that s_instance exists. It always starts on the first
         // hat (index 1), not on the package slot.
-        GameHelper.GameHelper.ShowPanelExpand(UIManager.instance, c_name, UIManager.WindowType.MainUi);
+        GameHelper.ShowPanelExpand(UIManager.instance, c_name);
         s_instance.init(1);
     }
 
@@ -494,7 +489,7 @@ public class UIHat : MonoBehaviour
             // Payment is requested only for a hat not yet owned.
             if (m_hatItem.Count <= 0)
             {
-                GameHelper.GameHelper.dealPay(m_hatConfig, DealReason.unlock,PayPosCustom.大厅帽子按钮);
+                GameHelper.dealPay(m_hatConfig, DealReason.unlock,PayPosCustom.大厅帽子按钮);
             }
         }
     }
@@ -506,7 +501,7 @@ public class UIHat : MonoBehaviour
         {
             return;
         }
-        GameHelper.GameHelper.dealPay(m_hatConfig, DealReason.normalUpgrade, PayPosCustom.大厅帽子按钮);
+        GameHelper.dealPay(m_hatConfig, DealReason.normalUpgrade, PayPosCustom.大厅帽子按钮);
     }
 
     public void OnClickQuickUpgrade()
@@ -516,7 +511,7 @@ public class UIHat : MonoBehaviour
         {
             return;
         }
-        GameHelper.GameHelper.dealPay(m_hatConfig, DealReason.quickUpgrade, PayPosCustom.大厅帽子按钮);
+        GameHelper.dealPay(m_hatConfig, DealReason.quickUpgrade, PayPosCustom.大厅帽子按钮);
     }
 
     public void OnClose()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommLib;
 using UnityEngine.UI;
 
 public class UIHelp : MonoBehaviour {
@@ -14,7 +13,7 @@ public class UIHelp : MonoBehaviour {
 
     public static void Show()
     {
-        GameHelper.GameHelper.ShowPanelExpand(UIManager.instance, c_name, UIManager.WindowType.MainUi);
+        GameHelper.ShowPanelExpand(UIManager.instance, c_name);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using com.maple;
 
 public class UIHelper : MonoBehaviour
 {

@@ -680,7 +680,7 @@ public class UIMain : MonoBehaviour
     {
         if (!m_roleAttr.isGet())
         {
-            GameHelper.dealPay(m_roleAttr, DealReason.USE, PayPosCustom.kPayDefaultPos, null);
+            GameHelper.dealPay(m_roleAttr, DealReason.Unlock, PayPosCustom.kPayDefaultPos, null);
         }
     }
     

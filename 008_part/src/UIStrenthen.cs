@@ -142,7 +142,7 @@ public class UIStrenthen : MonoBehaviour
     public void OnItemUpgradeEvent(object sender, GameEvent evt)
     {
         ItemUpgradeEvent itemUpgradedByUpgradeTypeEvent = (ItemUpgradeEvent)evt;
-        if (itemUpgradedByUpgradeTypeEvent.itemId == ((IItemData)m_data).Iitem.itemId)
+        if ((int)itemUpgradedByUpgradeTypeEvent.itemId == ((IItemData)m_data).Iitem.itemId)
         {
             init();
         }

@@ -170,7 +170,7 @@ public class UpgradeInGame : MonoBehaviour
     public void OnRoleUpgraded(object sender, GameEvent evt)
     {
         ItemUpgradeEvent itemUpgradedByUpgradeTypeEvent = (ItemUpgradeEvent)evt;
-        if (itemUpgradedByUpgradeTypeEvent.itemId == m_roleId)
+        if ((int)itemUpgradedByUpgradeTypeEvent.itemId == m_roleId)
         {
             if (m_guid.isGuiding() && m_guid.isCurStep(1))
             {

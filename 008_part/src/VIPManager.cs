@@ -111,7 +111,7 @@ public class VIPManagerY : IItemData
         ItemCountChangeEvent itemCountChangeEvent = (ItemCountChangeEvent)ge;
 
         //判断是不是VIP
-        if (itemCountChangeEvent.itemId == 803)
+        if ((int)itemCountChangeEvent.itemId == 803)
         {
             //执行回调
             m_callBack?.Invoke();

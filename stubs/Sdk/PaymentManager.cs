@@ -46,12 +46,65 @@ public class PaymentManager
         }
     }
 
+    /// <summary>
+    /// A bundle sold under a charge tag ("EveryDayGift", "ZJGift" ...), from the channel's charge list
+    /// (table "ChargeItemCfg"); an unknown tag gives an empty bundle.
+    /// </summary>
+    public ChargeItem FindChargeItemByTag(string tag)
+    {
+        if (m_chargeItems == null)
+        {
+            m_chargeItems = new System.Collections.Generic.List<ChargeItem>();
+            FileUtil.loadConfig<System.Collections.Generic.List<ChargeItem>>("ChargeItemCfg", ref m_chargeItems, null);
+        }
+        foreach (ChargeItem item in m_chargeItems)
+        {
+            if (item.tag == tag)
+            {
+                return item;
+            }
+        }
+        ChargeItem empty = new ChargeItem();
+        empty.tag = tag;
+        return empty;
+    }
+
+    private System.Collections.Generic.List<ChargeItem> m_chargeItems;
+
+    public void StartPayByTag(int payId, string tag, int count, CallBack_Void_BII callback)
+    {
+        UnityEngine.Debug.Log("PaymentManager.StartPayByTag " + payId + " " + tag + " x" + count + (m_answerPaid ? " paid" : " unpaid"));
+        if (m_answerPaid)
+        {
+            foreach (ChargeItemContent content in FindChargeItemByTag(tag).content)
+            {
+                ItemManager.instance.AddItem(content.itemId, content.nums * count);
+            }
+        }
+        if (callback != null)
+        {
+            callback(m_answerPaid, payId, count);
+        }
+    }
+
     public class PaymentSdk
     {
         /// <summary>This machine reaches no channel server.</summary>
         public bool isHaveInternet
         {
             get { return false; }
+        }
+
+        /// <summary>The carrier's billing is never set up here, so nothing is done.</summary>
+        public void InitOperator()
+        {
+            UnityEngine.Debug.Log("PaymentManager.InitOperator: no carrier");
+        }
+
+        /// <summary>The carrier's help text; with no carrier there is none.</summary>
+        public string getHelp()
+        {
+            return "";
         }
     }
 }

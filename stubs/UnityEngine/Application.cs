@@ -50,6 +50,15 @@ namespace UnityEngine
             get { return Path.Combine(persistentDataPath, "cache"); }
         }
 
+        /// <summary>Frames run as fast as the loop steps them; the rate asked for is kept.</summary>
+        public static int targetFrameRate { get; set; } = -1;
+
+        /// <summary>Loads through the scene registry: see AsyncOperation.</summary>
+        public static AsyncOperation LoadLevelAsync(int index)
+        {
+            return Engine.LoadSceneAsync(index);
+        }
+
         public static void Quit()
         {
             Engine.QuitRequested = true;

@@ -1,4 +1,5 @@
-// Engine stand-in: editor attributes, kept only so the code compiles; nothing reads them.
+// Engine stand-in: editor attributes, kept only so the code compiles; nothing reads them, except
+// RequireComponent, which AddComponent honours as Unity does.
 using System;
 
 namespace UnityEngine
@@ -8,6 +9,44 @@ namespace UnityEngine
     {
         public ContextMenu(string itemName)
         {
+        }
+    }
+
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
+
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            m_Type0 = requiredComponent;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute
+    {
+        public readonly string header;
+
+        public HeaderAttribute(string header)
+        {
+            this.header = header;
         }
     }
 }

@@ -50,6 +50,7 @@ namespace UnityEngine
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         private float m_resumeAt;
         private Coroutine m_waitFor;
+        private AsyncOperation m_waitLoad;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -78,11 +79,12 @@ namespace UnityEngine
         /// <summary>Runs the routine up to its next yield, unless what it waits for is not over.</summary>
         internal void Step(bool endOfFrame)
         {
-            if (Done || Time.time < m_resumeAt || (m_waitFor != null && !m_waitFor.Done))
+            if (Done || Time.time < m_resumeAt || (m_waitFor != null && !m_waitFor.Done) || (m_waitLoad != null && !m_waitLoad.isDone))
             {
                 return;
             }
             m_waitFor = null;
+            m_waitLoad = null;
             WaitsForEndOfFrame = false;
             while (m_stack.Count > 0)
             {
@@ -115,6 +117,10 @@ namespace UnityEngine
                 else if (current is Coroutine other)
                 {
                     m_waitFor = other;
+                }
+                else if (current is AsyncOperation load)
+                {
+                    m_waitLoad = load;
                 }
                 else if (current is IEnumerator nested)
                 {

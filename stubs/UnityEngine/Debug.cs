@@ -40,6 +40,11 @@ namespace UnityEngine
             Console.Out.WriteLine("Exception: " + exception);
         }
 
+        /// <summary>Nothing is drawn.</summary>
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+
         public static void LogFormat(string format, params object[] args)
         {
             Log(string.Format(format, args));

@@ -18,6 +18,7 @@ namespace UnityEngine
         private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         private static readonly List<KeyValuePair<Object, float>> s_pendingDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<int, KeyValuePair<string, Action>> s_scenes = new Dictionary<int, KeyValuePair<string, Action>>();
+        private static readonly List<AsyncOperation> s_loads = new List<AsyncOperation>();
         private static int s_pendingScene = -1;
         private static bool s_inFrame;
 
@@ -59,6 +60,7 @@ namespace UnityEngine
             s_invokes.Clear();
             s_pendingDestroy.Clear();
             s_scenes.Clear();
+            s_loads.Clear();
             s_pendingScene = -1;
             LoadedSceneIndex = -1;
             QuitRequested = false;
@@ -107,7 +109,40 @@ namespace UnityEngine
                 s_pendingScene = -1;
                 LoadSceneNow(index);
             }
+            StepLoads();
             PlayerPrefs.Flush();
+        }
+
+        internal static AsyncOperation LoadSceneAsync(int index)
+        {
+            AsyncOperation op = new AsyncOperation(index);
+            if (!s_scenes.ContainsKey(index))
+            {
+                Debug.LogError("Scene " + index + " is not registered");
+                op.progress = 1f;
+                op.isDone = true;
+                return op;
+            }
+            s_loads.Add(op);
+            return op;
+        }
+
+        private static void StepLoads()
+        {
+            foreach (AsyncOperation op in s_loads.ToArray())
+            {
+                if (op.progress < 0.9f)
+                {
+                    op.progress = 0.9f;
+                }
+                else if (op.allowSceneActivation)
+                {
+                    s_loads.Remove(op);
+                    LoadSceneNow(op.m_sceneIndex);
+                    op.progress = 1f;
+                    op.isDone = true;
+                }
+            }
         }
 
         internal static int SceneIndexOf(string name)
@@ -223,6 +258,10 @@ namespace UnityEngine
 
         internal static void HierarchyActiveChanged(GameObject go, bool active)
         {
+            if (go.m_asset)
+            {
+                return;
+            }
             foreach (MonoBehaviour mb in BehavioursUnder(go.transform))
             {
                 if (!ActiveBetween(mb.gameObject, go))
@@ -272,7 +311,7 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool enabled)
         {
-            if (b is MonoBehaviour mb && mb.gameObject.activeInHierarchy)
+            if (b is MonoBehaviour mb && !mb.gameObject.m_asset && mb.gameObject.activeInHierarchy)
             {
                 if (enabled)
                 {

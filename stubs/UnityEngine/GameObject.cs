@@ -10,6 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
         internal bool m_keepOnLoad;
+        internal bool m_asset;
         private string m_tag = "Untagged";
 
         public GameObject() : this("New Game Object")
@@ -39,6 +40,7 @@ namespace UnityEngine
         private GameObject(string name, bool rect, bool asset)
         {
             this.name = name;
+            m_asset = asset;
             Transform t = rect ? new RectTransform() : new Transform();
             t.m_gameObject = this;
             m_components.Add(t);
@@ -61,6 +63,8 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
+
+        public bool isStatic { get; set; }
 
         public string tag
         {
@@ -115,17 +119,38 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The old API: sets the active state of this object and of every object under it.</summary>
+        public void SetActiveRecursively(bool state)
+        {
+            foreach (Transform child in transform.m_children.ToArray())
+            {
+                child.gameObject.SetActiveRecursively(state);
+            }
+            SetActive(state);
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
         }
 
+        /// <summary>Adds the components the type requires first; a prefab asset's new component does not run.</summary>
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (required.m_Type0 != null && GetComponent(required.m_Type0) == null)
+                {
+                    AddComponent(required.m_Type0);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
-            Engine.ComponentAdded(c);
+            if (!m_asset)
+            {
+                Engine.ComponentAdded(c);
+            }
             return c;
         }
 

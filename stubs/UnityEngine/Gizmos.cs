@@ -11,6 +11,18 @@ namespace UnityEngine
         {
         }
 
+        public static void DrawRay(Vector3 from, Vector3 direction)
+        {
+        }
+
+        public static void DrawIcon(Vector3 center, string name)
+        {
+        }
+
+        public static void DrawIcon(Vector3 center, string name, bool allowScaling)
+        {
+        }
+
         public static void DrawCube(Vector3 center, Vector3 size)
         {
         }

@@ -1,4 +1,6 @@
 // Engine stand-in: Mesh keeps the buffers the code sets; nothing is drawn.
+using System.Linq;
+
 namespace UnityEngine
 {
     public class Mesh : Object
@@ -8,5 +10,39 @@ namespace UnityEngine
         public Color32[] colors32 = new Color32[0];
         public Vector2[] uv = new Vector2[0];
         public Vector2[] uv2 = new Vector2[0];
+        public Vector3[] normals = new Vector3[0];
+        public Vector4[] tangents = new Vector4[0];
+
+        /// <summary>Each vertex's normal: the normalised sum of the normals of the triangles it is in.</summary>
+        public void RecalculateNormals()
+        {
+            Vector3[] sums = new Vector3[vertices.Length];
+            for (int i = 0; i + 2 < triangles.Length; i += 3)
+            {
+                int a = triangles[i];
+                int b = triangles[i + 1];
+                int c = triangles[i + 2];
+                Vector3 n = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
+                sums[a] += n;
+                sums[b] += n;
+                sums[c] += n;
+            }
+            normals = sums.Select(n => n.normalized).ToArray();
+        }
+
+        internal Mesh Copy()
+        {
+            return new Mesh
+            {
+                name = name,
+                vertices = (Vector3[])vertices.Clone(),
+                triangles = (int[])triangles.Clone(),
+                colors32 = (Color32[])colors32.Clone(),
+                uv = (Vector2[])uv.Clone(),
+                uv2 = (Vector2[])uv2.Clone(),
+                normals = (Vector3[])normals.Clone(),
+                tangents = (Vector4[])tangents.Clone(),
+            };
+        }
     }
 }

@@ -71,6 +71,11 @@ namespace UnityEngine
         public static void UnloadUnusedAssets()
         {
         }
+
+        /// <summary>Placeholders hold nothing to unload.</summary>
+        public static void UnloadAsset(Object assetToUnload)
+        {
+        }
     }
 
     /// <summary>Art and data assets: blank placeholders unless a file stands for them.</summary>

@@ -88,9 +88,15 @@ namespace UnityEngine
             get { return Matrix4x4.TRS(position, rotation, lossyScale); }
         }
 
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get { return Matrix4x4.InverseTRS(position, rotation, lossyScale); }
+        }
+
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 right

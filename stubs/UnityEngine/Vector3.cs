@@ -84,6 +84,16 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
+        public static float SqrMagnitude(Vector3 vector)
+        {
+            return vector.sqrMagnitude;
+        }
+
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+        {
+            return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
+        }
+
         public static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);

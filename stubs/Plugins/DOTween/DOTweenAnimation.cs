@@ -1,5 +1,5 @@
 // Plug-in stand-in for DOTween Pro's DOTweenAnimation, the tween set up on a component in the editor: no tween is
-// set up here, so playing and pausing it changes nothing.
+// set up here, so playing, restarting and pausing it change nothing.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -11,6 +11,14 @@ namespace DG.Tweening
         }
 
         public void DOPause()
+        {
+        }
+
+        public void DORestart()
+        {
+        }
+
+        public void DORestart(bool fromHere)
         {
         }
     }

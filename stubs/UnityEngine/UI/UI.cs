@@ -1,5 +1,6 @@
 // Engine stand-in: the uGUI components keep what the code sets and reads; nothing is drawn.
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
 {
@@ -18,6 +19,12 @@ namespace UnityEngine.UI
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
+        }
+
+        /// <summary>Nothing is drawn, so no graphic has a drawing depth.</summary>
+        public int depth
+        {
+            get { return -1; }
         }
     }
 
@@ -118,13 +125,75 @@ namespace UnityEngine.UI
         {
         }
     }
+
+    public class InputField : Selectable
+    {
+        [SerializeField]
+        private string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+
+    /// <summary>Nothing is drawn, so no graphic is ever under the pointer.</summary>
+    public class GraphicRaycaster : MonoBehaviour
+    {
+        public void Raycast(PointerEventData eventData, System.Collections.Generic.List<RaycastResult> resultAppendList)
+        {
+        }
+    }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public class PointerEventData : BaseEventData
     {
         public Vector2 position;
+        public Vector2 pressPosition;
+        public Vector2 delta;
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+    }
+
+    /// <summary>The enabled event system is the current one; no pointer is ever over an object.</summary>
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+
+        private void OnEnable()
+        {
+            current = this;
+        }
+
+        private void OnDisable()
+        {
+            if (current == this)
+            {
+                current = null;
+            }
+        }
+
+        public bool IsPointerOverGameObject()
+        {
+            return false;
+        }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
     }
 
     public interface IBeginDragHandler
@@ -135,5 +204,15 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler
     {
         void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
     }
 }

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+// Billing stand-in data: one bundle of the channel's charge list, by tag, with the items it delivers.
+public class ChargeItem
+{
+    public string tag;
+    public float price;
+    public List<ChargeItemContent> content = new List<ChargeItemContent>();
+}
