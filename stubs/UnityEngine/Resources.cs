@@ -45,7 +45,7 @@ namespace UnityEngine
                 return ViewLoader.Load(file + ".prefab.json");
             }
             Type artType = type == typeof(Object) ? typeof(Texture2D) : type;
-            if (typeof(Asset).IsAssignableFrom(artType) && !artType.IsAbstract)
+            if (typeof(Asset).IsAssignableFrom(artType) && !artType.IsAbstract && artType != typeof(TextAsset))
             {
                 Object placeholder = (Object)Activator.CreateInstance(artType, true);
                 placeholder.name = Path.GetFileName(path);
