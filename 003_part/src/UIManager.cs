@@ -62,6 +62,7 @@ public class UIManager : MonoBehaviour
         {
             MovePanel(name, z);
             panel.SetActive(true);
+            Debug.Log("UIManager: show panel " + name);
         }
         return panel;
     }

@@ -1,5 +1,6 @@
 global using CharacterControl = Roadster.CharacterControl;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Roadster
 {
@@ -8,7 +9,7 @@ namespace Roadster
     /// model and the per-run data, reads the player's input and turns it into swipes for the
     /// current state. PlayerControl is the player's; other runners use it as it is.
     /// </summary>
-    public class CharacterControl : MonoBehaviour
+    public class CharacterControl : MonoBehaviour, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [HideInInspector]
         public Transform trans;
@@ -58,7 +59,7 @@ namespace Roadster
         public bool isRowing;
         public bool isBalanceShift;
         /// <summary>
-        /// Swipes steer the runner only when set; otherwise a touch shoots at the touched point.
+        /// Set where the touches only steer; otherwise a touch also shoots at the touched point.
         /// </summary>
         [HideInInspector]
         public bool isDirKey;
@@ -75,6 +76,7 @@ namespace Roadster
         public float minSwipeDistance = 50f;
 
         private Swipe m_swipe;
+        private bool m_isSwipeOver;
         private float m_stopSpeed;
         private bool m_isStopped;
 
@@ -153,36 +155,61 @@ namespace Roadster
 
         #region input
         /// <summary>
-        /// A touch shoots at the touched point unless swipes steer this level; a press that moves far
-        /// enough is a swipe. While the tutorial waits for a gesture only that gesture gets through,
-        /// and it gives the runner back the speed it had.
+        /// A touch shoots at the touched point unless the touches only steer this level.
+        /// </summary>
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            if (!isDirKey && IsPlayer() && BulletManager.instance != null)
+            {
+                BulletManager.instance.EnemySelected(eventData.position);
+            }
+        }
+
+        /// <summary>
+        /// A drag is gathered as a swipe: where it starts, and where and when it has got to.
+        /// </summary>
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            m_swipe = new Swipe();
+            m_swipe.start = eventData.position;
+            m_swipe.startTime = Time.time;
+            m_isSwipeOver = false;
+            OnDrag(eventData);
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (m_swipe != null)
+            {
+                m_swipe.end = eventData.position;
+                m_swipe.endTime = Time.time;
+            }
+        }
+
+        public void OnEndDrag(PointerEventData eventData)
+        {
+            OnDrag(eventData);
+            m_isSwipeOver = true;
+        }
+
+        /// <summary>
+        /// A drag that has moved far enough is a swipe, taken once; one that ends short of it is
+        /// dropped. While the tutorial waits for a gesture only that gesture gets through, and it
+        /// gives the runner back the speed it had.
         /// </summary>
         public virtual void HandleControls()
         {
-            if (Input.GetMouseButtonDown(0))
-            {
-                m_swipe = new Swipe();
-                m_swipe.start = Input.mousePosition;
-                m_swipe.startTime = Time.time;
-                if (!isDirKey && IsPlayer() && BulletManager.instance != null)
-                {
-                    BulletManager.instance.EnemySelected(Input.mousePosition);
-                }
-            }
             if (m_swipe == null)
             {
                 return;
             }
-            m_swipe.end = Input.mousePosition;
-            m_swipe.endTime = Time.time;
-
             SwipeDir dir = GetSwipeDir(m_swipe);
             if (dir != SwipeDir.None)
             {
                 m_swipe = null;
                 OnSwipe(dir);
             }
-            else if (!Input.GetMouseButton(0))
+            else if (m_isSwipeOver)
             {
                 m_swipe = null;
             }
@@ -225,13 +252,8 @@ namespace Roadster
             return delta.y > 0 ? SwipeDir.Up : SwipeDir.Down;
         }
 
-        /// <summary>
-        /// A swipe steers where swipes steer the level, or where it is the gesture the tutorial
-        /// waits for.
-        /// </summary>
         private void OnSwipe(SwipeDir dir)
         {
-            bool steer = isDirKey;
             if (tutorialManager != null && tutorialManager.isTutorial && tutorialManager.isEnableInput)
             {
                 tutorialManager.inputGesture = ToGesture(dir);
@@ -241,9 +263,8 @@ namespace Roadster
                 }
                 tutorialManager.isEnableInput = false;
                 currentSpeed = tutorialManager.playerSpeed;
-                steer = true;
             }
-            if (steer && characterState != null)
+            if (characterState != null)
             {
                 characterState.HandleSwipe(dir);
             }

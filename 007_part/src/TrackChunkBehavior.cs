@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One built road chunk: Init cuts the chunk's interpolated waypoints into track points and builds
 /// the road surface along them, with the chunk's material, onto the model object, on the Ground
-/// layer.
+/// layer, where runners stand on it.
 /// </summary>
 public class TrackChunkBehavior : MonoBehaviour
 {
@@ -46,6 +46,12 @@ public class TrackChunkBehavior : MonoBehaviour
         {
             model.AddComponent<MeshRenderer>();
         }
+        MeshCollider meshCollider = model.GetComponent<MeshCollider>();
+        if (meshCollider == null)
+        {
+            meshCollider = model.AddComponent<MeshCollider>();
+        }
+        meshCollider.sharedMesh = mesh;
         int layer = LayerMask.NameToLayer("Ground");
         if (layer >= 0)
         {

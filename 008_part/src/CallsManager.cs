@@ -12,6 +12,14 @@ public class CallsManager
 	private Dictionary<int, CallsItem> m_dicCallsItems = new Dictionary<int, CallsItem>();
 	private Dictionary<int, RedPaperItem> m_dicRedPaperItems = new Dictionary<int, RedPaperItem>();
 	private Dictionary<int, RedPaperDistance> m_dicRedPaperDistance = new Dictionary<int, RedPaperDistance>();
+	private CallsManager()
+	{
+		foreach (RedPaperItem item in ReflectionUtils.ReadXmlTest_SerializeData<RedPaperItem>("data/" + c_redPaper_attrs_name))
+		{
+			m_dicRedPaperItems.Add(item.ID, item);
+		}
+	}
+
 	public static CallsManager instance
 	{
 		get

@@ -15,6 +15,11 @@ public class Item
     /// The pay config id that buys this item.
     /// </summary>
     public int price;
+    /// <summary>
+    /// What a new player holds of it, and at which level.
+    /// </summary>
+    public int startCount;
+    public int startLevel;
 
     private int m_count;
     private int m_level;

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The inventory. Item names, tags and sprites come from the table "ItemCfg"; counts and levels
-/// are saved per item id, and every change is announced with ItemCountChangeEvent or
-/// ItemUpgradeEvent.
+/// are saved per item id (a new player starts with the table's startCount and startLevel), and
+/// every change is announced with ItemCountChangeEvent or ItemUpgradeEvent.
 /// </summary>
 public class ItemManager
 {
@@ -181,8 +181,8 @@ public class ItemManager
         item.tag = item.tag ?? "";
         item.spriteName = item.spriteName ?? "";
         item.description = item.description ?? "";
-        item.Count = PlayerUtils.GetInt(KEY_COUNT + item.itemId, 0);
-        item.Level = PlayerUtils.GetInt(KEY_LEVEL + item.itemId, 0);
+        item.Count = PlayerUtils.GetInt(KEY_COUNT + item.itemId, item.startCount);
+        item.Level = PlayerUtils.GetInt(KEY_LEVEL + item.itemId, item.startLevel);
         m_items[item.itemId] = item;
     }
 

@@ -194,8 +194,7 @@ public class LevelManager
     public void LoadLevel(int levelID)
     {
 
-        // Accepts only 1 to LevelCount-1; with ids 1..N the last level N is rejected.
-        if (levelID <= 0 || levelID >= LevelCount) return;
+        if (levelID <= 0 || levelID > LevelCount) return;
   
 		m_currentLevelID = levelID;
 		GameDataManager.setVal(G_DataType.CURRENT_SELECTED_LEVEL_ID, m_currentLevelID);

@@ -40,6 +40,9 @@ public class LoadingGameUI : MonoBehaviour
         VIPManagerY.instance.Init();
         LevelManager.instance.Init();
         ImageShareManager.instance.Init();
+        EquipmentManage.instance.setCurEquipmentItemID(EquipmentManage.instance.getCurEquipmentItemID());
+        BackpackManager.instance.setCurBackpackItemID(BackpackManager.instance.getCurBackpackItemID());
+        ModelLevelManager.instance.Initialize();
     }
     void Start()
     {

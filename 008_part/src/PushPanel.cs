@@ -568,7 +568,6 @@ public class PushPanel : MonoBehaviour
         if (m_item.tag == "gun")
         {
             UIManager.instance.showAlertTip(m_stringGunEquipSucess);
-            Refresh();
             if (GunManager.SideWeaponID < 1100)
             {
                 GunManager.instance.SetSideWeaponItemID(m_item.itemId);
@@ -577,12 +576,13 @@ public class PushPanel : MonoBehaviour
             {
                 ZPStudio.Logger.Error("主武器丢失");
             }
+            Refresh();
         }
         else if (m_item.tag == "pet")
         {
             UIManager.instance.showAlertTip(m_stringPetEquipSucess);
-            Refresh();
             PetManagerY.instance.SetEquippedPet(m_item.itemId);
+            Refresh();
         }
     }
 

@@ -19,6 +19,18 @@ public class SpeakSystem
 
     private Dictionary<int, SpeakModelLevel> m_dicSpeakModel = new Dictionary<int, SpeakModelLevel>();
 
+    private SpeakSystem()
+    {
+        foreach (SpeakItem item in ReflectionUtils.ReadXmlTest_SerializeData<SpeakItem>("data/" + c_speak_attrs_name))
+        {
+            m_dicSpeakItems.Add(item.ID, item);
+        }
+        foreach (SpeakModelLevel model in ReflectionUtils.ReadXmlTest_SerializeData<SpeakModelLevel>("data/" + c_speak_model_level_name))
+        {
+            m_dicSpeakModel.Add(model.ID, model);
+        }
+    }
+
     public static SpeakSystem instance
     {
         get
@@ -31,8 +43,7 @@ public class SpeakSystem
     }
 
     /// <summary>
-    /// The indexer throws KeyNotFoundException for an unknown ID; neither dictionary is filled
-    /// here.
+    /// The indexer throws KeyNotFoundException for an unknown ID.
     /// </summary>
     public SpeakModelLevel getSpeakModelLevel(int id)
     {

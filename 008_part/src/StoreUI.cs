@@ -82,6 +82,7 @@ public class StoreUI : MonoBehaviour
 	private void Refresh()
 	{
         RefreshStoreItem();
+        RefreshGiftPanel();
 		RefreshPennyGiftButton();
 	}
 

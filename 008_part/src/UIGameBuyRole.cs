@@ -20,6 +20,7 @@ public class UIGameBuyRole : MonoBehaviour
     public static void Show(int id, int type = 0)
     {
         GameHelper.ShowPanelExpand(UIManager.instance, c_name, 0);
+        s_instance.initLabel();
     }
 
     void initLabel()

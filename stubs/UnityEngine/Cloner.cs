@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static GameObject Clone(GameObject source)
+        internal static GameObject Clone(GameObject source, Transform parent = null, bool worldPositionStays = false)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, null, map);
@@ -23,6 +23,10 @@ namespace UnityEngine
                 {
                     CopyFields(c, (Component)pair.Value, map);
                 }
+            }
+            if (parent != null)
+            {
+                copy.transform.SetParent(parent, worldPositionStays);
             }
             Engine.Awaken(copy);
             return copy;

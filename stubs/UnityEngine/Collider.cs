@@ -1,5 +1,9 @@
 // Engine stand-in: colliders and bodies keep what the code sets; no physics is simulated, so nothing touches
-// them. A CharacterController moves by what it is told, stopped by nothing and never grounded.
+// them. A CharacterController moves by what it is told; only the ground under it stops it (it rests on the top
+// surface of the solid colliders below its foot, and climbs no higher than stepOffset), and it tells the trigger
+// colliders it moves into with OnTriggerEnter, as a moving controller does in Unity.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Collider : Component
@@ -85,15 +89,144 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        public Vector3 center;
+        public float radius = 0.5f;
+        public float height = 2f;
+        public float stepOffset = 0.3f;
+        public float skinWidth = 0.08f;
+
+        private bool m_isGrounded;
+        private readonly List<Collider> m_triggers = new List<Collider>();
+
         public bool isGrounded
         {
-            get { return false; }
+            get { return m_isGrounded; }
         }
 
+        /// <summary>The box around the capsule.</summary>
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, new Vector3(radius * 2f, height, radius * 2f)); }
+        }
+
+        /// <summary>
+        /// Moves by motion; a foot that would end below the top of the ground under it, or within skinWidth above
+        /// it, ends on it and is grounded. Ground higher than stepOffset above the foot is not climbed onto.
+        /// </summary>
         public CollisionFlags Move(Vector3 motion)
         {
-            transform.position += motion;
-            return CollisionFlags.None;
+            float foot = center.y - height * 0.5f;
+            Vector3 from = transform.position;
+            Vector3 to = from + motion;
+            float top;
+            m_isGrounded = GroundTop(to, Mathf.Max(from.y, to.y) + foot + stepOffset, out top) && to.y + foot <= top + skinWidth;
+            if (m_isGrounded && to.y + foot < top)
+            {
+                to.y = top - foot;
+            }
+            transform.position = to;
+            EnterTriggers();
+            return m_isGrounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+
+        private bool IsOwn(Collider c)
+        {
+            return c == this || c.transform.IsChildOf(transform);
+        }
+
+        /// <summary>The highest top of a solid collider under the point that is not above limit.</summary>
+        private bool GroundTop(Vector3 point, float limit, out float top)
+        {
+            bool found = false;
+            top = float.MinValue;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || c.isTrigger || IsOwn(c))
+                {
+                    continue;
+                }
+                Bounds b = c.bounds;
+                if (point.x < b.min.x || point.x > b.max.x || point.z < b.min.z || point.z > b.max.z)
+                {
+                    continue;
+                }
+                MeshCollider mesh = c as MeshCollider;
+                if (mesh != null && mesh.sharedMesh != null)
+                {
+                    MeshTops(mesh, point, limit, ref top, ref found);
+                }
+                else if (b.max.y <= limit && b.max.y > top)
+                {
+                    top = b.max.y;
+                    found = true;
+                }
+            }
+            return found;
+        }
+
+        /// <summary>Where the vertical line through the point crosses the mesh's triangles.</summary>
+        private static void MeshTops(MeshCollider mesh, Vector3 point, float limit, ref float top, ref bool found)
+        {
+            Vector3[] v = mesh.sharedMesh.vertices;
+            int[] t = mesh.sharedMesh.triangles;
+            Vector3[] w = new Vector3[v.Length];
+            for (int i = 0; i < v.Length; i++)
+            {
+                w[i] = mesh.transform.TransformPoint(v[i]);
+            }
+            for (int i = 0; i + 2 < t.Length; i += 3)
+            {
+                Vector3 a = w[t[i]];
+                Vector3 b = w[t[i + 1]];
+                Vector3 c = w[t[i + 2]];
+                float d = (b.z - c.z) * (a.x - c.x) + (c.x - b.x) * (a.z - c.z);
+                if (Mathf.Abs(d) < 1e-6f)
+                {
+                    continue;
+                }
+                float la = ((b.z - c.z) * (point.x - c.x) + (c.x - b.x) * (point.z - c.z)) / d;
+                float lb = ((c.z - a.z) * (point.x - c.x) + (a.x - c.x) * (point.z - c.z)) / d;
+                float lc = 1f - la - lb;
+                if (la < -1e-4f || lb < -1e-4f || lc < -1e-4f)
+                {
+                    continue;
+                }
+                float y = la * a.y + lb * b.y + lc * c.y;
+                if (y <= limit && y > top)
+                {
+                    top = y;
+                    found = true;
+                }
+            }
+        }
+
+        /// <summary>Each trigger the controller now overlaps and did not before gets OnTriggerEnter, and so does the controller.</summary>
+        private void EnterTriggers()
+        {
+            Bounds own = bounds;
+            List<Collider> inside = new List<Collider>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || !c.isTrigger || IsOwn(c))
+                {
+                    continue;
+                }
+                Bounds b = c.bounds;
+                if (b.max.x >= own.min.x && b.min.x <= own.max.x && b.max.y >= own.min.y && b.min.y <= own.max.y && b.max.z >= own.min.z && b.min.z <= own.max.z)
+                {
+                    inside.Add(c);
+                }
+            }
+            foreach (Collider c in inside)
+            {
+                if (!m_triggers.Contains(c))
+                {
+                    c.gameObject.SendMessage("OnTriggerEnter", this, SendMessageOptions.DontRequireReceiver);
+                    gameObject.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+                }
+            }
+            m_triggers.Clear();
+            m_triggers.AddRange(inside);
         }
     }
 

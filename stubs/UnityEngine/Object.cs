@@ -109,15 +109,18 @@ namespace UnityEngine
             return Instantiate(original, parent, false);
         }
 
+        /// <summary>The copy is made under parent before it wakes, so under an inactive parent it does not wake yet.</summary>
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            T copy = Instantiate(original);
-            Transform t = copy as Transform ?? (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-            if (t != null)
+            if (original is GameObject go)
             {
-                t.SetParent(parent, worldPositionStays);
+                return (T)(Object)Cloner.Clone(go, parent, worldPositionStays);
             }
-            return copy;
+            if (original is Component c)
+            {
+                return (T)(Object)Cloner.Clone(c.gameObject, parent, worldPositionStays).GetComponent(c.GetType());
+            }
+            return original;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object

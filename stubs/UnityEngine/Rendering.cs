@@ -14,12 +14,14 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Keeps its parameters and the state last played; the state's time does not run.</summary>
+    /// <summary>
+    /// Keeps its parameters. Its controller is a blank placeholder that holds no states, so, as in Unity, a
+    /// state asked for is not found and the animator stays in no state.
+    /// </summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<int, int> m_integers = new Dictionary<int, int>();
         private readonly HashSet<int> m_triggers = new HashSet<int>();
-        private int m_stateHash;
 
         public RuntimeAnimatorController runtimeAnimatorController;
 
@@ -58,18 +60,13 @@ namespace UnityEngine
             Play(StringToHash(stateName));
         }
 
-        /// <summary>A hash of 0 replays the current state.</summary>
         public void Play(int stateNameHash)
         {
-            if (stateNameHash != 0)
-            {
-                m_stateHash = stateNameHash;
-            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_stateHash);
+            return new AnimatorStateInfo(0);
         }
     }
 

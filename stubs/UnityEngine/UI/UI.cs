@@ -215,4 +215,9 @@ namespace UnityEngine.EventSystems
     {
         void OnPointerUp(PointerEventData eventData);
     }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
 }

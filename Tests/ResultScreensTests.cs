@@ -1,0 +1,461 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ResultScreensTests : GameTest
+{
+    private readonly UIManager m_ui;
+
+    /// <summary>
+    /// The menu as the program has it when a level is picked: the UI root and the level mode's
+    /// manager kept across scenes, the role models, the start-up tables read, the bridge to the run
+    /// handed in; the run scene as the program registers it, the menu scene a stand-in that makes
+    /// nothing. The player plays the first role at its first level, with no coins, diamonds,
+    /// skills, pets, VIP or rank.
+    /// </summary>
+    public ResultScreensTests()
+    {
+        m_ui = Program.BuildUIRoot();
+        UnityEngine.Object.DontDestroyOnLoad(m_ui.gameObject);
+        ModelLevelManager levels = new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
+        UnityEngine.Object.DontDestroyOnLoad(levels.gameObject);
+        levels.Initialize();
+        GameObject roles = new GameObject("RoleModels");
+        roles.SetActive(false);
+        GameModelHelper helper = roles.AddComponent<GameModelHelper>();
+        helper.m_itemIDStart = ItemIDCustom.Role1;
+        helper.prefabPathName = "Players/Prefab/PlayerPrefab";
+        helper.modelPath = "Players/Model/{0}";
+        helper.assetBundleFileName = "http://cdn.example/role{0}.unity3d";
+        GameModelHelper.getDictionary().Clear();
+        roles.SetActive(true);
+        GameDataManager.Initialize();
+        ModelLevelUIController.ModelLevelImpl = new RowingModelLevelInterface();
+        if (PlayerManager.instance.UpgradeExp == null)
+        {
+            PlayerManager.instance.Init();
+            VIPManagerY.instance.Init();
+        }
+        ImageShareManager.instance.Init();
+        if (LevelManager.instance.LevelCount == 0)
+        {
+            LevelManager.instance.Init();
+        }
+        EquipmentManage.instance.setCurEquipmentItemID(EquipmentManage.instance.getCurEquipmentItemID());
+        BackpackManager.instance.setCurBackpackItemID(BackpackManager.instance.getCurBackpackItemID());
+        LevelManager.instance.SetLevelMode(GameModel.NORMAL);
+        foreach (int id in new[] { 1, 2, 3, 31, 803, 1000, 1101, 1150 })
+        {
+            Items.AddItemTo(id, 0);
+        }
+        Items.UpgradeItemTo(1101, 1);
+        Items.UpgradeItemTo(3100, 0);
+        Items.AddItemTo(100, 1);
+        Items.UpgradeItemTo(100, 1);
+        RoleManager.instance.SetRoleIndex(1);
+        GunManager.instance.SetTrialGunItemID(-1);
+        typeof(VIPManagerY).GetField("m_callBack", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(VIPManagerY.instance, null);
+        new GameObject("ProjectControl").AddComponent<ProjectControl>();
+        Engine.RegisterScene(1, "Game", () => { });
+        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, Program.BuildRunScene);
+        Engine.Frame();
+    }
+
+    private static ItemManager Items
+    {
+        get { return ItemManager.instance; }
+    }
+
+    /// <summary>
+    /// The level's start, as LevelInfoPage has it, then frames until the run goes.
+    /// </summary>
+    private void StartLevel(int level)
+    {
+        PlayerPrefs.SetInt("IsTutorial" + level, 0);
+        LevelManager.instance.SetCurrentLevelID(level);
+        GameDataManager.setVal(G_DataType.CURRENT_SELECTED_LEVEL_ID, level);
+        ModelLevelManager.instance.CurLevelID = level;
+        GameDataManager.setVal(G_DataType.GAME_MODE_TYPE, 0);
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running && Panel(RowingModelLevelInterface.LoadGameScenePanelName) == null, 100));
+    }
+
+    /// <summary>
+    /// What the run has counted so far: the enemies shot down and the coins picked up.
+    /// </summary>
+    private static void Played(int kills, int coins)
+    {
+        typeof(LevelModelManager).GetProperty("TotalEnemy").SetValue(LevelModelManager.Instance, kills);
+        LTUIInterface.instance.AddPlayerSingleRoundCurrency(ItemIDCustom.COIN, coins);
+    }
+
+    private static bool RunUntil(Func<bool> condition, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !condition(); i++)
+        {
+            Engine.Frame();
+        }
+        return condition();
+    }
+
+    private Transform Panel(string name)
+    {
+        GameObject panel = m_ui.GetPanel(name);
+        return panel != null && panel.activeSelf ? panel.transform : null;
+    }
+
+    private static string TextOf(Transform root, string path)
+    {
+        return root.Find(path).GetComponent<Text>().text;
+    }
+
+    private static void Click(Transform root, string path)
+    {
+        root.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    [Fact]
+    public void TheFailScreenGrantsExperienceAndCoinsAndReplaysTheLevel()
+    {
+        StartLevel(3);
+        Played(10, 40);
+
+        LevelModelManager.Instance.OnLevelFail();
+        Transform fail = Panel("YFailPanel");
+        int exp = PlayerManager.instance.CurrentAllExp;
+        int coins = Items.GetItem(2).Count;
+        Click(fail, "Replay");
+
+        Assert.Equal(20, exp);
+        Assert.Equal(40, coins);
+        Assert.Null(Panel("YFailPanel"));
+        Assert.NotNull(Panel(RowingModelLevelInterface.LoadGameScenePanelName));
+        Assert.Equal(0, LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN));
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running, 100));
+        Assert.Equal(2, Engine.LoadedSceneIndex);
+        Assert.Equal(3, ModelLevelManager.instance.CurLevelID);
+    }
+
+    [Fact]
+    public void TheWinScreenGrantsCoinsRewardsAndExperienceAndLeadsToTheMap()
+    {
+        StartLevel(3);
+        Played(10, 40);
+        Items.AddItemTo(1150, 2);
+
+        GameWinPanel.Show();
+        Engine.Run(30);
+        Transform win = Panel("YWinPanel");
+
+        Assert.Equal(340, Items.GetItem(2).Count);
+        Assert.Equal(15, Items.GetItem(1).Count);
+        Assert.Equal(3, Items.GetItem(1150).Count);
+        Assert.Equal(20, PlayerManager.instance.CurrentAllExp);
+        Assert.Equal(new[] { "40", "10", "X300", "X15" }, new[] { TextOf(win, "Normal/Coin"), TextOf(win, "Normal/EnemyDown"), TextOf(win, "Normal/Reward0/Number"), TextOf(win, "Normal/Reward1/Number") });
+        Assert.False(win.Find("Normal/Reward2").gameObject.activeSelf);
+        Assert.False(win.Find("Endless").gameObject.activeSelf);
+        Assert.Equal(new[] { "少尉", "20/100" }, new[] { TextOf(win, "Rank/Name"), TextOf(win, "Rank/Exp") });
+        Assert.Equal(0.2f, win.Find("Rank/Bar").GetComponent<Slider>().value, 3);
+        Assert.Equal(new[] { "X300", "X26" }, new[] { TextOf(win, "VIP/Coin"), TextOf(win, "VIP/Exp") });
+        Assert.True(win.Find("VIP/Unlock").gameObject.activeSelf);
+
+        Click(win, "NextLevel");
+
+        Assert.Null(Panel("YWinPanel"));
+        Assert.Equal(1, Engine.LoadedSceneIndex);
+        Assert.NotNull(Panel(LevelMapUI.PanelName));
+    }
+
+    [Fact]
+    public void ExperiencePastARankRaisesTheRankTheWinScreenShows()
+    {
+        StartLevel(3);
+        PlayerManager.instance.SetAllExp(90);
+        Played(10, 0);
+
+        GameWinPanel.Show();
+        Engine.Run(30);
+        Transform win = Panel("YWinPanel");
+
+        Assert.Equal(110, PlayerManager.instance.CurrentAllExp);
+        Assert.Equal(1, PlayerManager.instance.CurrentRank);
+        Assert.Equal(new[] { "中尉", "10/100" }, new[] { TextOf(win, "Rank/Name"), TextOf(win, "Rank/Exp") });
+    }
+
+    [Fact]
+    public void AnEndlessRunEarnsExperienceByStageAndNoLevelRewards()
+    {
+        StartLevel(3);
+        LevelManager.instance.SetLevelMode(GameModel.ENDLESS);
+        Played(35, 40);
+        Items.AddItemTo(1150, 2);
+
+        GameWinPanel.Show();
+        Transform win = Panel("YWinPanel");
+
+        Assert.Equal(60, PlayerManager.instance.CurrentAllExp);
+        Assert.Equal(40, Items.GetItem(2).Count);
+        Assert.Equal(0, Items.GetItem(1).Count);
+        Assert.Equal(2, Items.GetItem(1150).Count);
+        Assert.True(win.Find("Endless").gameObject.activeSelf);
+        Assert.False(win.Find("Normal").gameObject.activeSelf);
+        Assert.Equal(new[] { "40", "35" }, new[] { TextOf(win, "Endless/Coin"), TextOf(win, "Endless/EnemyDown") });
+    }
+
+    [Fact]
+    public void VipBoughtFromTheWinScreenPaysTheVipShareOnceAndOnlyWhenPaid()
+    {
+        StartLevel(3);
+        Played(10, 40);
+
+        GameWinPanel.Show();
+        Transform win = Panel("YWinPanel");
+        Click(win, "VIP/Unlock");
+        Click(Panel("YVIPPanel"), "Buy");
+        int unpaid = Items.GetItem(2).Count;
+        PaymentManager.instance.AnswerPaidForTest(true);
+        Click(Panel("YVIPPanel"), "Buy");
+
+        Assert.Equal(340, unpaid);
+        Assert.Equal(340 + 102 + 90, Items.GetItem(2).Count);
+        Assert.Equal(26, PlayerManager.instance.CurrentAllExp);
+        Assert.True(win.Find("VIP/Mark").gameObject.activeSelf);
+        Assert.False(win.Find("VIP/Unlock").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ALockedTrialGunIsOfferedAfterTheWinAndBillingRefusesTheDiamondsShort()
+    {
+        StartLevel(3);
+        GunManager.instance.SetTrialGunItemID(1101);
+
+        GameWinPanel.Show();
+        Items.AddItemTo(1, 4);
+        Transform offer = Panel("YGameGunBuy");
+        Click(offer, "Buy");
+
+        Assert.NotNull(Panel("YWinPanel"));
+        Assert.Equal("X10", TextOf(offer, "Buy/Price"));
+        Assert.False(offer.Find("Equip").gameObject.activeSelf);
+        Assert.Equal(0, Items.GetItem(1101).Count);
+        Assert.Equal(4, Items.GetItem(1).Count);
+        Assert.NotNull(Panel("YGameGunBuy"));
+
+        Click(offer, "Close");
+
+        Assert.Null(Panel("YGameGunBuy"));
+        Assert.True(GunManager.instance.GetTrialGunItemID() < 1100);
+    }
+
+    [Fact]
+    public void TheFailScreenLeadsBackToTheMap()
+    {
+        StartLevel(3);
+        LevelModelManager.Instance.OnLevelFail();
+
+        Click(Panel("YFailPanel"), "BackToMap");
+
+        Assert.Null(Panel("YFailPanel"));
+        Assert.Null(Panel(GameRunUI.c_name));
+        Assert.Equal(1, Engine.LoadedSceneIndex);
+        Assert.NotNull(Panel(LevelMapUI.PanelName));
+    }
+
+    [Fact]
+    public void ThePauseMenuShowsTheRunSoFarAndResumesIt()
+    {
+        StartLevel(3);
+        Engine.Run(45);
+        Played(4, 25);
+
+        LTUIInterface.instance.PauseGame();
+        PauseUI.Show();
+        Transform pause = Panel("GamePausePanel");
+
+        Assert.Equal("击败10个敌人", TextOf(pause, "Target"));
+        Assert.Equal(new[] { "X25", "8", LTUIInterface.instance.GetPlayerRunScore().ToString(), "00:01" },
+            new[] { TextOf(pause, "Info/Coin"), TextOf(pause, "Info/Exp"), TextOf(pause, "Info/Score"), TextOf(pause, "Info/Time") });
+        Assert.True(pause.Find("Push/VIP").gameObject.activeSelf);
+        Assert.Equal(120f, pause.Find("Info").localPosition.y);
+
+        Click(pause, "Push/Buy");
+
+        Assert.Equal(0, Items.GetItem(803).Count);
+        Assert.True(pause.Find("Push").gameObject.activeSelf);
+
+        Click(pause, "Close");
+
+        Assert.Null(Panel("GamePausePanel"));
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.True(GameRunUI.instance.m_objectControls.activeSelf);
+    }
+
+    [Fact]
+    public void LeavingFromThePauseMenuKeepsTheCoinsAndExperienceAndGoesToTheMenu()
+    {
+        StartLevel(3);
+        Played(4, 25);
+        LTUIInterface.instance.PauseGame();
+        PauseUI.Show();
+
+        Click(Panel("GamePausePanel"), "Menu");
+        Click(Panel("UIUniversalView"), "Cancel");
+        bool stayed = Panel("GamePausePanel") != null && Items.GetItem(2).Count == 0;
+        Click(Panel("GamePausePanel"), "Menu");
+        Click(Panel("UIUniversalView"), "OK");
+
+        Assert.True(stayed);
+        Assert.Equal(25, Items.GetItem(2).Count);
+        Assert.Equal(8, PlayerManager.instance.CurrentAllExp);
+        Assert.Null(Panel("GamePausePanel"));
+        Assert.Null(Panel(GameRunUI.c_name));
+        Assert.Equal(1, Engine.LoadedSceneIndex);
+        Assert.NotNull(Panel(UIMain.PanelName));
+    }
+
+    [Fact]
+    public void WithNoShieldLeftTheRunHoldsAndOffersShieldsWhichRaiseOneAtOnce()
+    {
+        StartLevel(3);
+        Items.AddItemTo(2, 70);
+
+        Click(Panel(GameRunUI.c_name), "Controls/Shield");
+        Transform offer = Panel("YGameSkillBuyPanel");
+
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.Equal(new[] { "X3", "X50" }, new[] { TextOf(offer, "Number"), TextOf(offer, "Buy/Price") });
+
+        Click(offer, "Buy");
+
+        Assert.Equal(20, Items.GetItem(2).Count);
+        Assert.Equal(2, Items.GetItem(3).Count);
+        Assert.True(PlayerControl.Instance.character.isShield);
+        Assert.Null(Panel("YGameSkillBuyPanel"));
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+
+    [Fact]
+    public void SkillsShortOfDiamondsAreOfferedForMoneyWhichBillingRefuses()
+    {
+        StartLevel(3);
+
+        Click(Panel(GameRunUI.c_name), "Controls/DoubleAttack");
+        Transform offer = Panel("YGameSkillBuyPanel");
+        Click(offer, "Buy");
+
+        Assert.Equal("X5", TextOf(offer, "Buy/Price"));
+        Assert.Equal(0, Items.GetItem(1000).Count);
+        Assert.NotNull(Panel("YGameSkillBuyPanel"));
+
+        Click(offer, "Close");
+
+        Assert.Null(Panel("YGameSkillBuyPanel"));
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+
+    [Fact]
+    public void ThePetOfferUnlocksEquipsAndCallsInThePetForCoins()
+    {
+        StartLevel(3);
+        LTUIInterface.instance.PauseGame();
+
+        GamePetBuy.Show();
+        Transform offer = Panel("YGamePetBuyPanel");
+        string price = TextOf(offer, "Buy/Price");
+        Click(offer, "Buy");
+        bool refused = Items.GetItem(31).Count == 0;
+        Items.AddItemTo(2, 400);
+        Click(offer, "Buy");
+
+        Assert.Equal("X400", price);
+        Assert.True(refused);
+        Assert.Equal(1, Items.GetItem(31).Count);
+        Assert.Equal(0, Items.GetItem(2).Count);
+        Assert.Equal(31, PetManagerY.EquippedPetItemID);
+        Assert.Null(Panel("YGamePetBuyPanel"));
+        Assert.Equal("小狗", TextOf(Panel("YPetSummonPanel"), "Name"));
+        Assert.Equal(GameState.Pause, Master.GameState);
+    }
+
+    [Fact]
+    public void TheLoadScreenFillsAsTheRunSceneLoadsAndClearsTheLevelsRetreats()
+    {
+        PlayerUtils.Save("game_layer_free_privilege_2", 1);
+        LevelManager.instance.SetCurrentLevelID(2);
+        GameDataManager.setVal(G_DataType.CURRENT_SELECTED_LEVEL_ID, 2);
+        ModelLevelManager.instance.CurLevelID = 2;
+
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        Transform load = Panel(RowingModelLevelInterface.LoadGameScenePanelName);
+
+        Assert.Equal(0, PlayerUtils.GetInt("game_layer_free_privilege_2", -1));
+        Assert.Contains(TextOf(load, "Tips"), new[] { "滑动屏幕切换跑道", "点击敌人进行射击" });
+        Assert.Equal(2, Engine.LoadedSceneIndex);
+        Engine.Run(3);
+        Assert.True(load.Find("Progress").GetComponent<Slider>().value > 0f);
+    }
+
+    [Fact]
+    public void TheRetreatCostsDiamondsAndPutsTheRunnerBackOnTheRoad()
+    {
+        StartLevel(3);
+        LTUIInterface.instance.PauseGame();
+        Items.AddItemTo(1, 20);
+
+        GameRetreatPanel.Show();
+        Transform retreat = Panel(GameRetreatPanel.Name);
+        string price = TextOf(retreat, "Retreat/Price");
+        Click(retreat, "Retreat");
+
+        Assert.Equal(" x15", price);
+        Assert.Equal(5, Items.GetItem(1).Count);
+        Assert.Null(Panel(GameRetreatPanel.Name));
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+
+    [Fact]
+    public void AVipTierWithAFreeRetreatRetreatsOnceALevelForFree()
+    {
+        StartLevel(3);
+        Items.AddItemTo(803, 3);
+
+        GameRetreatPanel.Show();
+        Transform retreat = Panel(GameRetreatPanel.Name);
+        string free = TextOf(retreat, "Retreat/Price");
+        bool currency = retreat.Find("Retreat/Currency").gameObject.activeSelf;
+        Click(retreat, "Retreat");
+        GameRetreatPanel.Show();
+
+        Assert.Equal("免费次数 x1", free);
+        Assert.False(currency);
+        Assert.Equal(0, Items.GetItem(1).Count);
+        Assert.Equal(1, PlayerUtils.GetInt("game_layer_free_privilege_3", 0));
+        Assert.Equal(" x15", TextOf(retreat, "Retreat/Price"));
+    }
+
+    [Fact]
+    public void TheRetreatShortOfDiamondsIsRefusedByBillingAndClosingShowsTheLostLevel()
+    {
+        StartLevel(3);
+        LTUIInterface.instance.PauseGame();
+        Items.AddItemTo(1, 10);
+
+        GameRetreatPanel.Show();
+        Transform retreat = Panel(GameRetreatPanel.Name);
+        Click(retreat, "Retreat");
+
+        Assert.Equal(10, Items.GetItem(1).Count);
+        Assert.NotNull(Panel(GameRetreatPanel.Name));
+        Assert.Equal(GameState.Pause, Master.GameState);
+
+        Click(retreat, "Close");
+        Transform result = Panel("UIGameResult");
+
+        Assert.Null(Panel(GameRetreatPanel.Name));
+        Assert.Null(Panel(GameRunUI.c_name));
+        Assert.True(result.Find("Lose").gameObject.activeSelf);
+        Assert.False(result.Find("Win").gameObject.activeSelf);
+    }
+}

@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class RunTests : GameTest
+{
+    /// <summary>
+    /// The program started as in a new process (the managers that start-up sets up made anew),
+    /// frames run until the menu scene is up.
+    /// </summary>
+    public RunTests()
+    {
+        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
+        {
+            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        GameModelHelper.getDictionary().Clear();
+        Program.RegisterScenes();
+        Engine.LoadScene(0);
+        RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
+        Engine.Frame();
+    }
+
+    private static PlayerControl Player
+    {
+        get { return PlayerControl.Instance; }
+    }
+
+    private static Vector3 Position
+    {
+        get { return PlayerControl.Instance.trans.position; }
+    }
+
+    private static bool IsShown(string panel)
+    {
+        GameObject go = UIManager.instance.GetPanel(panel);
+        return go != null && go.activeSelf;
+    }
+
+    /// <summary>
+    /// The level's page and its start button, then frames until the run goes; the load screen's
+    /// bar is read each frame it shows.
+    /// </summary>
+    private static List<float> StartLevel(int level, bool tutorialDone = true)
+    {
+        PlayerPrefs.SetInt("IsTutorial" + level, tutorialDone ? 0 : 1);
+        LevelInfoPage.Show(level);
+        UIManager.instance.GetPanel(LevelInfoPage.PanelName).transform.Find("Info/Start").GetComponent<Button>().onClick.Invoke();
+        List<float> bar = new List<float>();
+        RunUntil(() =>
+        {
+            if (IsShown("LoadGameScenePanel"))
+            {
+                bar.Add(UIManager.instance.GetPanel("LoadGameScenePanel").GetComponentInChildren<Slider>().value);
+            }
+            return Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel");
+        }, 100);
+        return bar;
+    }
+
+    /// <summary>Runs frames until the condition holds; false when it never did.</summary>
+    private static bool RunUntil(Func<bool> condition, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (condition())
+            {
+                return true;
+            }
+            Engine.Frame();
+        }
+        return condition();
+    }
+
+    /// <summary>A drag across the screen, as the event system hands it to the runner.</summary>
+    private static void Swipe(SwipeDir dir)
+    {
+        Vector2 from = new Vector2(640f, 360f);
+        Vector2 to = from + (dir == SwipeDir.Left ? Vector2.left : dir == SwipeDir.Right ? Vector2.right : dir == SwipeDir.Up ? Vector2.up : Vector2.down) * 200f;
+        Player.OnBeginDrag(new PointerEventData(null) { position = from });
+        Player.OnDrag(new PointerEventData(null) { position = Vector2.Lerp(from, to, 0.5f) });
+        Player.OnEndDrag(new PointerEventData(null) { position = to });
+    }
+
+    [Fact]
+    public void StartingALevelShowsTheLoadProgressLaysTheRoadAndSetsTheRunnerGoing()
+    {
+        List<float> bar = StartLevel(3);
+
+        Ground first = GroundManager.instance.curGround;
+        Assert.Contains(0.7f, bar);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.True(IsShown(GameRunUI.c_name));
+        Assert.Equal(new[] { "Road_1_1", "Road_1_1", "Road_1_2" }, new[] { first.name, first.nextGround.name, first.nextGround.nextGround.name });
+        Assert.True(first.nextGround.nextGround.isEndGround);
+        Assert.True(LTPoolManager.Instance.poolDict.ContainsKey("Build"));
+        Assert.Equal(first.trackNode[0].position, Position);
+        Assert.Equal("PlayerContainer", Player.characterModelCtrl.transform.parent.name);
+    }
+
+    [Fact]
+    public void TheRunnerRunsAlongTheGroundAndItsTimeDistanceAndScoreGrow()
+    {
+        StartLevel(3);
+        Vector3 start = Position;
+
+        Engine.Run(95);
+
+        Assert.True(Position.z > start.z + 20f);
+        Assert.Equal(0f, Position.y, 3);
+        Assert.Equal("00:03", LTUIInterface.instance.GetPlayerRunTime());
+        Assert.True(DynamicData.RunDistance > 20f);
+        Assert.True(LTUIInterface.instance.GetPlayerRunScore() > 20);
+    }
+
+    [Fact]
+    public void SwipesChangeLaneJumpAndRoll()
+    {
+        StartLevel(3);
+        Engine.Run(30);
+
+        Swipe(SwipeDir.Right);
+        Engine.Run(30);
+        float lane = Position.x;
+        Swipe(SwipeDir.Up);
+        Engine.Run(5);
+        float jump = Position.y;
+        bool jumping = Player.character.isJump;
+        Assert.True(RunUntil(() => !Player.character.isJump, 90));
+        float landed = Position.y;
+        Swipe(SwipeDir.Down);
+        Engine.Run(1);
+        bool rolling = Player.character.isRoll;
+        Engine.Run(30);
+
+        Assert.Equal(1, Player.character.trackId);
+        Assert.Equal(10f, lane, 2);
+        Assert.True(jumping);
+        Assert.True(jump > 2f);
+        Assert.Equal(0f, landed, 3);
+        Assert.True(rolling);
+        Assert.False(Player.character.isRoll);
+    }
+
+    [Fact]
+    public void TheRunPausesAndResumesThroughTheUIBridge()
+    {
+        StartLevel(3);
+        Engine.Run(30);
+
+        bool paused = LTUIInterface.instance.PauseGame();
+        Vector3 held = Position;
+        float time = DynamicData.RunTime;
+        Engine.Run(30);
+        Vector3 afterPause = Position;
+        float timeAfterPause = DynamicData.RunTime;
+        LTUIInterface.instance.ResumeGame();
+        Engine.Run(30);
+        float resumed = Position.z;
+        LTUIInterface.instance.SaveGameStateAndPause();
+        Engine.Run(30);
+        bool heldAgain = LTUIInterface.instance.IsGameRunState();
+        LTUIInterface.instance.ReverseGameState();
+
+        Assert.True(paused);
+        Assert.Equal(held, afterPause);
+        Assert.Equal(time, timeAfterPause);
+        Assert.True(resumed > held.z + 10f);
+        Assert.False(heldAgain);
+        Assert.True(LTUIInterface.instance.IsGameRunState());
+    }
+
+    [Fact]
+    public void TheFirstLevelsTutorialWaitsForEachGestureItAsksForAndEnds()
+    {
+        StartLevel(1, false);
+        TutorialManager tutorial = TutorialManager.instance;
+        bool started = tutorial.isTutorial;
+        List<Gesture> asked = new List<Gesture>();
+
+        Assert.True(RunUntil(() => tutorial.isEnableInput, 300));
+        Engine.Run(60);
+        float waitingSpeed = Player.speed;
+        Swipe(SwipeDir.Left);
+        Engine.Run(1);
+        int laneAfterWrongSwipe = Player.character.trackId;
+        foreach (SwipeDir dir in new[] { SwipeDir.Right, SwipeDir.Left, SwipeDir.Up, SwipeDir.Down })
+        {
+            Assert.True(RunUntil(() => tutorial.isEnableInput, 300));
+            asked.Add(tutorial.curGesture);
+            Swipe(dir);
+            Engine.Run(1);
+        }
+        Assert.True(RunUntil(() => !tutorial.isTutorial, 300));
+
+        Assert.True(started);
+        Assert.True(waitingSpeed < 1f);
+        Assert.Equal(0, laneAfterWrongSwipe);
+        Assert.Equal(new[] { Gesture.Right, Gesture.Left, Gesture.Up, Gesture.Down }, asked);
+        Assert.Equal(0, PlayerPrefs.GetInt("IsTutorial1", 1));
+        Assert.Equal(0, GameDataManager.getVali(G_DataType.TutorialState));
+        Assert.True(Player.currentSpeed > 10f);
+    }
+
+    [Fact]
+    public void ReachingTheEndWithTheLevelsTargetsMetOpensTheWinScreen()
+    {
+        StartLevel(1);
+
+        Assert.True(RunUntil(() => Master.GameState == GameState.LevelComplete, 600));
+        bool missionComplete = GameRunUI.instance.m_objectMissionComplete.activeSelf;
+        Assert.True(RunUntil(() => IsShown("YWinPanel"), 200));
+
+        Assert.True(missionComplete);
+        Assert.False(IsShown("YFailPanel"));
+        Assert.Equal(0f, Player.speed);
+    }
+
+    [Fact]
+    public void ReachingTheEndShortOfTheLevelsTargetsOpensTheFailScreen()
+    {
+        StartLevel(3);
+
+        Assert.True(RunUntil(() => IsShown("YFailPanel"), 900));
+
+        Assert.False(IsShown("YWinPanel"));
+    }
+
+    [Fact]
+    public void TheRunnerKeepsToTheThreeLanes()
+    {
+        StartLevel(3);
+
+        foreach (SwipeDir dir in new[] { SwipeDir.Right, SwipeDir.Right, SwipeDir.Right })
+        {
+            Swipe(dir);
+            Engine.Run(1);
+        }
+        Engine.Run(30);
+        int rightmost = Player.character.trackId;
+        float rightX = Position.x;
+        foreach (SwipeDir dir in new[] { SwipeDir.Left, SwipeDir.Left, SwipeDir.Left })
+        {
+            Swipe(dir);
+            Engine.Run(1);
+        }
+        Engine.Run(60);
+
+        Assert.Equal(1, rightmost);
+        Assert.Equal(10f, rightX, 2);
+        Assert.Equal(-1, Player.character.trackId);
+        Assert.Equal(-10f, Position.x, 2);
+    }
+
+    [Fact]
+    public void APieceTwoPiecesBehindTheRunnerGoesBackToItsPool()
+    {
+        StartLevel(3);
+        Ground first = GroundManager.instance.curGround;
+        Ground last = first.nextGround.nextGround;
+
+        Assert.True(RunUntil(() => GroundManager.instance.curGround == last, 600));
+
+        Assert.Contains(first.gameObject, AssetManager.instance.dicArrys[0]["Road_1_1"]);
+        Assert.Equal(1000f, first.transform.position.y);
+        Assert.Null(last.preGround.preGround);
+    }
+}

@@ -1,0 +1,384 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartMenuTests : GameTest
+{
+    private static ItemManager Items
+    {
+        get { return ItemManager.instance; }
+    }
+
+    /// <summary>
+    /// The program's start, as in a new process: the managers that start-up sets up are made anew,
+    /// its scenes registered, the loading scene loaded, and frames run until the loading screen
+    /// has gone.
+    /// </summary>
+    private static void StartProgram()
+    {
+        NewProcess();
+        Program.RegisterScenes();
+        Engine.LoadScene(0);
+        for (int i = 0; i < 200 && Engine.LoadedSceneIndex != 1; i++)
+        {
+            Engine.Frame();
+        }
+        Engine.Frame();
+    }
+
+    /// <summary>
+    /// The managers a process makes once are made anew, without the event listeners the old ones
+    /// left, and the player is a new one.
+    /// </summary>
+    private static void NewProcess()
+    {
+        Dictionary<string, List<OnGameEvent>> listeners = (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher)
+            .GetField("events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager),
+            typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager) })
+        {
+            FieldInfo field = type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static) ?? type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            object old = field.GetValue(null);
+            foreach (List<OnGameEvent> list in listeners.Values)
+            {
+                list.RemoveAll(listener => old != null && listener.Target == old);
+            }
+            field.SetValue(null, null);
+        }
+        GameModelHelper.getDictionary().Clear();
+        NewPlayer();
+    }
+
+    private static GameObject Panel(string name)
+    {
+        GameObject panel = UIManager.instance.GetPanel(name);
+        return panel != null && panel.activeSelf ? panel : null;
+    }
+
+    private static string TextOf(string panel, string path)
+    {
+        return UIManager.instance.GetPanel(panel).transform.Find(path).GetComponent<Text>().text;
+    }
+
+    private static void Click(string panel, string path)
+    {
+        UIManager.instance.GetPanel(panel).transform.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    /// <summary>
+    /// A new player holding the given coins and diamonds, then the program started and its mode
+    /// screen's button pressed: the role screen on role 100.
+    /// </summary>
+    private static void OpenRoleScreen(int coins, int diamonds)
+    {
+        Items.AddItemTo(2, coins);
+        Items.AddItemTo(1, diamonds);
+        StartProgram();
+        Click(SelectModelUI.c_name, "Start");
+    }
+
+    /// <summary>
+    /// What a new player holds, as the item table starts it: role 100 and gun 1100 at level 1, the
+    /// other roles locked at level 1, no gifts, VIP, progress or rank.
+    /// </summary>
+    private static void NewPlayer()
+    {
+        foreach (int id in new[] { 100, 101, 102, 103, 1100 })
+        {
+            Items.AddItemTo(id, id == 100 || id == 1100 ? 1 : 0);
+            Items.UpgradeItemTo(id, 1);
+        }
+        foreach (int id in new[] { 40, 120, 121, 1140, 1150, 803, 3100, (int)ItemIDCustom.MODEL_LEVEL })
+        {
+            Items.AddItemTo(id, 0);
+            Items.UpgradeItemTo(id, 0);
+        }
+    }
+
+    private static string AlertTip()
+    {
+        GameObject tip = Panel("AlertTip");
+        return tip != null ? tip.GetComponentInChildren<Text>().text : null;
+    }
+
+    private static bool IsShown(string panel, string path)
+    {
+        return UIManager.instance.GetPanel(panel).transform.Find(path).gameObject.activeInHierarchy;
+    }
+
+    [Fact]
+    public void TheStartFillsTheLoadingBarLoadsTheMenuAndItsModeButtonOpensTheRoleScreen()
+    {
+        NewProcess();
+        Program.RegisterScenes();
+        Engine.LoadScene(0);
+        Slider bar = GameObject.Find("LoadingGameUI").GetComponent<LoadingGameUI>().slider;
+        List<float> fill = new List<float>();
+        for (int i = 0; i < 200 && Engine.LoadedSceneIndex == 0; i++)
+        {
+            Engine.Frame();
+            if (bar != null)
+            {
+                fill.Add(bar.value);
+            }
+        }
+        Engine.Frame();
+
+        Assert.True(fill.Count > 40);
+        Assert.Equal(1f, fill[fill.Count - 1]);
+        Assert.Null(GameObject.Find("LoadingGameUI"));
+        Assert.NotNull(Panel(SelectModelUI.c_name));
+        Assert.NotNull(Panel(UINetworkLink.c_name));
+
+        Click(SelectModelUI.c_name, "Start");
+
+        Assert.Null(Panel(SelectModelUI.c_name));
+        Assert.NotNull(Panel(UIModelShow.c_name));
+        Assert.NotNull(Panel(UIMain.c_name));
+        Assert.Equal("新兵", TextOf(UIMain.c_name, "RolePanel/Info/Name"));
+        Assert.Equal(1, UIManager.instance.GetPanel(UIModelShow.c_name).transform.Find("Model/Role").childCount);
+
+        Click(UIMain.c_name, "Close");
+        Assert.Null(Panel(UIMain.c_name));
+        Assert.NotNull(Panel(SelectModelUI.c_name));
+    }
+
+    [Fact]
+    public void TheRoleScreenPagesThroughTheRolesAndTheRoleGift()
+    {
+        OpenRoleScreen(0, 0);
+        List<string> pages = new List<string>();
+        for (int i = 0; i < 5; i++)
+        {
+            Click(UIMain.c_name, "Next");
+            pages.Add(IsShown(UIMain.c_name, "GiftPanel")
+                ? "gift " + TextOf(UIMain.c_name, "GiftPanel/Buy/Price")
+                : TextOf(UIMain.c_name, "RolePanel/Info/Name") + " " + (IsShown(UIMain.c_name, "RolePanel/Unlock") ? TextOf(UIMain.c_name, "RolePanel/Unlock/Price") : "owned"));
+        }
+
+        Assert.Equal(new[] { "狙击手 6元", "突击手 X1000", "医疗兵 X50", "gift 30元", "新兵 owned" }, pages);
+        Assert.Equal("X200", TextOf(UIMain.c_name, "RolePanel/Upgrade/Price"));
+        Assert.Equal("4", TextOf(UIMain.c_name, "RolePanel/Upgrade/Number"));
+        Click(UIMain.c_name, "Previous");
+        Assert.True(IsShown(UIMain.c_name, "GiftPanel"));
+    }
+
+    [Fact]
+    public void TheUnlockButtonBuysARoleWithCoinsAndNothingWhenDiamondsOrMoneyAreNotPaid()
+    {
+        OpenRoleScreen(1500, 10);
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "RolePanel/Unlock");
+        Assert.Equal(0, Items.GetItem(101).Count);
+
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "RolePanel/Unlock");
+
+        Assert.Equal(1, Items.GetItem(102).Count);
+        Assert.Equal(500, Items.GetItem(2).Count);
+        Assert.Equal("恭喜您解锁 突击手", AlertTip());
+        Assert.False(IsShown(UIMain.c_name, "RolePanel/Unlock"));
+        Assert.Equal("X200", TextOf(UIMain.c_name, "RolePanel/Upgrade/Price"));
+
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "RolePanel/Unlock");
+
+        Assert.Equal(0, Items.GetItem(103).Count);
+        Assert.Equal(10, Items.GetItem(1).Count);
+    }
+
+    [Fact]
+    public void StartingOnALockedRoleOffersItsUnlockWhichLeadsOnToThePrepareScreen()
+    {
+        OpenRoleScreen(300, 0);
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "RolePanel/Start");
+
+        Assert.Equal("6元", TextOf("YRoleUnlockTip", "Price"));
+        Assert.Equal("1000金币", TextOf("YRoleUnlockTip", "Name"));
+
+        Items.AddItemTo(2, 1500);
+        Click(UIMain.c_name, "RolePanel/Start");
+        Assert.Equal("1000金币", TextOf("YRoleUnlockTip", "Price"));
+        Assert.Equal("突击手", TextOf("YRoleUnlockTip", "Name"));
+        Click("YRoleUnlockTip", "Buy");
+
+        Assert.Equal(1, Items.GetItem(102).Count);
+        Assert.Equal(500, Items.GetItem(2).Count);
+        Assert.Null(Panel("YRoleUnlockTip"));
+        Assert.Null(Panel(UIMain.c_name));
+        Assert.NotNull(Panel("YPrepareStartPanel"));
+        Assert.Equal("950", TextOf("YPrepareStartPanel", "Power"));
+    }
+
+    [Fact]
+    public void TheUnlockOfferForMoneyIsRefusedByBillingAndClosingItGoesBackToTheFirstRole()
+    {
+        OpenRoleScreen(0, 0);
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "RolePanel/Start");
+        Assert.Equal("6元", TextOf("YRoleUnlockTip", "Price"));
+        Assert.Equal("狙击手", TextOf("YRoleUnlockTip", "Name"));
+
+        Click("YRoleUnlockTip", "Buy");
+        Assert.Equal(0, Items.GetItem(101).Count);
+        Assert.NotNull(Panel("YRoleUnlockTip"));
+
+        Click("YRoleUnlockTip", "Close");
+        Assert.Null(Panel("YRoleUnlockTip"));
+        Assert.Equal("新兵", TextOf(UIMain.c_name, "RolePanel/Info/Name"));
+    }
+
+    [Fact]
+    public void TheUpgradeButtonOpensTheRoleUpgradeWhichRaisesTheLevelForCoins()
+    {
+        OpenRoleScreen(300, 0);
+        Click(UIMain.c_name, "RolePanel/Upgrade");
+
+        Assert.Null(Panel(UIMain.c_name));
+        Assert.Equal("新兵", TextOf("YRoleUpgradePanel", "Name"));
+        Assert.Equal("X200", TextOf("YRoleUpgradePanel", "Upgrade/Price"));
+
+        Click("YRoleUpgradePanel", "Upgrade");
+        Assert.Equal(2, Items.GetItem(100).Level);
+        Assert.Equal(100, Items.GetItem(2).Count);
+        Assert.Equal("X400", TextOf("YRoleUpgradePanel", "Upgrade/Price"));
+
+        Click("YRoleUpgradePanel", "Upgrade");
+        Assert.Equal(2, Items.GetItem(100).Level);
+
+        Click("YRoleUpgradePanel", "Close");
+        Assert.Equal("新兵", TextOf(UIMain.c_name, "RolePanel/Info/Name"));
+        Assert.Equal("3", TextOf(UIMain.c_name, "RolePanel/Upgrade/Number"));
+    }
+
+    /// <summary>
+    /// The offer screen a press opened: the free reward, a gift pack or VIP; each is put away.
+    /// </summary>
+    private static string OfferShown()
+    {
+        string shown = null;
+        foreach (string name in new[] { "YRewardPanel", "YRoleGiftPanel", "YGunGiftPanel", "YPetGiftPanel", "YPennyGiftPanel", "YVIPPanel" })
+        {
+            if (Panel(name) != null)
+            {
+                shown = shown == null ? name : shown + "," + name;
+                UIManager.instance.HidePanel(name, true);
+            }
+        }
+        return shown;
+    }
+
+    [Fact]
+    public void TheLuckyButtonOffersTheFreeRewardEveryFourthPressUntilFourAreTakenElseAGiftOrVip()
+    {
+        OpenRoleScreen(0, 0);
+        List<string> offers = new List<string>();
+        for (int i = 0; i < 5; i++)
+        {
+            Click(UIMain.c_name, "Lucky");
+            offers.Add(OfferShown());
+        }
+
+        Assert.Equal("YRewardPanel", offers[0]);
+        Assert.Equal("YRewardPanel", offers[4]);
+        Assert.All(offers.GetRange(1, 3), offer => Assert.Contains(offer, new[] { "YRoleGiftPanel", "YGunGiftPanel", "YPetGiftPanel", "YPennyGiftPanel", "YVIPPanel" }));
+
+        PlayerUtils.Save(UIMain.m_rewardGetTimesTag, 4);
+        for (int i = 0; i < 4; i++)
+        {
+            Click(UIMain.c_name, "Lucky");
+            Assert.NotEqual("YRewardPanel", OfferShown());
+        }
+    }
+
+    [Fact]
+    public void TheTimedGiftCountsDownAndTheRankMarkShowsUntilTheTopRank()
+    {
+        OpenRoleScreen(0, 0);
+        Engine.Frame();
+
+        Assert.Matches(@"^\d\d:\d\d$", TextOf(UIMain.c_name, "TimeGift/CountDown"));
+        Click(UIMain.c_name, "TimeGift");
+        Assert.Contains(OfferShown(), new[] { "YRoleGiftPanel", "YGunGiftPanel", "YPetGiftPanel", "YPennyGiftPanel" });
+
+        Assert.True(IsShown(UIMain.c_name, "RankUpgrade/Mark"));
+        Click(UIMain.c_name, "RankUpgrade");
+        Assert.NotNull(Panel("YPlayerRankPanel"));
+
+        Items.UpgradeItemTo(3100, 8);
+        Assert.False(IsShown(UIMain.c_name, "RankUpgrade/Mark"));
+    }
+
+    [Fact]
+    public void StartingAnOwnedRoleGoesThroughThePrepareScreenAndTheMapToTheLevelsLoad()
+    {
+        OpenRoleScreen(0, 0);
+        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
+        Click(UIMain.c_name, "RolePanel/Start");
+        Engine.Run(30);
+
+        Assert.Null(Panel(UIMain.c_name));
+        Assert.Equal(new Vector3(-300, 0, 0), UIManager.instance.GetPanel(UIModelShow.c_name).transform.Find("Model").localPosition);
+        Assert.Equal("900", TextOf("YPrepareStartPanel", "Power"));
+        Assert.Equal(((RoleRankType)0).ToString(), TextOf("YPrepareStartPanel", "Rank/Name"));
+        Assert.Equal("0/100", TextOf("YPrepareStartPanel", "Rank/Exp"));
+
+        Click("YPrepareStartPanel", "Start");
+        Assert.NotNull(Panel(LevelMapUI.PanelName));
+        Click(LevelMapUI.PanelName, "Map/Point2");
+        Assert.Equal("关卡尚未解锁", AlertTip());
+        Click(LevelMapUI.PanelName, "Map/Point1");
+
+        Assert.Equal("第1关", TextOf(LevelInfoPage.PanelName, "Info/Title"));
+        Assert.Equal("跑到终点", TextOf(LevelInfoPage.PanelName, "Info/Target"));
+        Assert.Equal("金币X100", TextOf(LevelInfoPage.PanelName, "Info/Reward1/Text"));
+
+        Click(LevelInfoPage.PanelName, "Info/Start");
+
+        Assert.Equal(1, ModelLevelManager.instance.CurLevelID);
+        Assert.Equal(2, Engine.LoadedSceneIndex);
+        Assert.NotNull(Panel(RowingModelLevelInterface.LoadGameScenePanelName));
+        Assert.Null(Panel(LevelMapUI.PanelName));
+    }
+
+    [Fact]
+    public void TheEndlessModeStartsTheEndlessLevelFromThePrepareScreen()
+    {
+        OpenRoleScreen(0, 0);
+        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
+        Click(UIMain.c_name, "RolePanel/Unlimited");
+        Click("YPrepareStartPanel", "Start");
+
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.ModeID));
+        Assert.Equal(101, ModelLevelManager.instance.CurLevelID);
+        Assert.Equal(2, Engine.LoadedSceneIndex);
+        Assert.Null(Panel("YPrepareStartPanel"));
+    }
+
+    [Fact]
+    public void ThePrepareScreensQuickUpgradeWaitsForPaymentAndItsCloseGoesBackToTheSameRole()
+    {
+        OpenRoleScreen(0, 0);
+        Click(UIMain.c_name, "RolePanel/Start");
+        Assert.Equal("12元", TextOf("YPrepareStartPanel", "UpgradeToMax/Price"));
+
+        Click("YPrepareStartPanel", "UpgradeToMax");
+        Assert.Equal(1, Items.GetItem(100).Level);
+
+        PaymentManager.instance.AnswerPaidForTest(true);
+        Click("YPrepareStartPanel", "UpgradeToMax");
+        Assert.Equal(5, Items.GetItem(100).Level);
+        Assert.Equal("1100", TextOf("YPrepareStartPanel", "Power"));
+        Assert.False(IsShown("YPrepareStartPanel", "UpgradeToMax"));
+
+        Click("YPrepareStartPanel", "Close");
+        Assert.Null(Panel("YPrepareStartPanel"));
+        Assert.Equal("新兵", TextOf(UIMain.c_name, "RolePanel/Info/Name"));
+        Assert.Equal("已满级", TextOf(UIMain.c_name, "RolePanel/Upgrade/Label"));
+    }
+}
