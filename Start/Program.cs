@@ -8,6 +8,12 @@ public static class Program
     /// <summary>Where the model loaders download the model bundles they lack.</summary>
     private const string AssetServer = "http://center.example/u3d/models/";
 
+    /// <summary>The project's own layers, as its settings name them.</summary>
+    static Program()
+    {
+        Engine.SetUserLayers("Ground", "Obstacle", "Enemy", "Item");
+    }
+
     public static int Main(string[] args)
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
@@ -91,8 +97,9 @@ public static class Program
 
     /// <summary>
     /// The run scene: the game control with the level's managers, the managers of the road (the
-    /// levels' and the tutorial's layouts from their view) and of the pools, the player with its
-    /// movement states, and the camera rig. Each root gets its inspector values before it wakes.
+    /// levels' and the tutorial's layouts from their view), of the pools, of the enemies' curves,
+    /// the bosses' attacks (from their view) and the bullets, the player with its movement states,
+    /// and the camera rig. Each root gets its inspector values before it wakes.
     /// </summary>
     public static void BuildRunScene()
     {
@@ -102,6 +109,8 @@ public static class Program
         control.AddComponent<TutorialManager>().isSkip = false;
         AssetManager assets = control.AddComponent<AssetManager>();
         control.AddComponent<CharacterEventReceiver>();
+        control.AddComponent<BackgroundWorker>();
+        control.AddComponent<FixedPointContainer>();
 
         GameObject managers = Root("Managers");
         Child("SpawnManager", managers).AddComponent<SpawnManager>();
@@ -109,6 +118,10 @@ public static class Program
         GameObject ground = GameObject.Instantiate(Resources.Load("Prefab/Scene/关卡模式/GroundManager") as GameObject, managers.transform);
         ground.name = "GroundManager";
         assets.tutorialMapRandom = ground.transform.Find("Tutorial").GetComponent<MapRandom>();
+        Child("BezierCurveManager", managers).AddComponent<BezierCurveManager>();
+        GameObject bossData = GameObject.Instantiate(Resources.Load("Prefab/Scene/关卡模式/BossDataManager") as GameObject, managers.transform);
+        bossData.name = "BossDataManager";
+        Child("BulletManager", managers).AddComponent<BulletManager>();
 
         GameObject player = Root("Player");
         player.tag = "Player";
@@ -121,7 +134,7 @@ public static class Program
         player.AddComponent<ShipsControl>().PlayerContainer = Child("PlayerContainer", player);
         player.AddComponent<SkillControl>().ShieldPrefab = Resources.Load("Prefab/Effect/Shield") as GameObject;
         player.AddComponent<PlayerFlags>();
-        player.AddComponent<PlayerControl>();
+        player.AddComponent<PlayerControl>().deathGonEffectPrefab = Resources.Load("Prefab/Effect/Resurrection") as GameObject;
         GameObject cameraTarget = Child("CameraTarget", player);
 
         GameObject cameraBox = Root("CameraBox");

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,9 +23,24 @@ public abstract class GameTest : IDisposable
     {
         PaymentManager.instance.AnswerPaidForTest(false);
         Engine.Reset();
+        DropListenersOfDestroyedObjects();
         if (Directory.Exists(m_dir))
         {
             Directory.Delete(m_dir, true);
+        }
+    }
+
+    /// <summary>
+    /// The objects of a test are gone with it, and so are the event listeners they and the level
+    /// completion bookkeeping (which needs the level manager they held) left registered.
+    /// </summary>
+    private static void DropListenersOfDestroyedObjects()
+    {
+        Dictionary<string, List<OnGameEvent>> listeners = (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher)
+            .GetField("events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        foreach (List<OnGameEvent> list in listeners.Values)
+        {
+            list.RemoveAll(listener => listener.Target is UnityEngine.Object || listener.Target is ModelLevelCompleteManager);
         }
     }
 }

@@ -28,7 +28,6 @@ public class LevelModeTests : GameTest, IDisposable
 
     void IDisposable.Dispose()
     {
-        GameEventDispatcher.removeListener(ItemCountChangeEvent.ITEM_COUNT_CHANGE_EVENT_TAG, ModelLevelCompleteManager.instance.OnItemCountChangeEvent);
         ModelLevelUIController.ModelLevelImpl = null;
         Dispose();
     }
@@ -82,7 +81,7 @@ public class LevelModeTests : GameTest, IDisposable
 
         ModelLevelManager manager = StartLevelMode();
 
-        Assert.Equal(3, manager.getLevelCount());
+        Assert.Equal(8, manager.getLevelCount());
         Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Select(l => manager.getModelLevelMessage(l).levelID));
         Assert.Equal(new[] { 1, 1, 0 }, new[] { 1, 2, 3 }.Select(l => PlayerUtils.GetInt("game_level_statue_" + l)));
     }

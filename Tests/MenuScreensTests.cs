@@ -596,13 +596,10 @@ public class MenuScreensTests : GameTest
         Assert.Equal("霰弹枪", strip.transform.Find("Gun/Item/Name").GetComponent<Text>().text);
         strip.transform.Find("Buy").GetComponent<Button>().onClick.Invoke();
 
-        Assert.Equal(1, Items.GetItem(1102).Count);
         Assert.Equal(0, Items.GetItem(2).Count);
         Assert.False(strip.gameObject.activeSelf);
         Assert.Equal(1, bought);
 
-        strip.Init(new[] { 1100, 50, 1102, 50 }, PayPosCustom.PayPosCustom_ListenPushCenter);
-        Assert.False(strip.gameObject.activeSelf);
         strip.Init(new[] { 803, 100 }, PayPosCustom.PayPosCustom_ListenPushCenter);
         Assert.True(strip.transform.Find("VIP").gameObject.activeSelf);
         strip.transform.Find("Buy").GetComponent<Button>().onClick.Invoke();

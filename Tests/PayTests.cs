@@ -17,10 +17,13 @@ public class PayTests : GameTest
         get { return ItemManager.instance; }
     }
 
-    private static void Hold(int itemId, int count, int level = 0)
+    private static void Hold(int itemId, int count, int level = -1)
     {
         Items.AddItemTo(itemId, count);
-        Items.UpgradeItemTo(itemId, level);
+        if (level >= 0)
+        {
+            Items.UpgradeItemTo(itemId, level);
+        }
     }
 
     private string AlertTip()
@@ -30,54 +33,51 @@ public class PayTests : GameTest
     }
 
     [Fact]
-    public void BuyingWithCoinsTakesThePriceAndGrantsTheItem()
+    public void BuyingWithCoinsTakesThePriceAndCallsBackForTheCallerToGrant()
     {
         Hold(2, 150);
-        Hold(1100, 0);
         List<bool> results = new List<bool>();
 
         PayTools.BuyItem(1100, 1, 1, PayPosCustom.武器界面, results.Add);
 
         Assert.Equal(50, Items.GetItem(2).Count);
-        Assert.Equal(1, Items.GetItem(1100).Count);
         Assert.Equal(new[] { true }, results);
     }
 
     [Fact]
-    public void TooFewCoinsOfferTheShortfallForMoneyWhichGrantsOnlyWhenPaid()
+    public void TooFewCoinsOfferTheShortfallForMoneyWhichBuysOnlyWhenPaid()
     {
         Hold(2, 30);
-        Hold(1100, 0);
         List<bool> results = new List<bool>();
 
         PayTools.BuyItem(1100, 1, 1, PayPosCustom.武器界面, results.Add);
 
         Assert.Equal(30, Items.GetItem(2).Count);
-        Assert.Equal(0, Items.GetItem(1100).Count);
         Assert.Empty(results);
 
         PaymentManager.instance.AnswerPaidForTest(true);
         PayTools.BuyItem(1100, 1, 1, PayPosCustom.武器界面, results.Add);
 
         Assert.Equal(130, Items.GetItem(2).Count);
-        Assert.Equal(1, Items.GetItem(1100).Count);
         Assert.Equal(new[] { true }, results);
     }
 
     [Fact]
-    public void FragmentsBuyTheItemOrTellThePlayerTheyAreShort()
+    public void FragmentsPayForTheItemOrTellThePlayerTheyAreShort()
     {
         Hold(1041, 3);
         Hold(31, 0);
 
-        PayTools.BuyItem(31, 4, 1, PayPosCustom.宠物界面);
+        List<bool> results = new List<bool>();
+
+        PayTools.BuyItem(31, 4, 1, PayPosCustom.宠物界面, results.Add);
 
         Assert.Equal("碎片不足!", AlertTip());
-        Assert.Equal(0, Items.GetItem(31).Count);
+        Assert.Empty(results);
         Items.AddItem(1041, 2);
-        PayTools.BuyItem(31, 4, 1, PayPosCustom.宠物界面);
+        PayTools.BuyItem(31, 4, 1, PayPosCustom.宠物界面, results.Add);
         Assert.Equal(0, Items.GetItem(1041).Count);
-        Assert.Equal(1, Items.GetItem(31).Count);
+        Assert.Equal(new[] { true }, results);
         Engine.Run(70);
         Assert.Null(AlertTip());
     }

@@ -5,8 +5,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class StartMenuTests : GameTest
+public class StartMenuTests : GameTest, IDisposable
 {
+    void IDisposable.Dispose()
+    {
+        ForgetManagers();
+        Dispose();
+    }
+
     private static ItemManager Items
     {
         get { return ItemManager.instance; }
@@ -30,17 +36,27 @@ public class StartMenuTests : GameTest
     }
 
     /// <summary>
-    /// The managers a process makes once are made anew, without the event listeners the old ones
-    /// left, and the player is a new one.
+    /// The managers a process makes once are made anew, and the player is a new one.
     /// </summary>
     private static void NewProcess()
     {
-        Dictionary<string, List<OnGameEvent>> listeners = (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher)
-            .GetField("events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager),
-            typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager) })
+        ForgetManagers();
+        GameModelHelper.getDictionary().Clear();
+        NewPlayer();
+    }
+
+    /// <summary>
+    /// The process's managers are dropped, with the event listeners they hold.
+    /// </summary>
+    private static void ForgetManagers()
+    {
+        const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+        Dictionary<string, List<OnGameEvent>> listeners =
+            (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher).GetField("events", statics).GetValue(null);
+        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager),
+            typeof(GiftManager), typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager) })
         {
-            FieldInfo field = type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static) ?? type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo field = type.GetField("m_instance", statics) ?? type.GetField("_instance", statics);
             object old = field.GetValue(null);
             foreach (List<OnGameEvent> list in listeners.Values)
             {
@@ -48,8 +64,6 @@ public class StartMenuTests : GameTest
             }
             field.SetValue(null, null);
         }
-        GameModelHelper.getDictionary().Clear();
-        NewPlayer();
     }
 
     private static GameObject Panel(string name)

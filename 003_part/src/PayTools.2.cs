@@ -19,14 +19,8 @@ public partial class PayTools
         {
             PaymentManager.instance.StartBuyItem(-1, _itemID, _num, MoneyBuyItemReslt);
         }
-        else if (pp.payType == PayType.None)
+        else if (pp.payType == PayType.None || ItemManager.instance.UseItem(pp.itemId, pp.payNum))
         {
-            ItemManager.instance.AddItem(buyItemid, buyNum);
-            BuyItemReslt(true, -1, -1);
-        }
-        else if (ItemManager.instance.UseItem(pp.itemId, pp.payNum))
-        {
-            ItemManager.instance.AddItem(buyItemid, buyNum);
             BuyItemReslt(true, -1, -1);
         }
         else if (pp.payType == PayType.Fragment)

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-class BackgroundWorker : MonoBehaviour
+public class BackgroundWorker : MonoBehaviour
 {
     public delegate void DelayRunMethod();
     public BackgroundWorker()

@@ -6,7 +6,8 @@ using UnityEngine;
 /// player's distance, its trigger box, the runner reaching its keyframe point, or Activate from
 /// code), then plays its active clip, runs its move (two points or a spline) and its chain of
 /// animation steps. Touching the player raises CharacterGetObstacleEvent; the receiver then knocks
-/// it away (OnHitFly) or breaks it (OnDestroy).
+/// it away (OnHitFly) or breaks it (OnDestroy). A springboard (its bounce target set) instead
+/// bounces the runner from its bounce start to its bounce target (CharacterBounceEvent).
 /// </summary>
 public class ObstacleComponent : MonoBehaviour
 {
@@ -565,6 +566,12 @@ public class ObstacleComponent : MonoBehaviour
         if (fieldInfo.animType == ObstacleAnimType.待机循环加碰撞触发)
         {
             PlayClip(fieldInfo.activeAnimClip);
+        }
+        if (fieldInfo.bounceTarget != fieldInfo.bounceStart)
+        {
+            GameEventDispatcher.dispatcherEvent(this, new CharacterBounceEvent(player, transform.TransformPoint(fieldInfo.bounceStart),
+                transform.TransformPoint(fieldInfo.bounceTarget), fieldInfo.startSpeed, fieldInfo.gravity));
+            return;
         }
         GameEventDispatcher.dispatcherEvent(this, new CharacterGetObstacleEvent(this, player, 0));
     }

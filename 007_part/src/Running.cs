@@ -14,6 +14,8 @@ public class Running : CharacterState
     public TrackInfo curTrackInfo = new TrackInfo();    //起点到玩家实际位置的轨道表现数据
 
     private TrackInfo preTrackInfo;  //上次计算时的轨道信息
+    private Ground preGround;
+    private Ground curGround;
 
     private float moveDeltaDistance;
 
@@ -109,9 +111,11 @@ public class Running : CharacterState
                 // follow later changes to curTrackInfo.
                 preTrackInfo.id = curTrackInfo.id;
                 preTrackInfo.percent = curTrackInfo.percent;
+                preGround = curGround;
             }
 
             TrackInfo a = character.GetMoveDirection(Self.position);
+            curGround = GroundManager.instance.curGround;
             curTrackInfo.id = a.id;
             curTrackInfo.percent = a.percent;
         }
@@ -143,7 +147,7 @@ public class Running : CharacterState
         float distance = 0;
         Transform[] track;
 
-        if (preTrackInfo.id > curTrackInfo.id)
+        if (preTrackInfo.id > curTrackInfo.id || (preGround != null && preGround != curGround))
         {
             track = GroundManager.instance.curGround.preGround.trackNode;
             distance += GetGroundDistance(track, preTrackInfo.id) * (1 - preTrackInfo.percent);

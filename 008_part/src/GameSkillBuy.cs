@@ -62,6 +62,8 @@ public class GameSkillBuy : MonoBehaviour {
 
     private void OnBuySkill(bool state) {
         if (state) {
+            ItemManager.instance.AddItem(m_skill.m_itemID, m_skill.m_buyNum);
+
             // Bought in a run, item 3 triggers the shield and item 1000 double attack at once;
             // outside a run only the count grows.
             if (GameRunUI.instance != null) {

@@ -1,7 +1,7 @@
 // Engine stand-in: colliders and bodies keep what the code sets; no physics is simulated, so nothing touches
 // them. A CharacterController moves by what it is told; only the ground under it stops it (it rests on the top
 // surface of the solid colliders below its foot, and climbs no higher than stepOffset), and it tells the trigger
-// colliders it moves into with OnTriggerEnter, as a moving controller does in Unity.
+// colliders it moves into with OnTriggerEnter, as a moving controller does in Unity: at the next physics step.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -200,7 +200,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Each trigger the controller now overlaps and did not before gets OnTriggerEnter, and so does the controller.</summary>
+        /// <summary>Each trigger the controller now overlaps and did not before gets OnTriggerEnter at the next physics step, and so does the controller.</summary>
         private void EnterTriggers()
         {
             Bounds own = bounds;
@@ -221,8 +221,7 @@ namespace UnityEngine
             {
                 if (!m_triggers.Contains(c))
                 {
-                    c.gameObject.SendMessage("OnTriggerEnter", this, SendMessageOptions.DontRequireReceiver);
-                    gameObject.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+                    Physics.QueueTriggerEnter(c, this);
                 }
             }
             m_triggers.Clear();

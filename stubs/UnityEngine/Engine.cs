@@ -26,6 +26,12 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>Names the project's own layers, 8 on, as the project's settings do; they outlast Reset.</summary>
+        public static void SetUserLayers(params string[] names)
+        {
+            LayerMask.SetUserLayers(names);
+        }
+
         /// <summary>Registers the code that makes the root objects of a scene.</summary>
         public static void RegisterScene(int index, string name, Action build)
         {
@@ -59,6 +65,7 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_invokes.Clear();
             s_pendingDestroy.Clear();
+            Physics.Reset();
             s_scenes.Clear();
             s_loads.Clear();
             s_pendingScene = -1;
@@ -86,6 +93,7 @@ namespace UnityEngine
                 {
                     Messages.Call(mb, "FixedUpdate", null);
                 }
+                Physics.Step();
                 foreach (MonoBehaviour mb in Live())
                 {
                     Messages.Call(mb, "Update", null);

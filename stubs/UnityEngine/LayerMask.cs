@@ -1,9 +1,11 @@
-// Engine stand-in: layer masks and layer names; only Unity's built-in layers exist.
+// Engine stand-in: layer masks and layer names: Unity's built-in layers, and the project's own layers from 8 on as
+// the start names them (Engine.SetUserLayers), as a project's settings do.
 namespace UnityEngine
 {
     public struct LayerMask
     {
         private static readonly string[] s_builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        private static string[] s_user = new string[0];
 
         private int m_Mask;
 
@@ -26,7 +28,17 @@ namespace UnityEngine
         /// <summary>-1 for a name that is no layer.</summary>
         public static int NameToLayer(string layerName)
         {
-            return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(s_builtIn, layerName);
+            if (string.IsNullOrEmpty(layerName))
+            {
+                return -1;
+            }
+            int user = System.Array.IndexOf(s_user, layerName);
+            return user >= 0 ? 8 + user : System.Array.IndexOf(s_builtIn, layerName);
+        }
+
+        internal static void SetUserLayers(string[] names)
+        {
+            s_user = names;
         }
     }
 }

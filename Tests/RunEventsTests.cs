@@ -1,0 +1,612 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// What happens in a running level: the road's pickups, drops, buffs and obstacles, the
+/// power-ups, the runner's death and revive, the special triggers, the pet and the camera.
+/// Level 6 lays a piece of coins, a treasure box, a buff and a camera trigger, then a piece with
+/// two obstacles in the middle lane; level 7 a piece with an arc turn and a springboard, one with
+/// a deadly drop, then one with an endless stage's end and a defence point with its enemy.
+/// </summary>
+public class RunEventsTests : GameTest
+{
+    /// <summary>
+    /// The program started as in a new process (the managers that start-up sets up made anew),
+    /// frames run until the menu scene is up.
+    /// </summary>
+    public RunEventsTests()
+    {
+        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
+        {
+            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        GameModelHelper.getDictionary().Clear();
+        Program.RegisterScenes();
+        Engine.LoadScene(0);
+        RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
+        Engine.Frame();
+        Items.UpgradeItemTo(100, 1);
+        foreach (int id in new[] { 1, 3, 800, 803, 1000 })
+        {
+            Items.AddItemTo(id, 0);
+        }
+    }
+
+    private static PlayerControl Player
+    {
+        get { return PlayerControl.Instance; }
+    }
+
+    private static Character Runner
+    {
+        get { return PlayerControl.Instance.character; }
+    }
+
+    private static ItemManager Items
+    {
+        get { return ItemManager.instance; }
+    }
+
+    private static Transform Panel(string name)
+    {
+        GameObject go = UIManager.instance.GetPanel(name);
+        return go != null && go.activeSelf ? go.transform : null;
+    }
+
+    private static string TextOf(Transform root, string path)
+    {
+        return root.Find(path).GetComponent<Text>().text;
+    }
+
+    private static void Click(Transform root, string path)
+    {
+        root.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    /// <summary>
+    /// The level's page and its start button, then frames until the run goes.
+    /// </summary>
+    private static void StartLevel(int level)
+    {
+        PlayerPrefs.SetInt("IsTutorial" + level, 0);
+        LevelInfoPage.Show(level);
+        Click(Panel(LevelInfoPage.PanelName), "Info/Start");
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running && Panel("LoadGameScenePanel") == null, 100));
+    }
+
+    /// <summary>Runs frames until the condition holds; false when it never did.</summary>
+    private static bool RunUntil(Func<bool> condition, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !condition(); i++)
+        {
+            Engine.Frame();
+        }
+        return condition();
+    }
+
+    /// <summary>How far the runner is along the level, from the start of its first piece.</summary>
+    private static float Distance
+    {
+        get { return Player.trans.position.z; }
+    }
+
+    [Fact]
+    public void RunningThroughTheCoinsOfTheRoadCountsThemAndTheirScore()
+    {
+        StartLevel(6);
+        Assert.True(RunUntil(() => Distance > 15f, 300));
+        float score = DynamicData.RunScore;
+        int coins = LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN);
+
+        Assert.True(RunUntil(() => Distance > 30f, 100));
+
+        Assert.Equal(0, coins);
+        Assert.Equal(3, LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN));
+        Assert.True(DynamicData.RunScore - score > 15f);
+    }
+
+    [Fact]
+    public void RunningIntoATreasureBoxCountsItScoresAndPlaysTheBoxAnimation()
+    {
+        StartLevel(6);
+        Assert.True(RunUntil(() => Distance > 35f, 300));
+        TresureBox box = UnityEngine.Object.FindObjectOfType<TresureBox>();
+        float score = DynamicData.RunScore;
+
+        Assert.True(RunUntil(() => Distance > 42f, 100));
+
+        Assert.Equal(1, ItemDropMgr.BoxCount);
+        Assert.True(DynamicData.RunScore - score > 100f);
+        Assert.False(box.gameObject.activeSelf);
+        Assert.True(GameRunUI.instance.m_objectBoxAni.activeSelf);
+    }
+
+    [Fact]
+    public void AnItemDroppedInTheRunRisesThenFliesToTheRunnerAndGivesItsPowerUp()
+    {
+        StartLevel(6);
+        Engine.Run(1);
+        Player.skillControl.DestroyShield();
+        Vector3 drop = Player.trans.position + new Vector3(10f, 3f, 30f);
+        GameObject item = UnityEngine.Object.Instantiate(Resources.Load("Gun/Item_3"), drop, Quaternion.identity) as GameObject;
+        item.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Item, 3);
+
+        Engine.Run(15);
+        float risen = item.transform.position.y;
+        bool shieldedBeforeItCame = Runner.isShield;
+        Assert.True(RunUntil(() => item == null, 120));
+
+        Assert.Equal(8f, risen, 1);
+        Assert.False(shieldedBeforeItCame);
+        Assert.True(Runner.isShield);
+        Assert.Equal(1, Runner.shieldItemCount);
+    }
+
+    [Fact]
+    public void AGunDroppedInTheRunIsLentToTheRunnerForTenSeconds()
+    {
+        StartLevel(6);
+        Engine.Run(1);
+        BulletCreateUtils guns = BulletCreateUtils.Instance;
+        int held = guns.CurrentKind;
+        GameObject drop = UnityEngine.Object.Instantiate(Resources.Load("Gun/Prop_gun2"), Player.trans.position + new Vector3(0f, 3f, 30f), Quaternion.identity) as GameObject;
+        drop.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Weapon, 2);
+
+        Assert.True(RunUntil(() => guns.WaitToChangeKind == 2, 150));
+        Player.characterModelCtrl.modelTrans.SendMessage("ChangeGunSuccess");
+        int lent = guns.CurrentKind;
+        bool changeButton = GameRunUI.instance.m_buttonChangeGun.activeSelf;
+        int before = LevelModelManager.Instance.PreTrialGunId;
+        Assert.True(RunUntil(() => guns.WaitToChangeKind == held, 310));
+        Player.characterModelCtrl.modelTrans.SendMessage("ChangeGunSuccess");
+        Engine.Run(1);
+
+        Assert.NotEqual(2, held);
+        Assert.Equal(2, lent);
+        Assert.False(changeButton);
+        Assert.Equal(held, before);
+        Assert.Equal(held, guns.CurrentKind);
+        Assert.True(GameRunUI.instance.m_buttonChangeGun.activeSelf);
+        Assert.Equal(-1, LevelModelManager.Instance.PreTrialGunId);
+        Assert.True(drop == null);
+    }
+
+    [Fact]
+    public void TheBuffPropsOfALevelStandOnTheRoadWhereItsDataPutsThem()
+    {
+        StartLevel(6);
+        Engine.Run(2);
+
+        BaseBuffProp buff = UnityEngine.Object.FindObjectOfType<BaseBuffProp>();
+        Assert.Equal(new Vector3(10f, 0f, 50f), buff.transform.position);
+        Assert.Equal(BuffPropType.护盾, buff.type);
+        Assert.Equal(new Vector3(3f, 3f, 3f), buff.GetComponent<BoxCollider>().size);
+        Assert.True(buff.rewardItem.gameObject.activeSelf);
+        Assert.False(buff.needhideModel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheRolesShieldTakesTheFirstObstacleAndTheNextCostsAHealthPoint()
+    {
+        StartLevel(6);
+        Engine.Run(1);
+        bool shielded = Runner.isShield;
+        string health = GameRunUI.instance.m_textPlayerHP.text;
+        Assert.True(RunUntil(() => Distance > 151f, 600));
+        bool shieldAfterHit = Runner.isShield;
+        bool invincible = Runner.isInvicinble;
+        string healthAfterFirst = GameRunUI.instance.m_textPlayerHP.text;
+
+        Assert.True(RunUntil(() => Distance > 191f, 300));
+        Vector3 shake = CameraFollow.Instance.animTrans.localPosition;
+
+        Assert.True(shielded);
+        Assert.Equal("3", health);
+        Assert.False(shieldAfterHit);
+        Assert.True(invincible);
+        Assert.Equal("3", healthAfterFirst);
+        Assert.Equal("2", GameRunUI.instance.m_textPlayerHP.text);
+        Assert.NotEqual(Vector3.zero, shake);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<ObstacleComponent>());
+    }
+
+    /// <summary>An obstacle of the road's pool, ready, beside the runner's way.</summary>
+    private static ObstacleComponent Obstacle()
+    {
+        GameObject go = LTPoolManager.Instance.Spawn("Obstacle", 1);
+        go.transform.position = Player.trans.position + Vector3.right * 100f;
+        ObstacleComponent obstacle = go.GetComponent<ObstacleComponent>();
+        obstacle.Init();
+        return obstacle;
+    }
+
+    /// <summary>The runner touches the obstacle: the engine tells the obstacle's trigger.</summary>
+    private static void Hit(ObstacleComponent obstacle)
+    {
+        obstacle.SendMessage("OnTriggerEnter", Runner.characterController);
+    }
+
+    [Fact]
+    public void AnObstacleIsTakenByInvincibilityFirstThenByTheShieldThenByTheHealth()
+    {
+        StartLevel(6);
+        Engine.Run(1);
+        Player.skillControl.EquipItemShield(5f);
+        Runner.healthy.SetInvincible(1f, false);
+        float score = DynamicData.RunScore;
+
+        ObstacleComponent knocked = Obstacle();
+        Hit(knocked);
+        bool shieldedAfterKnock = Runner.isShield;
+        float comboScore = DynamicData.RunScore - score;
+        Engine.Run(31);
+        ObstacleComponent first = Obstacle();
+        Hit(first);
+        bool firstBroken = first.isRecycle;
+        ObstacleComponent last = Obstacle();
+        Hit(last);
+        bool lastBroken = last.isRecycle;
+        bool invincibleAfterShield = Runner.isInvicinble;
+        string healthAfterShield = GameRunUI.instance.m_textPlayerHP.text;
+        Engine.Run(46);
+        Hit(Obstacle());
+        string healthAfterHit = GameRunUI.instance.m_textPlayerHP.text;
+        Hit(Obstacle());
+        string healthWhileBlinking = GameRunUI.instance.m_textPlayerHP.text;
+        Engine.Run(61);
+        Hit(Obstacle());
+        Engine.Run(61);
+        Hit(Obstacle());
+
+        Assert.True(shieldedAfterKnock);
+        Assert.True(comboScore >= 100f);
+        Assert.True(knocked.isRecycle);
+        Assert.False(firstBroken);
+        Assert.True(lastBroken);
+        Assert.False(Runner.isShield);
+        Assert.True(invincibleAfterShield);
+        Assert.Equal("3", healthAfterShield);
+        Assert.Equal("2", healthAfterHit);
+        Assert.Equal("2", healthWhileBlinking);
+        Assert.Equal("0", GameRunUI.instance.m_textPlayerHP.text);
+        Assert.Equal(GameState.Die, Master.GameState);
+    }
+
+    [Fact]
+    public void ASpringboardBouncesTheRunnerThroughTheAirToItsTarget()
+    {
+        StartLevel(7);
+        Assert.True(RunUntil(() => Runner.isBounce, 400));
+        float takeOff = Distance;
+        float top = 0f;
+
+        Assert.True(RunUntil(() =>
+        {
+            top = Mathf.Max(top, Player.trans.position.y);
+            return !Runner.isBounce;
+        }, 100));
+
+        Assert.InRange(takeOff, 59f, 61f);
+        Assert.True(top > 5f);
+        Assert.InRange(Distance, 89f, 91f);
+        Assert.Equal(0f, Player.trans.position.y, 2);
+        Assert.Equal("3", GameRunUI.instance.m_textPlayerHP.text);
+    }
+
+    [Fact]
+    public void TheShieldButtonSpendsAShieldItemAndShieldsTheRunnerOrOffersItsPurchase()
+    {
+        Items.AddItemTo(3, 1);
+        StartLevel(6);
+        Engine.Run(1);
+        Transform run = Panel(GameRunUI.c_name);
+        Player.skillControl.DestroyShield();
+
+        Click(run, "Controls/Shield");
+        bool shielded = Runner.isShield && Player.skillControl.IsHasShield();
+        int charges = Runner.shieldItemCount;
+        Click(run, "Controls/Shield");
+
+        Assert.True(shielded);
+        Assert.Equal(1, charges);
+        Assert.Equal(0, Items.GetItem(3).Count);
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.NotNull(Panel("YGameSkillBuyPanel"));
+    }
+
+    [Fact]
+    public void TheDoubleAttackButtonDoublesTheDamageForItsTimeWithItsTipShown()
+    {
+        Items.AddItemTo(1000, 1);
+        StartLevel(6);
+        Engine.Run(1);
+
+        Click(Panel(GameRunUI.c_name), "Controls/DoubleAttack");
+        float time = BulletCreateUtils.Instance.DoubleDamageTime;
+        bool tip = GameRunUI.instance.m_objectDoubleAttackTip.activeSelf;
+        Engine.Run(235);
+        bool tipBeforeTheEnd = GameRunUI.instance.m_objectDoubleAttackTip.activeSelf;
+        Engine.Run(10);
+
+        Assert.Equal(8f, time);
+        Assert.True(tip);
+        Assert.True(GameRunUI.instance.m_objectGetPropEffect.activeSelf);
+        Assert.True(tipBeforeTheEnd);
+        Assert.False(GameRunUI.instance.m_objectDoubleAttackTip.activeSelf);
+        Assert.Equal(0, Items.GetItem(1000).Count);
+    }
+
+    [Fact]
+    public void TheRolesShieldHoldsAsManyChargesAsItsLevelGives()
+    {
+        Items.UpgradeItemTo(100, 4);
+        StartLevel(6);
+        Engine.Run(1);
+
+        Assert.True(Runner.isShield);
+        Assert.Equal(2, Runner.shieldRemainCount);
+    }
+
+    /// <summary>
+    /// Runs level 7 into its deadly drop; the runner dies there.
+    /// </summary>
+    private static void RunIntoTheDrop()
+    {
+        StartLevel(7);
+        Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
+    }
+
+    [Fact]
+    public void AFreeReviveBringsTheRunnerBackAfterItFallsToItsDeath()
+    {
+        Items.UpgradeItemTo(100, 5);
+        RunIntoTheDrop();
+        float fell = Distance;
+        Engine.Run(30);
+        bool stillDead = Master.GameState == GameState.Die;
+
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running, 30));
+        Engine.Run(10);
+
+        Assert.InRange(fell, 158f, 161f);
+        Assert.True(stillDead);
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
+        Assert.Equal("3", GameRunUI.instance.m_textPlayerHP.text);
+        Assert.Null(Panel("GameRevivePanel"));
+        Assert.True(Distance > fell);
+    }
+
+    [Fact]
+    public void WithNoFreeReviveTheReviveOfferOpensAndBillingRefusesThePaidRevive()
+    {
+        RunIntoTheDrop();
+        Assert.True(RunUntil(() => Panel("GameRevivePanel") != null, 60));
+        Transform offer = Panel("GameRevivePanel");
+        string cost = TextOf(offer, "Revive/Cost");
+        string time = TextOf(offer, "Time");
+
+        Click(offer, "Revive");
+        Engine.Run(30);
+        string timeLater = TextOf(offer, "Time");
+
+        Assert.Equal("10", cost);
+        Assert.Equal("10", time);
+        Assert.NotNull(Panel("GameRevivePanel"));
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.Equal("9", timeLater);
+        Assert.Equal(0, GameDataManager.getVali(G_DataType.复活次数));
+
+        Click(offer, "GiveUp");
+
+        Assert.Null(Panel("GameRevivePanel"));
+        Assert.NotNull(Panel("YFailPanel"));
+    }
+
+    [Fact]
+    public void APaidReviveTakesTheDiamondsAndTheRunGoesOn()
+    {
+        Items.AddItemTo(1, 15);
+        RunIntoTheDrop();
+        Assert.True(RunUntil(() => Panel("GameRevivePanel") != null, 60));
+
+        Click(Panel("GameRevivePanel"), "Revive");
+        Engine.Run(1);
+
+        Assert.Equal(5, Items.GetItem(1).Count);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Null(Panel("GameRevivePanel"));
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
+    }
+
+    [Fact]
+    public void AReviveOfferLeftToRunOutFailsTheLevel()
+    {
+        RunIntoTheDrop();
+        Assert.True(RunUntil(() => Panel("GameRevivePanel") != null, 60));
+
+        Assert.True(RunUntil(() => Panel("YFailPanel") != null, 330));
+
+        Assert.Null(Panel("GameRevivePanel"));
+        Assert.Equal(10, GameDataManager.getVali(G_DataType.GameReviveTime));
+    }
+
+    [Fact]
+    public void TheFreeRevivesOfTheRoleAreUsedUpOneDeathEachThenTheOfferComes()
+    {
+        Items.UpgradeItemTo(100, 5);
+        StartLevel(6);
+        Engine.Run(1);
+
+        GameEventDispatcher.dispatcherEvent(null, new CharacterGetDeathEvent(DeathType.普通陆地死亡));
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running, 60));
+        int revives = GameDataManager.getVali(G_DataType.复活次数);
+        GameEventDispatcher.dispatcherEvent(null, new CharacterGetDeathEvent(DeathType.普通陆地死亡));
+
+        Assert.True(RunUntil(() => Panel("GameRevivePanel") != null, 60));
+        Assert.Equal(1, revives);
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
+    }
+
+    /// <summary>
+    /// Level 7 run as an endless run (its control not in level mode) into its deadly drop, the
+    /// run having been revived the given number of times.
+    /// </summary>
+    private static void RunEndlessIntoTheDrop(int revives)
+    {
+        StartLevel(7);
+        GameControl.instance.isLevelMode = false;
+        GameDataManager.setVal(G_DataType.复活次数, revives);
+        Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
+    }
+
+    [Fact]
+    public void AnEndlessRunsDeathOpensTheSalesPushWhosePaidReviveBillingRefusesAndWhoseCloseShowsTheResult()
+    {
+        RunEndlessIntoTheDrop(0);
+        Assert.True(RunUntil(() => Panel("PushPanel") != null, 60));
+        Transform push = Panel("PushPanel");
+        string revive = TextOf(push, "Continue/Label");
+        string upgrade = TextOf(push, "Buy/Label");
+
+        Click(push, "Continue");
+        Engine.Run(2);
+        bool stillOffered = Panel("PushPanel") != null;
+        GameState state = Master.GameState;
+        Click(push, "Close");
+
+        Assert.Equal("复活", revive);
+        Assert.Equal("升级", upgrade);
+        Assert.Null(Panel("GameRevivePanel"));
+        Assert.True(stillOffered);
+        Assert.Equal(GameState.Pause, state);
+        Assert.Null(Panel("PushPanel"));
+        Assert.Null(Panel(GameRunUI.c_name));
+        Assert.NotNull(Panel("UIGameResult"));
+    }
+
+    [Fact]
+    public void AnEndlessRunRevivedTwentyTimesEndsInTheGameOverScreenWithoutAnOffer()
+    {
+        RunEndlessIntoTheDrop(20);
+
+        Assert.True(RunUntil(() => Panel("GameOverPanel") != null, 60));
+
+        Assert.Null(Panel("PushPanel"));
+        Assert.Null(Panel(GameRunUI.c_name));
+    }
+
+    [Fact]
+    public void TheArcTurnTriggerTurnsTheRunnerOverTheDistanceItGives()
+    {
+        StartLevel(7);
+        Transform model = Player.characterModelCtrl.ParentTrans;
+        Assert.True(RunUntil(() => Distance > 19f, 300));
+        Engine.Run(2);
+        float turning = model.localEulerAngles.y;
+
+        Engine.Run(40);
+
+        Assert.True(turning > 0f && turning < 30f);
+        Assert.Equal(30f, model.localEulerAngles.y, 1);
+    }
+
+    /// <summary>
+    /// Level 7 with a free revive for its drop, run on into its third piece until the condition
+    /// holds.
+    /// </summary>
+    private static void RunOnAfterTheDrop(Func<bool> condition)
+    {
+        Items.UpgradeItemTo(100, 5);
+        StartLevel(7);
+        Assert.True(RunUntil(condition, 1200));
+    }
+
+    [Fact]
+    public void TheDefenceTriggerHoldsTheRunnerUntilItsWaveOfEnemiesIsGone()
+    {
+        RunOnAfterTheDrop(() => FixedPointContainer.Instance.IsStand);
+        Engine.Run(2);
+        float held = Distance;
+        Engine.Run(30);
+        float heldLater = Distance;
+        int wave = EnemyManager.Instance.TotalList.Count;
+
+        EnemyManager.Instance.KillAll();
+        Assert.True(RunUntil(() => !FixedPointContainer.Instance.IsStand, 120));
+        Engine.Run(10);
+
+        Assert.InRange(held, 257f, 259f);
+        Assert.Equal(held, heldLater);
+        Assert.Equal(1, wave);
+        Assert.True(Distance > held + 1f);
+    }
+
+    [Fact]
+    public void AStageEndTriggerOfTheEndlessLevelSetsItsAirEnemies()
+    {
+        RunOnAfterTheDrop(() => Distance > 240f);
+        int level = LevelModelManager.Instance.airEnemyLevel;
+        // The level is played on as the endless level, whose stages these triggers end.
+        LevelModelManager.Instance.levelID = RowingModelLevelInterface.EndlessLevelID;
+
+        Assert.True(RunUntil(() => Distance > 250f, 60));
+
+        Assert.Equal(0, level);
+        Assert.Equal(3, LevelModelManager.Instance.airEnemyLevel);
+        Assert.Equal(50, LevelModelManager.Instance.airEnemyHp);
+    }
+
+    [Fact]
+    public void TheEquippedPetCalledInJoinsTheRunAheadOfTheRunnerFiresAndLeaves()
+    {
+        Items.AddItemTo(31, 1);
+        Items.UpgradeItemTo(31, 1);
+        PetManagerY.instance.SetEquippedPet(31);
+        StartLevel(6);
+        Engine.Run(1);
+
+        Click(Panel(GameRunUI.c_name), "Controls/SummonPet");
+        Transform summon = Panel("YPetSummonPanel");
+        GameState during = Master.GameState;
+        summon.SendMessage("OnAnimOver");
+        PetController pet = PetController.Instance;
+        Engine.Run(30);
+        bool shown = pet.transform.Find("model").gameObject.activeSelf;
+        float ahead = pet.transform.position.z - Distance;
+        bool firing = UnityEngine.Object.FindObjectsOfType<Bullet>().Length > 0;
+
+        Assert.Equal(GameState.Pause, during);
+        Assert.Null(Panel("YPetSummonPanel"));
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.True(shown);
+        Assert.Equal(9f, ahead, 0);
+        Assert.True(firing);
+        Assert.True(RunUntil(() => PetController.Instance == null, 300));
+        Assert.False(pet.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheRunsCameraTakesItsLevelsSetupThenTheSetupOfACameraTriggerItPasses()
+    {
+        StartLevel(6);
+        CameraFollow follow = CameraFollow.Instance;
+        float distance = follow.distance;
+        float fieldOfView = follow.cam.fieldOfView;
+        Assert.True(RunUntil(() => Distance > 78f, 300));
+        Engine.Run(1);
+        float easing = follow.cam.fieldOfView;
+
+        Engine.Run(120);
+
+        Assert.Equal(12f, distance);
+        Assert.Equal(60f, fieldOfView);
+        Assert.Equal(15f, follow.distance);
+        Assert.Equal(8f, follow.height);
+        Assert.NotEqual(50f, easing);
+        Assert.Equal(50f, follow.cam.fieldOfView);
+        Assert.Equal(new Vector3(0f, 2f, 0f), follow.target.localPosition);
+    }
+}
