@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable
         m_dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_dir);
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
     }
 
     public void Dispose()

@@ -60,6 +60,7 @@ public class RunCombatTests : GameTest
     /// <summary>The level's page and its start button, then frames until the run goes.</summary>
     private static void StartLevel(int level)
     {
+        ItemManager.instance.UpgradeItemTo(100, 1);
         PlayerPrefs.SetInt("IsTutorial" + level, 0);
         LevelInfoPage.Show(level);
         UIManager.instance.GetPanel(LevelInfoPage.PanelName).transform.Find("Info/Start").GetComponent<Button>().onClick.Invoke();

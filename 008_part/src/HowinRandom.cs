@@ -5,11 +5,9 @@ namespace Howin
     /// </summary>
     public class HowinRandom
     {
-        private static System.Random s_random = new System.Random();
-
         public int Range(int min, int max)
         {
-            return s_random.Next(min, max);
+            return UnityEngine.Random.Range(min, max);
         }
     }
 }
