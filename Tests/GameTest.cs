@@ -32,8 +32,9 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// The objects of a test are gone with it, and so are the event listeners they and the level
-    /// completion bookkeeping (which needs the level manager they held) left registered.
+    /// The objects of a test are gone with it, and so are the event listeners and manager callbacks
+    /// they, and the level completion bookkeeping (which needs the level manager they held), left
+    /// registered.
     /// </summary>
     private static void DropListenersOfDestroyedObjects()
     {
@@ -42,6 +43,30 @@ public abstract class GameTest : IDisposable
         foreach (List<OnGameEvent> list in listeners.Values)
         {
             list.RemoveAll(listener => listener.Target is UnityEngine.Object || listener.Target is ModelLevelCompleteManager);
+        }
+        foreach (Type manager in new[] { typeof(VIPManagerY), typeof(PlayerManager), typeof(GunManager), typeof(PetManagerY),
+            typeof(RoleManager), typeof(PushManagerY), typeof(GiftManager), typeof(FishManager) })
+        {
+            FieldInfo field = manager.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static)
+                ?? manager.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static)
+                ?? manager.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            object instance = field.GetValue(null);
+            if (instance == null)
+            {
+                continue;
+            }
+            foreach (FieldInfo callbacks in manager.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (typeof(Delegate).IsAssignableFrom(callbacks.FieldType) && callbacks.GetValue(instance) is Delegate callback)
+                {
+                    Delegate kept = null;
+                    foreach (Delegate call in callback.GetInvocationList())
+                    {
+                        kept = call.Target is UnityEngine.Object ? kept : Delegate.Combine(kept, call);
+                    }
+                    callbacks.SetValue(instance, kept);
+                }
+            }
         }
     }
 }
