@@ -528,6 +528,23 @@ public class OlderScreensATests : GameTest, IDisposable
         Assert.Null(m_ui.GetPanel("UIHelp"));
     }
 
+    /// <summary>
+    /// The ride chooser's browse and buy buttons do nothing; its close hides it, then messages the older
+    /// menu's "Start" object, which nothing in the tree makes, so that message throws.
+    /// </summary>
+    [Fact]
+    public void TheRideChooserOnlyHidesOnClose()
+    {
+        Transform ride = m_ui.ShowPanel(RideChooseUI.Name).transform;
+        foreach (string button in new[] { "Pre", "Next", "Buy", "CallRide" })
+        {
+            Click(ride, button);
+        }
+        Assert.NotNull(Panel(RideChooseUI.Name));
+        Assert.Throws<System.Reflection.TargetInvocationException>(() => Click(ride, "Close"));
+        Assert.Null(Panel(RideChooseUI.Name));
+    }
+
     [Fact]
     public void TheButtonHubOpensItsScreensAndTellsOfWhatIsNotOpenYet()
     {

@@ -152,8 +152,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine, null);
@@ -208,11 +206,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Engine.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

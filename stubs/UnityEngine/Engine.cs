@@ -451,11 +451,6 @@ namespace UnityEngine
             s_invokes.RemoveAll(i => i.Owner == owner && (methodName == null || i.MethodName == methodName));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return s_invokes.Any(i => i.Owner == owner && i.MethodName == methodName);
-        }
-
         private static void RunInvokes()
         {
             foreach (InvokeEntry entry in s_invokes.ToArray())

@@ -305,20 +305,6 @@ namespace UnityEngine
             return Engine.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return Engine.AllGameObjects().FirstOrDefault(g => g.m_tag == tag && g.activeInHierarchy);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllGameObjects().Where(g => g.m_tag == tag && g.activeInHierarchy).ToArray();
-        }
     }
 
     public enum SendMessageOptions

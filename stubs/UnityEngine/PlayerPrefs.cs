@@ -33,17 +33,6 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            s_dirty |= Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            s_dirty = true;
-        }
-
         public static int GetInt(string key)
         {
             return GetInt(key, 0);

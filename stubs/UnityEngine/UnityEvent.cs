@@ -34,10 +34,6 @@ namespace UnityEngine.Events
             }
         }
 
-        public int GetPersistentEventCount()
-        {
-            return m_persistent.Count;
-        }
     }
 
     internal class PersistentCall
@@ -59,11 +55,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call)
         {
             m_calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_calls.Clear();
         }
 
         public void Invoke()
@@ -89,11 +80,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call)
         {
             m_calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_calls.Clear();
         }
 
         public void Invoke(T0 arg0)

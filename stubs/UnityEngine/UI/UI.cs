@@ -14,7 +14,6 @@ namespace UnityEngine.UI
     public class Graphic : EventSystems.UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
 
         public RectTransform rectTransform
         {
@@ -36,8 +35,6 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         private string m_Text = "";
-
-        public int fontSize = 14;
 
         public virtual string text
         {
@@ -78,7 +75,6 @@ namespace UnityEngine.UI
 
     public class Selectable : EventSystems.UIBehaviour
     {
-        public bool interactable = true;
         public Graphic targetGraphic;
     }
 
