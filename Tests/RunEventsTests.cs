@@ -7,9 +7,10 @@ using Xunit;
 /// <summary>
 /// What happens in a running level: the road's pickups, drops, buffs and obstacles, the
 /// power-ups, the runner's death and revive, the special triggers, the pet and the camera.
-/// Level 6 lays a piece of coins, a treasure box, a buff and a camera trigger, then a piece with
-/// two obstacles in the middle lane; level 7 a piece with an arc turn and a springboard, one with
-/// a deadly drop, then one with an endless stage's end and a defence point with its enemy.
+/// Level 6 lays a piece of coins, a treasure box, a buff, a magnet with coins beside the runner's
+/// lane after it and a camera trigger, then a piece with two obstacles in the middle lane; level 7
+/// a piece with an arc turn and a springboard, one with a deadly drop, then one with an endless
+/// stage's end and a defence point with its enemy.
 /// </summary>
 public class RunEventsTests : GameTest
 {
@@ -106,6 +107,25 @@ public class RunEventsTests : GameTest
         Assert.Equal(0, coins);
         Assert.Equal(3, LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN));
         Assert.True(DynamicData.RunScore - score > 15f);
+    }
+
+    [Fact]
+    public void RunningIntoAMagnetPullsTheCoinsBesideTheRunnerToItForTheMagnetsTime()
+    {
+        StartLevel(6);
+        Assert.True(RunUntil(() => Distance > 55f, 600));
+        int coins = LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN);
+        bool before = Player.flags.isMagnet;
+
+        Assert.True(RunUntil(() => Player.flags.isMagnet, 100));
+        PropSpawn magnet = UnityEngine.Object.FindObjectOfType<PropSpawn>();
+        Assert.True(RunUntil(() => Distance > 90f, 100));
+        int pulled = LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN) - coins;
+
+        Assert.False(before);
+        Assert.Null(magnet);
+        Assert.Equal(3, pulled);
+        Assert.True(RunUntil(() => !Player.flags.isMagnet, 300));
     }
 
     [Fact]

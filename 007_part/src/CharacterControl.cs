@@ -153,6 +153,18 @@ namespace Roadster
             GameEventDispatcher.dispatcherEvent(this, new CharacterStateChangeEvent(CharacterStateType.Running, this));
         }
 
+        /// <summary>
+        /// A prop on the road is taken by running into it.
+        /// </summary>
+        void OnTriggerEnter(Collider other)
+        {
+            PropSpawn prop = other.GetComponent<PropSpawn>();
+            if (prop != null)
+            {
+                prop.GetProp(this);
+            }
+        }
+
         #region input
         /// <summary>
         /// A touch shoots at the touched point unless the touches only steer this level.

@@ -20,6 +20,7 @@ public class CharacterEventReceiver : MonoBehaviour
         // The event name is spelled "CHNAGE" and must match the sender's string exactly, or the
         // handler never runs.
         GameEventDispatcher.addListener("CHARACTER_CHNAGE_TRACK_EVT", OnCharacterChangeTrackHandle);
+        GameEventDispatcher.addListener(CharacterGetPropEvent.Name, OnCharacterGetProp);
     }
 
     /// <summary>
@@ -37,6 +38,7 @@ public class CharacterEventReceiver : MonoBehaviour
         GameEventDispatcher.removeListener("CHARACTER_GET_HURT_EVT", OnCharacterHurt);
         GameEventDispatcher.removeListener("CHARACTER_GET_DEATH_EVT", OnCharacterDeath);
         GameEventDispatcher.removeListener("CHARACTER_CHNAGE_TRACK_EVT", OnCharacterChangeTrackHandle);
+        GameEventDispatcher.removeListener(CharacterGetPropEvent.Name, OnCharacterGetProp);
     }
 
     #region 角色死亡
@@ -157,6 +159,22 @@ public class CharacterEventReceiver : MonoBehaviour
     #endregion
 
 
+
+    #region 角色获得道具
+    /// <summary>
+    /// A magnet turns the runner's magnet on for the prop's time.
+    /// </summary>
+    public void OnCharacterGetProp(object obj, GameEvent gameEvent)
+    {
+        CharacterGetPropEvent propEvent = gameEvent as CharacterGetPropEvent;
+        PlayerFlags flags = propEvent.characterCtrl.flags;
+        if (propEvent.propType == PropSpawnType.Magnet && flags != null)
+        {
+            flags.isMagnet = true;
+            BackgroundWorker.Instance.Play(propEvent.duration, delegate() { flags.isMagnet = false; });
+        }
+    }
+    #endregion
 
     #region 角色受伤
     /// <summary>

@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// A pooled pickup (coin and the like) in the "PickUp" pool. Init makes it collectable; the runner
-/// collects it by touch, or by the fly-in of coinFlyEffect when it drops from an enemy. Collected
-/// or put away, it tells the callback given to Init and goes back to its pool.
+/// collects it by touch, or by the fly-in of coinFlyEffect when it drops from an enemy or the
+/// runner's magnet pulls it. Collected or put away, it tells the callback given to Init and goes
+/// back to its pool.
 /// </summary>
 public class PickupSpawn : SpawnBase
 {
@@ -38,8 +39,22 @@ public class PickupSpawn : SpawnBase
     {
         if (coinFlyEffect != null && !m_isGot)
         {
+            if (m_canGet && !coinFlyEffect.ShowEffect() && IsPulledByMagnet())
+            {
+                coinFlyEffect.ShowCoinEffect(transform.position);
+            }
             coinFlyEffect.Logic();
         }
+    }
+
+    /// <summary>
+    /// While the runner's magnet is on, a pickup within 15 units of it flies to it.
+    /// </summary>
+    private bool IsPulledByMagnet()
+    {
+        PlayerControl player = PlayerControl.Instance;
+        return player != null && player.flags != null && player.flags.isMagnet
+            && Vector3.Distance(transform.position, player.trans.position) < 15;
     }
 
     void OnTriggerEnter(Collider other)
