@@ -478,7 +478,7 @@ public class RunCombatTests : GameTest
         Assert.True(RunUntil(() => Enemy<Enemy>() != null, 200));
         string before = HUD("EnemyNum/Number").GetComponent<Text>().text;
 
-        LevelModelManager.Instance.KillEnemy(Enemy<Enemy>());
+        Enemy<Enemy>().OnHurt(100, Vector3.forward);
 
         Assert.Equal(1, LevelModelManager.Instance.TotalEnemy);
         Assert.Equal(before, HUD("EnemyNum/Number").GetComponent<Text>().text);

@@ -795,6 +795,7 @@ public class Enemy : EnemyBase
             else
             {
                 OnDead();
+                LevelModelManager.Instance.KillEnemy(this);
             }
             Utils.ShowUIHurt(crit, - tmp, transform.position);
         }
