@@ -1,15 +1,14 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// The hats of data/HatAttr by item id; the worn hat is saved under "hat_current_itemID" (-1 when
 /// none is worn). Index counts from 1 in the table's order of the index field.
 /// </summary>
-public class HatManager
+public class HatManager : DressUpManager<HatConfig>
 {
-    private const string c_pathfileName = "HatAttr";
-    private const string c_keyCurrent = "hat_current_itemID";
     private static HatManager s_instance = null;
-    private Dictionary<int, HatConfig> m_dicHat = new Dictionary<int, HatConfig>();
+
+    private HatManager() : base("HatAttr", "hat_current_itemID")
+    {
+    }
 
     public static HatManager instance
     {
@@ -18,66 +17,38 @@ public class HatManager
             if (null == s_instance)
             {
                 s_instance = new HatManager();
-                s_instance.loadingConfig();
             }
             return s_instance;
         }
     }
 
-    private void loadingConfig()
-    {
-        m_dicHat.Clear();
-        List<HatConfig> configs = ReflectionUtils.ReadXmlTest_SerializeData<HatConfig>("data/" + c_pathfileName);
-        foreach (HatConfig config in configs)
-        {
-            m_dicHat.Add(config.itemID, config);
-        }
-    }
-
     public int getHatConfigCount()
     {
-        return m_dicHat.Count;
+        return getCount();
     }
 
     public HatConfig getHatConfigByIndex(int index)
     {
-        foreach (KeyValuePair<int, HatConfig> item in m_dicHat)
-        {
-            if (item.Value.index == index)
-            {
-                return item.Value;
-            }
-        }
-        return null;
+        return getConfigByIndex(index);
     }
 
     public HatConfig getHatConfigByItemID(int itemID)
     {
-        HatConfig config;
-        m_dicHat.TryGetValue(itemID, out config);
-        return config;
+        return getConfigByItemID(itemID);
     }
 
     public int getCurHatItemID()
     {
-        return PlayerUtils.GetInt(c_keyCurrent, -1);
+        return ICurrentID;
     }
 
     public void setCurHatItemID(int itemID)
     {
-        PlayerUtils.Save(c_keyCurrent, itemID);
+        ICurrentID = itemID;
     }
 
-    /// <summary>
-    /// An owned hat whose item was given without a level (a gift pack adds only the count) is
-    /// brought up to the table's minimum level before it is shown.
-    /// </summary>
     public void syncHatByItemID(int itemID)
     {
-        HatConfig config = getHatConfigByItemID(itemID);
-        if (config != null && config.Iitem.Count > 0 && config.Iitem.Level < config.minLevel)
-        {
-            ItemManager.instance.UpgradeItemTo(itemID, config.minLevel);
-        }
+        syncByItemID(itemID);
     }
 }
