@@ -13,72 +13,16 @@ using Xunit;
 /// an enemy is made by the call the bullet manager makes with the enemy the ray found, and the
 /// engine's trigger and animation messages are sent as the engine would send them.
 /// </summary>
-public class RunCombatTests : GameTest
+public class RunCombatTests : RunTest
 {
-    /// <summary>
-    /// The program started as in a new process, frames run until the menu scene is up.
-    /// </summary>
-    public RunCombatTests()
-    {
-        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
-        {
-            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-        GameModelHelper.getDictionary().Clear();
-        Program.RegisterScenes();
-        Engine.LoadScene(0);
-        RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
-        Engine.Frame();
-    }
-
-    private static PlayerControl Player
-    {
-        get { return PlayerControl.Instance; }
-    }
-
     private static BulletCreateUtils Gun
     {
         get { return BulletCreateUtils.Instance; }
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
-    private static bool IsShown(string panel)
-    {
-        GameObject go = UIManager.instance.GetPanel(panel);
-        return go != null && go.activeSelf;
-    }
-
     private static Transform HUD(string path)
     {
         return GameRunUI.instance.transform.Find(path);
-    }
-
-    /// <summary>The level's page and its start button, then frames until the run goes.</summary>
-    private static void StartLevel(int level)
-    {
-        ItemManager.instance.UpgradeItemTo(100, 1);
-        PlayerPrefs.SetInt("IsTutorial" + level, 0);
-        LevelInfoPage.Show(level);
-        UIManager.instance.GetPanel(LevelInfoPage.PanelName).transform.Find("Info/Start").GetComponent<Button>().onClick.Invoke();
-        Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
-    }
-
-    /// <summary>Runs frames until the condition holds, asking it once a frame; false when it never did.</summary>
-    private static bool RunUntil(Func<bool> condition, int maxFrames)
-    {
-        for (int i = 0; !condition(); i++)
-        {
-            if (i == maxFrames)
-            {
-                return false;
-            }
-            Engine.Frame();
-        }
-        return true;
     }
 
     private static T Enemy<T>() where T : EnemyBase

@@ -12,43 +12,20 @@ using Xunit;
 /// a piece with an arc turn and a springboard, one with a deadly drop, then one with an endless
 /// stage's end and a defence point with its enemy.
 /// </summary>
-public class RunEventsTests : GameTest
+public class RunEventsTests : RunTest
 {
-    /// <summary>
-    /// The program started as in a new process (the managers that start-up sets up made anew),
-    /// frames run until the menu scene is up.
-    /// </summary>
+    /// <summary>The items the power-up buttons and offers read start at none.</summary>
     public RunEventsTests()
     {
-        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
-        {
-            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-        GameModelHelper.getDictionary().Clear();
-        Program.RegisterScenes();
-        Engine.LoadScene(0);
-        RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
-        Engine.Frame();
-        Items.UpgradeItemTo(100, 1);
         foreach (int id in new[] { 1, 3, 800, 803, 1000 })
         {
             Items.AddItemTo(id, 0);
         }
     }
 
-    private static PlayerControl Player
-    {
-        get { return PlayerControl.Instance; }
-    }
-
     private static Character Runner
     {
         get { return PlayerControl.Instance.character; }
-    }
-
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
     }
 
     private static Transform Panel(string name)
@@ -65,27 +42,6 @@ public class RunEventsTests : GameTest
     private static void Click(Transform root, string path)
     {
         root.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
-    /// <summary>
-    /// The level's page and its start button, then frames until the run goes.
-    /// </summary>
-    private static void StartLevel(int level)
-    {
-        PlayerPrefs.SetInt("IsTutorial" + level, 0);
-        LevelInfoPage.Show(level);
-        Click(Panel(LevelInfoPage.PanelName), "Info/Start");
-        Assert.True(RunUntil(() => Master.GameState == GameState.Running && Panel("LoadGameScenePanel") == null, 100));
-    }
-
-    /// <summary>Runs frames until the condition holds; false when it never did.</summary>
-    private static bool RunUntil(Func<bool> condition, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames && !condition(); i++)
-        {
-            Engine.Frame();
-        }
-        return condition();
     }
 
     /// <summary>How far the runner is along the level, from the start of its first piece.</summary>

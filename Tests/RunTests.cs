@@ -6,39 +6,11 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class RunTests : GameTest
+public class RunTests : RunTest
 {
-    /// <summary>
-    /// The program started as in a new process (the managers that start-up sets up made anew),
-    /// frames run until the menu scene is up.
-    /// </summary>
-    public RunTests()
-    {
-        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
-        {
-            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-        GameModelHelper.getDictionary().Clear();
-        Program.RegisterScenes();
-        Engine.LoadScene(0);
-        RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
-        Engine.Frame();
-    }
-
-    private static PlayerControl Player
-    {
-        get { return PlayerControl.Instance; }
-    }
-
     private static Vector3 Position
     {
         get { return PlayerControl.Instance.trans.position; }
-    }
-
-    private static bool IsShown(string panel)
-    {
-        GameObject go = UIManager.instance.GetPanel(panel);
-        return go != null && go.activeSelf;
     }
 
     /// <summary>
@@ -60,20 +32,6 @@ public class RunTests : GameTest
             return Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel");
         }, 100);
         return bar;
-    }
-
-    /// <summary>Runs frames until the condition holds; false when it never did.</summary>
-    private static bool RunUntil(Func<bool> condition, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames; i++)
-        {
-            if (condition())
-            {
-                return true;
-            }
-            Engine.Frame();
-        }
-        return condition();
     }
 
     /// <summary>A drag across the screen, as the event system hands it to the runner.</summary>
