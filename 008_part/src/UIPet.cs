@@ -1,48 +1,13 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// The pet screen of the dress-up menu (the older pets of PetManager): one pet at a time by its
 /// index, counting from 1, with unlock, upgrade, quick upgrade and taking it into runs. Index 0 is
 /// the gift-pack slot, shown while the pack is not yet owned; unlocking it opens the pack's gift
 /// popup.
 /// </summary>
-public class UIPet : MonoBehaviour
+public class UIPet : DressUpPage<PetAttribute>
 {
     private const string c_name = "UIPet";
     private static UIPet s_instance;
-
-    public Text m_labelName;
-    public Text m_labelDescription;
-    public Image m_spriteItem;
-    public UILevelStar m_levelStar;
-
-    public ButtonPayConfig m_buttonUnlock;
-    public string m_stringUnlock;
-    public ButtonPayConfig m_buttonUpgrade;
-    public string m_stringUpgrade;
-    public string m_stringUpgradeMax;
-    public ButtonPayConfig m_buttonQuickUpgrade;
-    public string m_stringQuickUpgrade;
-
-    public GameObject m_objectEquip;
-    public UIPositionPoint m_positionPoint;
-
-    private int m_index;
-
-    private PetAttribute m_config
-    {
-        get
-        {
-            return PetManager.instance.GetPetAttribute(PetManager.instance.getPetConfigByIndex(m_index).itemID);
-        }
-    }
-
-    public void Awake()
-    {
-        s_instance = this;
-        GameHelper.addTouchListener(this, OnClickPrevious, OnClickNext);
-    }
 
     public static void Show(int index)
     {
@@ -50,143 +15,44 @@ public class UIPet : MonoBehaviour
         s_instance.init(index);
     }
 
-    public void OnEnable()
+    protected override string panelName
     {
-        GameEventDispatcher.addListener("ItemUpgradeEvent", OnItemEvent);
-        GameEventDispatcher.addListener("ItemCountChangeEvent", OnItemEvent);
-    }
-
-    public void OnDisable()
-    {
-        GameEventDispatcher.removeListener("ItemUpgradeEvent", OnItemEvent);
-        GameEventDispatcher.removeListener("ItemCountChangeEvent", OnItemEvent);
-    }
-
-    private void OnItemEvent(object sender, GameEvent evt)
-    {
-        Refresh();
-    }
-
-    private void init(int index)
-    {
-        m_index = index;
-        Refresh();
-    }
-
-    private bool isGetPackage()
-    {
-        return CallsManager.instance.isZXJPackage();
-    }
-
-    private void Refresh()
-    {
-        int count = PetManager.instance.PetCount;
-        m_positionPoint.init(isGetPackage() ? m_index - 1 : m_index, isGetPackage() ? count : count + 1);
-        if (m_index == 0)
+        get
         {
-            Item package = ItemManager.instance.GetItem(CallsManager.instance.getZXJPackage());
-            RefreshItem(package);
-            m_levelStar.gameObject.SetActive(false);
-            m_objectEquip.SetActive(false);
-            m_buttonUnlock.gameObject.SetActive(true);
-            m_buttonUnlock.init(-1, () => true, m_stringUnlock);
-            m_buttonUpgrade.gameObject.SetActive(false);
-            m_buttonQuickUpgrade.gameObject.SetActive(false);
-            return;
-        }
-        PetAttribute config = m_config;
-        RefreshItem(config.Iitem);
-        m_levelStar.gameObject.SetActive(config.isGet());
-        if (config.isGet())
-        {
-            m_levelStar.init(GameHelper.getLevel(config));
-            m_objectEquip.SetActive(PetManager.instance.getCurPetItemID() != config.m_PetID);
-            m_buttonUnlock.gameObject.SetActive(false);
-            m_buttonUpgrade.gameObject.SetActive(true);
-            m_buttonQuickUpgrade.gameObject.SetActive(true);
-            m_buttonUpgrade.init(config.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(config)), () => !GameHelper.isMaxLevel(config), m_stringUpgrade, m_stringUpgradeMax, TypeButtonPay.Upgrade, config.getMaxLevel() - GameHelper.getLevel(config));
-            m_buttonQuickUpgrade.init(config.getPayConfigIDQuickUpgrade(), () => !GameHelper.isMaxLevel(config), m_stringQuickUpgrade, m_stringUpgradeMax, TypeButtonPay.QuickUpgrade);
-        }
-        else
-        {
-            m_objectEquip.SetActive(false);
-            m_buttonUnlock.gameObject.SetActive(true);
-            m_buttonUnlock.init(config.getPayConfigIDUnlock(), () => true, m_stringUnlock, null, TypeButtonPay.Unlock);
-            m_buttonUpgrade.gameObject.SetActive(false);
-            m_buttonQuickUpgrade.gameObject.SetActive(false);
+            return c_name;
         }
     }
 
-    private void RefreshItem(Item item)
+    protected override PayPosCustom payPos
     {
-        m_labelName.text = item.name;
-        m_labelDescription.text = item.description;
-        ImageUtil.SetSprite(m_spriteItem, item.spriteName);
-    }
-
-    /// <summary>
-    /// Steps through 1..count, passing through the gift-pack slot 0 while the pack is not owned.
-    /// </summary>
-    public void OnClickPrevious()
-    {
-        m_index--;
-        if (m_index < (isGetPackage() ? 1 : 0))
+        get
         {
-            m_index = PetManager.instance.PetCount;
-        }
-        Refresh();
-    }
-
-    public void OnClickNext()
-    {
-        m_index++;
-        if (m_index > PetManager.instance.PetCount)
-        {
-            m_index = isGetPackage() ? 1 : 0;
-        }
-        Refresh();
-    }
-
-    public void OnClickUnlock()
-    {
-        if (m_index == 0)
-        {
-            UIModelShow.instance.PlayTreasureAnimation(() => GiftUI.Show(GiftType.ZJGift, null, false));
-        }
-        else if (!m_config.isGet())
-        {
-            GameHelper.dealPay(m_config, DealReason.Unlock, PayPosCustom.宠物界面);
+            return PayPosCustom.宠物界面;
         }
     }
 
-    public void OnClickUpgrade()
+    protected override void setInstance()
     {
-        if (m_index != 0 && m_config.isGet() && !GameHelper.isMaxLevel(m_config))
-        {
-            GameHelper.dealPay(m_config, DealReason.Upgrade, PayPosCustom.宠物界面);
-        }
+        s_instance = this;
     }
 
-    public void OnClickQuickUpgrade()
+    protected override int getCount()
     {
-        if (m_index != 0 && m_config.isGet() && !GameHelper.isMaxLevel(m_config))
-        {
-            GameHelper.dealPay(m_config, DealReason.QuickUpgrade, PayPosCustom.宠物界面);
-        }
+        return PetManager.instance.PetCount;
     }
 
-    public void OnClickEquip()
+    protected override PetAttribute getConfig(int index)
     {
-        if (m_index != 0 && m_config.isGet())
-        {
-            PetManager.instance.ICurrentID = m_config.m_PetID;
-            Refresh();
-        }
+        return PetManager.instance.GetPetAttribute(PetManager.instance.getPetConfigByIndex(index).itemID);
     }
 
-    public void OnClose()
+    protected override bool isCurrent(PetAttribute config)
     {
-        UIManager.instance.HidePanel(c_name, false);
-        UIMain.Show();
+        return PetManager.instance.getCurPetItemID() == config.m_PetID;
+    }
+
+    protected override void setCurrent(PetAttribute config)
+    {
+        PetManager.instance.ICurrentID = config.m_PetID;
     }
 }
