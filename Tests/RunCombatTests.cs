@@ -66,13 +66,13 @@ public class RunCombatTests : RunTest
     public void ATapFiresTheGunAtTheTappedPointAndTheSpentBulletGoesBackToItsPool()
     {
         StartLevel(4);
-        Engine.Run(30);
+        Run(30);
 
         Player.OnPointerDown(new PointerEventData(null) { position = new Vector2(640f, 400f) });
         Bullet bullet = Live<CommBullet>();
         Vector3 start = bullet.transform.position;
         bool clickShown = HUD("Tips").Cast<Transform>().Any(t => t.name.StartsWith("Click(") && t.gameObject.activeSelf);
-        Engine.Run(10);
+        Run(10);
         float flown = Vector3.Distance(start, bullet.transform.position);
         Ray ray = CameraFollow.Instance.cam.ScreenPointToRay(new Vector3(640f, 400f, 0f));
 
@@ -111,7 +111,7 @@ public class RunCombatTests : RunTest
         Items.UpgradeItemTo(1101, 1);
         GunManager.instance.SetSideWeaponItemID(1101);
         StartLevel(4);
-        Engine.Run(30);
+        Run(30);
         Button change = HUD("Controls/ChangeGun").GetComponent<Button>();
         Transform model = Player.characterModelCtrl.modelTrans;
 
@@ -122,7 +122,7 @@ public class RunCombatTests : RunTest
         bool oldGunFired = Live<CommBullet>() != null;
         change.onClick.Invoke();
         model.SendMessage("ChangeGunSuccess");
-        Engine.Run(10);
+        Run(10);
         Player.OnPointerDown(new PointerEventData(null) { position = new Vector2(640f, 400f) });
 
         Assert.Equal(2, pending);
@@ -273,7 +273,7 @@ public class RunCombatTests : RunTest
 
         Assert.True(RunUntil(() => Enemy<Enemy>() != null, 90));
         Enemy thrown = Enemy<Enemy>();
-        Engine.Run(40);
+        Run(40);
         float thrownLane = thrown.transform.position.x;
         Assert.True(RunUntil(() => Enemy<Enemy>() != null && Enemy<Enemy>() != thrown, 200));
         Enemy called = Enemy<Enemy>();
@@ -307,7 +307,7 @@ public class RunCombatTests : RunTest
         Assert.True(RunUntil(() => !HUD("BossHP").gameObject.activeSelf, 60));
         bool runnerStopped = Player.currentSpeed == 0f;
         bool deathCamera = boss.camera.activeSelf && !CameraFollow.Instance.cam.gameObject.activeSelf;
-        Engine.Run(30);
+        Run(30);
         bool stillThere = boss.gameObject.activeSelf;
         ClipEnds(boss.bossAni);
         ClipEnds(boss.camera.GetComponent<Animation>());
@@ -360,10 +360,10 @@ public class RunCombatTests : RunTest
 
         Bullet first = Gun.CreateDefaultBullet(enemy, enemy.CenterPoint.position);
         Bullet tooSoon = Gun.CreateDefaultBullet(enemy, enemy.CenterPoint.position);
-        Engine.Run(8);
+        Run(8);
         Gun.DoubleDamageTime = 0.5f;
         Bullet doubled = Gun.CreateDefaultBullet(enemy, enemy.CenterPoint.position);
-        Engine.Run(16);
+        Run(16);
         Bullet after = Gun.CreateDefaultBullet(enemy, enemy.CenterPoint.position);
 
         Assert.Equal(100, first.Damage);
@@ -381,10 +381,10 @@ public class RunCombatTests : RunTest
         Transform bar = enemy.blood.m_transformScale;
 
         enemy.OnHurt(0, Vector3.forward);
-        Engine.Run(10);
+        Run(10);
         float afterNothing = bar.localScale.x;
         enemy.OnHurt(14, Vector3.forward);
-        Engine.Run(10);
+        Run(10);
         float afterCrit = bar.localScale.x;
         bool aliveOnOne = !enemy.CheckDead();
         enemy.OnHurt(1, Vector3.forward);
@@ -472,7 +472,7 @@ public class RunCombatTests : RunTest
         cat.OnHurt(500, Vector3.forward);
         bool aliveAfterTwo = !cat.CheckDead();
         cat.OnHurt(1, Vector3.forward);
-        Engine.Run(60);
+        Run(60);
         bool stillThere = cat.gameObject.activeSelf;
 
         Assert.True(aliveAfterTwo);

@@ -104,13 +104,13 @@ public class RunEventsTests : RunTest
     public void AnItemDroppedInTheRunRisesThenFliesToTheRunnerAndGivesItsPowerUp()
     {
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
         Player.skillControl.DestroyShield();
         Vector3 drop = Player.trans.position + new Vector3(10f, 3f, 30f);
         GameObject item = UnityEngine.Object.Instantiate(Resources.Load("Gun/Item_3"), drop, Quaternion.identity) as GameObject;
         item.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Item, 3);
 
-        Engine.Run(15);
+        Run(15);
         float risen = item.transform.position.y;
         bool shieldedBeforeItCame = Runner.isShield;
         Assert.True(RunUntil(() => item == null, 120));
@@ -125,7 +125,7 @@ public class RunEventsTests : RunTest
     public void AGunDroppedInTheRunIsLentToTheRunnerForTenSeconds()
     {
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
         BulletCreateUtils guns = BulletCreateUtils.Instance;
         int held = guns.CurrentKind;
         GameObject drop = UnityEngine.Object.Instantiate(Resources.Load("Gun/Prop_gun2"), Player.trans.position + new Vector3(0f, 3f, 30f), Quaternion.identity) as GameObject;
@@ -138,7 +138,7 @@ public class RunEventsTests : RunTest
         int before = LevelModelManager.Instance.PreTrialGunId;
         Assert.True(RunUntil(() => guns.WaitToChangeKind == held, 310));
         Player.characterModelCtrl.modelTrans.SendMessage("ChangeGunSuccess");
-        Engine.Run(1);
+        Run(1);
 
         Assert.NotEqual(2, held);
         Assert.Equal(2, lent);
@@ -154,7 +154,7 @@ public class RunEventsTests : RunTest
     public void TheBuffPropsOfALevelStandOnTheRoadWhereItsDataPutsThem()
     {
         StartLevel(6);
-        Engine.Run(2);
+        Run(2);
 
         BaseBuffProp buff = UnityEngine.Object.FindObjectOfType<BaseBuffProp>();
         Assert.Equal(new Vector3(10f, 0f, 50f), buff.transform.position);
@@ -168,7 +168,7 @@ public class RunEventsTests : RunTest
     public void TheRolesShieldTakesTheFirstObstacleAndTheNextCostsAHealthPoint()
     {
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
         bool shielded = Runner.isShield;
         string health = GameRunUI.instance.m_textPlayerHP.text;
         Assert.True(RunUntil(() => Distance > 151f, 600));
@@ -209,7 +209,7 @@ public class RunEventsTests : RunTest
     public void AnObstacleIsTakenByInvincibilityFirstThenByTheShieldThenByTheHealth()
     {
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
         Player.skillControl.EquipItemShield(5f);
         Runner.healthy.SetInvincible(1f, false);
         float score = DynamicData.RunScore;
@@ -218,7 +218,7 @@ public class RunEventsTests : RunTest
         Hit(knocked);
         bool shieldedAfterKnock = Runner.isShield;
         float comboScore = DynamicData.RunScore - score;
-        Engine.Run(31);
+        Run(31);
         ObstacleComponent first = Obstacle();
         Hit(first);
         bool firstBroken = first.isRecycle;
@@ -227,14 +227,14 @@ public class RunEventsTests : RunTest
         bool lastBroken = last.isRecycle;
         bool invincibleAfterShield = Runner.isInvicinble;
         string healthAfterShield = GameRunUI.instance.m_textPlayerHP.text;
-        Engine.Run(46);
+        Run(46);
         Hit(Obstacle());
         string healthAfterHit = GameRunUI.instance.m_textPlayerHP.text;
         Hit(Obstacle());
         string healthWhileBlinking = GameRunUI.instance.m_textPlayerHP.text;
-        Engine.Run(61);
+        Run(61);
         Hit(Obstacle());
-        Engine.Run(61);
+        Run(61);
         Hit(Obstacle());
 
         Assert.True(shieldedAfterKnock);
@@ -277,7 +277,7 @@ public class RunEventsTests : RunTest
     {
         Items.AddItemTo(3, 1);
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
         Transform run = Panel(GameRunUI.c_name);
         Player.skillControl.DestroyShield();
 
@@ -298,14 +298,14 @@ public class RunEventsTests : RunTest
     {
         Items.AddItemTo(1000, 1);
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
 
         Click(Panel(GameRunUI.c_name), "Controls/DoubleAttack");
         float time = BulletCreateUtils.Instance.DoubleDamageTime;
         bool tip = GameRunUI.instance.m_objectDoubleAttackTip.activeSelf;
-        Engine.Run(235);
+        Run(235);
         bool tipBeforeTheEnd = GameRunUI.instance.m_objectDoubleAttackTip.activeSelf;
-        Engine.Run(10);
+        Run(10);
 
         Assert.Equal(8f, time);
         Assert.True(tip);
@@ -320,7 +320,7 @@ public class RunEventsTests : RunTest
     {
         Items.UpgradeItemTo(100, 4);
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
 
         Assert.True(Runner.isShield);
         Assert.Equal(2, Runner.shieldRemainCount);
@@ -341,11 +341,11 @@ public class RunEventsTests : RunTest
         Items.UpgradeItemTo(100, 5);
         RunIntoTheDrop();
         float fell = Distance;
-        Engine.Run(30);
+        Run(30);
         bool stillDead = Master.GameState == GameState.Die;
 
         Assert.True(RunUntil(() => Master.GameState == GameState.Running, 30));
-        Engine.Run(10);
+        Run(10);
 
         Assert.InRange(fell, 158f, 161f);
         Assert.True(stillDead);
@@ -365,7 +365,7 @@ public class RunEventsTests : RunTest
         string time = TextOf(offer, "Time");
 
         Click(offer, "Revive");
-        Engine.Run(30);
+        Run(30);
         string timeLater = TextOf(offer, "Time");
 
         Assert.Equal("10", cost);
@@ -389,7 +389,7 @@ public class RunEventsTests : RunTest
         Assert.True(RunUntil(() => Panel("GameRevivePanel") != null, 60));
 
         Click(Panel("GameRevivePanel"), "Revive");
-        Engine.Run(1);
+        Run(1);
 
         Assert.Equal(5, Items.GetItem(1).Count);
         Assert.Equal(GameState.Running, Master.GameState);
@@ -414,7 +414,7 @@ public class RunEventsTests : RunTest
     {
         Items.UpgradeItemTo(100, 5);
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
 
         GameEventDispatcher.dispatcherEvent(null, new CharacterGetDeathEvent(DeathType.普通陆地死亡));
         Assert.True(RunUntil(() => Master.GameState == GameState.Running, 60));
@@ -448,7 +448,7 @@ public class RunEventsTests : RunTest
         string upgrade = TextOf(push, "Buy/Label");
 
         Click(push, "Continue");
-        Engine.Run(2);
+        Run(2);
         bool stillOffered = Panel("PushPanel") != null;
         GameState state = Master.GameState;
         Click(push, "Close");
@@ -480,10 +480,10 @@ public class RunEventsTests : RunTest
         StartLevel(7);
         Transform model = Player.characterModelCtrl.ParentTrans;
         Assert.True(RunUntil(() => Distance > 19f, 300));
-        Engine.Run(2);
+        Run(2);
         float turning = model.localEulerAngles.y;
 
-        Engine.Run(40);
+        Run(40);
 
         Assert.True(turning > 0f && turning < 30f);
         Assert.Equal(30f, model.localEulerAngles.y, 1);
@@ -504,15 +504,15 @@ public class RunEventsTests : RunTest
     public void TheDefenceTriggerHoldsTheRunnerUntilItsWaveOfEnemiesIsGone()
     {
         RunOnAfterTheDrop(() => FixedPointContainer.Instance.IsStand);
-        Engine.Run(2);
+        Run(2);
         float held = Distance;
-        Engine.Run(30);
+        Run(30);
         float heldLater = Distance;
         int wave = EnemyManager.Instance.TotalList.Count;
 
         EnemyManager.Instance.KillAll();
         Assert.True(RunUntil(() => !FixedPointContainer.Instance.IsStand, 120));
-        Engine.Run(10);
+        Run(10);
 
         Assert.InRange(held, 257f, 259f);
         Assert.Equal(held, heldLater);
@@ -542,14 +542,14 @@ public class RunEventsTests : RunTest
         Items.UpgradeItemTo(31, 1);
         PetManagerY.instance.SetEquippedPet(31);
         StartLevel(6);
-        Engine.Run(1);
+        Run(1);
 
         Click(Panel(GameRunUI.c_name), "Controls/SummonPet");
         Transform summon = Panel("YPetSummonPanel");
         GameState during = Master.GameState;
         summon.SendMessage("OnAnimOver");
         PetController pet = PetController.Instance;
-        Engine.Run(30);
+        Run(30);
         bool shown = pet.transform.Find("model").gameObject.activeSelf;
         float ahead = pet.transform.position.z - Distance;
         bool firing = UnityEngine.Object.FindObjectsOfType<Bullet>().Length > 0;
@@ -572,10 +572,10 @@ public class RunEventsTests : RunTest
         float distance = follow.distance;
         float fieldOfView = follow.cam.fieldOfView;
         Assert.True(RunUntil(() => Distance > 78f, 300));
-        Engine.Run(1);
+        Run(1);
         float easing = follow.cam.fieldOfView;
 
-        Engine.Run(120);
+        Run(120);
 
         Assert.Equal(12f, distance);
         Assert.Equal(60f, fieldOfView);

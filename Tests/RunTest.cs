@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,8 +11,11 @@ using Xunit;
 /// </summary>
 public abstract class RunTest : GameTest
 {
+    private static readonly List<Collider> s_touching = new List<Collider>();
+
     protected RunTest()
     {
+        s_touching.Clear();
         foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
         {
             type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -49,6 +53,50 @@ public abstract class RunTest : GameTest
         Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
     }
 
+    /// <summary>
+    /// A frame, then the trigger messages the engine's physics would send for the runner's moves: each
+    /// trigger collider that the runner's controller now overlaps and did not before, and the runner, get
+    /// OnTriggerEnter with the other.
+    /// </summary>
+    protected static void Frame()
+    {
+        Engine.Frame();
+        GameObject runner = GameObject.Find("Player");
+        CharacterController controller = runner != null ? runner.GetComponent<CharacterController>() : null;
+        List<Collider> touching = new List<Collider>();
+        if (controller != null)
+        {
+            Bounds own = controller.bounds;
+            foreach (Collider c in UnityEngine.Object.FindObjectsOfType<Collider>())
+            {
+                Bounds b = c.bounds;
+                if (c.enabled && c.isTrigger && !c.transform.IsChildOf(runner.transform) && b.max.x >= own.min.x && b.min.x <= own.max.x
+                    && b.max.y >= own.min.y && b.min.y <= own.max.y && b.max.z >= own.min.z && b.min.z <= own.max.z)
+                {
+                    touching.Add(c);
+                }
+            }
+        }
+        foreach (Collider c in touching)
+        {
+            if (!s_touching.Contains(c) && c && controller)
+            {
+                c.SendMessage("OnTriggerEnter", controller, SendMessageOptions.DontRequireReceiver);
+                controller.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+        s_touching.Clear();
+        s_touching.AddRange(touching);
+    }
+
+    protected static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Frame();
+        }
+    }
+
     /// <summary>Runs frames until the condition holds, asking it once a frame; false when it never did.</summary>
     protected static bool RunUntil(Func<bool> condition, int maxFrames)
     {
@@ -58,7 +106,7 @@ public abstract class RunTest : GameTest
             {
                 return false;
             }
-            Engine.Frame();
+            Frame();
         }
         return true;
     }

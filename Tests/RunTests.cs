@@ -66,7 +66,7 @@ public class RunTests : RunTest
         StartLevel(3);
         Vector3 start = Position;
 
-        Engine.Run(95);
+        Run(95);
 
         Assert.True(Position.z > start.z + 20f);
         Assert.Equal(0f, Position.y, 3);
@@ -79,21 +79,21 @@ public class RunTests : RunTest
     public void SwipesChangeLaneJumpAndRoll()
     {
         StartLevel(3);
-        Engine.Run(30);
+        Run(30);
 
         Swipe(SwipeDir.Right);
-        Engine.Run(30);
+        Run(30);
         float lane = Position.x;
         Swipe(SwipeDir.Up);
-        Engine.Run(5);
+        Run(5);
         float jump = Position.y;
         bool jumping = Player.character.isJump;
         Assert.True(RunUntil(() => !Player.character.isJump, 90));
         float landed = Position.y;
         Swipe(SwipeDir.Down);
-        Engine.Run(1);
+        Run(1);
         bool rolling = Player.character.isRoll;
-        Engine.Run(30);
+        Run(30);
 
         Assert.Equal(1, Player.character.trackId);
         Assert.Equal(10f, lane, 2);
@@ -108,19 +108,19 @@ public class RunTests : RunTest
     public void TheRunPausesAndResumesThroughTheUIBridge()
     {
         StartLevel(3);
-        Engine.Run(30);
+        Run(30);
 
         bool paused = LTUIInterface.instance.PauseGame();
         Vector3 held = Position;
         float time = DynamicData.RunTime;
-        Engine.Run(30);
+        Run(30);
         Vector3 afterPause = Position;
         float timeAfterPause = DynamicData.RunTime;
         LTUIInterface.instance.ResumeGame();
-        Engine.Run(30);
+        Run(30);
         float resumed = Position.z;
         LTUIInterface.instance.SaveGameStateAndPause();
-        Engine.Run(30);
+        Run(30);
         bool heldAgain = LTUIInterface.instance.IsGameRunState();
         LTUIInterface.instance.ReverseGameState();
 
@@ -141,17 +141,17 @@ public class RunTests : RunTest
         List<Gesture> asked = new List<Gesture>();
 
         Assert.True(RunUntil(() => tutorial.isEnableInput, 300));
-        Engine.Run(60);
+        Run(60);
         float waitingSpeed = Player.speed;
         Swipe(SwipeDir.Left);
-        Engine.Run(1);
+        Run(1);
         int laneAfterWrongSwipe = Player.character.trackId;
         foreach (SwipeDir dir in new[] { SwipeDir.Right, SwipeDir.Left, SwipeDir.Up, SwipeDir.Down })
         {
             Assert.True(RunUntil(() => tutorial.isEnableInput, 300));
             asked.Add(tutorial.curGesture);
             Swipe(dir);
-            Engine.Run(1);
+            Run(1);
         }
         Assert.True(RunUntil(() => !tutorial.isTutorial, 300));
 
@@ -196,17 +196,17 @@ public class RunTests : RunTest
         foreach (SwipeDir dir in new[] { SwipeDir.Right, SwipeDir.Right, SwipeDir.Right })
         {
             Swipe(dir);
-            Engine.Run(1);
+            Run(1);
         }
-        Engine.Run(30);
+        Run(30);
         int rightmost = Player.character.trackId;
         float rightX = Position.x;
         foreach (SwipeDir dir in new[] { SwipeDir.Left, SwipeDir.Left, SwipeDir.Left })
         {
             Swipe(dir);
-            Engine.Run(1);
+            Run(1);
         }
-        Engine.Run(60);
+        Run(60);
 
         Assert.Equal(1, rightmost);
         Assert.Equal(10f, rightX, 2);

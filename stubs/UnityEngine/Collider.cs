@@ -1,8 +1,7 @@
 // Engine stand-in: colliders and bodies keep what the code sets; no physics is simulated, so nothing touches
-// them. A CharacterController moves by what it is told; only the ground under it stops it (it rests on the top
-// surface of the solid colliders below its foot, and climbs no higher than stepOffset), and it tells the trigger
-// colliders it moves into with OnTriggerEnter, as a moving controller does in Unity: at the next physics step.
-using System.Collections.Generic;
+// them and no trigger or collision message is sent. A CharacterController moves by what it is told; only the
+// ground under it stops it (it rests on the top surface of the solid colliders below its foot, and climbs no
+// higher than stepOffset).
 
 namespace UnityEngine
 {
@@ -96,7 +95,6 @@ namespace UnityEngine
         public float skinWidth = 0.08f;
 
         private bool m_isGrounded;
-        private readonly List<Collider> m_triggers = new List<Collider>();
 
         public bool isGrounded
         {
@@ -125,7 +123,6 @@ namespace UnityEngine
                 to.y = top - foot;
             }
             transform.position = to;
-            EnterTriggers();
             return m_isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
 
@@ -198,34 +195,6 @@ namespace UnityEngine
                     found = true;
                 }
             }
-        }
-
-        /// <summary>Each trigger the controller now overlaps and did not before gets OnTriggerEnter at the next physics step, and so does the controller.</summary>
-        private void EnterTriggers()
-        {
-            Bounds own = bounds;
-            List<Collider> inside = new List<Collider>();
-            foreach (Collider c in Object.FindObjectsOfType<Collider>())
-            {
-                if (!c.enabled || !c.isTrigger || IsOwn(c))
-                {
-                    continue;
-                }
-                Bounds b = c.bounds;
-                if (b.max.x >= own.min.x && b.min.x <= own.max.x && b.max.y >= own.min.y && b.min.y <= own.max.y && b.max.z >= own.min.z && b.min.z <= own.max.z)
-                {
-                    inside.Add(c);
-                }
-            }
-            foreach (Collider c in inside)
-            {
-                if (!m_triggers.Contains(c))
-                {
-                    Physics.QueueTriggerEnter(c, this);
-                }
-            }
-            m_triggers.Clear();
-            m_triggers.AddRange(inside);
         }
     }
 

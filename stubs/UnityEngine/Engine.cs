@@ -65,7 +65,6 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_invokes.Clear();
             s_pendingDestroy.Clear();
-            Physics.Reset();
             s_scenes.Clear();
             s_loads.Clear();
             s_pendingScene = -1;
@@ -93,7 +92,6 @@ namespace UnityEngine
                 {
                     Messages.Call(mb, "FixedUpdate", null);
                 }
-                Physics.Step();
                 foreach (MonoBehaviour mb in Live())
                 {
                     Messages.Call(mb, "Update", null);
