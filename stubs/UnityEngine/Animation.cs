@@ -14,9 +14,6 @@ namespace UnityEngine
         [SerializeField]
         private AnimationClip[] m_Animations = new AnimationClip[0];
 
-        [SerializeField]
-        private WrapMode m_WrapMode;
-
         [System.NonSerialized]
         private List<AnimationState> m_states;
 
@@ -25,11 +22,7 @@ namespace UnityEngine
             get { return m_Animation; }
         }
 
-        public WrapMode wrapMode
-        {
-            get { return m_WrapMode; }
-            set { m_WrapMode = value; }
-        }
+        public WrapMode wrapMode { get; set; }
 
         private List<AnimationState> States
         {
@@ -122,16 +115,6 @@ namespace UnityEngine
             }
         }
 
-        public void Stop(string name)
-        {
-            AnimationState state = this[name];
-            if (state != null)
-            {
-                state.enabled = false;
-                state.time = 0f;
-            }
-        }
-
         /// <summary>Nothing is posed: sampling changes nothing.</summary>
         public void Sample()
         {
@@ -150,7 +133,6 @@ namespace UnityEngine
         {
             this.clip = clip;
             this.name = name;
-            wrapMode = clip.wrapMode;
         }
 
         public AnimationClip clip { get; }
@@ -184,15 +166,11 @@ namespace UnityEngine
         {
             get { return 0f; }
         }
-
-        public WrapMode wrapMode { get; set; }
     }
 
     public enum WrapMode
     {
-        Default = 0,
         Once = 1,
-        Clamp = 1,
         Loop = 2,
         PingPong = 4,
         ClampForever = 8,

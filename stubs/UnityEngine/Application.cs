@@ -11,11 +11,6 @@ namespace UnityEngine
             get { return RuntimePlatform.LinuxPlayer; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
         public static bool isPlaying
         {
             get { return true; }
@@ -24,11 +19,6 @@ namespace UnityEngine
         public static string dataPath
         {
             get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
-        }
-
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(dataPath, "StreamingAssets"); }
         }
 
         public static string persistentDataPath
@@ -45,11 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(persistentDataPath, "cache"); }
-        }
-
         /// <summary>Frames run as fast as the loop steps them; the rate asked for is kept.</summary>
         public static int targetFrameRate { get; set; } = -1;
 
@@ -58,18 +43,10 @@ namespace UnityEngine
         {
             return Engine.LoadSceneAsync(index);
         }
-
-        public static void Quit()
-        {
-            Engine.QuitRequested = true;
-        }
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static GameObject Clone(GameObject source, Transform parent = null, bool worldPositionStays = false)
+        internal static GameObject Clone(GameObject source, Transform parent = null)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, null, map);
@@ -26,7 +26,7 @@ namespace UnityEngine
             }
             if (parent != null)
             {
-                copy.transform.SetParent(parent, worldPositionStays);
+                copy.transform.SetParent(parent, false);
             }
             Engine.Awaken(copy);
             return copy;

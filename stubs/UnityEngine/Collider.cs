@@ -111,7 +111,7 @@ namespace UnityEngine
         /// Moves by motion; a foot that would end below the top of the ground under it, or within skinWidth above
         /// it, ends on it and is grounded. Ground higher than stepOffset above the foot is not climbed onto.
         /// </summary>
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             float foot = center.y - height * 0.5f;
             Vector3 from = transform.position;
@@ -123,7 +123,6 @@ namespace UnityEngine
                 to.y = top - foot;
             }
             transform.position = to;
-            return m_isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
 
         private bool IsOwn(Collider c)
@@ -196,14 +195,6 @@ namespace UnityEngine
                 }
             }
         }
-    }
-
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4,
     }
 
     /// <summary>No force moves a body: the velocity is what the code sets.</summary>

@@ -18,12 +18,6 @@ namespace UnityEngine
             get { return m_gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         internal override string NameOf()
         {
             return m_gameObject != null ? m_gameObject.name : base.NameOf();
@@ -52,11 +46,6 @@ namespace UnityEngine
         }
 
         public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
-        public Component GetComponent(string type)
         {
             return m_gameObject.GetComponent(type);
         }
@@ -91,11 +80,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentInParent<T>();
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            return m_gameObject.GetComponentsInParent<T>();
-        }
-
         public void SendMessage(string methodName)
         {
             m_gameObject.SendMessage(methodName);
@@ -109,21 +93,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             m_gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            m_gameObject.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            m_gameObject.BroadcastMessage(methodName, parameter);
         }
     }
 
@@ -173,16 +142,6 @@ namespace UnityEngine
             Engine.StopCoroutines(this, c => c.MethodName == methodName);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.Routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
-        }
-
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, c => true);
@@ -196,11 +155,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvoke(this, null);
         }
 
         public void CancelInvoke(string methodName)

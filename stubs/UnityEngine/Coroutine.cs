@@ -22,29 +22,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
@@ -55,7 +32,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             Owner = owner;
-            Routine = routine;
             MethodName = methodName;
             StartFrame = Time.frameCount;
             if (routine != null)
@@ -65,8 +41,6 @@ namespace UnityEngine
         }
 
         internal MonoBehaviour Owner { get; }
-
-        internal IEnumerator Routine { get; }
 
         internal string MethodName { get; }
 
@@ -125,10 +99,6 @@ namespace UnityEngine
                 else if (current is IEnumerator nested)
                 {
                     m_stack.Push(nested);
-                    if (nested is CustomYieldInstruction)
-                    {
-                        return;
-                    }
                     continue;
                 }
                 return;

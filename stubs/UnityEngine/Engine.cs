@@ -24,8 +24,6 @@ namespace UnityEngine
 
         public static int LoadedSceneIndex { get; private set; } = -1;
 
-        public static bool QuitRequested { get; internal set; }
-
         /// <summary>Names the project's own layers, 8 on, as the project's settings do; they outlast Reset.</summary>
         public static void SetUserLayers(params string[] names)
         {
@@ -38,17 +36,15 @@ namespace UnityEngine
             s_scenes[index] = new KeyValuePair<string, Action>(name, build);
         }
 
-        /// <summary>Runs frames until Application.Quit or the frame count is reached; returns the frames run.</summary>
+        /// <summary>Runs the given number of frames; returns the frames run.</summary>
         public static int Run(int frames)
         {
-            int n = 0;
-            while (n < frames && !QuitRequested)
+            for (int n = 0; n < frames; n++)
             {
                 Frame();
-                n++;
             }
             PlayerPrefs.Flush();
-            return n;
+            return frames;
         }
 
         /// <summary>Destroys every object and forgets all state, scenes and saved prefs in memory.</summary>
@@ -69,7 +65,6 @@ namespace UnityEngine
             s_loads.Clear();
             s_pendingScene = -1;
             LoadedSceneIndex = -1;
-            QuitRequested = false;
             Time.Reset();
             PlayerPrefs.Reload();
         }
@@ -163,11 +158,6 @@ namespace UnityEngine
             return -1;
         }
 
-        internal static string SceneName(int index)
-        {
-            return s_scenes.ContainsKey(index) ? s_scenes[index].Key : "";
-        }
-
         /// <summary>Loads a scene: at the end of the current frame, or at once outside a frame.</summary>
         public static void LoadScene(int index)
         {
@@ -204,11 +194,6 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> AllGameObjects()
         {
             return s_objects.Where(g => !g.m_destroyed).ToArray();
-        }
-
-        internal static IEnumerable<MonoBehaviour> AllBehaviours()
-        {
-            return s_behaviours.Where(b => !b.m_destroyed).ToArray();
         }
 
         internal static void Register(GameObject go)

@@ -16,11 +16,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Vector2 size
-        {
-            get { return new Vector2(width, height); }
-        }
-
         public float xMax
         {
             get { return x + width; }

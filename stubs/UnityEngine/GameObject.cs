@@ -77,10 +77,9 @@ namespace UnityEngine
             get { return m_activeSelf; }
         }
 
-        /// <summary>The old name of activeInHierarchy and SetActive.</summary>
+        /// <summary>The old name of SetActive.</summary>
         public bool active
         {
-            get { return activeInHierarchy; }
             set { SetActive(value); }
         }
 
@@ -164,11 +163,6 @@ namespace UnityEngine
             return m_components.FirstOrDefault(type.IsInstanceOfType);
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_components.FirstOrDefault(c => c.GetType().Name == type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_components.OfType<T>().ToArray();
@@ -222,16 +216,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> found = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                found.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return found.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -263,21 +247,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
             foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>())
@@ -304,7 +273,6 @@ namespace UnityEngine
             }
             return Engine.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-
     }
 
     public enum SendMessageOptions

@@ -14,11 +14,6 @@ namespace UnityEngine
             get { return Vector3.zero; }
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return false;
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return false;
@@ -37,7 +32,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,

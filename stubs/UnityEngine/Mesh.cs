@@ -29,20 +29,5 @@ namespace UnityEngine
             }
             normals = sums.Select(n => n.normalized).ToArray();
         }
-
-        internal Mesh Copy()
-        {
-            return new Mesh
-            {
-                name = name,
-                vertices = (Vector3[])vertices.Clone(),
-                triangles = (int[])triangles.Clone(),
-                colors32 = (Color32[])colors32.Clone(),
-                uv = (Vector2[])uv.Clone(),
-                uv2 = (Vector2[])uv2.Clone(),
-                normals = (Vector3[])normals.Clone(),
-                tangents = (Vector4[])tangents.Clone(),
-            };
-        }
     }
 }

@@ -104,21 +104,16 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Instantiate(original, parent, false);
-        }
-
         /// <summary>The copy is made under parent before it wakes, so under an inactive parent it does not wake yet.</summary>
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (original is GameObject go)
             {
-                return (T)(Object)Cloner.Clone(go, parent, worldPositionStays);
+                return (T)(Object)Cloner.Clone(go, parent);
             }
             if (original is Component c)
             {
-                return (T)(Object)Cloner.Clone(c.gameObject, parent, worldPositionStays).GetComponent(c.GetType());
+                return (T)(Object)Cloner.Clone(c.gameObject, parent).GetComponent(c.GetType());
             }
             return original;
         }

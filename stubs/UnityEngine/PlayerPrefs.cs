@@ -44,11 +44,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             string s;

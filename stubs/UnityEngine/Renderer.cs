@@ -5,9 +5,6 @@ namespace UnityEngine
     {
         private Material[] m_materials = new Material[0];
 
-        [System.NonSerialized]
-        private bool m_ownsMaterial;
-
         public bool enabled = true;
         public int sortingOrder;
         public int lightmapIndex = -1;
@@ -31,7 +28,6 @@ namespace UnityEngine
             get { return m_materials.Length > 0 ? m_materials[0] : null; }
             set
             {
-                m_ownsMaterial = false;
                 if (m_materials.Length == 0)
                 {
                     m_materials = new Material[1];
@@ -40,25 +36,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>As in Unity, the first material, made this renderer's own copy on first use.</summary>
+        /// <summary>The first material; a material keeps nothing that is drawn, so the renderer needs no copy of its own.</summary>
         public Material material
         {
-            get
-            {
-                Material shared = sharedMaterial;
-                if (shared != null && !m_ownsMaterial)
-                {
-                    shared = new Material(shared);
-                    sharedMaterial = shared;
-                    m_ownsMaterial = true;
-                }
-                return shared;
-            }
-            set
-            {
-                sharedMaterial = value;
-                m_ownsMaterial = true;
-            }
+            get { return sharedMaterial; }
+            set { sharedMaterial = value; }
         }
     }
 
@@ -73,17 +55,9 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
-
-        /// <summary>No bones move, so the baked mesh is the shared mesh as it stands.</summary>
+        /// <summary>The renderer holds no skinned mesh, so nothing is baked into the mesh.</summary>
         public void BakeMesh(Mesh mesh)
         {
-            if (sharedMesh != null)
-            {
-                mesh.vertices = (Vector3[])sharedMesh.vertices.Clone();
-                mesh.triangles = (int[])sharedMesh.triangles.Clone();
-                mesh.uv = (Vector2[])sharedMesh.uv.Clone();
-            }
         }
     }
 
@@ -92,60 +66,26 @@ namespace UnityEngine
         public float time = 5f;
     }
 
+    /// <summary>No line is drawn, so its width and points are not kept.</summary>
     public class LineRenderer : Renderer
     {
-        private Vector3[] m_positions = new Vector3[2];
-
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-
         public void SetWidth(float start, float end)
         {
-            startWidth = start;
-            endWidth = end;
         }
 
         public void SetPosition(int index, Vector3 position)
         {
-            m_positions[index] = position;
         }
     }
 
     public class MeshFilter : Component
     {
-        [SerializeField]
-        private Mesh m_Mesh;
+        public Mesh sharedMesh { get; set; }
 
-        [System.NonSerialized]
-        private bool m_ownsMesh;
-
-        public Mesh sharedMesh
-        {
-            get { return m_Mesh; }
-            set
-            {
-                m_Mesh = value;
-                m_ownsMesh = false;
-            }
-        }
-
-        /// <summary>As in Unity, the filter's own copy of the shared mesh, made on first use.</summary>
+        /// <summary>The code only sets it: the mesh becomes the filter's mesh.</summary>
         public Mesh mesh
         {
-            get
-            {
-                if (m_Mesh != null && !m_ownsMesh)
-                {
-                    m_Mesh = m_Mesh.Copy();
-                    m_ownsMesh = true;
-                }
-                return m_Mesh;
-            }
-            set
-            {
-                m_Mesh = value;
-                m_ownsMesh = true;
-            }
+            set { sharedMesh = value; }
         }
     }
 }

@@ -1,5 +1,4 @@
-// Engine stand-in: components that draw or animate; they keep what the code sets, nothing is drawn or played.
-using System.Collections.Generic;
+// Engine stand-in: components that draw or animate; nothing is drawn or played.
 using System.Text;
 
 namespace UnityEngine
@@ -15,14 +14,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its parameters. Its controller is a blank placeholder that holds no states, so, as in Unity, a
-    /// state asked for is not found and the animator stays in no state.
+    /// Its controller is a blank placeholder that holds no states or parameters, so, as in Unity, a state asked
+    /// for is not found, a parameter set is not kept and the animator stays in no state.
     /// </summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, int> m_integers = new Dictionary<int, int>();
-        private readonly HashSet<int> m_triggers = new HashSet<int>();
-
         public RuntimeAnimatorController runtimeAnimatorController;
 
         /// <summary>The name's CRC-32, as Unity hashes state and parameter names.</summary>
@@ -42,22 +38,18 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value)
         {
-            SetInteger(StringToHash(name), value);
         }
 
         public void SetInteger(int id, int value)
         {
-            m_integers[id] = value;
         }
 
         public void SetTrigger(int id)
         {
-            m_triggers.Add(id);
         }
 
         public void Play(string stateName)
         {
-            Play(StringToHash(stateName));
         }
 
         public void Play(int stateNameHash)
@@ -66,20 +58,13 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(0);
+            return new AnimatorStateInfo();
         }
     }
 
+    /// <summary>No state: its time stays at its start and it has no name.</summary>
     public struct AnimatorStateInfo
     {
-        private readonly int m_Name;
-
-        internal AnimatorStateInfo(int nameHash)
-        {
-            m_Name = nameHash;
-        }
-
-        /// <summary>The state's time does not run: it stays at its start.</summary>
         public float normalizedTime
         {
             get { return 0f; }
@@ -87,7 +72,7 @@ namespace UnityEngine
 
         public bool IsName(string name)
         {
-            return m_Name != 0 && Animator.StringToHash(name) == m_Name;
+            return false;
         }
     }
 }

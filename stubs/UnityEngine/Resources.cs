@@ -87,10 +87,6 @@ namespace UnityEngine
     {
         private readonly byte[] m_bytes;
 
-        public TextAsset() : this(new byte[0])
-        {
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_bytes = bytes;
@@ -107,26 +103,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A blank texture has no size.</summary>
     public class Texture : Asset
     {
-        public int width { get; protected set; }
+        public int width { get; }
 
-        public int height { get; protected set; }
+        public int height { get; }
     }
 
     public class Texture2D : Texture
     {
         private byte[] m_data = new byte[0];
-
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
 
         public bool LoadImage(byte[] data)
         {

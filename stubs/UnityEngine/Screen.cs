@@ -16,13 +16,7 @@ namespace UnityEngine
             get { return 1280; }
         }
 
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
+        public static int sleepTimeout { get; set; }
     }
 
     public static class QualitySettings

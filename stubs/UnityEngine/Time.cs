@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public const float Step = 1f / 30f;
+        private const float Step = 1f / 30f;
 
         public static float time { get; private set; }
 
@@ -12,19 +12,7 @@ namespace UnityEngine
             get { return Step * timeScale; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Step; }
-        }
-
-        public static float fixedDeltaTime { get; set; } = Step;
-
         public static float realtimeSinceStartup { get; private set; }
-
-        public static float unscaledTime
-        {
-            get { return realtimeSinceStartup; }
-        }
 
         public static float timeScale { get; set; } = 1f;
 

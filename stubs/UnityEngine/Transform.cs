@@ -69,7 +69,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale
@@ -188,12 +187,7 @@ namespace UnityEngine
             return m_children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
+        private void SetSiblingIndex(int index)
         {
             if (m_parent != null)
             {
@@ -256,12 +250,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation)
         {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+            position += TransformDirection(translation);
         }
 
         public void Translate(float x, float y, float z)

@@ -7,18 +7,24 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    public abstract class UnityEventBase
+    public class UnityEvent
     {
         internal List<PersistentCall> m_persistent = new List<PersistentCall>();
+
+        [NonSerialized]
+        private List<UnityAction> m_calls = new List<UnityAction>();
 
         internal void AddPersistent(Object target, string methodName)
         {
             m_persistent.Add(new PersistentCall { Target = target, MethodName = methodName });
         }
 
-        protected void InvokePersistent(object[] args)
+        public void AddListener(UnityAction call)
+        {
+            m_calls.Add(call);
+        }
+
+        public void Invoke()
         {
             foreach (PersistentCall call in m_persistent)
             {
@@ -29,37 +35,9 @@ namespace UnityEngine.Events
                 MethodInfo m = call.Target.GetType().GetMethod(call.MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (m != null)
                 {
-                    m.Invoke(call.Target, m.GetParameters().Length == 0 ? null : args);
+                    m.Invoke(call.Target, null);
                 }
             }
-        }
-
-    }
-
-    internal class PersistentCall
-    {
-        public Object Target;
-        public string MethodName;
-    }
-
-    public class UnityEvent : UnityEventBase
-    {
-        [NonSerialized]
-        private List<UnityAction> m_calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            m_calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            m_calls.Remove(call);
-        }
-
-        public void Invoke()
-        {
-            InvokePersistent(null);
             foreach (UnityAction call in m_calls.ToArray())
             {
                 call();
@@ -67,28 +45,9 @@ namespace UnityEngine.Events
         }
     }
 
-    public class UnityEvent<T0> : UnityEventBase
+    internal class PersistentCall
     {
-        [NonSerialized]
-        private List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            m_calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_calls.Remove(call);
-        }
-
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
-            foreach (UnityAction<T0> call in m_calls.ToArray())
-            {
-                call(arg0);
-            }
-        }
+        public Object Target;
+        public string MethodName;
     }
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -65,13 +65,6 @@ namespace UnityEngine
         public void Normalize()
         {
             this = normalized;
-        }
-
-        public void Set(float newX, float newY, float newZ)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
         }
 
         public static float Distance(Vector3 a, Vector3 b)
@@ -158,14 +151,9 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
-        public bool Equals(Vector3 other)
-        {
-            return x == other.x && y == other.y && z == other.z;
-        }
-
         public override bool Equals(object other)
         {
-            return other is Vector3 v && Equals(v);
+            return other is Vector3 v && x == v.x && y == v.y && z == v.z;
         }
 
         public override int GetHashCode()

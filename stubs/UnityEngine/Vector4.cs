@@ -1,9 +1,7 @@
-// Engine stand-in: Vector4, real math.
-using System;
-
+// Engine stand-in: Vector4, real values.
 namespace UnityEngine
 {
-    public struct Vector4 : IEquatable<Vector4>
+    public struct Vector4
     {
         public float x;
         public float y;
@@ -16,26 +14,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
             this.w = w;
-        }
-
-        public bool Equals(Vector4 other)
-        {
-            return x == other.x && y == other.y && z == other.z && w == other.w;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector4 v && Equals(v);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z, w);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }

@@ -49,10 +49,6 @@ namespace UnityEngine
             {
                 go.m_activeSelf = active.GetBoolean();
             }
-            if (node.TryGetProperty("tag", out JsonElement tag))
-            {
-                go.tag = tag.GetString();
-            }
             if (node.TryGetProperty("components", out JsonElement components))
             {
                 foreach (JsonElement c in components.EnumerateArray())
@@ -83,11 +79,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (p.Name == "enabled")
-                {
-                    ((Behaviour)comp).m_enabled = p.Value.GetBoolean();
-                }
-                else if (p.Name == "fields")
+                if (p.Name == "fields")
                 {
                     foreach (JsonProperty f in p.Value.EnumerateObject())
                     {
@@ -96,7 +88,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    UnityEventBase evt = (UnityEventBase)GetMember(comp, p.Name);
+                    UnityEvent evt = (UnityEvent)comp.GetType().GetProperty(p.Name).GetValue(comp);
                     foreach (JsonElement call in p.Value.EnumerateArray())
                     {
                         string[] parts = call.GetString().Split(':');
@@ -110,24 +102,6 @@ namespace UnityEngine
             }
         }
 
-        private static object GetMember(object target, string name)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, Flags | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    return f.GetValue(target);
-                }
-                PropertyInfo p = t.GetProperty(name, Flags | BindingFlags.DeclaredOnly);
-                if (p != null)
-                {
-                    return p.GetValue(target);
-                }
-            }
-            throw new MissingMemberException(target.GetType().Name, name);
-        }
-
         private static void SetMember(object target, string name, JsonElement value, GameObject root)
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -138,22 +112,12 @@ namespace UnityEngine
                     f.SetValue(target, Convert(value, f.FieldType, root));
                     return;
                 }
-                PropertyInfo p = t.GetProperty(name, Flags | BindingFlags.DeclaredOnly);
-                if (p != null && p.CanWrite)
-                {
-                    p.SetValue(target, Convert(value, p.PropertyType, root));
-                    return;
-                }
             }
             throw new MissingMemberException(target.GetType().Name, name);
         }
 
         private static object Convert(JsonElement value, Type type, GameObject root)
         {
-            if (value.ValueKind == JsonValueKind.Null)
-            {
-                return null;
-            }
             if (typeof(Asset).IsAssignableFrom(type))
             {
                 Object placeholder = (Object)Activator.CreateInstance(type, true);
@@ -184,20 +148,12 @@ namespace UnityEngine
             }
             if (type.IsEnum)
             {
-                return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt32());
+                return Enum.Parse(type, value.GetString());
             }
-            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color))
+            if (type == typeof(Vector3) || type == typeof(Vector2))
             {
                 float[] v = value.EnumerateArray().Select(e => e.GetSingle()).ToArray();
-                if (type == typeof(Vector2))
-                {
-                    return new Vector2(v[0], v[1]);
-                }
-                if (type == typeof(Vector3))
-                {
-                    return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
-                }
-                return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f);
+                return type == typeof(Vector2) ? new Vector2(v[0], v[1]) : (object)new Vector3(v[0], v[1], v[2]);
             }
             if (value.ValueKind == JsonValueKind.Object)
             {

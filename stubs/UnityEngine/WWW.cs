@@ -21,13 +21,12 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : IDisposable
     {
         private readonly byte[] m_bytes = new byte[0];
 
         public WWW(string url)
         {
-            this.url = url;
             if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 string path = url.Substring("file://".Length);
@@ -46,24 +45,7 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; }
-
         public string error { get; }
-
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public float progress
-        {
-            get { return 1f; }
-        }
-
-        public override bool keepWaiting
-        {
-            get { return false; }
-        }
 
         public byte[] bytes
         {

@@ -27,11 +27,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField]
         private string m_Text = "";
@@ -43,11 +39,10 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
-        public Type type;
 
         /// <summary>Blank sprites have no size.</summary>
         public float preferredWidth
@@ -62,14 +57,6 @@ namespace UnityEngine.UI
 
         public void SetNativeSize()
         {
-        }
-
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled,
         }
     }
 
@@ -86,7 +73,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         public class ButtonClickedEvent : UnityEvent
@@ -99,26 +85,12 @@ namespace UnityEngine.UI
         [SerializeField]
         private float m_Value;
 
-        public float minValue;
         public float maxValue = 1f;
-        public SliderEvent onValueChanged = new SliderEvent();
 
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (v != m_Value)
-                {
-                    m_Value = v;
-                    onValueChanged.Invoke(v);
-                }
-            }
-        }
-
-        public class SliderEvent : UnityEvent<float>
-        {
+            set { m_Value = Mathf.Clamp(value, 0f, maxValue); }
         }
     }
 
@@ -145,20 +117,13 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
         public Vector2 pressPosition;
         public Vector2 delta;
 
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
     }
@@ -166,7 +131,7 @@ namespace UnityEngine.EventSystems
     /// <summary>The enabled event system is the current one; no pointer is ever over an object.</summary>
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
 
         private void OnEnable()
         {
@@ -189,7 +154,7 @@ namespace UnityEngine.EventSystems
 
     public struct RaycastResult
     {
-        public GameObject gameObject { get; set; }
+        public GameObject gameObject { get; }
     }
 
     public interface IBeginDragHandler
