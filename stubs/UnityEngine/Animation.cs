@@ -8,10 +8,8 @@ namespace UnityEngine
 {
     public class Animation : Behaviour, IEnumerable
     {
-        [SerializeField]
         private AnimationClip m_Animation;
 
-        [SerializeField]
         private AnimationClip[] m_Animations = new AnimationClip[0];
 
         [System.NonSerialized]

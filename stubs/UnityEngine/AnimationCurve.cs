@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class AnimationCurve
     {
-        [SerializeField]
         private List<Keyframe> m_keys = new List<Keyframe>();
 
         public WrapMode preWrapMode = WrapMode.ClampForever;
@@ -116,12 +115,12 @@ namespace UnityEngine
             this.outTangent = outTangent;
         }
 
-        public float time { get; set; }
+        public float time { get; }
 
-        public float value { get; set; }
+        public float value { get; }
 
-        public float inTangent { get; set; }
+        public float inTangent { get; }
 
-        public float outTangent { get; set; }
+        public float outTangent { get; }
     }
 }

@@ -1,5 +1,5 @@
-// Engine stand-in: Instantiate's deep copy of a GameObject tree. Serialized fields (public, or [SerializeField])
-// are copied; references to objects inside the tree point at the copies; Awake and OnEnable run once the whole copy is made.
+// Engine stand-in: Instantiate's deep copy of a GameObject tree. Serialized fields (the public ones, and all of
+// the stand-in's own components' fields) are copied; references to objects inside the tree point at the copies; Awake and OnEnable run once the whole copy is made.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,13 +67,9 @@ namespace UnityEngine
             return go;
         }
 
-        internal static bool IsSerialized(FieldInfo f)
+        private static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
-            {
-                return false;
-            }
-            return f.IsPublic || f.GetCustomAttribute<SerializeField>() != null;
+            return f.IsPublic && !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType);
         }
 
         private static void CopyFields(object source, object target, Dictionary<Object, Object> map)
@@ -136,10 +132,5 @@ namespace UnityEngine
             }
             return value;
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
     }
 }

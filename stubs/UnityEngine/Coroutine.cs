@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_seconds;
 
@@ -18,11 +14,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         private float m_resumeAt;

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        [SerializeField]
         private float m_Duration = 5f;
 
         [System.NonSerialized]

@@ -20,7 +20,6 @@ namespace UnityEngine
         public Material[] sharedMaterials
         {
             get { return materials; }
-            set { materials = value; }
         }
 
         public Material sharedMaterial

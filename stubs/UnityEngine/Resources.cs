@@ -10,9 +10,9 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] s_textExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv" };
+        private static readonly string[] s_textExtensions = { ".xml", ".bytes" };
 
-        internal static string Root
+        private static string Root
         {
             get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
@@ -30,7 +30,7 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             string file = Path.Combine(Root, path);
-            if ((type == typeof(Object) || type == typeof(TextAsset)))
+            if (type == typeof(Object) || type == typeof(TextAsset))
             {
                 foreach (string ext in s_textExtensions)
                 {

@@ -3,7 +3,7 @@
 // makes the scene and is done (progress 1). A coroutine that yields it waits until it is done.
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal readonly int m_sceneIndex;
 

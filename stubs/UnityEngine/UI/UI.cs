@@ -2,16 +2,9 @@
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine.EventSystems
-{
-    public class UIBehaviour : MonoBehaviour
-    {
-    }
-}
-
 namespace UnityEngine.UI
 {
-    public class Graphic : EventSystems.UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
 
@@ -29,7 +22,6 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        [SerializeField]
         private string m_Text = "";
 
         public virtual string text
@@ -60,14 +52,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : EventSystems.UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public Graphic targetGraphic;
     }
 
     public class Button : Selectable
     {
-        [SerializeField]
         private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
@@ -82,7 +73,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [SerializeField]
         private float m_Value;
 
         public float maxValue = 1f;
@@ -96,7 +86,6 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [SerializeField]
         private string m_Text = "";
 
         public string text
@@ -129,7 +118,7 @@ namespace UnityEngine.EventSystems
     }
 
     /// <summary>The enabled event system is the current one; no pointer is ever over an object.</summary>
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; private set; }
 
