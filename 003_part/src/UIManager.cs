@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UIManager : MonoBehaviour
 {
-    public const string PanelPath = "UI/";
+    private const string PanelPath = "UI/";
     private const string AlertTipName = "AlertTip";
     private const float AlertTipTime = 2f;
 

@@ -4,6 +4,5 @@ using System.Collections.Generic;
 public class ChargeItem
 {
     public string tag;
-    public float price;
     public List<ChargeItemContent> content = new List<ChargeItemContent>();
 }

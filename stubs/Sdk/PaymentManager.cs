@@ -1,6 +1,8 @@
 // Billing stand-in for the channel's payment SDK: no money changes hands here, so every purchase answers
 // unpaid (the callback gets false). Only a test's own call to AnswerPaidForTest makes it answer paid; a paid
 // purchase of items delivers them, as the channel does.
+using System.Collections.Generic;
+
 public class PaymentManager
 {
     public static PaymentManager instance = new PaymentManager();
@@ -8,6 +10,8 @@ public class PaymentManager
     public PaymentSdk paymentSdk = new PaymentSdk();
 
     private bool m_answerPaid;
+
+    private List<ChargeItem> m_chargeItems;
 
     /// <summary>Stand-in only: a test makes the next purchases answer paid. The game never calls it.</summary>
     public void AnswerPaidForTest(bool paid)
@@ -54,8 +58,8 @@ public class PaymentManager
     {
         if (m_chargeItems == null)
         {
-            m_chargeItems = new System.Collections.Generic.List<ChargeItem>();
-            FileUtil.loadConfig<System.Collections.Generic.List<ChargeItem>>("ChargeItemCfg", ref m_chargeItems, null);
+            m_chargeItems = new List<ChargeItem>();
+            FileUtil.loadConfig<List<ChargeItem>>("ChargeItemCfg", ref m_chargeItems, null);
         }
         foreach (ChargeItem item in m_chargeItems)
         {
@@ -68,8 +72,6 @@ public class PaymentManager
         empty.tag = tag;
         return empty;
     }
-
-    private System.Collections.Generic.List<ChargeItem> m_chargeItems;
 
     public void StartPayByTag(int payId, string tag, int count, CallBack_Void_BII callback)
     {

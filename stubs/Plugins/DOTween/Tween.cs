@@ -9,8 +9,6 @@ using UnityEngine.UI;
 
 namespace DG.Tweening.Core
 {
-    public delegate T DOGetter<out T>();
-
     public delegate void DOSetter<in T>(T pNewValue);
 }
 
@@ -20,53 +18,19 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
         OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
-        InQuart,
-        OutQuart,
-        InOutQuart,
-        InQuint,
-        OutQuint,
-        InOutQuint,
-        InExpo,
-        OutExpo,
-        InOutExpo,
-        InCirc,
-        OutCirc,
-        InOutCirc,
-        InElastic,
-        OutElastic,
-        InOutElastic,
-        InBack,
-        OutBack,
-        InOutBack,
-        InBounce,
-        OutBounce,
-        InOutBounce,
     }
 
     public enum LoopType
     {
         Restart,
         Yoyo,
-        Incremental,
     }
 
     public enum RotateMode
     {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd,
     }
 
     public abstract class Tween
@@ -101,18 +65,14 @@ namespace DG.Tweening
             get { return m_target is UnityEngine.Object o && !o; }
         }
 
-        internal int LoopCount
-        {
-            get { return m_loops < 0 && m_inSequence ? 1 : m_loops; }
-        }
-
+        /// <summary>The share through the ease curve if one is set, else Linear or OutQuad, DOTween's default.</summary>
         internal float Eased(float share)
         {
             if (m_easeCurve != null)
             {
                 return m_easeCurve.Evaluate(share);
             }
-            return m_ease == Ease.Unset ? Easing.Evaluate("OutQuad", share) : Easing.Evaluate(m_ease.ToString(), share);
+            return m_ease == Ease.Linear ? share : -share * (share - 2f);
         }
 
         internal void Step(float dt)
@@ -152,7 +112,6 @@ namespace DG.Tweening
                 Startup();
             }
             m_elapsed = elapsed;
-            int loops = LoopCount;
             while (true)
             {
                 float loopEnd = (m_completedLoops + 1) * m_duration;
@@ -167,7 +126,7 @@ namespace DG.Tweening
                 {
                     m_onStepComplete();
                 }
-                if (loops >= 0 && m_completedLoops >= loops || m_duration <= 0f)
+                if (m_loops >= 0 && m_completedLoops >= m_loops || m_duration <= 0f)
                 {
                     m_completed = true;
                     if (!m_inSequence)
@@ -191,23 +150,8 @@ namespace DG.Tweening
                 return;
             }
             m_delayElapsed = m_delay;
-            int loops = LoopCount < 0 ? 1 : LoopCount;
+            int loops = m_loops < 0 ? 1 : m_loops;
             GotoElapsed(Math.Max(m_elapsed, loops * m_duration));
-        }
-
-        internal void Rewind(bool includeDelay)
-        {
-            if (m_started)
-            {
-                Render(0f, 0);
-            }
-            m_elapsed = 0f;
-            m_completedLoops = 0;
-            m_completed = false;
-            if (includeDelay)
-            {
-                m_delayElapsed = 0f;
-            }
         }
 
         internal void Kill(bool complete)
@@ -236,7 +180,7 @@ namespace DG.Tweening
         }
 
         /// <summary>A tween of a value from its getter's value at start to an end value.</summary>
-        internal static Tweener Create<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add, Func<T, T, T> sub)
+        internal static Tweener Create<T>(Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
         {
             T start = default(T);
             T end = endValue;
@@ -250,15 +194,7 @@ namespace DG.Tweening
                     {
                         share = 1f - share;
                     }
-                    T value = share >= 1f ? end : share <= 0f ? start : lerp(start, end, tween.Eased(share));
-                    if (tween.m_loopType == LoopType.Incremental)
-                    {
-                        for (int i = 0; i < loop; i++)
-                        {
-                            value = add(value, sub(end, start));
-                        }
-                    }
-                    setter(value);
+                    setter(share >= 1f ? end : share <= 0f ? start : lerp(start, end, tween.Eased(share)));
                 },
                 () =>
                 {
@@ -291,13 +227,23 @@ namespace DG.Tweening
             m_started = true;
         }
 
-        public void Restart(bool includeDelay = true)
+        public void Restart(bool includeDelay)
         {
             if (m_killed)
             {
                 return;
             }
-            Rewind(includeDelay);
+            if (m_started)
+            {
+                Render(0f, 0);
+            }
+            m_elapsed = 0f;
+            m_completedLoops = 0;
+            m_completed = false;
+            if (includeDelay)
+            {
+                m_delayElapsed = 0f;
+            }
             m_playing = true;
         }
     }
@@ -307,11 +253,9 @@ namespace DG.Tweening
     {
         private readonly List<Item> m_items = new List<Item>();
         private float m_lastStart;
-        private int m_lastLoop = -1;
 
         internal Sequence()
         {
-            m_ease = Ease.Linear;
             TweenRunner.Add(this);
         }
 
@@ -321,7 +265,7 @@ namespace DG.Tweening
             t.m_playing = true;
             m_items.Add(new Item { Start = at, Tween = t });
             m_lastStart = at;
-            m_duration = Math.Max(m_duration, at + t.m_delay + Math.Max(t.LoopCount, 1) * t.m_duration);
+            m_duration = Math.Max(m_duration, at + t.m_delay + t.m_duration);
             return this;
         }
 
@@ -355,24 +299,11 @@ namespace DG.Tweening
 
         internal override void Render(float position, int loop)
         {
-            if (loop != m_lastLoop)
-            {
-                m_lastLoop = loop;
-                foreach (Item item in m_items)
-                {
-                    item.Fired = false;
-                    if (item.Tween != null && loop > 0)
-                    {
-                        item.Tween.Rewind(true);
-                    }
-                }
-            }
-            float p = m_loopType == LoopType.Yoyo && loop % 2 == 1 ? m_duration - position : position;
             foreach (Item item in m_items.ToArray())
             {
                 if (item.Callback != null)
                 {
-                    if (!item.Fired && p >= item.Start)
+                    if (!item.Fired && position >= item.Start)
                     {
                         item.Fired = true;
                         item.Callback();
@@ -380,16 +311,12 @@ namespace DG.Tweening
                     continue;
                 }
                 Tween t = item.Tween;
-                float local = p - item.Start - t.m_delay;
+                float local = position - item.Start - t.m_delay;
                 if (local < 0f && !t.m_started)
                 {
                     continue;
                 }
                 t.m_delayElapsed = t.m_delay;
-                if (t.m_completed && local < t.m_elapsed)
-                {
-                    t.Rewind(false);
-                }
                 t.GotoElapsed(Math.Max(local, 0f));
             }
         }
@@ -408,7 +335,7 @@ namespace DG.Tweening
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
             float value = startValue;
-            return Tweener.Create(() => value, v => setter(value = v), endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b, (a, b) => a - b);
+            return Tweener.Create(() => value, v => setter(value = v), endValue, duration, (a, b, t) => a + (b - a) * t);
         }
 
         public static Sequence Sequence()
@@ -433,7 +360,7 @@ namespace DG.Tweening
             return false;
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId, bool complete)
         {
             int n = 0;
             foreach (Tween tween in TweenRunner.Tweens)
@@ -518,9 +445,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        private static Tweener Vector(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, object target)
+        private static Tweener Vector(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration, object target)
         {
-            Tweener t = Tweener.Create(getter, setter, endValue, duration, Vector3.LerpUnclamped, (a, b) => a + b, (a, b) => a - b);
+            Tweener t = Tweener.Create(getter, setter, endValue, duration, Vector3.LerpUnclamped);
             t.m_target = target;
             return t;
         }
@@ -532,12 +459,12 @@ namespace DG.Tweening
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            Tweener t = Tweener.Create(() => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration, (a, b, s) => a + (b - a) * s, (a, b) => a + b, (a, b) => a - b);
+            Tweener t = Tweener.Create(() => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration, (a, b, s) => a + (b - a) * s);
             t.m_target = target;
             return t;
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return Vector(() => target.localPosition, v => target.localPosition = v, endValue, duration, target);
         }
@@ -548,23 +475,14 @@ namespace DG.Tweening
         }
 
         /// <summary>Fast: each angle takes the short way round, so no axis turns more than 180 degrees.</summary>
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             Tweener t = Tweener.Create(
                 () => target.localEulerAngles,
                 v => target.localRotation = Quaternion.Euler(v),
                 endValue,
                 duration,
-                (a, b, s) =>
-                {
-                    if (mode == RotateMode.Fast)
-                    {
-                        b = new Vector3(a.x + ShortWay(a.x, b.x), a.y + ShortWay(a.y, b.y), a.z + ShortWay(a.z, b.z));
-                    }
-                    return Vector3.LerpUnclamped(a, b, s);
-                },
-                (a, b) => a + b,
-                (a, b) => a - b);
+                (a, b, s) => Vector3.LerpUnclamped(a, new Vector3(a.x + ShortWay(a.x, b.x), a.y + ShortWay(a.y, b.y), a.z + ShortWay(a.z, b.z)), s));
             t.m_target = target;
             return t;
         }
@@ -584,7 +502,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves by an offset, adding only its own change each step, so other tweens of the position still add theirs.</summary>
-        public static Tweener DOBlendableLocalMoveBy(this Transform target, Vector3 byValue, float duration, bool snapping = false)
+        public static Tweener DOBlendableLocalMoveBy(this Transform target, Vector3 byValue, float duration)
         {
             Vector3 applied = Vector3.zero;
             Tweener t = Tweener.Create(
@@ -596,16 +514,14 @@ namespace DG.Tweening
                 },
                 byValue,
                 duration,
-                Vector3.LerpUnclamped,
-                (a, b) => a + b,
-                (a, b) => a - b);
+                Vector3.LerpUnclamped);
             t.m_target = target;
             return t;
         }
 
         public static Tweener DOColor(this Image target, Color endValue, float duration)
         {
-            Tweener t = Tweener.Create(() => target.color, c => target.color = c, endValue, duration, (a, b, s) => a + (b - a) * s, (a, b) => a + b, (a, b) => a - b);
+            Tweener t = Tweener.Create(() => target.color, c => target.color = c, endValue, duration, (a, b, s) => a + (b - a) * s);
             t.m_target = target;
             return t;
         }
@@ -626,7 +542,6 @@ namespace DG.Tweening
                 },
                 null,
                 duration);
-            t.m_ease = Ease.Linear;
             t.m_target = target;
             return t;
         }

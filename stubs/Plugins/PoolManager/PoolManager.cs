@@ -1,5 +1,5 @@
-// Plug-in stand-in for the PoolManager pool plug-in: the registry of spawn pools by name. A pool registers
-// itself when it wakes and leaves when it is destroyed.
+// Plug-in stand-in for the PoolManager pool plug-in: the registry of spawn pools by name. A pool is registered
+// when it is created and leaves when it is destroyed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -28,13 +28,8 @@ public class SpawnPoolsDict
         GameObject owner = new GameObject(poolName + "Pool");
         SpawnPool pool = owner.AddComponent<SpawnPool>();
         pool.poolName = poolName;
-        Add(pool);
+        m_pools[poolName] = pool;
         return pool;
-    }
-
-    internal void Add(SpawnPool pool)
-    {
-        m_pools[pool.poolName] = pool;
     }
 
     internal void Remove(SpawnPool pool)

@@ -17,15 +17,6 @@ public class SpawnPool : MonoBehaviour
         get { return transform; }
     }
 
-    private void Awake()
-    {
-        if (poolName == "")
-        {
-            poolName = name.EndsWith("Pool") ? name.Substring(0, name.Length - 4) : name;
-        }
-        PoolManager.Pools.Add(this);
-    }
-
     private void OnDestroy()
     {
         PoolManager.Pools.Remove(this);
@@ -34,41 +25,15 @@ public class SpawnPool : MonoBehaviour
     /// <summary>Adds a prefab's pool and makes its preloaded, inactive instances.</summary>
     public void CreatePrefabPool(PrefabPool prefabPool)
     {
-        if (m_prefabPools.Contains(prefabPool))
-        {
-            return;
-        }
         prefabPool.spawnPool = this;
         m_prefabPools.Add(prefabPool);
         prefabPool.PreloadInstances();
     }
 
-    private PrefabPool PoolOf(Transform prefab)
-    {
-        foreach (PrefabPool p in m_prefabPools)
-        {
-            if (p.prefab == prefab)
-            {
-                return p;
-            }
-        }
-        PrefabPool created = new PrefabPool(prefab);
-        CreatePrefabPool(created);
-        return created;
-    }
-
     /// <summary>setActive false leaves the instance inactive for the caller to show; sendMessage broadcasts OnSpawned.</summary>
     public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, bool setActive, bool sendMessage)
     {
-        Transform inst = PoolOf(prefab).SpawnInstance(pos, rot, setActive);
-        if (inst == null)
-        {
-            return null;
-        }
-        if (inst.parent != group)
-        {
-            inst.SetParent(group, true);
-        }
+        Transform inst = m_prefabPools.Find(p => p.prefab == prefab).SpawnInstance(pos, rot, setActive);
         if (sendMessage)
         {
             inst.gameObject.BroadcastMessage("OnSpawned", this, SendMessageOptions.DontRequireReceiver);
