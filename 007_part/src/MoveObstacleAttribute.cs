@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Two-point move of an obstacle container: from moveStart to moveEnd (local to the parent) at
-/// moveSpeed units a second, turning toward its heading with rotationSmooth (0 keeps its rotation);
-/// with isLoop it goes back and forth. Equal points leave it where it stands.
+/// Two-point move of an obstacle container or an obstacle: from moveStart to moveEnd (local to the
+/// parent) at moveSpeed units a second, turning toward its heading with rotationSmooth (0 keeps its
+/// rotation); with isLoop it goes back and forth. Equal points leave it where it stands.
 /// </summary>
 [Serializable]
 public class MoveObstacleAttribute
@@ -31,11 +31,6 @@ public class MoveObstacleAttribute
         {
             Self.localPosition = moveStart;
         }
-    }
-
-    public bool IsFinished()
-    {
-        return finished;
     }
 
     public void Update()

@@ -3,11 +3,11 @@ using UnityEngine;
 /// <summary>
 /// A pooled obstacle on the road. ObstacleGroup places it through Deserialize and Init and takes it
 /// back once it is behind the player or flags isRecycle. It waits until it is activated (by the
-/// player's distance, its trigger box, the runner reaching its keyframe point, or Activate from
-/// code), then plays its active clip, runs its move (two points or a spline) and its chain of
-/// animation steps. Touching the player raises CharacterGetObstacleEvent; the receiver then knocks
-/// it away (OnHitFly) or breaks it (OnDestroy). A springboard (its bounce target set) instead
-/// bounces the runner from its bounce start to its bounce target (CharacterBounceEvent).
+/// player's distance, its trigger box or the runner reaching its keyframe point), then plays its
+/// active clip, runs its move (two points or a spline) and its chain of animation steps. Touching
+/// the player raises CharacterGetObstacleEvent; the receiver then knocks it away (OnHitFly) or
+/// breaks it (OnDestroy). A springboard (its bounce target set) instead bounces the runner from its
+/// bounce start to its bounce target (CharacterBounceEvent).
 /// </summary>
 public class ObstacleComponent : MonoBehaviour
 {
@@ -35,9 +35,7 @@ public class ObstacleComponent : MonoBehaviour
     private bool m_particleTriggered;
     private bool m_keyframeReady;
 
-    private Vector3 m_moveFrom;
-    private Vector3 m_moveTo;
-    private bool m_moveDone;
+    private MoveObstacleAttribute m_move = new MoveObstacleAttribute();
 
     private float m_delayPlay;
     private float m_randomAnimTime;
@@ -128,11 +126,6 @@ public class ObstacleComponent : MonoBehaviour
             }
             splineAttribute.Deserialize(info, transform);
         }
-        else
-        {
-            splineAttribute.keyframeAttribute = info.keyframeAttribute;
-            splineAttribute.activeType = info.activeType;
-        }
     }
 
     public ObstacleComponentFieldInfo Serialized()
@@ -221,7 +214,6 @@ public class ObstacleComponent : MonoBehaviour
         m_animTriggered = false;
         m_particleTriggered = false;
         m_keyframeReady = false;
-        m_moveDone = false;
         m_multiIndex = -1;
         m_moveLeft = new float[0];
         m_rotLeft = new float[0];
@@ -238,11 +230,14 @@ public class ObstacleComponent : MonoBehaviour
             m_moveTrans.localPosition = m_modelPos;
             m_moveTrans.localRotation = m_modelRot;
         }
-        m_moveFrom = MovePoint(fieldInfo.moveStart);
-        m_moveTo = MovePoint(fieldInfo.moveEnd);
-        if (HasTwoPointMove())
+        if (!m_useSpline)
         {
-            transform.position = m_moveFrom;
+            m_move.moveStart = MovePoint(fieldInfo.moveStart);
+            m_move.moveEnd = MovePoint(fieldInfo.moveEnd);
+            m_move.moveSpeed = fieldInfo.moveSpeed;
+            m_move.rotationSmooth = fieldInfo.rotationSmooth;
+            m_move.isLoop = fieldInfo.isLoop;
+            m_move.Init(transform);
         }
 
         bool capture = m_targetPos == null || m_targetPos.Length != multiAnimList.Length;
@@ -271,11 +266,6 @@ public class ObstacleComponent : MonoBehaviour
         if (m_useSpline)
         {
             splineAttribute.Init(transform, m_moveTrans);
-        }
-        else
-        {
-            splineAttribute.keyframeAttribute = fieldInfo.keyframeAttribute;
-            splineAttribute.activeType = fieldInfo.activeType;
         }
 
         if (fieldInfo.activeType == ActiveType.关键帧激活 && fieldInfo.keyframeAttribute != null && anim != null)
@@ -339,7 +329,7 @@ public class ObstacleComponent : MonoBehaviour
         Activate();
     }
 
-    public void Activate()
+    private void Activate()
     {
         if (m_isActive || m_isHit) return;
         m_isActive = true;
@@ -365,8 +355,6 @@ public class ObstacleComponent : MonoBehaviour
 
     void Update()
     {
-        if (!Application.isPlaying) return;
-
         if (m_isFlying)
         {
             UpdateFly();
@@ -431,52 +419,25 @@ public class ObstacleComponent : MonoBehaviour
         {
             splineAttribute.Update();
         }
-        else if (HasTwoPointMove())
+        else
         {
-            UpdateMove();
+            m_move.Update();
         }
 
         UpdateMultiAnim();
     }
 
-    private bool HasTwoPointMove()
-    {
-        return !m_useSpline && fieldInfo.moveStart != fieldInfo.moveEnd && fieldInfo.moveSpeed > 0;
-    }
-
+    /// <summary>
+    /// The point offset from the obstacle's place, in its parent's space: the offset is in world
+    /// axes, or with 相对局部位置移动 in the obstacle's own.
+    /// </summary>
     private Vector3 MovePoint(Vector3 offset)
     {
-        Vector3 origin = transform.parent != null ? transform.parent.TransformPoint(fieldInfo.localPosition) : fieldInfo.localPosition;
         if (fieldInfo.spaceType == MoveSpaceType.相对局部位置移动)
         {
-            return origin + transform.TransformDirection(offset);
+            return fieldInfo.localPosition + fieldInfo.localRotation * offset;
         }
-        return origin + offset;
-    }
-
-    private void UpdateMove()
-    {
-        if (m_moveDone) return;
-        Vector3 next = Vector3.MoveTowards(transform.position, m_moveTo, fieldInfo.moveSpeed * Time.deltaTime);
-        Vector3 step = next - transform.position;
-        transform.position = next;
-        if (fieldInfo.rotationSmooth > 0 && step.sqrMagnitude > 0f)
-        {
-            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(step), Mathf.Clamp01(fieldInfo.rotationSmooth * Time.deltaTime));
-        }
-        if ((transform.position - m_moveTo).sqrMagnitude <= 0.0001f)
-        {
-            if (fieldInfo.isLoop)
-            {
-                Vector3 tmp = m_moveFrom;
-                m_moveFrom = m_moveTo;
-                m_moveTo = tmp;
-            }
-            else
-            {
-                m_moveDone = true;
-            }
-        }
+        return fieldInfo.localPosition + (transform.parent != null ? transform.parent.InverseTransformDirection(offset) : offset);
     }
 
     /// <summary>
@@ -556,13 +517,8 @@ public class ObstacleComponent : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (m_isHit || m_isFlying || !other.CompareTag("Player")) return;
-        CharacterControl player = other.GetComponent<CharacterControl>();
-        if (player == null)
-        {
-            player = PlayerControl.Instance;
-        }
-        if (player == null) return;
+        if (m_isHit || !other.CompareTag("Player")) return;
+        CharacterControl player = PlayerControl.Instance;
         if (fieldInfo.animType == ObstacleAnimType.待机循环加碰撞触发)
         {
             PlayClip(fieldInfo.activeAnimClip);
@@ -619,12 +575,6 @@ public class ObstacleComponent : MonoBehaviour
         m_isFlying = false;
         isRecycle = true;
         SetCollidersEnabled(false);
-    }
-
-    void OnDespawned()
-    {
-        m_isFlying = false;
-        isRecycle = false;
     }
 
     private void SetCollidersEnabled(bool enabled)

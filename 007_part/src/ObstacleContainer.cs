@@ -82,7 +82,7 @@ public class ObstacleContainer : MonoBehaviour
 
     void Update()
     {
-        if (!isInit || !Application.isPlaying) return;
+        if (!isInit) return;
         if (!isActive)
         {
             if (activeType == ActiveType.距离激活 && Enabled && PlayerControl.Instance != null)

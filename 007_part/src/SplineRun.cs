@@ -26,28 +26,18 @@ public class SplineRun : CharacterState
 
     public void Reset(Spline spline)
     {
-        if (playerCtrl == null)
-        {
-            Init();
-        }
         this.spline = spline;
-        distance = spline != null ? spline.GetNearestDistance(Self.position) : 0;
+        distance = spline.GetNearestDistance(Self.position);
         shift = character.trackId * playerCtrl.roadWidth;
         character.isFall = false;
         character.isBounce = false;
-        splinePosition = spline != null ? spline.GetPosition(distance) : Self.position;
+        splinePosition = spline.GetPosition(distance);
     }
 
     public override void Move()
     {
         UpdateSpeedMultiper(1);
         playerCtrl.speed = Mathf.Lerp(playerCtrl.speed, playerCtrl.currentSpeed, Time.deltaTime * character.DecSpeedDamp);
-        if (spline == null)
-        {
-            playerCtrl.ResetRunning();
-            return;
-        }
-
         distance += playerCtrl.speed * speedMultiplier * Time.deltaTime;
         splinePosition = spline.GetPosition(distance);
         Vector3 dir = spline.GetDirection(distance);
@@ -81,10 +71,5 @@ public class SplineRun : CharacterState
             playerCtrl.OnTurnRight(character.trackId == 1);
             character.ChangeTrack(1);
         }
-    }
-
-    public override Vector3 GetMoveDirect()
-    {
-        return spline != null ? spline.GetDirection(distance) : Self.forward;
     }
 }
