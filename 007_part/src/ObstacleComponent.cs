@@ -77,7 +77,6 @@ public class ObstacleComponent : MonoBehaviour
 
     public void Deserialize(ObstacleComponentFieldInfo info, bool isPlaying = false)
     {
-        if (info == null) return;
         fieldInfo = info;
         obstacleID = info.obstacleID;
         transform.localPosition = info.localPosition;
@@ -99,12 +98,12 @@ public class ObstacleComponent : MonoBehaviour
 
         multiAnimDef.SetData(info.multiAnimDef);
         multiAnimTriggerData.SetData(info.multiAnimTriggerData);
-        if (multiAnimList == null || multiAnimList.Length != info.multiAnimList.Length)
+        if (multiAnimList.Length != info.multiAnimList.Length)
         {
             ObstacleMultiAnimData[] list = new ObstacleMultiAnimData[info.multiAnimList.Length];
             for (int i = 0; i < list.Length; i++)
             {
-                list[i] = multiAnimList != null && i < multiAnimList.Length && multiAnimList[i] != null ? multiAnimList[i] : new ObstacleMultiAnimData();
+                list[i] = i < multiAnimList.Length && multiAnimList[i] != null ? multiAnimList[i] : new ObstacleMultiAnimData();
             }
             multiAnimList = list;
         }

@@ -115,7 +115,6 @@ public class ObstacleContainer : MonoBehaviour
 
     public void Deserialize(ObstacleContainerFieldInfo info)
     {
-        if (info == null) return;
         containerId = info.containerId;
         type = (ContainerType)info.type;
         transform.localPosition = info.localPosition;
@@ -130,8 +129,6 @@ public class ObstacleContainer : MonoBehaviour
         activeType = info.activeType;
         activeDistance = info.activeDistance;
         openDistanceMode = info.openDistanceMode;
-        if (moveObstacleAttribute == null) moveObstacleAttribute = new MoveObstacleAttribute();
-        if (splineObstacleAttribute == null) splineObstacleAttribute = new SplineObstacleAttribute();
         moveObstacleAttribute.Deserialize(info);
         if (type == ContainerType.曲线)
         {
@@ -156,24 +153,21 @@ public class ObstacleContainer : MonoBehaviour
         info.activeType = activeType;
         info.activeDistance = activeDistance;
         info.openDistanceMode = openDistanceMode;
-        if (moveObstacleAttribute != null)
+        moveObstacleAttribute.Serialize(info);
+        if (type == ContainerType.曲线)
         {
-            moveObstacleAttribute.Serialize(info);
+            info.moveSpeed = splineObstacleAttribute.speed;
+            info.isLoop = splineObstacleAttribute.isLoop;
         }
-        if (splineObstacleAttribute != null)
+        info.AutoClose = splineObstacleAttribute.AutoClose;
+        Transform[] nodes = splineObstacleAttribute.mTransforms;
+        int count = nodes == null ? 0 : nodes.Length;
+        info.splineNodePos = new Vector3[count];
+        info.splineNodeRot = new Quaternion[count];
+        for (int i = 0; i < count; i++)
         {
-            info.moveSpeed = type == ContainerType.曲线 ? splineObstacleAttribute.speed : info.moveSpeed;
-            info.isLoop = type == ContainerType.曲线 ? splineObstacleAttribute.isLoop : info.isLoop;
-            info.AutoClose = splineObstacleAttribute.AutoClose;
-            Transform[] nodes = splineObstacleAttribute.mTransforms;
-            int count = nodes == null ? 0 : nodes.Length;
-            info.splineNodePos = new Vector3[count];
-            info.splineNodeRot = new Quaternion[count];
-            for (int i = 0; i < count; i++)
-            {
-                info.splineNodePos[i] = nodes[i].localPosition;
-                info.splineNodeRot[i] = nodes[i].localRotation;
-            }
+            info.splineNodePos[i] = nodes[i].localPosition;
+            info.splineNodeRot[i] = nodes[i].localRotation;
         }
         return info;
     }

@@ -22,10 +22,6 @@ public class PickupSpawn : SpawnBase
         m_canGet = canGet;
         m_isGot = false;
         m_onDestroy = onDestroy;
-        if (coinFlyEffect == null)
-        {
-            coinFlyEffect = new CoinFlyEffect();
-        }
         coinFlyEffect.SetCoinFlyEffect(transform, this);
         coinFlyEffect.Reset();
         Collider box = GetComponent<Collider>();
@@ -37,7 +33,7 @@ public class PickupSpawn : SpawnBase
 
     void Update()
     {
-        if (coinFlyEffect != null && !m_isGot)
+        if (!m_isGot)
         {
             if (m_canGet && !coinFlyEffect.ShowEffect() && IsPulledByMagnet())
             {
@@ -84,10 +80,7 @@ public class PickupSpawn : SpawnBase
     public void DestroySelf()
     {
         m_canGet = false;
-        if (coinFlyEffect != null)
-        {
-            coinFlyEffect.Reset();
-        }
+        coinFlyEffect.Reset();
         Action<PickupSpawn> onDestroy = m_onDestroy;
         m_onDestroy = null;
         if (onDestroy != null)
