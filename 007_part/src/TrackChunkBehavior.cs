@@ -7,21 +7,13 @@ using UnityEngine;
 /// </summary>
 public class TrackChunkBehavior : MonoBehaviour
 {
-    [HideInInspector]
-    public TrackChunk chunk;
-    [HideInInspector]
-    public TrackPoint[] trackPoints;
-    [HideInInspector]
-    public Mesh mesh;
-
     /// <summary>
     /// With no mesh generator given, a river chunk gets water and any other chunk the default
     /// road.
     /// </summary>
     public void Init(TrackChunk chunk, TrackPointGenerator pointGenerator, TrackMeshGenerator meshGenerator, GameObject model)
     {
-        this.chunk = chunk;
-        trackPoints = pointGenerator.GeneratePoints(chunk.interpolatedWaypoints);
+        TrackPoint[] trackPoints = pointGenerator.GeneratePoints(chunk.interpolatedWaypoints);
         if (trackPoints == null)
         {
             return;
@@ -34,7 +26,7 @@ public class TrackChunkBehavior : MonoBehaviour
         }
         MeshBuilder builder = new MeshBuilder();
         meshGenerator.Generate(null, builder, trackPoints, material, chunk);
-        mesh = builder.CreateMesh();
+        Mesh mesh = builder.CreateMesh();
 
         MeshFilter filter = model.GetComponent<MeshFilter>();
         if (filter == null)
