@@ -88,7 +88,7 @@ public class DressUpConfig : IItemData, IPayData
     /// Entry at a position of a comma list; a position outside the list reads the nearest end, and
     /// an empty list or a bad entry reads 0.
     /// </summary>
-    protected static int getIntFromString(string st, int position)
+    public static int getIntFromString(string st, int position)
     {
         if (!string.IsNullOrEmpty(st))
         {

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One pet's state; m_EvoLevel counts from 1. Its pay side reads the pet's row m_Config.
 /// </summary>
@@ -40,16 +38,7 @@ public class PetAttribute : IPayData
 
     public int getPayConfigIDUpgradeByLevel(int level)
     {
-        if (!string.IsNullOrEmpty(m_Config.upgradePayConfigIDs))
-        {
-            string[] ids = m_Config.upgradePayConfigIDs.Split(',');
-            int id;
-            if (int.TryParse(ids[Mathf.Clamp(level - 1, 0, ids.Length - 1)], out id))
-            {
-                return id;
-            }
-        }
-        return -1;
+        return DressUpConfig.getIntFromString(m_Config.upgradePayConfigIDs, level - 1);
     }
 
     public int getPayConfigIDQuickReborn()

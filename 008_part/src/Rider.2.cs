@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A rider's pay side: unlockPayItemId and quickPayItemId are pay config ids, upgradePayConfigId
 /// lists one per level from level 1.
@@ -42,16 +40,7 @@ public partial class Rider
 
     public int getPayConfigIDUpgradeByLevel(int level)
     {
-        if (!string.IsNullOrEmpty(upgradePayConfigId))
-        {
-            string[] ids = upgradePayConfigId.Split(',');
-            int id;
-            if (int.TryParse(ids[Mathf.Clamp(level - 1, 0, ids.Length - 1)], out id))
-            {
-                return id;
-            }
-        }
-        return -1;
+        return DressUpConfig.getIntFromString(upgradePayConfigId, level - 1);
     }
 
     public int getPayConfigIDQuickReborn()

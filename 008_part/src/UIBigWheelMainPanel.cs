@@ -151,14 +151,8 @@ public class UIBigWheelMainPanel : MonoBehaviour, UIBigWheelInf
         wheelState = BigWheelState.Wheeling;
         string[] chancesId = config.chancesid.Split(',');
         BigWheelChanceConfig chance = manager.bigWheelChanceConfigList.Find(c => c.id == int.Parse(chancesId[stars]));
-        float[] weights = chance.chances.Split(',').Select(float.Parse).ToArray();
-        float pick = Random.value * weights.Sum();
-        int segment = 0;
-        while (pick >= weights[segment])
-        {
-            pick -= weights[segment];
-            segment++;
-        }
+        int[] weights = GameHelper.StringArrToIntArr(chance.chances.Split(','));
+        int segment = GameUtil.GetIDByRateArray(weights, Random.Range(0, weights.Sum()));
         yield return new WaitForSeconds(m_spinTime);
 
         stars = Mathf.Max(0, stars + int.Parse(config.results.Split(',')[segment]));
