@@ -14,6 +14,6 @@ public class HatConfig : DressUpConfig
 
     public int getUpgradePayConfigIDByLevel(int level)
     {
-        return getIntFromString(upgradePayConfigIDs, level - 1);
+        return getPayConfigIDUpgradeByLevel(level);
     }
 }
