@@ -125,20 +125,4 @@ public class FoundationTests : GameTest
         Assert.Equal("updateConfig2", manager.defaultFileName);
         Assert.False(File.Exists(PathConfig.getFilePath(ConfigType.XML, "updateConfig2", true)));
     }
-
-    protected static string CaptureOut(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return writer.ToString();
-    }
 }

@@ -3,11 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Resets the engine stand-in and points the saved data at a fresh temp folder before each test.</summary>
+/// <summary>
+/// Resets the engine stand-in and points the saved data at a fresh temp folder before each test; reads
+/// and presses the screens the way the player does.
+/// </summary>
 public abstract class GameTest : IDisposable
 {
     private readonly string m_dir;
@@ -29,6 +33,67 @@ public abstract class GameTest : IDisposable
         {
             Directory.Delete(m_dir, true);
         }
+    }
+
+    protected static ItemManager Items
+    {
+        get { return ItemManager.instance; }
+    }
+
+    /// <summary>The panel of that name while it is open, else null.</summary>
+    protected static Transform Panel(string name)
+    {
+        GameObject panel = UIManager.instance.GetPanel(name);
+        return panel != null && panel.activeSelf ? panel.transform : null;
+    }
+
+    protected static string TextOf(Transform root, string path)
+    {
+        return root.Find(path).GetComponent<Text>().text;
+    }
+
+    protected static string TextOf(string panel, string path)
+    {
+        return TextOf(UIManager.instance.GetPanel(panel).transform, path);
+    }
+
+    protected static bool IsShown(string panel, string path)
+    {
+        return UIManager.instance.GetPanel(panel).transform.Find(path).gameObject.activeInHierarchy;
+    }
+
+    protected static void Click(Transform root, string path)
+    {
+        root.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    protected static void Click(string panel, string path)
+    {
+        Click(UIManager.instance.GetPanel(panel).transform, path);
+    }
+
+    /// <summary>The text of the alert tip while it shows, else null.</summary>
+    protected static string AlertTip()
+    {
+        Transform tip = Panel("AlertTip");
+        return tip != null ? tip.GetComponentInChildren<Text>().text : null;
+    }
+
+    /// <summary>What the action wrote to standard output, where Debug.Log writes.</summary>
+    protected static string CaptureOut(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter writer = new StringWriter();
+        Console.SetOut(writer);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return writer.ToString();
     }
 
     /// <summary>

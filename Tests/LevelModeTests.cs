@@ -32,11 +32,6 @@ public class LevelModeTests : GameTest, IDisposable
         Dispose();
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
     /// <summary>
     /// The scene's ModelLevelManager, set up as start-up does.
     /// </summary>
@@ -50,22 +45,6 @@ public class LevelModeTests : GameTest, IDisposable
     private Transform ShowMap()
     {
         return m_ui.ShowPanel(LevelMapUI.PanelName).transform;
-    }
-
-    private static string TextOf(Transform root, string path)
-    {
-        return root.Find(path).GetComponent<Text>().text;
-    }
-
-    private static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
-    private string AlertTip()
-    {
-        GameObject tip = m_ui.GetPanel("AlertTip");
-        return tip != null && tip.activeSelf ? tip.GetComponentInChildren<Text>().text : null;
     }
 
     private static void SaveStamina(int remainTime, int secondsAgo)

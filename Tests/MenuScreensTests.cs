@@ -43,38 +43,6 @@ public class MenuScreensTests : GameTest
         }
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
-    private Transform Panel(string name)
-    {
-        GameObject panel = m_ui.GetPanel(name);
-        return panel != null && panel.activeSelf ? panel.transform : null;
-    }
-
-    private string TextOf(string panel, string path)
-    {
-        return m_ui.GetPanel(panel).transform.Find(path).GetComponent<Text>().text;
-    }
-
-    private bool IsShown(string panel, string path)
-    {
-        return m_ui.GetPanel(panel).transform.Find(path).gameObject.activeInHierarchy;
-    }
-
-    private void Click(string panel, string path)
-    {
-        m_ui.GetPanel(panel).transform.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
-    private string AlertTip()
-    {
-        GameObject tip = m_ui.GetPanel("AlertTip");
-        return tip != null && tip.activeSelf ? tip.GetComponentInChildren<Text>().text : null;
-    }
-
     /// <summary>
     /// The armoury (closed first if open) as the menu's gun button opens it for a slot (0 main,
     /// 1 side), then its next button pressed until the gun is on the page.
@@ -721,19 +689,9 @@ public class MenuScreensTests : GameTest
         Assert.NotNull(Panel(panel));
 
         m_ui.GetPanel(panel).transform.Find("Input").GetComponent<InputField>().text = "ABCD1234";
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Click(panel, "Confirm");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string log = CaptureOut(() => Click(panel, "Confirm"));
 
-        Assert.Contains("getCDKeyData ABCD1234: server unreachable", log.ToString());
+        Assert.Contains("getCDKeyData ABCD1234: server unreachable", log);
         Assert.Null(m_ui.GetPanel(panel));
     }
 }

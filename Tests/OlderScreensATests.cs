@@ -47,42 +47,15 @@ public class OlderScreensATests : GameTest, IDisposable
         Dispose();
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
     private static void Hold(int itemId, int count, int level = 0)
     {
         Items.AddItemTo(itemId, count);
         Items.UpgradeItemTo(itemId, level);
     }
 
-    private Transform Panel(string name)
-    {
-        GameObject panel = m_ui.GetPanel(name);
-        return panel != null && panel.activeSelf ? panel.transform : null;
-    }
-
-    private static string TextOf(Transform root, string path)
-    {
-        return root.Find(path).GetComponent<Text>().text;
-    }
-
     private static bool Shown(Transform root, string path)
     {
         return root.Find(path).gameObject.activeSelf;
-    }
-
-    private static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
-    private string AlertTip()
-    {
-        Transform tip = Panel("AlertTip");
-        return tip == null ? null : tip.GetComponentInChildren<Text>().text;
     }
 
     [Fact]

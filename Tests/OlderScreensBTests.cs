@@ -13,33 +13,6 @@ public class OlderScreensBTests : GameTest
         m_ui = Program.BuildUIRoot();
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
-    private Transform Panel(string name)
-    {
-        GameObject panel = m_ui.GetPanel(name);
-        return panel != null && panel.activeSelf ? panel.transform : null;
-    }
-
-    private static string TextOf(Transform root, string path)
-    {
-        return root.Find(path).GetComponent<Text>().text;
-    }
-
-    private static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
-    private string AlertTip()
-    {
-        Transform tip = Panel("AlertTip");
-        return tip != null ? tip.GetComponentInChildren<Text>().text : null;
-    }
-
     [Fact]
     public void TheFishingActivityStartsTheEndlessRunWithTheCoinsItCosts()
     {

@@ -12,11 +12,6 @@ public class PayTests : GameTest
         m_ui = Program.BuildUIRoot();
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
     private static void Hold(int itemId, int count, int level = -1)
     {
         Items.AddItemTo(itemId, count);
@@ -24,12 +19,6 @@ public class PayTests : GameTest
         {
             Items.UpgradeItemTo(itemId, level);
         }
-    }
-
-    private string AlertTip()
-    {
-        GameObject tip = m_ui.GetPanel("AlertTip");
-        return tip != null && tip.activeSelf ? tip.GetComponentInChildren<Text>().text : null;
     }
 
     [Fact]

@@ -63,11 +63,6 @@ public class ResultScreensTests : GameTest
         Engine.Frame();
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
     /// <summary>
     /// The level's start, as LevelInfoPage has it, then frames until the run goes.
     /// </summary>
@@ -98,22 +93,6 @@ public class ResultScreensTests : GameTest
             Engine.Frame();
         }
         return condition();
-    }
-
-    private Transform Panel(string name)
-    {
-        GameObject panel = m_ui.GetPanel(name);
-        return panel != null && panel.activeSelf ? panel.transform : null;
-    }
-
-    private static string TextOf(Transform root, string path)
-    {
-        return root.Find(path).GetComponent<Text>().text;
-    }
-
-    private static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
     }
 
     [Fact]

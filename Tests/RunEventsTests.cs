@@ -28,22 +28,6 @@ public class RunEventsTests : RunTest
         get { return PlayerControl.Instance.character; }
     }
 
-    private static Transform Panel(string name)
-    {
-        GameObject go = UIManager.instance.GetPanel(name);
-        return go != null && go.activeSelf ? go.transform : null;
-    }
-
-    private static string TextOf(Transform root, string path)
-    {
-        return root.Find(path).GetComponent<Text>().text;
-    }
-
-    private static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
     /// <summary>How far the runner is along the level, from the start of its first piece.</summary>
     private static float Distance
     {

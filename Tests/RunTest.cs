@@ -33,11 +33,6 @@ public abstract class RunTest : GameTest
         get { return PlayerControl.Instance; }
     }
 
-    protected static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
     protected static bool IsShown(string panel)
     {
         GameObject go = UIManager.instance.GetPanel(panel);

@@ -13,11 +13,6 @@ public class StartMenuTests : GameTest, IDisposable
         Dispose();
     }
 
-    private static ItemManager Items
-    {
-        get { return ItemManager.instance; }
-    }
-
     /// <summary>
     /// The program's start, as in a new process: the managers that start-up sets up are made anew,
     /// its scenes registered, the loading scene loaded, and frames run until the loading screen
@@ -66,22 +61,6 @@ public class StartMenuTests : GameTest, IDisposable
         }
     }
 
-    private static GameObject Panel(string name)
-    {
-        GameObject panel = UIManager.instance.GetPanel(name);
-        return panel != null && panel.activeSelf ? panel : null;
-    }
-
-    private static string TextOf(string panel, string path)
-    {
-        return UIManager.instance.GetPanel(panel).transform.Find(path).GetComponent<Text>().text;
-    }
-
-    private static void Click(string panel, string path)
-    {
-        UIManager.instance.GetPanel(panel).transform.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
     /// <summary>
     /// A new player holding the given coins and diamonds, then the program started and its mode
     /// screen's button pressed: the role screen on role 100.
@@ -110,17 +89,6 @@ public class StartMenuTests : GameTest, IDisposable
             Items.AddItemTo(id, 0);
             Items.UpgradeItemTo(id, 0);
         }
-    }
-
-    private static string AlertTip()
-    {
-        GameObject tip = Panel("AlertTip");
-        return tip != null ? tip.GetComponentInChildren<Text>().text : null;
-    }
-
-    private static bool IsShown(string panel, string path)
-    {
-        return UIManager.instance.GetPanel(panel).transform.Find(path).gameObject.activeInHierarchy;
     }
 
     [Fact]
