@@ -35,6 +35,29 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>
+    /// The managers a process makes once are dropped, with the event listeners they hold, to be made
+    /// anew, as in a new process; so are the model helpers it registered.
+    /// </summary>
+    protected static void NewProcess()
+    {
+        const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+        Dictionary<string, List<OnGameEvent>> listeners =
+            (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher).GetField("events", statics).GetValue(null);
+        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager),
+            typeof(GiftManager), typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager) })
+        {
+            FieldInfo field = type.GetField("m_instance", statics) ?? type.GetField("_instance", statics);
+            object old = field.GetValue(null);
+            foreach (List<OnGameEvent> list in listeners.Values)
+            {
+                list.RemoveAll(listener => old != null && listener.Target == old);
+            }
+            field.SetValue(null, null);
+        }
+        GameModelHelper.getDictionary().Clear();
+    }
+
     protected static ItemManager Items
     {
         get { return ItemManager.instance; }

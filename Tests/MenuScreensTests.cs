@@ -22,11 +22,7 @@ public class MenuScreensTests : GameTest
     public MenuScreensTests()
     {
         m_ui = Program.BuildUIRoot();
-        foreach (Type type in new[] { typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
-        {
-            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-        GameModelHelper.getDictionary().Clear();
+        NewProcess();
         ModelLevelUIController.ModelLevelImpl = new RowingModelLevelInterface();
         PlayerManager.instance.Init();
         VIPManagerY.instance.Init();
@@ -469,6 +465,7 @@ public class MenuScreensTests : GameTest
     [Fact]
     public void OwningEveryGunOfTheGunGiftGrantsItFreeAndTheLuckyPickShowsAGiftStillForSale()
     {
+        Assert.False(GiftManager.instance.IsBuyGunGift);
         Items.AddItemTo(1101, 1);
         Assert.Equal(1, Items.GetItem(1140).Count);
         Assert.True(GiftManager.instance.IsBuyGunGift);

@@ -4,48 +4,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ResultScreensTests : GameTest
+public class ResultScreensTests : RunTest
 {
-    private readonly UIManager m_ui;
-
     /// <summary>
-    /// The menu as the program has it when a level is picked: the UI root and the level mode's
-    /// manager kept across scenes, the role models, the start-up tables read, the bridge to the run
-    /// handed in; the run scene as the program registers it, the menu scene a stand-in that makes
-    /// nothing. The player plays the first role at its first level, with no coins, diamonds,
-    /// skills, pets, VIP or rank.
+    /// The player plays the first role at its first level, with no coins, diamonds, skills, pets, VIP
+    /// or rank.
     /// </summary>
     public ResultScreensTests()
     {
-        m_ui = Program.BuildUIRoot();
-        UnityEngine.Object.DontDestroyOnLoad(m_ui.gameObject);
-        ModelLevelManager levels = new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
-        UnityEngine.Object.DontDestroyOnLoad(levels.gameObject);
-        levels.Initialize();
-        GameObject roles = new GameObject("RoleModels");
-        roles.SetActive(false);
-        GameModelHelper helper = roles.AddComponent<GameModelHelper>();
-        helper.m_itemIDStart = ItemIDCustom.Role1;
-        helper.prefabPathName = "Players/Prefab/PlayerPrefab";
-        helper.modelPath = "Players/Model/{0}";
-        helper.assetBundleFileName = "http://cdn.example/role{0}.unity3d";
-        GameModelHelper.getDictionary().Clear();
-        roles.SetActive(true);
-        GameDataManager.Initialize();
-        ModelLevelUIController.ModelLevelImpl = new RowingModelLevelInterface();
-        if (PlayerManager.instance.UpgradeExp == null)
-        {
-            PlayerManager.instance.Init();
-            VIPManagerY.instance.Init();
-        }
-        ImageShareManager.instance.Init();
-        if (LevelManager.instance.LevelCount == 0)
-        {
-            LevelManager.instance.Init();
-        }
-        EquipmentManage.instance.setCurEquipmentItemID(EquipmentManage.instance.getCurEquipmentItemID());
-        BackpackManager.instance.setCurBackpackItemID(BackpackManager.instance.getCurBackpackItemID());
-        LevelManager.instance.SetLevelMode(GameModel.NORMAL);
         foreach (int id in new[] { 1, 2, 3, 31, 803, 1000, 1101, 1150 })
         {
             Items.AddItemTo(id, 0);
@@ -53,28 +19,8 @@ public class ResultScreensTests : GameTest
         Items.UpgradeItemTo(1101, 1);
         Items.UpgradeItemTo(3100, 0);
         Items.AddItemTo(100, 1);
-        Items.UpgradeItemTo(100, 1);
         RoleManager.instance.SetRoleIndex(1);
         GunManager.instance.SetTrialGunItemID(-1);
-        typeof(VIPManagerY).GetField("m_callBack", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(VIPManagerY.instance, null);
-        new GameObject("ProjectControl").AddComponent<ProjectControl>();
-        Engine.RegisterScene(1, "Game", () => { });
-        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, Program.BuildRunScene);
-        Engine.Frame();
-    }
-
-    /// <summary>
-    /// The level's start, as LevelInfoPage has it, then frames until the run goes.
-    /// </summary>
-    private void StartLevel(int level)
-    {
-        PlayerPrefs.SetInt("IsTutorial" + level, 0);
-        LevelManager.instance.SetCurrentLevelID(level);
-        GameDataManager.setVal(G_DataType.CURRENT_SELECTED_LEVEL_ID, level);
-        ModelLevelManager.instance.CurLevelID = level;
-        GameDataManager.setVal(G_DataType.GAME_MODE_TYPE, 0);
-        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
-        Assert.True(RunUntil(() => Master.GameState == GameState.Running && Panel(RowingModelLevelInterface.LoadGameScenePanelName) == null, 100));
     }
 
     /// <summary>
@@ -84,15 +30,6 @@ public class ResultScreensTests : GameTest
     {
         typeof(LevelModelManager).GetProperty("TotalEnemy").SetValue(LevelModelManager.Instance, kills);
         LTUIInterface.instance.AddPlayerSingleRoundCurrency(ItemIDCustom.COIN, coins);
-    }
-
-    private static bool RunUntil(Func<bool> condition, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames && !condition(); i++)
-        {
-            Engine.Frame();
-        }
-        return condition();
     }
 
     [Fact]

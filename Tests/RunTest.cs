@@ -16,11 +16,7 @@ public abstract class RunTest : GameTest
     protected RunTest()
     {
         s_touching.Clear();
-        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager), typeof(GiftManager) })
-        {
-            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-        GameModelHelper.getDictionary().Clear();
+        NewProcess();
         Program.RegisterScenes();
         Engine.LoadScene(0);
         RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
@@ -39,13 +35,25 @@ public abstract class RunTest : GameTest
         return go != null && go.activeSelf;
     }
 
-    /// <summary>The level's page and its start button, then frames until the run goes.</summary>
-    protected static void StartLevel(int level)
+    /// <summary>
+    /// The level's page and its start button, then frames until the run goes; the load screen's bar
+    /// is read each frame it shows.
+    /// </summary>
+    protected static List<float> StartLevel(int level, bool tutorialDone = true)
     {
-        PlayerPrefs.SetInt("IsTutorial" + level, 0);
+        PlayerPrefs.SetInt("IsTutorial" + level, tutorialDone ? 0 : 1);
         LevelInfoPage.Show(level);
-        UIManager.instance.GetPanel(LevelInfoPage.PanelName).transform.Find("Info/Start").GetComponent<Button>().onClick.Invoke();
-        Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
+        Click(LevelInfoPage.PanelName, "Info/Start");
+        List<float> bar = new List<float>();
+        Assert.True(RunUntil(() =>
+        {
+            if (IsShown("LoadGameScenePanel"))
+            {
+                bar.Add(UIManager.instance.GetPanel("LoadGameScenePanel").GetComponentInChildren<Slider>().value);
+            }
+            return Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel");
+        }, 100));
+        return bar;
     }
 
     /// <summary>

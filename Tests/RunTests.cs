@@ -13,27 +13,6 @@ public class RunTests : RunTest
         get { return PlayerControl.Instance.trans.position; }
     }
 
-    /// <summary>
-    /// The level's page and its start button, then frames until the run goes; the load screen's
-    /// bar is read each frame it shows.
-    /// </summary>
-    private static List<float> StartLevel(int level, bool tutorialDone = true)
-    {
-        PlayerPrefs.SetInt("IsTutorial" + level, tutorialDone ? 0 : 1);
-        LevelInfoPage.Show(level);
-        UIManager.instance.GetPanel(LevelInfoPage.PanelName).transform.Find("Info/Start").GetComponent<Button>().onClick.Invoke();
-        List<float> bar = new List<float>();
-        RunUntil(() =>
-        {
-            if (IsShown("LoadGameScenePanel"))
-            {
-                bar.Add(UIManager.instance.GetPanel("LoadGameScenePanel").GetComponentInChildren<Slider>().value);
-            }
-            return Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel");
-        }, 100);
-        return bar;
-    }
-
     /// <summary>A drag across the screen, as the event system hands it to the runner.</summary>
     private static void Swipe(SwipeDir dir)
     {

@@ -9,7 +9,7 @@ public class StartMenuTests : GameTest, IDisposable
 {
     void IDisposable.Dispose()
     {
-        ForgetManagers();
+        NewProcess();
         Dispose();
     }
 
@@ -21,6 +21,7 @@ public class StartMenuTests : GameTest, IDisposable
     private static void StartProgram()
     {
         NewProcess();
+        NewPlayer();
         Program.RegisterScenes();
         Engine.LoadScene(0);
         for (int i = 0; i < 200 && Engine.LoadedSceneIndex != 1; i++)
@@ -28,37 +29,6 @@ public class StartMenuTests : GameTest, IDisposable
             Engine.Frame();
         }
         Engine.Frame();
-    }
-
-    /// <summary>
-    /// The managers a process makes once are made anew, and the player is a new one.
-    /// </summary>
-    private static void NewProcess()
-    {
-        ForgetManagers();
-        GameModelHelper.getDictionary().Clear();
-        NewPlayer();
-    }
-
-    /// <summary>
-    /// The process's managers are dropped, with the event listeners they hold.
-    /// </summary>
-    private static void ForgetManagers()
-    {
-        const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-        Dictionary<string, List<OnGameEvent>> listeners =
-            (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher).GetField("events", statics).GetValue(null);
-        foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager),
-            typeof(GiftManager), typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager) })
-        {
-            FieldInfo field = type.GetField("m_instance", statics) ?? type.GetField("_instance", statics);
-            object old = field.GetValue(null);
-            foreach (List<OnGameEvent> list in listeners.Values)
-            {
-                list.RemoveAll(listener => old != null && listener.Target == old);
-            }
-            field.SetValue(null, null);
-        }
     }
 
     /// <summary>
@@ -95,6 +65,7 @@ public class StartMenuTests : GameTest, IDisposable
     public void TheStartFillsTheLoadingBarLoadsTheMenuAndItsModeButtonOpensTheRoleScreen()
     {
         NewProcess();
+        NewPlayer();
         Program.RegisterScenes();
         Engine.LoadScene(0);
         Slider bar = GameObject.Find("LoadingGameUI").GetComponent<LoadingGameUI>().slider;

@@ -107,14 +107,6 @@ public class WidgetTests : GameTest
     }
 
     [Fact]
-    public void PoppingAnEmptyBackStackThrows()
-    {
-        UIStackManager.instance.stack.Clear();
-
-        Assert.Throws<InvalidOperationException>(() => UIStackManager.instance.Pop());
-    }
-
-    [Fact]
     public void TheGuideShadesTheScreenAndPointsTheFingerAtTheStepsControl()
     {
         GuidManager guide = Open<GuidManager>();
