@@ -58,6 +58,21 @@ public abstract class GameTest : IDisposable
         GameModelHelper.getDictionary().Clear();
     }
 
+    /// <summary>
+    /// The program's start: its scenes registered, the loading scene loaded, and frames run until the
+    /// menu scene is up.
+    /// </summary>
+    protected static void StartProgram()
+    {
+        Program.RegisterScenes();
+        Engine.LoadScene(0);
+        for (int i = 0; i < 200 && Engine.LoadedSceneIndex != 1; i++)
+        {
+            Engine.Frame();
+        }
+        Engine.Frame();
+    }
+
     protected static ItemManager Items
     {
         get { return ItemManager.instance; }

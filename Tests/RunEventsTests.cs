@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>

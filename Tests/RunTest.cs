@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,10 +16,7 @@ public abstract class RunTest : GameTest
     {
         s_touching.Clear();
         NewProcess();
-        Program.RegisterScenes();
-        Engine.LoadScene(0);
-        RunUntil(() => Engine.LoadedSceneIndex == 1, 200);
-        Engine.Frame();
+        StartProgram();
         Items.UpgradeItemTo(100, 1);
     }
 
@@ -31,8 +27,7 @@ public abstract class RunTest : GameTest
 
     protected static bool IsShown(string panel)
     {
-        GameObject go = UIManager.instance.GetPanel(panel);
-        return go != null && go.activeSelf;
+        return Panel(panel) != null;
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,31 +13,15 @@ public class StartMenuTests : GameTest, IDisposable
     }
 
     /// <summary>
-    /// The program's start, as in a new process: the managers that start-up sets up are made anew,
-    /// its scenes registered, the loading scene loaded, and frames run until the loading screen
-    /// has gone.
-    /// </summary>
-    private static void StartProgram()
-    {
-        NewProcess();
-        NewPlayer();
-        Program.RegisterScenes();
-        Engine.LoadScene(0);
-        for (int i = 0; i < 200 && Engine.LoadedSceneIndex != 1; i++)
-        {
-            Engine.Frame();
-        }
-        Engine.Frame();
-    }
-
-    /// <summary>
-    /// A new player holding the given coins and diamonds, then the program started and its mode
-    /// screen's button pressed: the role screen on role 100.
+    /// A new player holding the given coins and diamonds, then the program started as in a new
+    /// process and its mode screen's button pressed: the role screen on role 100.
     /// </summary>
     private static void OpenRoleScreen(int coins, int diamonds)
     {
         Items.AddItemTo(2, coins);
         Items.AddItemTo(1, diamonds);
+        NewProcess();
+        NewPlayer();
         StartProgram();
         Click(SelectModelUI.c_name, "Start");
     }
