@@ -637,25 +637,10 @@ public class MenuScreensTests : GameTest
         Assert.Equal(new[] { true }, answers);
     }
 
-    private class PaymentAnswer : OnConfirmPaymentListener
-    {
-        public readonly List<string> Answers = new List<string>();
-
-        public void OnConfirm()
-        {
-            Answers.Add("confirm");
-        }
-
-        public void OnCancel()
-        {
-            Answers.Add("cancel");
-        }
-    }
-
     [Fact]
     public void ThePayConfirmDialogsNameWhatIsShortAndReportConfirmOrCancel()
     {
-        PaymentAnswer answer = new PaymentAnswer();
+        PaymentAnswers answer = new PaymentAnswers();
         PayConfirmDialog.Show(ItemIDCustom.Diamond, 20, answer);
         Assert.Equal("钻石不足，是否立即购买?", TextOf("PayConfirmDialog", "Message"));
         Click("PayConfirmDialog", "Confirm");
@@ -668,7 +653,7 @@ public class MenuScreensTests : GameTest
         Assert.Equal("是否花费6元购买?", TextOf("PayConfirmDialogV2", "Message"));
         Click("PayConfirmDialogV2", "Close");
 
-        Assert.Equal(new[] { "confirm", "cancel", "cancel" }, answer.Answers);
+        Assert.Equal(new[] { "confirm", "cancel", "cancel" }, answer.m_answers);
         Assert.Null(Panel("PayConfirmDialog"));
         Assert.Null(Panel("PayConfirmDialogV2"));
     }

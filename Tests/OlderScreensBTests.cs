@@ -346,21 +346,6 @@ public class OlderScreensBTests : GameTest
         Assert.Equal(1, Items.GetItem(853).Count);
     }
 
-    private class PayAnswers : OnConfirmPaymentListener
-    {
-        public List<string> m_answers = new List<string>();
-
-        public void OnConfirm()
-        {
-            m_answers.Add("confirm");
-        }
-
-        public void OnCancel()
-        {
-            m_answers.Add("cancel");
-        }
-    }
-
     [Fact]
     public void BuyingDiamondsForMagnetsSpendsThemOnlyWhenPaidAndAListenerTakesTheAnswerInstead()
     {
@@ -380,7 +365,7 @@ public class OlderScreensBTests : GameTest
         Assert.Equal(5, Items.GetItem(20).Count);
         Assert.Null(Panel("BuyDiamondAlertView"));
 
-        PayAnswers listener = new PayAnswers();
+        PaymentAnswers listener = new PaymentAnswers();
         BuyDiamondUI.Show(7, BuyDiamondType.None, listener);
         Click(view, "OK");
         Click(view, "Close");
