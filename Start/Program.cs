@@ -1,5 +1,5 @@
 // The start: does the Unity player's part. Registers the scenes' root objects, loads scene 0 and runs
-// frames until the game quits or the frame count given as the first argument is reached.
+// the number of frames given as the first argument.
 using System;
 using UnityEngine;
 
@@ -19,8 +19,8 @@ public static class Program
         int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
         RegisterScenes();
         Engine.LoadScene(0);
-        int run = Engine.Run(frames);
-        Console.WriteLine("Ran " + run + " frames");
+        Engine.Run(frames);
+        Console.WriteLine("Ran " + frames + " frames");
         return 0;
     }
 

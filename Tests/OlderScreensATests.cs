@@ -461,7 +461,7 @@ public class OlderScreensATests : GameTest, IDisposable
     }
 
     [Fact]
-    public void AnEmptyNickNameIsRefusedAndANameTheServerCannotTakeLeavesTheScreenOpen()
+    public void AnEmptyNickNameIsRefusedANameTheServerCannotTakeLeavesTheScreenOpenAndTheBoardThenOpensWithoutTheServersList()
     {
         UIRank.s_isFirstTime = true;
         UIRank.s_stringName = "";
@@ -478,6 +478,12 @@ public class OlderScreensATests : GameTest, IDisposable
         Click(name, "Close");
         Assert.False(UIRank.s_isFirstTime);
         Assert.Null(Panel(UIChangeName.c_name));
+
+        UIRank.Show();
+        Assert.Equal("排行榜暂时无法连接", AlertTip());
+        Assert.False(IsShown("UIRank", "List"));
+        Click("UIRank", "ChangeName");
+        Assert.NotNull(Panel(UIChangeName.c_name));
     }
 
     [Fact]

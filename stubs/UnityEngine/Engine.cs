@@ -36,15 +36,14 @@ namespace UnityEngine
             s_scenes[index] = new KeyValuePair<string, Action>(name, build);
         }
 
-        /// <summary>Runs the given number of frames; returns the frames run.</summary>
-        public static int Run(int frames)
+        /// <summary>Runs the given number of frames, then saves the prefs.</summary>
+        public static void Run(int frames)
         {
             for (int n = 0; n < frames; n++)
             {
                 Frame();
             }
             PlayerPrefs.Flush();
-            return frames;
         }
 
         /// <summary>Destroys every object and forgets all state, scenes and saved prefs in memory.</summary>
