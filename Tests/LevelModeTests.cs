@@ -7,17 +7,11 @@ using Xunit;
 
 public class LevelModeTests : GameTest, IDisposable
 {
-    private readonly UIManager m_ui;
-    private readonly GameSide m_game = new GameSide();
-
     /// <summary>
-    /// A fresh start of the program: the stamina system reads its saved state again, and the items
-    /// this mode touches start empty.
+    /// The stamina system reads its saved state again, and the items this mode touches start empty.
     /// </summary>
     public LevelModeTests()
     {
-        m_ui = Program.BuildUIRoot();
-        ModelLevelUIController.ModelLevelImpl = m_game;
         typeof(PhysicalSystem).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (int id in new[] { 1, 2, 31, 240, 241, 803, 809, 1150 })
         {
@@ -27,23 +21,24 @@ public class LevelModeTests : GameTest, IDisposable
 
     void IDisposable.Dispose()
     {
-        ModelLevelUIController.ModelLevelImpl = null;
+        NewProcess();
         Dispose();
     }
 
     /// <summary>
-    /// The scene's ModelLevelManager, set up as start-up does.
+    /// The program started as in a new process, on the saved state the test set: its start-up plugs
+    /// the game into the level mode and sets up the scene's ModelLevelManager.
     /// </summary>
     private static ModelLevelManager StartLevelMode()
     {
-        ModelLevelManager manager = new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
-        manager.Initialize();
-        return manager;
+        NewProcess();
+        StartProgram();
+        return ModelLevelManager.instance;
     }
 
-    private Transform ShowMap()
+    private static Transform ShowMap()
     {
-        return m_ui.ShowPanel(LevelMapUI.PanelName).transform;
+        return UIManager.instance.ShowPanel(LevelMapUI.PanelName).transform;
     }
 
     private static void SaveStamina(int remainTime, int secondsAgo)
@@ -76,7 +71,7 @@ public class LevelModeTests : GameTest, IDisposable
         EnterGameResult result = manager.CheckCanGame(true);
         Engine.Run(7);
 
-        Assert.Equal(new[] { 2 }, m_game.levelInfoShown);
+        Assert.Equal("第2关", TextOf(Panel(LevelInfoPage.PanelName), "Info/Title"));
         Assert.Equal(EnterGameResult.Success, result);
         Assert.Equal("x12", TextOf(map, "Physical/Point"));
         Assert.False(LevelMapUI.instance.m_objectFinger.activeSelf);
@@ -98,7 +93,7 @@ public class LevelModeTests : GameTest, IDisposable
         Items.AddItemTo(240, 5);
         Assert.Equal(EnterGameResult.Lock_Physical, manager.CheckCanGame(true));
         Assert.Equal(5, Items.GetItem(240).Count);
-        Assert.Empty(m_game.levelInfoShown);
+        Assert.Null(Panel(LevelInfoPage.PanelName));
     }
 
     [Fact]
@@ -170,7 +165,7 @@ public class LevelModeTests : GameTest, IDisposable
         Assert.Equal("x100", TextOf(map, "Physical/Point"));
         Assert.Equal("", TextOf(map, "Physical/Time"));
         Click(map, "Physical/Buy");
-        Click(m_ui.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform, "Add");
+        Click(UI_ModelLeveBuyPhysicalPanel.c_name, "Add");
         Assert.Equal("体力已满，无需购买体力！", AlertTip());
 
         Items.AddItemTo(240, 40);
@@ -189,7 +184,7 @@ public class LevelModeTests : GameTest, IDisposable
         Items.AddItemTo(2, 3000);
 
         Click(map, "Physical/Buy");
-        Transform panel = m_ui.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform;
+        Transform panel = UIManager.instance.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform;
         Assert.Equal("购买10点体力", TextOf(panel, "Add/Text"));
         Assert.Equal("X2500", TextOf(panel, "Add/Price"));
         Click(panel, "Add");
@@ -213,9 +208,9 @@ public class LevelModeTests : GameTest, IDisposable
         Items.AddItemTo(2, 1000);
 
         Click(map, "Physical/Buy");
-        Click(m_ui.GetPanel(UI_ModelLeveBuyPhysicalPanel.c_name).transform, "Add");
+        string log = CaptureOut(() => Click(UI_ModelLeveBuyPhysicalPanel.c_name, "Add"));
 
-        Assert.Equal(new[] { "BuyPermanentPhysical 2 2500" }, m_game.asked);
+        Assert.Contains("PaymentManager.StartBuyItem -1 item 2 x2500 unpaid", log);
         Assert.Equal("购买失败！", AlertTip());
         Assert.Equal(1000, Items.GetItem(2).Count);
         Assert.Equal(50, Items.GetItem(240).Count);
@@ -224,10 +219,11 @@ public class LevelModeTests : GameTest, IDisposable
     [Fact]
     public void TheLevelRewardScreenShowsTheScaledCountsAndCollectGrantsThem()
     {
+        Program.BuildUIRoot();
         List<Item> drops = new List<Item> { Items.CloneItem(2, 5), Items.CloneItem(1, 2) };
 
         LevelOverRewardUI.Show(drops, null, true, 1.5f, 0f);
-        Transform panel = m_ui.GetPanel(LevelOverRewardUI.Name).transform;
+        Transform panel = UIManager.instance.GetPanel(LevelOverRewardUI.Name).transform;
         Transform rewards = panel.Find("Rewards");
         Assert.Equal(new[] { "X7", "X3" }, new[] { 0, 1 }.Select(i => rewards.GetChild(i).GetComponent<LevelRewardItemUI>().labNums.text));
         Click(panel, "Get");
@@ -241,7 +237,6 @@ public class LevelModeTests : GameTest, IDisposable
     [Fact]
     public void TheOnlineRewardCountsDownAndItsNormalRewardIsGrantedWhenTheTimeIsUp()
     {
-        GameDataManager.Initialize();
         StartLevelMode();
         Transform map = ShowMap();
         Engine.Run(1);
@@ -251,7 +246,7 @@ public class LevelModeTests : GameTest, IDisposable
         PlayerUtils.Save(Online_Reward_Mananger.LastGetTime(), DateTime.Now.AddMinutes(-6).Ticks.ToString());
         Engine.Run(1);
         Click(map, "OnlineReward");
-        Transform panel = m_ui.GetPanel("Online_Reward_Panel").transform;
+        Transform panel = UIManager.instance.GetPanel("Online_Reward_Panel").transform;
         Assert.Equal("X 100", TextOf(panel, "Normal/Reward1/Nums"));
         Engine.Run(1);
         Click(panel, "Normal");
@@ -266,12 +261,11 @@ public class LevelModeTests : GameTest, IDisposable
     [Fact]
     public void TheFirstDoubleOnlineRewardIsFreeLaterOnesCostAndTheRewardWaitsForItsTime()
     {
-        GameDataManager.Initialize();
         StartLevelMode();
         Transform map = ShowMap();
         Engine.Run(1);
         Click(map, "OnlineReward");
-        Transform panel = m_ui.GetPanel("Online_Reward_Panel").transform;
+        Transform panel = UIManager.instance.GetPanel("Online_Reward_Panel").transform;
         Engine.Run(1);
 
         Click(panel, "Normal");
@@ -329,71 +323,5 @@ public class LevelModeTests : GameTest, IDisposable
         Assert.Equal(AnimatorState.Idle, anims.petAnimatorState);
         Assert.Equal("pet_2", petIcon);
         Assert.Equal("petGift", iconModel.spLogo.sprite.name);
-    }
-
-    /// <summary>
-    /// The rest of the game as the level-mode screens reach it (its implementation comes with the
-    /// 008 screens): rewards get no bonus, and every top-up purchase is refused.
-    /// </summary>
-    private class GameSide : ModelLevelInterface
-    {
-        public List<int> levelInfoShown = new List<int>();
-        public List<string> asked = new List<string>();
-
-        public void ShowVIP()
-        {
-            asked.Add("ShowVIP");
-        }
-
-        public void ShowLevelInfoPanel(int level)
-        {
-            levelInfoShown.Add(level);
-        }
-
-        public void EnterModelLevel()
-        {
-        }
-
-        public void GameToMapUI(bool win)
-        {
-        }
-
-        public void EndEndless()
-        {
-        }
-
-        public void OpenRecommendGunSwitch()
-        {
-        }
-
-        public float CalcRewardResult(float count)
-        {
-            return count;
-        }
-
-        public void PlayMusic(PlayMusicID id)
-        {
-        }
-
-        public bool ShowBallonPackage(CallBack_Void_B callback)
-        {
-            return false;
-        }
-
-        public void BuyPermanentPhysical(ItemIDCustom costItem, int price, CallBack_Void_B callback)
-        {
-            asked.Add("BuyPermanentPhysical " + (int)costItem + " " + price);
-            callback(false);
-        }
-
-        public string getSpriteName(int itemId)
-        {
-            return ItemManager.instance.GetItem(itemId).spriteName;
-        }
-
-        public string GetLevelTypeSpriteName(int level)
-        {
-            return "level_type_" + level;
-        }
     }
 }
