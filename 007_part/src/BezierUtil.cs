@@ -57,7 +57,7 @@ public class BezierUtil : MonoBehaviour
             m_onFinished = null;
             onFinished(this);
         }
-        return Evaluate(t);
+        return Evaluate(points_pos, t);
     }
 
     public BezierData Clone()
@@ -80,19 +80,19 @@ public class BezierUtil : MonoBehaviour
             return;
         }
         int count = Mathf.Max(1, lineCount);
-        Vector3 from = position + rotation * Evaluate(0);
+        Vector3 from = position + rotation * Evaluate(points_pos, 0);
         Gizmos.color = Color.green;
         for (int i = 1; i <= count; i++)
         {
-            Vector3 to = position + rotation * Evaluate((float)i / count);
+            Vector3 to = position + rotation * Evaluate(points_pos, (float)i / count);
             Gizmos.DrawLine(from, to);
             from = to;
         }
     }
 
-    private Vector3 Evaluate(float t)
+    public static Vector3 Evaluate(Vector3[] points, float t)
     {
-        Vector3[] p = (Vector3[])points_pos.Clone();
+        Vector3[] p = (Vector3[])points.Clone();
         for (int n = p.Length - 1; n > 0; n--)
         {
             for (int i = 0; i < n; i++)

@@ -49,7 +49,6 @@ public class CameraParameterRecorder : MonoBehaviour
 
     private Setup m_previous;
     private Setup m_easing;
-    private bool m_easeDamped;
 
     void OnTriggerEnter(Collider other)
     {

@@ -63,15 +63,7 @@ namespace ZPStudio
             {
                 t = m_speedCurve.Evaluate(t);
             }
-            Vector3[] points = (Vector3[])m_pivots.Clone();
-            for (int n = points.Length - 1; n > 0; n--)
-            {
-                for (int i = 0; i < n; i++)
-                {
-                    points[i] = points[i] + (points[i + 1] - points[i]) * t;
-                }
-            }
-            return points[0];
+            return BezierUtil.Evaluate(m_pivots, t);
         }
     }
 }

@@ -55,7 +55,7 @@ public class Healthy : MonoBehaviour
     /// <summary>
     /// hp below 0 starts at full health.
     /// </summary>
-    public void Init(int hp = -1)
+    public void Init(int hp)
     {
         m_healthyValue = hp < 0 ? MaxHealthyValue : hp;
         m_invincibleTime = 0;
