@@ -37,7 +37,7 @@ public static class Program
     /// <summary>
     /// The loading scene: the project control, kept across loads, holding the level mode's manager
     /// and the UI root with the loading screen; the config updater; the quality setting; the random
-    /// missions and the mini-games' managers; one model loader per model id range (roles, pets, guns).
+    /// missions; one model loader per model id range (roles, pets, guns).
     /// </summary>
     public static void BuildLoadingScene()
     {
@@ -52,15 +52,6 @@ public static class Program
         new GameObject("ConfigUpdateManager").AddComponent<ConfigUpdateManager>();
         new GameObject("QualityManager").AddComponent<QualityManager>();
         new GameObject("RandomMissionManager").AddComponent<RandomMissionManager>();
-        UIGuessManager guess = new GameObject("UIGuessManager").AddComponent<UIGuessManager>();
-        guess.isUseBroadCast = true;
-        guess.BroadCast_MaxTime = 3;
-        UIBigWheelManager wheel = new GameObject("UIBigWheelManager").AddComponent<UIBigWheelManager>();
-        wheel.isUseBroadCast = true;
-        wheel.BroadCast_MaxTime = 3;
-        GameObject guessAudio = new GameObject("GuessTheSizeAudioManager");
-        guessAudio.AddComponent<AudioSource>();
-        guessAudio.AddComponent<GuessTheSizeAudioManager>();
 
         GameObject roles = ModelLoader("RoleModels", ItemIDCustom.Role1, "Players/Model/{0}", "role{0}");
         roles.GetComponent<GameModelHelper>().prefabPathName = "Players/Prefab/PlayerPrefab";

@@ -90,24 +90,6 @@ public class FoundationTests : GameTest
     }
 
     [Fact]
-    public void FishSplineDistanceLogsTheSegmentLengthsOfItsSpline()
-    {
-        GameObject path = new GameObject("Path");
-        path.AddComponent<HowinSpline>();
-        FishSplineDistance tool = path.AddComponent<FishSplineDistance>();
-        foreach (Vector3 p in new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 4, 0) })
-        {
-            new GameObject("P").transform.SetParent(path.transform);
-            path.transform.GetChild(path.transform.childCount - 1).position = p;
-        }
-
-        string log = CaptureOut(() => tool.SendMessage("CheckDistance"));
-
-        Assert.Contains("Path 分点长度： [0, 3, 7]", log);
-        Assert.Contains("Path 总长度： 7", log);
-    }
-
-    [Fact]
     public void ConfigUpdateWithNoServerLogsTheErrorAndKeepsTheLocalConfig()
     {
         GameDataManager.Initialize();

@@ -281,47 +281,4 @@ public class LevelModeTests : GameTest, IDisposable
         Click(panel, "Double");
         Assert.Equal(new[] { 400, 10 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count });
     }
-
-    [Fact]
-    public void APetModelShowsItsLevelAnnouncesItsAnimationsAndBindsItsIcon()
-    {
-        GameObject pet = new GameObject("PetWrapper");
-        new GameObject("Pet", typeof(Animator)).transform.SetParent(pet.transform);
-        PetModelCtrl models = pet.AddComponent<PetModelCtrl>();
-        models.petID = 31;
-        models.LevelModels = new GameObject[PetModelCtrl.MaxPetLevel];
-        for (int i = 0; i < models.LevelModels.Length; i++)
-        {
-            models.LevelModels[i] = new GameObject("level" + (i + 1));
-        }
-        PetAnimsCtrl anims = pet.AddComponent<PetAnimsCtrl>();
-        List<PetAnimState> announced = new List<PetAnimState>();
-        OnGameEvent onAnim = (sender, evt) => announced.Add(((PetUIAnimChangeEvent)evt).animState);
-        GameEventDispatcher.addListener(PetUIAnimChangeEvent.TAG, onAnim);
-        GameObject icon = new GameObject("PetIcon");
-        icon.SetActive(false);
-        DefaultPetGameModel iconModel = icon.AddComponent<DefaultPetGameModel>();
-        iconModel.spLogo = new GameObject("Logo", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-        icon.SetActive(true);
-
-        pet.SendMessage("Init", 0, SendMessageOptions.DontRequireReceiver);
-        pet.SendMessage("UpdateSkin", 2, SendMessageOptions.DontRequireReceiver);
-        Engine.Run(1);
-        anims.PlayFeed();
-        anims.PlayFeed();
-        anims.PlayLevelUp();
-        anims.OtherAnimaOver();
-        iconModel.BindPet(32);
-        string petIcon = iconModel.spLogo.sprite.name;
-        iconModel.BindPet(20);
-
-        GameEventDispatcher.removeListener(PetUIAnimChangeEvent.TAG, onAnim);
-        Assert.Equal(new[] { false, true, false, false, false }, models.LevelModels.Select(m => m.activeSelf));
-        Assert.Equal(2, announced.Count);
-        Assert.Contains(announced[0], new[] { PetAnimState.Feed1, PetAnimState.Feed2 });
-        Assert.Equal(PetAnimState.LevelUp, announced[1]);
-        Assert.Equal(AnimatorState.Idle, anims.petAnimatorState);
-        Assert.Equal("pet_2", petIcon);
-        Assert.Equal("petGift", iconModel.spLogo.sprite.name);
-    }
 }

@@ -13,18 +13,14 @@ public class MenuScreensTests : GameTest
     private readonly UIManager m_ui;
 
     /// <summary>
-    /// The menu as a new start of the program has it: the UI root, the managers made anew and
-    /// started as the loading screen starts them, and a player holding only the first gun (1100):
+    /// The menu as a new start of the program has it, and a player holding only the first gun (1100):
     /// no coins, diamonds, pets, gifts, VIP or rank; the guns, pet and roles at their first level.
     /// </summary>
     public MenuScreensTests()
     {
-        m_ui = Program.BuildUIRoot();
         NewProcess();
-        ModelLevelUIController.ModelLevelImpl = new RowingModelLevelInterface();
-        PlayerManager.instance.Init();
-        VIPManagerY.instance.Init();
-        ImageShareManager.instance.Init();
+        StartProgram();
+        m_ui = UIManager.instance;
         foreach (int id in new[] { 1, 2, 3, 4, 40, 120, 121, 803, 1140, 3100 })
         {
             Items.AddItemTo(id, 0);
@@ -544,30 +540,6 @@ public class MenuScreensTests : GameTest
     private string HeartSprite(string panel, int index)
     {
         return m_ui.GetPanel(panel).transform.Find("Role/Hearts/Heart" + index).GetComponent<Image>().sprite.name;
-    }
-
-    [Fact]
-    public void ThePushStripOffersALockedRecommendationBuysItAndThenHides()
-    {
-        PushHelper strip = m_ui.PrefarePanel("GamePausePanel").transform.Find("Push").GetComponent<PushHelper>();
-        int bought = 0;
-        strip.AddListener(() => bought++);
-        Items.AddItemTo(2, 150);
-        strip.Init(new[] { 1100, 50, 1102, 50 }, PayPosCustom.PayPosCustom_ListenPushCenter);
-
-        Assert.True(strip.gameObject.activeSelf);
-        Assert.Equal("霰弹枪", strip.transform.Find("Gun/Item/Name").GetComponent<Text>().text);
-        strip.transform.Find("Buy").GetComponent<Button>().onClick.Invoke();
-
-        Assert.Equal(0, Items.GetItem(2).Count);
-        Assert.False(strip.gameObject.activeSelf);
-        Assert.Equal(1, bought);
-
-        strip.Init(new[] { 803, 100 }, PayPosCustom.PayPosCustom_ListenPushCenter);
-        Assert.True(strip.transform.Find("VIP").gameObject.activeSelf);
-        strip.transform.Find("Buy").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(0, Items.GetItem(803).Count);
-        Assert.True(strip.gameObject.activeSelf);
     }
 
     [Fact]

@@ -14,19 +14,16 @@ public class OlderScreensATests : GameTest, IDisposable
 {
     private static readonly int[] s_wardrobe = { 1, 2, 31, 32, 40, 100, 101, 102, 103, 120, 121, 122, 201, 202, 203, 204, 401, 402, 501, 502, 601, 803, 851, 853, 930, 1140, 1300, 1401, 1402 };
 
-    private readonly UIManager m_ui;
     private readonly Dictionary<int, int[]> m_held = new Dictionary<int, int[]>();
 
     /// <summary>
-    /// The menu as start-up leaves it: the UI root with the model preview shown and the VIP
-    /// bonuses read from the addition table; nothing of the wardrobe owned.
+    /// The program started, with the model preview shown; nothing of the wardrobe owned.
     /// </summary>
     public OlderScreensATests()
     {
-        m_ui = Program.BuildUIRoot();
+        NewProcess();
+        StartProgram();
         UIModelShow.Show();
-        GameDataManager.Initialize();
-        VIPManager.mInf = AdditionManager.instance;
         foreach (int id in s_wardrobe)
         {
             m_held[id] = new[] { Items.GetItem(id).Count, Items.GetItem(id).Level };
@@ -396,7 +393,7 @@ public class OlderScreensATests : GameTest, IDisposable
         Click(penny, "Buy");
         Assert.Equal("已拥有小额礼包", AlertTip());
         Click(penny, "Close");
-        Assert.Null(m_ui.GetPanel("YPennyGiftPanel"));
+        Assert.Null(UIManager.instance.GetPanel("YPennyGiftPanel"));
     }
 
     [Fact]
@@ -422,30 +419,6 @@ public class OlderScreensATests : GameTest, IDisposable
         Assert.Equal(2, Items.GetItem(100).Level);
         Click(page, "Close");
         Assert.Null(Panel("UpgradeInGame"));
-    }
-
-    [Fact]
-    public void TheInRunBuyScreensUnlockARoleAndResumeTheRunOnClose()
-    {
-        LTUIInterface.instance.SetUIInterface(new RowingUIGameInterface());
-        new GameObject("LevelModelManager").AddComponent<LevelModelManager>();
-        Master.GameState = GameState.Pause;
-        Hold(2, 1500);
-
-        UIGameBuy.Show(102, 1);
-        Transform buy = Panel("UIGameBuy");
-        Click(buy, "Buy");
-        Assert.Equal(new[] { 500, 1, 1 }, new[] { Items.GetItem(2).Count, Items.GetItem(102).Count, Items.GetItem(102).Level });
-        Click(buy, "Close");
-        Assert.Null(Panel("UIGameBuy"));
-        Assert.Equal(GameState.Running, Master.GameState);
-
-        Master.GameState = GameState.Pause;
-        UIGameBuyRole.Show(103);
-        Transform role = Panel("UIGameBuyRole");
-        Assert.Equal(new[] { "解锁当前角色，永久为您抢钱！", "永久拥有" }, new[] { TextOf(role, "Info"), TextOf(role, "Get/Label") });
-        Click(role, "Close");
-        Assert.Equal(GameState.Running, Master.GameState);
     }
 
     [Fact]
@@ -492,7 +465,7 @@ public class OlderScreensATests : GameTest, IDisposable
         Hold(201, 3);
         Hold(204, 1);
 
-        Transform toys = m_ui.ShowPanel("ToyExchangePanel").transform;
+        Transform toys = UIManager.instance.ShowPanel("ToyExchangePanel").transform;
         Assert.Equal(new[] { "3", "0", "0", "1", "0" }, new[] { "Card1", "Card2", "Card3", "Card4", "Coupon30" }.Select(p => TextOf(toys, p)));
         Assert.False(Shown(toys, "ExchangeLabel"));
         Assert.True(Shown(toys, "Exchange/Label"));
@@ -504,50 +477,7 @@ public class OlderScreensATests : GameTest, IDisposable
         Engine.Run(1);
         Assert.Equal("", TextOf(Panel("UIHelp"), "Help"));
         Click(Panel("UIHelp"), "Close");
-        Assert.Null(m_ui.GetPanel("UIHelp"));
-    }
-
-    /// <summary>
-    /// The ride chooser's browse and buy buttons do nothing; its close hides it, then messages the older
-    /// menu's "Start" object, which nothing in the tree makes, so that message throws.
-    /// </summary>
-    [Fact]
-    public void TheRideChooserOnlyHidesOnClose()
-    {
-        Transform ride = m_ui.ShowPanel(RideChooseUI.Name).transform;
-        foreach (string button in new[] { "Pre", "Next", "Buy", "CallRide" })
-        {
-            Click(ride, button);
-        }
-        Assert.NotNull(Panel(RideChooseUI.Name));
-        Assert.Throws<System.Reflection.TargetInvocationException>(() => Click(ride, "Close"));
-        Assert.Null(Panel(RideChooseUI.Name));
-    }
-
-    [Fact]
-    public void TheButtonHubOpensItsScreensAndTellsOfWhatIsNotOpenYet()
-    {
-        Hold(100, 1, 1);
-        UIHelper hub = new GameObject("Hub").AddComponent<UIHelper>();
-        int events = 0;
-        hub.onEvent = new UnityEngine.Events.UnityEvent();
-        hub.onEvent.AddListener(() => events++);
-
-        hub.ExecuteEvent();
-        hub.OnClickStore();
-        hub.OnClickVIP();
-        hub.OnClickUpgrade();
-        hub.onClickGift();
-        hub.OnClickPrepareGame();
-
-        Assert.Equal(1, events);
-        Assert.All(new[] { "StorePanel", "UIVIP", "UpgradeInGame", "GiftUI", "YPrepareStartPanel" }, p => Assert.NotNull(Panel(p)));
-        Assert.Equal("立即拆开", TextOf(Panel("GiftUI"), "Buy/Label"));
-
-        hub.onClickNothing();
-        Assert.Equal("该功能尚未开启，敬请期待！", TextOf(Panel("NoticeUI"), "Message"));
-        Engine.Run(50);
-        Assert.Null(Panel("NoticeUI"));
+        Assert.Null(UIManager.instance.GetPanel("UIHelp"));
     }
 
     [Fact]

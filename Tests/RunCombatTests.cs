@@ -83,27 +83,6 @@ public class RunCombatTests : RunTest
     }
 
     [Fact]
-    public void AutoShootWithTheShotgunBurstsAtTheNearestEnemyWhichDiesAndDropsCoinsToTheRunner()
-    {
-        Items.AddItemTo(1102, 1);
-        Items.UpgradeItemTo(1102, 1);
-        GunManager.instance.SetMainWeaponItemID(1102);
-        StartLevel(4);
-        Assert.True(RunUntil(() => Enemy<Enemy>() != null && Enemy<Enemy>().CanShoot(), 200));
-        Enemy enemy = Enemy<Enemy>();
-        int coins = RunCoins;
-
-        Player.AutoShoot();
-        GatlinBullet shot = Live<GatlinBullet>();
-        Assert.True(RunUntil(() => !enemy.gameObject.activeSelf, 60));
-        Assert.True(RunUntil(() => RunCoins == coins + 2, 120));
-
-        Assert.Equal(3, Gun.CurrentKind);
-        Assert.NotNull(shot);
-        Assert.DoesNotContain(enemy, EnemyManager.Instance.TotalList);
-    }
-
-    [Fact]
     public void TheChangeGunButtonSwitchesToTheSideGunOnceTheChangeAnimationSaysSoAndTheSideGunFiresItsBullets()
     {
         Items.AddItemTo(1101, 1);

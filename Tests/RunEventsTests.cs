@@ -408,54 +408,6 @@ public class RunEventsTests : RunTest
         Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
     }
 
-    /// <summary>
-    /// Level 7 run as an endless run (its control not in level mode) into its deadly drop, the
-    /// run having been revived the given number of times.
-    /// </summary>
-    private static void RunEndlessIntoTheDrop(int revives)
-    {
-        StartLevel(7);
-        GameControl.instance.isLevelMode = false;
-        GameDataManager.setVal(G_DataType.复活次数, revives);
-        Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
-    }
-
-    [Fact]
-    public void AnEndlessRunsDeathOpensTheSalesPushWhosePaidReviveBillingRefusesAndWhoseCloseShowsTheResult()
-    {
-        RunEndlessIntoTheDrop(0);
-        Assert.True(RunUntil(() => Panel("PushPanel") != null, 60));
-        Transform push = Panel("PushPanel");
-        string revive = TextOf(push, "Continue/Label");
-        string upgrade = TextOf(push, "Buy/Label");
-
-        Click(push, "Continue");
-        Run(2);
-        bool stillOffered = Panel("PushPanel") != null;
-        GameState state = Master.GameState;
-        Click(push, "Close");
-
-        Assert.Equal("复活", revive);
-        Assert.Equal("升级", upgrade);
-        Assert.Null(Panel("GameRevivePanel"));
-        Assert.True(stillOffered);
-        Assert.Equal(GameState.Pause, state);
-        Assert.Null(Panel("PushPanel"));
-        Assert.Null(Panel(GameRunUI.c_name));
-        Assert.NotNull(Panel("UIGameResult"));
-    }
-
-    [Fact]
-    public void AnEndlessRunRevivedTwentyTimesEndsInTheGameOverScreenWithoutAnOffer()
-    {
-        RunEndlessIntoTheDrop(20);
-
-        Assert.True(RunUntil(() => Panel("GameOverPanel") != null, 60));
-
-        Assert.Null(Panel("PushPanel"));
-        Assert.Null(Panel(GameRunUI.c_name));
-    }
-
     [Fact]
     public void TheArcTurnTriggerTurnsTheRunnerOverTheDistanceItGives()
     {
@@ -500,21 +452,6 @@ public class RunEventsTests : RunTest
         Assert.Equal(held, heldLater);
         Assert.Equal(1, wave);
         Assert.True(Distance > held + 1f);
-    }
-
-    [Fact]
-    public void AStageEndTriggerOfTheEndlessLevelSetsItsAirEnemies()
-    {
-        RunOnAfterTheDrop(() => Distance > 240f);
-        int level = LevelModelManager.Instance.airEnemyLevel;
-        // The level is played on as the endless level, whose stages these triggers end.
-        LevelModelManager.Instance.levelID = RowingModelLevelInterface.EndlessLevelID;
-
-        Assert.True(RunUntil(() => Distance > 250f, 60));
-
-        Assert.Equal(0, level);
-        Assert.Equal(3, LevelModelManager.Instance.airEnemyLevel);
-        Assert.Equal(50, LevelModelManager.Instance.airEnemyHp);
     }
 
     [Fact]

@@ -254,7 +254,6 @@ public class StartMenuTests : GameTest, IDisposable
     public void StartingAnOwnedRoleGoesThroughThePrepareScreenAndTheMapToTheLevelsLoad()
     {
         OpenRoleScreen(0, 0);
-        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
         Click(UIMain.c_name, "RolePanel/Start");
         Engine.Run(30);
 
@@ -286,7 +285,6 @@ public class StartMenuTests : GameTest, IDisposable
     public void TheEndlessModeStartsTheEndlessLevelFromThePrepareScreen()
     {
         OpenRoleScreen(0, 0);
-        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
         Click(UIMain.c_name, "RolePanel/Unlimited");
         Click("YPrepareStartPanel", "Start");
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using UILib;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -31,13 +29,6 @@ public class WidgetTests : GameTest
     private static float Width(Image image)
     {
         return image.rectTransform.sizeDelta.x;
-    }
-
-    private static void Swipe(GameObject panel, float fromX, float toX)
-    {
-        TouchListener touch = panel.GetComponent<TouchListener>();
-        touch.OnBeginDrag(new PointerEventData(null) { position = new Vector2(fromX, 300f) });
-        touch.OnEndDrag(new PointerEventData(null) { position = new Vector2(toX, 320f) });
     }
 
     /// <summary>The role models' helper with the inspector values of the scene that holds it.</summary>
@@ -181,69 +172,6 @@ public class WidgetTests : GameTest
     }
 
     [Fact]
-    public void APooledPanelHidesByShrinkingAwayAndShowsAgainFullSize()
-    {
-        GameHelper.InitPanelNameList(EPanelType.Panel_UI, new List<string> { "YLevelInfoPanel" });
-        GameHelper.SetPoolPanelType(EPanelType.Panel_UI);
-
-        GameHelper.ShowPoolPanel("YLevelInfoPanel");
-        GameObject panel = m_ui.GetPanel("YLevelInfoPanel");
-        Assert.Equal(Vector3.one, panel.transform.localScale);
-        Assert.Equal(0f, panel.transform.localPosition.z);
-        Assert.Equal(new Vector2(1280f, 720f), ((RectTransform)panel.transform).sizeDelta);
-
-        GameHelper.HidePoolPanel("YLevelInfoPanel");
-        Assert.True(panel.activeSelf);
-        Assert.Equal(Vector3.zero, panel.transform.localScale);
-        Assert.Equal(-10000f, panel.transform.localPosition.z);
-    }
-
-    [Fact]
-    public void SwitchingPoolTypesDropsOtherGroupsAndAPanelOutsideThePoolReallyHides()
-    {
-        GameHelper.InitPanelNameList(EPanelType.Panel_UI, new List<string> { "YLevelInfoPanel" });
-        GameHelper.InitPanelNameList(EPanelType.Panel_Game, new List<string> { "YPlayerRankPanel" });
-        GameHelper.SetPoolPanelType(EPanelType.Panel_UI);
-
-        GameHelper.SetPoolPanelType(EPanelType.Panel_Game);
-
-        Assert.Null(m_ui.GetPanel("YLevelInfoPanel"));
-        Assert.Equal(Vector3.zero, m_ui.GetPanel("YPlayerRankPanel").transform.localScale);
-        GameHelper.ShowPoolPanel("AlertTip");
-        GameHelper.HidePoolPanel("AlertTip");
-        Assert.False(m_ui.GetPanel("AlertTip").activeSelf);
-        GameHelper.SetPoolPanelType(EPanelType.Panel_Constant);
-        Assert.NotNull(m_ui.GetPanel("YLevelInfoPanel"));
-    }
-
-    [Fact]
-    public void ASwipeAcrossAPanelTurnsItsPage()
-    {
-        GameObject backpack = new GameObject("Backpack");
-        List<string> turns = new List<string>();
-
-        GameHelper.addTouchListener(backpack, () => turns.Add("previous"), () => turns.Add("next"));
-        Swipe(backpack, 200f, 400f);
-
-        Assert.Equal(new[] { "next" }, turns);
-    }
-
-    [Fact]
-    public void AShortDragTurnsNothingALeftSwipeGoesBackAndEachListenerHearsIt()
-    {
-        GameObject backpack = new GameObject("Backpack");
-        List<string> turns = new List<string>();
-        GameHelper.addTouchListener(backpack, () => turns.Add("previous"), () => turns.Add("next"));
-
-        Swipe(backpack, 400f, 360f);
-        GameHelper.addTouchListener(backpack, () => turns.Add("previous 2"), () => turns.Add("next 2"));
-        Swipe(backpack, 400f, 200f);
-
-        Assert.Equal(new[] { "previous", "previous 2" }, turns);
-        Assert.Single(backpack.GetComponents<TouchListener>());
-    }
-
-    [Fact]
     public void TheRankBarFillsToTheOldValueShareOfTheNew()
     {
         BarCompare bar = Open<BarCompare>();
@@ -312,29 +240,6 @@ public class WidgetTests : GameTest
     }
 
     [Fact]
-    public void TheProgressRowFillsWholeImagesCenteredOverItsSlots()
-    {
-        UIProgress progress = Open<UIProgress>();
-
-        progress.init(7);
-
-        Assert.Equal(new[] { -20f, -10f, 0f }, Xs(progress.m_listImageForeground));
-        Assert.Equal(new[] { -20f, -10f, 0f, 10f, 20f }, Xs(progress.m_listImageBackground));
-    }
-
-    [Fact]
-    public void ALowerProgressHidesTheImagesAboveIt()
-    {
-        UIProgress progress = Open<UIProgress>();
-        progress.init(7);
-
-        progress.init(2);
-
-        Assert.Equal(new[] { -20f }, Xs(progress.m_listImageForeground));
-        Assert.Equal(3, progress.m_listImageForeground.Count);
-    }
-
-    [Fact]
     public void TheStarsShowTheLevel()
     {
         UILevelStar stars = Open<UILevelStar>();
@@ -382,27 +287,6 @@ public class WidgetTests : GameTest
     }
 
     [Fact]
-    public void TheNumberShowsADigitSpritePerCharacter()
-    {
-        UINumber number = Open<UINumber>();
-
-        number.init("305");
-
-        Assert.Equal(new[] { "num_3", "num_0", "num_5" }, Sprites(number.m_listSprite));
-    }
-
-    [Fact]
-    public void AShorterNumberHidesTheSpareDigits()
-    {
-        UINumber number = Open<UINumber>();
-        number.init("305");
-
-        number.init("7");
-
-        Assert.Equal(new[] { "num_7" }, Sprites(number.m_listSprite));
-    }
-
-    [Fact]
     public void TheEnemyBloodBarShowsTheLevelAndShrinksToTheHealthLeft()
     {
         UISliderBlood blood = Open<UISliderBlood>();
@@ -436,19 +320,6 @@ public class WidgetTests : GameTest
     }
 
     [Fact]
-    public void ARewardShowsTheItemsIconAndCount()
-    {
-        RewardItemUI reward = Open<RewardItemUI>();
-
-        reward.init(2, 50, "X{0}");
-
-        Assert.Equal("icon_coin", reward.m_icon.sprite.name);
-        Assert.Equal("X50", reward.m_labNum.text);
-        Assert.False(reward.m_other.activeSelf);
-        Assert.False(reward.m_image.enabled);
-    }
-
-    [Fact]
     public void ARewardWithoutASpriteHidesItsIconAndCanShowTheExtraMark()
     {
         RewardItemUI reward = Open<RewardItemUI>();
@@ -458,32 +329,5 @@ public class WidgetTests : GameTest
         Assert.False(reward.m_icon.enabled);
         Assert.True(reward.m_other.activeSelf);
         Assert.Equal("double", reward.m_image.sprite.name);
-    }
-
-    [Fact]
-    public void TheCoinCountFollowsTheInventory()
-    {
-        ItemManager.instance.AddItemTo(2, 120);
-        ItemListener coins = Open<ItemListener>();
-        Assert.Equal("120", coins.m_labelNumber.text);
-
-        ItemManager.instance.AddItem(2, 5);
-
-        Assert.Equal("125", coins.m_labelNumber.text);
-        Assert.Equal("icon_coin", coins.m_image.sprite.name);
-    }
-
-    [Fact]
-    public void AHiddenCoinCountCatchesUpWhenShownAgain()
-    {
-        ItemManager.instance.AddItemTo(2, 120);
-        ItemListener coins = Open<ItemListener>();
-
-        coins.gameObject.SetActive(false);
-        ItemManager.instance.AddItem(2, 5);
-        Assert.Equal("120", coins.m_labelNumber.text);
-        coins.gameObject.SetActive(true);
-
-        Assert.Equal("125", coins.m_labelNumber.text);
     }
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// The big-wheel screen as UIBigWheelManager holds it; the screen registers itself on waking.
+/// What UIBigWheelManager.RegisterInf keeps.
 /// </summary>
 public interface UIBigWheelInf
 {

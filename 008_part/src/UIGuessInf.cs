@@ -1,5 +1,5 @@
 /// <summary>
-/// The guess-the-size screen as UIGuessManager holds it; the screen registers itself on waking.
+/// What UIGuessManager.RegisterInf keeps.
 /// </summary>
 public interface UIGuessInf
 {
