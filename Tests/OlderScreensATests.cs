@@ -181,7 +181,10 @@ public class OlderScreensATests : GameTest, IDisposable
         Assert.Equal(501, BackpackManager.instance.getCurBackpackItemID());
 
         Click(pack, "Previous");
+        Engine.Run(10);
         Assert.Equal("免费开启", TextOf(pack, "UnlockButton/Label"));
+        Assert.Equal("珍宝箱", TextOf(pack, "Name"));
+        Assert.False(Shown(pack, "Upgrade"));
         Assert.False(Shown(pack, "Carry"));
         Click(pack, "UnlockButton");
         Assert.True(Shown(Panel(UIModelShow.c_name), "Treasure"));

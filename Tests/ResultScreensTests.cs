@@ -184,10 +184,13 @@ public class ResultScreensTests : RunTest
         Engine.Run(45);
         Played(4, 25);
 
-        LTUIInterface.instance.PauseGame();
-        PauseUI.Show();
+        Click(Panel(GameRunUI.c_name), "Controls/Pause");
         Transform pause = Panel("GamePausePanel");
+        GameState paused = Master.GameState;
+        bool controls = GameRunUI.instance.m_objectControls.activeSelf;
 
+        Assert.Equal(GameState.Pause, paused);
+        Assert.False(controls);
         Assert.Equal("击败10个敌人", TextOf(pause, "Target"));
         Assert.Equal(new[] { "X25", "8", LTUIInterface.instance.GetPlayerRunScore().ToString(), "00:01" },
             new[] { TextOf(pause, "Info/Coin"), TextOf(pause, "Info/Exp"), TextOf(pause, "Info/Score"), TextOf(pause, "Info/Time") });
@@ -211,8 +214,7 @@ public class ResultScreensTests : RunTest
     {
         StartLevel(3);
         Played(4, 25);
-        LTUIInterface.instance.PauseGame();
-        PauseUI.Show();
+        Click(Panel(GameRunUI.c_name), "Controls/Pause");
 
         Click(Panel("GamePausePanel"), "Menu");
         Click(Panel("UIUniversalView"), "Cancel");
@@ -270,19 +272,20 @@ public class ResultScreensTests : RunTest
     }
 
     [Fact]
-    public void ThePetOfferUnlocksEquipsAndCallsInThePetForCoins()
+    public void WithNoPetTheSummonButtonOffersOneWhichUnlocksEquipsAndCallsItInForCoins()
     {
         StartLevel(3);
-        LTUIInterface.instance.PauseGame();
 
-        GamePetBuy.Show();
+        Click(Panel(GameRunUI.c_name), "Controls/SummonPet");
         Transform offer = Panel("YGamePetBuyPanel");
+        GameState paused = Master.GameState;
         string price = TextOf(offer, "Buy/Price");
         Click(offer, "Buy");
         bool refused = Items.GetItem(31).Count == 0;
         Items.AddItemTo(2, 400);
         Click(offer, "Buy");
 
+        Assert.Equal(GameState.Pause, paused);
         Assert.Equal("X400", price);
         Assert.True(refused);
         Assert.Equal(1, Items.GetItem(31).Count);

@@ -10,7 +10,7 @@ using Xunit;
 /// enemy (its target: two of the air and walking kind), level 5 the carrot boss, level 8 the cat
 /// boss. The stand-in has no physics: a ray hits nothing, so a shot that a ray would have aimed at
 /// an enemy is made by the call the bullet manager makes with the enemy the ray found, and the
-/// engine's trigger and animation messages are sent as the engine would send them.
+/// engine's trigger messages are sent as the engine would send them.
 /// </summary>
 public class RunCombatTests : RunTest
 {
@@ -48,14 +48,6 @@ public class RunCombatTests : RunTest
         return bullet;
     }
 
-    /// <summary>
-    /// A clip the game waits on has played to its end; the stand-in's clips play on until stopped.
-    /// </summary>
-    private static void ClipEnds(Animation animation)
-    {
-        animation.Stop();
-    }
-
     private static int RunCoins
     {
         get { return LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemIDCustom.COIN); }
@@ -77,6 +69,7 @@ public class RunCombatTests : RunTest
 
         Assert.Equal(100, bullet.Damage);
         Assert.True(clickShown);
+        Assert.False(HUD("Controls/ChangeGun").gameObject.activeSelf);
         Assert.True(flown > 30f);
         Assert.True(Vector3.Dot(bullet.Direction, ray.direction) > 0.9f);
         Assert.True(RunUntil(() => !bullet.gameObject.activeSelf, 120));
@@ -120,8 +113,7 @@ public class RunCombatTests : RunTest
         Player.OnPointerDown(new PointerEventData(null) { position = new Vector2(640f, 400f) });
         bool oldGunFired = Live<CommBullet>() != null;
         change.onClick.Invoke();
-        model.SendMessage("ChangeGunSuccess");
-        Run(10);
+        Run(20);
         Player.OnPointerDown(new PointerEventData(null) { position = new Vector2(640f, 400f) });
 
         Assert.Equal(2, pending);
@@ -179,6 +171,8 @@ public class RunCombatTests : RunTest
         Assert.True(RunUntil(() => ShootAt(walker) != null, 30));
         Assert.True(RunUntil(() => !walker.gameObject.activeSelf, 60));
 
+        Assert.True(HUD("EnemyNum").gameObject.activeSelf);
+        Assert.False(HUD("Target/Tips").gameObject.activeSelf);
         Assert.Equal("1/2", afterOne);
         Assert.False(reachedAfterOne);
         Assert.Equal("2/2", HUD("EnemyNum/Number").GetComponent<Text>().text);
@@ -220,7 +214,7 @@ public class RunCombatTests : RunTest
         float landedHeight = air.transform.position.y;
         int health = Healthy.instance.HealthyValue;
 
-        air.selfAnimation.SendMessage("Enemy_Anim_Attack");
+        Assert.True(RunUntil(() => Live<FlyWeapon>() != null, 30));
         FlyWeapon axe = Live<FlyWeapon>();
         Assert.True(RunUntil(() => !axe.gameObject.activeSelf, 60));
 
@@ -268,9 +262,8 @@ public class RunCombatTests : RunTest
         bool armourShown = HUD("BossHP/Armor").gameObject.activeInHierarchy;
         Assert.True(RunUntil(() => boss.bossAni.IsPlaying("Angry"), 60));
         float landedHeight = boss.transform.position.y;
-        ClipEnds(boss.bossAni);
 
-        Assert.True(RunUntil(() => Enemy<Enemy>() != null, 90));
+        Assert.True(RunUntil(() => Enemy<Enemy>() != null, 120));
         Enemy thrown = Enemy<Enemy>();
         Run(40);
         float thrownLane = thrown.transform.position.x;
@@ -296,7 +289,6 @@ public class RunCombatTests : RunTest
         StartLevel(5);
         Assert.True(RunUntil(() => Live<CarrotBoss>() != null && Live<CarrotBoss>().bossAni.IsPlaying("Angry"), 300));
         CarrotBoss boss = Live<CarrotBoss>();
-        ClipEnds(boss.bossAni);
         Image armour = HUD("BossHP/Armor").GetComponent<Image>();
         int coins = Items.GetItem(2).Count;
 
@@ -308,9 +300,7 @@ public class RunCombatTests : RunTest
         bool deathCamera = boss.camera.activeSelf && !CameraFollow.Instance.cam.gameObject.activeSelf;
         Run(30);
         bool stillThere = boss.gameObject.activeSelf;
-        ClipEnds(boss.bossAni);
-        ClipEnds(boss.camera.GetComponent<Animation>());
-        Assert.True(RunUntil(() => !boss.gameObject.activeSelf, 5));
+        Assert.True(RunUntil(() => !boss.gameObject.activeSelf, 40));
         BossTreasure chest = Live<BossTreasure>();
         float score = DynamicData.RunScore;
         Assert.True(RunUntil(() => !chest.gameObject.activeSelf, 200));
@@ -415,17 +405,45 @@ public class RunCombatTests : RunTest
     }
 
     [Fact]
-    public void AKillOfAnEnemyTheLevelsTargetsDoNotListCountsOnlyTowardTheTotal()
+    public void AReviveKillsEveryEnemyAndGoesOnWhenAKillInItMeetsTheLevelsGoal()
     {
+        Items.AddItemTo(1, 15);
         StartLevel(4);
-        Assert.True(RunUntil(() => Enemy<Enemy>() != null, 200));
-        string before = HUD("EnemyNum/Number").GetComponent<Text>().text;
+        Assert.True(RunUntil(() => Enemy<AirEnemy>() != null, 300));
+        Player.OnBeginDrag(new PointerEventData(null) { position = new Vector2(640f, 360f) });
+        Player.OnEndDrag(new PointerEventData(null) { position = new Vector2(840f, 360f) });
+        Assert.True(RunUntil(() => LevelModelManager.Instance.TotalEnemy == 1, 200));
+        Assert.True(RunUntil(() => Enemy<Walker>() != null, 100));
+        Walker walker = Enemy<Walker>();
 
-        Enemy<Enemy>().OnHurt(100, Vector3.forward);
+        GameRevivePanel.Show();
+        Click(Panel("GameRevivePanel"), "Revive");
+        Run(1);
 
-        Assert.Equal(1, LevelModelManager.Instance.TotalEnemy);
-        Assert.Equal(before, HUD("EnemyNum/Number").GetComponent<Text>().text);
+        Assert.Equal(5, Items.GetItem(1).Count);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
+        Assert.DoesNotContain(walker, EnemyManager.Instance.TotalList);
+        Assert.Equal("2/2", HUD("EnemyNum/Number").GetComponent<Text>().text);
+        Assert.True(RunUntil(() => IsShown("YWinPanel"), 600));
+    }
+
+    [Fact]
+    public void AMinionOfTheCarrotBossShotDeadCountsTowardNoGoalAndTheFightGoesOn()
+    {
+        StartLevel(5);
+        Assert.True(RunUntil(() => Enemy<Enemy>() != null && Enemy<Enemy>().CanShoot(), 400));
+        Enemy minion = Enemy<Enemy>();
+        float speed = Player.currentSpeed;
+
+        ShootAt(minion);
+        Assert.True(RunUntil(() => !minion.gameObject.activeSelf, 60));
+        Run(1);
+
+        Assert.Equal(0, LevelModelManager.Instance.TotalEnemy);
         Assert.False(LevelModelManager.Instance.isReachedTarget);
+        Assert.Equal(speed, Player.currentSpeed);
+        Assert.True(Live<CarrotBoss>() != null);
     }
 
     [Fact]
@@ -434,7 +452,6 @@ public class RunCombatTests : RunTest
         StartLevel(5);
         Assert.True(RunUntil(() => Live<CarrotBoss>() != null && Live<CarrotBoss>().bossAni.IsPlaying("Angry"), 300));
         CarrotBoss boss = Live<CarrotBoss>();
-        ClipEnds(boss.bossAni);
         Image armour = HUD("BossHP/Armor").GetComponent<Image>();
         Image life = HUD("BossHP/HP").GetComponent<Image>();
 

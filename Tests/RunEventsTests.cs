@@ -106,6 +106,8 @@ public class RunEventsTests : RunTest
     [Fact]
     public void AGunDroppedInTheRunIsLentToTheRunnerForTenSeconds()
     {
+        Items.AddItemTo(1101, 1);
+        GunManager.instance.SetSideWeaponItemID(1101);
         StartLevel(6);
         Run(1);
         BulletCreateUtils guns = BulletCreateUtils.Instance;
@@ -114,13 +116,12 @@ public class RunEventsTests : RunTest
         drop.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Weapon, 2);
 
         Assert.True(RunUntil(() => guns.WaitToChangeKind == 2, 150));
-        Player.characterModelCtrl.modelTrans.SendMessage("ChangeGunSuccess");
+        Run(20);
         int lent = guns.CurrentKind;
         bool changeButton = GameRunUI.instance.m_buttonChangeGun.activeSelf;
         int before = LevelModelManager.Instance.PreTrialGunId;
         Assert.True(RunUntil(() => guns.WaitToChangeKind == held, 310));
-        Player.characterModelCtrl.modelTrans.SendMessage("ChangeGunSuccess");
-        Run(1);
+        Run(20);
 
         Assert.NotEqual(2, held);
         Assert.Equal(2, lent);
@@ -255,7 +256,7 @@ public class RunEventsTests : RunTest
     }
 
     [Fact]
-    public void TheShieldButtonSpendsAShieldItemAndShieldsTheRunnerOrOffersItsPurchase()
+    public void TheShieldButtonSpendsAShieldItemAndShieldsTheRunnerForItsTimeOrOffersItsPurchase()
     {
         Items.AddItemTo(3, 1);
         StartLevel(6);
@@ -266,10 +267,16 @@ public class RunEventsTests : RunTest
         Click(run, "Controls/Shield");
         bool shielded = Runner.isShield && Player.skillControl.IsHasShield();
         int charges = Runner.shieldItemCount;
+        Run(145);
+        bool shieldedBeforeItsEnd = Runner.isShield;
+        Run(10);
+        bool shieldedAfterItsEnd = Runner.isShield || Player.skillControl.IsHasShield();
         Click(run, "Controls/Shield");
 
         Assert.True(shielded);
         Assert.Equal(1, charges);
+        Assert.True(shieldedBeforeItsEnd);
+        Assert.False(shieldedAfterItsEnd);
         Assert.Equal(0, Items.GetItem(3).Count);
         Assert.Equal(GameState.Pause, Master.GameState);
         Assert.NotNull(Panel("YGameSkillBuyPanel"));
@@ -529,7 +536,9 @@ public class RunEventsTests : RunTest
         Click(Panel(GameRunUI.c_name), "Controls/SummonPet");
         Transform summon = Panel("YPetSummonPanel");
         GameState during = Master.GameState;
-        summon.SendMessage("OnAnimOver");
+        Run(30);
+        bool stillSummoning = Panel("YPetSummonPanel") != null;
+        Assert.True(RunUntil(() => PetController.Instance != null, 40));
         PetController pet = PetController.Instance;
         Run(30);
         bool shown = pet.transform.Find("model").gameObject.activeSelf;
@@ -537,6 +546,7 @@ public class RunEventsTests : RunTest
         bool firing = UnityEngine.Object.FindObjectsOfType<Bullet>().Length > 0;
 
         Assert.Equal(GameState.Pause, during);
+        Assert.True(stillSummoning);
         Assert.Null(Panel("YPetSummonPanel"));
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.True(shown);

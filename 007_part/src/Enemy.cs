@@ -795,7 +795,6 @@ public class Enemy : EnemyBase
             else
             {
                 OnDead();
-                LevelModelManager.Instance.KillEnemy(this);
             }
             Utils.ShowUIHurt(crit, - tmp, transform.position);
         }

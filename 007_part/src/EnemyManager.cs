@@ -61,9 +61,11 @@ public class EnemyManager
         for (int i = totalList.Count - 1; i >= 0; --i)
         {
             // Enemies already dead are skipped so that a kill is not counted twice.
-            if (totalList[i].CheckDead()) continue;
-            LevelModelManager.Instance.KillEnemy(totalList[i]);
-            totalList[i].DestorySelf();
+            // A kill that meets the level's goal takes the enemies off the list.
+            if (i >= totalList.Count || totalList[i].CheckDead()) continue;
+            EnemyBase enemy = totalList[i];
+            LevelModelManager.Instance.KillEnemy(enemy);
+            enemy.DestorySelf();
         }
     }
 

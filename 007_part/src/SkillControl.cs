@@ -79,6 +79,11 @@ public class SkillControl : MonoBehaviour
         // Initialisation is deferred until the race is running.
         if (Master.GameState != GameState.Running) return;
         if (!isInit) init();
+        if (characterCtrl.character.isShield)
+        {
+            shieldTime += Time.deltaTime;
+            if (shieldTime >= shieldDuration) EndShield();
+        }
     }
     private void EndShield()
     {

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The run's HUD: the level-goal banner, the power-up and companion-skill buttons, the floating
-/// tips, the gun switch, the boss bar, the guide finger and the goal counter.
+/// The run's HUD: the level-goal banner, the pause, power-up and companion-skill buttons, the
+/// floating tips, the gun switch, the boss bar, the guide finger and the goal counter.
 /// </summary>
 public class GameRunUI : MonoBehaviour
 {
@@ -80,6 +80,7 @@ public class GameRunUI : MonoBehaviour
     {
         m_isMainGun = true;
         SetState(true);
+        ShowChangeGunButton();
         m_tipsUI.initBufferPoor();
         m_propUI.Show();
         m_skillUI.Show();
@@ -172,9 +173,12 @@ public class GameRunUI : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The gun switch shows only while a side gun is equipped.
+    /// </summary>
     public void ShowChangeGunButton()
     {
-        m_buttonChangeGun.SetActive(true);
+        m_buttonChangeGun.SetActive(GunManager.instance.GetIsDoubleGunEquipped());
     }
 
     public void HideChangeGunButton()
@@ -208,12 +212,29 @@ public class GameRunUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The equipped pet is called in: the run is held while its summon scene plays.
+    /// The run is held and its pause menu opens; closing it shows the buttons again.
+    /// </summary>
+    public void OnClickPause()
+    {
+        if (LTUIInterface.instance.PauseGame())
+        {
+            SetState(false);
+            PauseUI.Show();
+        }
+    }
+
+    /// <summary>
+    /// The equipped pet is called in: the run is held while its summon scene plays. With no pet the
+    /// run is held and the pet is offered.
     /// </summary>
     public void OnClickSummonPet()
     {
         if (PetManagerY.EquippedPetItemID < 31)
         {
+            if (LTUIInterface.instance.PauseGame())
+            {
+                GamePetBuy.Show();
+            }
             return;
         }
         LTUIInterface.instance.SaveGameStateAndPause();

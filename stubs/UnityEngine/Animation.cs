@@ -1,5 +1,7 @@
-// Engine stand-in: the legacy Animation component, its states and WrapMode. Clips play nothing: a state is
-// playing from Play until Stop or another Play, its time does not run, and no event fires.
+// Engine stand-in: the legacy Animation component, its states and WrapMode. A clip that a view declares (name,
+// length, events) plays for its length from Play (or, played automatically, from the object's enabling), sends its
+// events to its object by SendMessage at their times, then ends (one played with WrapMode.Loop starts over instead);
+// a clip of no length ends at once. Nothing is posed.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,15 +14,37 @@ namespace UnityEngine
 
         private AnimationClip[] m_Animations = new AnimationClip[0];
 
+        private bool m_PlayAutomatically = true;
+
+        private WrapMode m_wrapMode;
+
         [System.NonSerialized]
         private List<AnimationState> m_states;
+
+        [System.NonSerialized]
+        private bool m_wasActive;
+
+        [System.NonSerialized]
+        private string m_queued;
 
         public AnimationClip clip
         {
             get { return m_Animation; }
         }
 
-        public WrapMode wrapMode { get; set; }
+        /// <summary>As in Unity, setting it sets the wrap mode of every state.</summary>
+        public WrapMode wrapMode
+        {
+            get { return m_wrapMode; }
+            set
+            {
+                m_wrapMode = value;
+                foreach (AnimationState s in States)
+                {
+                    s.wrapMode = value;
+                }
+            }
+        }
 
         private List<AnimationState> States
         {
@@ -33,7 +57,7 @@ namespace UnityEngine
                     {
                         if (c != null && !m_states.Any(s => s.name == c.name))
                         {
-                            m_states.Add(new AnimationState(c, c.name));
+                            m_states.Add(new AnimationState(c, c.name) { wrapMode = m_wrapMode });
                         }
                     }
                 }
@@ -84,12 +108,16 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Plays at once when nothing plays; otherwise it would start when the others end, which they never do here.</summary>
+        /// <summary>Plays at once when nothing plays, else once the playing clips have ended.</summary>
         public AnimationState PlayQueued(string animation)
         {
             if (!isPlaying)
             {
                 Play(animation);
+            }
+            else
+            {
+                m_queued = animation;
             }
             return this[animation];
         }
@@ -106,6 +134,7 @@ namespace UnityEngine
 
         public void Stop()
         {
+            m_queued = null;
             foreach (AnimationState s in States)
             {
                 s.enabled = false;
@@ -122,9 +151,46 @@ namespace UnityEngine
         {
             return States.ToArray().GetEnumerator();
         }
+
+        /// <summary>
+        /// The frame's step: the default clip plays when the object is enabled (unless another plays), all
+        /// stop when it is disabled; the playing states' time runs and their events are sent.
+        /// </summary>
+        internal void Step(float deltaTime)
+        {
+            bool active = isActiveAndEnabled;
+            if (active != m_wasActive)
+            {
+                m_wasActive = active;
+                if (!active)
+                {
+                    Stop();
+                }
+                else if (m_PlayAutomatically && !isPlaying)
+                {
+                    Play();
+                }
+            }
+            if (!active)
+            {
+                return;
+            }
+            foreach (AnimationState s in States.ToArray())
+            {
+                if (s.enabled)
+                {
+                    Clips.Send(gameObject, s.Advance(deltaTime));
+                }
+            }
+            if (m_queued != null && !isPlaying)
+            {
+                Play(m_queued);
+                m_queued = null;
+            }
+        }
     }
 
-    /// <summary>A clip's playback state; its time moves only when the code sets it.</summary>
+    /// <summary>A clip's playback state: its time runs by the frame's time times its speed.</summary>
     public class AnimationState
     {
         internal AnimationState(AnimationClip clip, string name)
@@ -155,14 +221,97 @@ namespace UnityEngine
             get { return length == 0f ? 0f : time / length; }
             set { time = value * length; }
         }
+
+        /// <summary>Runs the time; a clip not looped ends at its length. Returns the events passed.</summary>
+        internal List<string> Advance(float deltaTime)
+        {
+            float from = time;
+            time += deltaTime * speed;
+            if (wrapMode == WrapMode.Loop && length > 0f)
+            {
+                List<string> passed = new List<string>();
+                for (; time >= length; time -= length, from = 0f)
+                {
+                    passed.AddRange(clip.EventsBetween(from, length, false));
+                }
+                passed.AddRange(clip.EventsBetween(from, time, false));
+                return passed;
+            }
+            if (wrapMode != WrapMode.Loop && time >= length)
+            {
+                time = length;
+                enabled = false;
+                return clip.EventsBetween(from, length, true);
+            }
+            return clip.EventsBetween(from, time, false);
+        }
     }
 
-    /// <summary>A blank clip placeholder: it holds no frames, so its length is 0.</summary>
+    /// <summary>
+    /// A clip placeholder: a blank one holds no frames (length 0, no events); a view may give its length and
+    /// its events (time, function name).
+    /// </summary>
     public class AnimationClip : Asset
     {
-        public float length
+        public float length;
+
+        internal ClipEvent[] events = new ClipEvent[0];
+
+        /// <summary>The functions of the events from one time up to another, in time order.</summary>
+        internal List<string> EventsBetween(float from, float to, bool toIncluded)
         {
-            get { return 0f; }
+            return events.Where(e => e.time >= from && (e.time < to || (toIncluded && e.time <= to)))
+                .OrderBy(e => e.time).Select(e => e.functionName).ToList();
+        }
+    }
+
+    internal class ClipEvent
+    {
+        public float time;
+        public string functionName;
+    }
+
+    /// <summary>The clips' part of the frame: the animations and animators in the scene, stepped after Update.</summary>
+    internal static class Clips
+    {
+        private static readonly List<Behaviour> s_players = new List<Behaviour>();
+
+        internal static void Track(Component c)
+        {
+            if (c is Animation || c is Animator)
+            {
+                s_players.Add((Behaviour)c);
+            }
+        }
+
+        internal static void Reset()
+        {
+            s_players.Clear();
+        }
+
+        internal static void Step(float deltaTime)
+        {
+            s_players.RemoveAll(p => !p);
+            foreach (Behaviour p in s_players.ToArray())
+            {
+                if (p is Animation animation)
+                {
+                    animation.Step(deltaTime);
+                }
+                else if (p.isActiveAndEnabled)
+                {
+                    ((Animator)p).Step(deltaTime);
+                }
+            }
+        }
+
+        /// <summary>An event calls its function on the clip's object, as Unity's animation events do.</summary>
+        internal static void Send(GameObject target, List<string> functions)
+        {
+            foreach (string function in functions)
+            {
+                target.SendMessage(function);
+            }
         }
     }
 

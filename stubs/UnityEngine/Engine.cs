@@ -62,6 +62,7 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             s_scenes.Clear();
             s_loads.Clear();
+            Clips.Reset();
             s_pendingScene = -1;
             LoadedSceneIndex = -1;
             Time.Reset();
@@ -92,6 +93,7 @@ namespace UnityEngine
                 }
                 RunInvokes();
                 StepCoroutines(false);
+                Clips.Step(Time.deltaTime);
                 foreach (MonoBehaviour mb in Live())
                 {
                     Messages.Call(mb, "LateUpdate", null);
@@ -202,6 +204,7 @@ namespace UnityEngine
 
         internal static void Track(Component c)
         {
+            Clips.Track(c);
             if (c is MonoBehaviour mb)
             {
                 s_behaviours.Add(mb);
@@ -222,6 +225,7 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
+            Clips.Track(c);
             if (c is MonoBehaviour mb)
             {
                 s_behaviours.Add(mb);

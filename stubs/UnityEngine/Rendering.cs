@@ -1,4 +1,7 @@
-// Engine stand-in: components that draw or animate; nothing is drawn or played.
+// Engine stand-in: components that draw or animate; nothing is drawn. An animator plays the states its
+// controller declares (clips: name, length, events) when the game plays them; a state played out has ended
+// and leaves the animator in no state.
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -8,18 +11,28 @@ namespace UnityEngine
         public string text = "";
     }
 
-    /// <summary>A blank controller placeholder: it holds no states.</summary>
+    /// <summary>
+    /// A controller placeholder: a blank one holds no states; a view may declare its states as clips, the
+    /// first its default state. It holds no parameters or transitions.
+    /// </summary>
     public class RuntimeAnimatorController : Asset
     {
+        internal AnimationClip[] animationClips = new AnimationClip[0];
     }
 
     /// <summary>
-    /// Its controller is a blank placeholder that holds no states or parameters, so, as in Unity, a state asked
-    /// for is not found, a parameter set is not kept and the animator stays in no state.
+    /// Plays its controller's states; as in Unity, a state or parameter its controller does not hold is not
+    /// found or kept.
     /// </summary>
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
+
+        [System.NonSerialized]
+        private AnimationClip m_state;
+
+        [System.NonSerialized]
+        private float m_time;
 
         /// <summary>The name's CRC-32, as Unity hashes state and parameter names.</summary>
         public static int StringToHash(string name)
@@ -44,35 +57,73 @@ namespace UnityEngine
         {
         }
 
+        /// <summary>A trigger of a state's name plays that state.</summary>
         public void SetTrigger(int id)
         {
+            Play(id);
         }
 
         public void Play(string stateName)
         {
+            Play(StringToHash(stateName));
         }
 
+        /// <summary>0 plays the current state, or the default one, from its start.</summary>
         public void Play(int stateNameHash)
         {
+            AnimationClip[] states = runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
+            AnimationClip state = stateNameHash == 0 ? m_state ?? states.FirstOrDefault() : states.FirstOrDefault(c => StringToHash(c.name) == stateNameHash);
+            if (state != null)
+            {
+                m_state = state;
+                m_time = 0f;
+            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo();
+            return new AnimatorStateInfo(m_state, m_time);
+        }
+
+        internal void Step(float deltaTime)
+        {
+            if (m_state == null)
+            {
+                return;
+            }
+            AnimationClip state = m_state;
+            float from = m_time;
+            m_time += deltaTime;
+            bool ended = m_time >= state.length;
+            if (ended)
+            {
+                m_state = null;
+                m_time = 0f;
+            }
+            Clips.Send(gameObject, state.EventsBetween(from, ended ? state.length : m_time, ended));
         }
     }
 
-    /// <summary>No state: its time stays at its start and it has no name.</summary>
+    /// <summary>The animator's current state, or none: its name and how far it has played.</summary>
     public struct AnimatorStateInfo
     {
+        private readonly AnimationClip m_state;
+        private readonly float m_time;
+
+        internal AnimatorStateInfo(AnimationClip state, float time)
+        {
+            m_state = state;
+            m_time = time;
+        }
+
         public float normalizedTime
         {
-            get { return 0f; }
+            get { return m_state == null || m_state.length == 0f ? 0f : m_time / m_state.length; }
         }
 
         public bool IsName(string name)
         {
-            return false;
+            return m_state != null && m_state.name == name;
         }
     }
 }

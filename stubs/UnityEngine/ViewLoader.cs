@@ -1,5 +1,6 @@
 // Engine stand-in: reads a view (`<path>.prefab.json`) into a prefab asset: a GameObject tree that is not in the
-// scene until it is instantiated. A field that holds an object names it by its path from the view's root.
+// scene until it is instantiated. A field that holds an object names it by its path from the view's root; one that
+// holds art names it, or gives its name and values (a clip's length and events, a controller's clips).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -121,7 +122,12 @@ namespace UnityEngine
             if (typeof(Asset).IsAssignableFrom(type))
             {
                 Object placeholder = (Object)Activator.CreateInstance(type, true);
-                placeholder.name = value.GetString();
+                bool declared = value.ValueKind == JsonValueKind.Object;
+                placeholder.name = declared ? value.GetProperty("name").GetString() : value.GetString();
+                foreach (JsonProperty f in declared ? value.EnumerateObject().Where(p => p.Name != "name") : Enumerable.Empty<JsonProperty>())
+                {
+                    SetMember(placeholder, f.Name, f.Value, root);
+                }
                 return placeholder;
             }
             if (typeof(Object).IsAssignableFrom(type))
