@@ -65,7 +65,8 @@ public static class Program
         GameObject roles = ModelLoader("RoleModels", ItemIDCustom.Role1, "Players/Model/{0}", "role{0}");
         roles.GetComponent<GameModelHelper>().prefabPathName = "Players/Prefab/PlayerPrefab";
         GameObject pets = ModelLoader("PetModels", ItemIDCustom.Pet1, "Pets/Model/{0}", "pet{0}");
-        GameObject guns = ModelLoader("GunModels", ItemIDCustom.WeaponStart, "Guns/Model/{0}", "gun{0}");
+        pets.GetComponent<GameModelHelper>().prefabPathName = "Pets/Prefab/PetPrefab";
+        GameObject guns = ModelLoader("GunModels", ItemIDCustom.WeaponStart, "Gun/Prop_gun{0}", "gun{0}");
 
         foreach (GameObject root in new[] { project, roles, pets, guns })
         {

@@ -123,5 +123,6 @@ public class FoundationTests : GameTest
         Assert.Contains("check update list error", log);
         Assert.Equal("updateConfig2", manager.defaultFileName);
         Assert.False(File.Exists(PathConfig.getFilePath(ConfigType.XML, "updateConfig2", true)));
+        GameDataManager.setVal(G_DataType.CONFIG_VERSION, 0);
     }
 }

@@ -113,12 +113,12 @@ public class MenuScreensTests : GameTest
         Assert.False(IsShown(GunPage, "GunPanel/Upgrade"));
         Assert.Equal("中尉", TextOf(GunPage, "GunPanel/RankToUpgrade/Text"));
 
-        Assert.Equal("X20", TextOf(GunPage, "GunPanel/ToSpecifiedLevel/Price"));
+        Assert.Equal("X20", TextOf(GunPage, "GunPanel/ToSpecifiedLevel/Pay/Price"));
         Click(GunPage, "GunPanel/ToSpecifiedLevel");
         Assert.Equal(0, Items.GetItem(1).Count);
         Assert.Equal(6, Items.GetItem(1102).Level);
 
-        Assert.Equal("12元", TextOf(GunPage, "GunPanel/ToMaxLevel/Price"));
+        Assert.Equal("12元", TextOf(GunPage, "GunPanel/ToMaxLevel/Pay/Price"));
         Click(GunPage, "GunPanel/ToMaxLevel");
         Assert.Equal(6, Items.GetItem(1102).Level);
     }

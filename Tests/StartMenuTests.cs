@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,6 +25,20 @@ public class StartMenuTests : GameTest, IDisposable
         NewPlayer();
         StartProgram();
         Click(SelectModelUI.c_name, "Start");
+    }
+
+    /// <summary>
+    /// The role screen's main-gun button, then the armoury's next button pressed until the gun is on
+    /// the page.
+    /// </summary>
+    private static void OpenArmouryOn(int gunItemId)
+    {
+        Click(UIMain.c_name, "RolePanel/MainGun");
+        for (int i = 0; i <= GunManager.instance.GunCount && GunManager.instance.GetCurrentGunData()?.m_itemID != gunItemId; i++)
+        {
+            Click("YGunMainPage", "Next");
+        }
+        Assert.Equal(gunItemId, GunManager.instance.GetCurrentGunData()?.m_itemID);
     }
 
     /// <summary>
@@ -316,5 +331,137 @@ public class StartMenuTests : GameTest, IDisposable
         Assert.Null(Panel("YPrepareStartPanel"));
         Assert.Equal("新兵", TextOf(UIMain.c_name, "RolePanel/Info/Name"));
         Assert.Equal("已满级", TextOf(UIMain.c_name, "RolePanel/Upgrade/Label"));
+    }
+
+    [Fact]
+    public void TheArmourysJumpToTheSpecifiedLevelShowsOnTheNewPlayersGunAndIsPaidFor()
+    {
+        OpenRoleScreen(0, 5);
+        OpenArmouryOn(1100);
+
+        Assert.True(IsShown("YGunMainPage", "GunPanel/ToSpecifiedLevel/Pay/Price"));
+        Assert.Equal("X10", TextOf("YGunMainPage", "GunPanel/ToSpecifiedLevel/Pay/Price"));
+        Click("YGunMainPage", "GunPanel/ToSpecifiedLevel");
+        Assert.Equal(1, Items.GetItem(1100).Level);
+
+        Items.AddItemTo(1, 10);
+        Click("YGunMainPage", "GunPanel/ToSpecifiedLevel");
+        Assert.Equal(6, Items.GetItem(1100).Level);
+        Assert.Equal(0, Items.GetItem(1).Count);
+        Assert.True(IsShown("YGunMainPage", "GunPanel/ToMaxLevel/Pay/Price"));
+        Assert.Equal("6元", TextOf("YGunMainPage", "GunPanel/ToMaxLevel/Pay/Price"));
+    }
+
+    [Fact]
+    public void AGunsFreeUpgradeStepIsLabelledAsAnUpgradeNotAQuickUpgrade()
+    {
+        Items.AddItemTo(1101, 1);
+        Items.UpgradeItemTo(1101, 1);
+        OpenRoleScreen(0, 0);
+        OpenArmouryOn(1101);
+
+        Assert.Equal(new[] { "升  级", "X0" }, new[] { TextOf("YGunMainPage", "GunPanel/Upgrade/Label"), TextOf("YGunMainPage", "GunPanel/Upgrade/Price") });
+    }
+
+    [Fact]
+    public void APaidRoleUnlockGrantsTheRoleAndItsUnlockRewardOnce()
+    {
+        Items.AddItemTo(1101, 0);
+        OpenRoleScreen(0, 0);
+        Click(UIMain.c_name, "Next");
+        Click(UIMain.c_name, "RolePanel/Start");
+        PaymentManager.instance.AnswerPaidForTest(true);
+        Click("YRoleUnlockTip", "Buy");
+
+        Assert.Equal(new[] { 1, 1 }, new[] { Items.GetItem(101).Count, Items.GetItem(1101).Count });
+        Assert.NotNull(Panel("YPrepareStartPanel"));
+    }
+
+    [Fact]
+    public void TheVipScreensUpgradeChargesThePriceItShows()
+    {
+        NewProcess();
+        NewPlayer();
+        Items.AddItemTo(803, 1);
+        VIPManager.setTodayHasCollected(1, true);
+        StartProgram();
+        UIVIP.Show();
+        Assert.Equal(new[] { "黄金VIP", "升级VIP", "10元" }, new[] { TextOf("UIVIP", "VipName"), TextOf("UIVIP", "ButtonOne/Label"), TextOf("UIVIP", "ButtonOne/Price") });
+
+        PaymentManager.instance.AnswerPaidForTest(true);
+        string log = CaptureOut(() => Click("UIVIP", "ButtonOne"));
+
+        Assert.Contains("PaymentManager.StartBuyItem 802 item 803 x1 paid", log);
+        Assert.Equal("10元", PayConfigManager.getPayConfig(802).priceInMoney + "元");
+        Assert.Equal(2, VIPManager.getVipLevel());
+    }
+
+    [Fact]
+    public void EquippedGogglesAddTheScoreBonusOfTheirLevelOnly()
+    {
+        NewProcess();
+        NewPlayer();
+        Items.AddItemTo(851, 1);
+        Items.UpgradeItemTo(851, 2);
+        StartProgram();
+        float plain = AdditionManager.instance.CalcScoreResult(1000f);
+
+        EquipmentUI.Show(1);
+        Click("EquipmentUI", "Equip");
+
+        Assert.Equal(1f, AdditionManager.instance.CalcScoreResult(1000f) - plain, 3);
+    }
+
+    [Fact]
+    public void TheStaminaBalloonAndProgressItemsTheProgramAsksForAreInTheItemTable()
+    {
+        OpenRoleScreen(0, 0);
+
+        Assert.Equal(new[] { "体力", "无限体力", "气球", "关卡进度" }, new[] { 240, 241, 809, 1150 }.Select(id => Items.GetItem(id).name));
+    }
+
+    [Fact]
+    public void StartUpStartsTheConfigUpdaterWhichReadsTheLocalUpdateListAndAsksNoServer()
+    {
+        NewProcess();
+        NewPlayer();
+        string log = CaptureOut(StartProgram);
+
+        Assert.Contains("ConfigUpdateManager Initialize", log);
+        Assert.Equal("updateConfig0", ConfigUpdateManager.instance.defaultFileName);
+        Assert.DoesNotContain("check update list error", log);
+    }
+
+    [Fact]
+    public void ThePetAndGunScreensShowTheModelsThatShip()
+    {
+        OpenRoleScreen(0, 0);
+        Click(UIMain.c_name, "RolePanel/Pet");
+        Assert.Equal("小狗", TextOf("YPetMainPanel", "PetPanel/Info/Name"));
+        Assert.Equal(1, UIManager.instance.GetPanel("YPetMainPanel").transform.Find("PetModel/Model").childCount);
+        Click("YPetMainPanel", "Close");
+
+        OpenArmouryOn(1101);
+        Assert.Equal(1, UIManager.instance.GetPanel("YGunMainPage").transform.Find("GunModel/Model").childCount);
+    }
+
+    [Fact]
+    public void TheSevenDayRewardGivesTodaysRewardOnceAndMarksItTaken()
+    {
+        OpenRoleScreen(0, 0);
+        SevenDayRewardUI.Show();
+        Assert.Equal(new[] { "金币X500", "点券X10" }, new[] { TextOf(SevenDayRewardUI.c_name, "Day1"), TextOf(SevenDayRewardUI.c_name, "Day2") });
+        Assert.False(IsShown(SevenDayRewardUI.c_name, "Day1/Got"));
+
+        Click(SevenDayRewardUI.c_name, "Get");
+        Assert.Equal(500, Items.GetItem(2).Count);
+        Assert.Equal("恭喜您获得金币X500", AlertTip());
+        Assert.Null(Panel(SevenDayRewardUI.c_name));
+
+        SevenDayRewardUI.Show();
+        Assert.True(IsShown(SevenDayRewardUI.c_name, "Day1/Got"));
+        Click(SevenDayRewardUI.c_name, "Get");
+        Assert.Equal(500, Items.GetItem(2).Count);
+        Assert.Null(Panel(SevenDayRewardUI.c_name));
     }
 }

@@ -72,7 +72,7 @@ public class ButtonPayConfig : MonoBehaviour
     /// <summary>
     /// Convenience overload that resolves the id to a config and forwards to the config overload.
     /// </summary>
-    public void init(int id, CallBack_Bool_V callbackPrice, string stringPrice = "", string stringPriceNot = null, TypeButtonPay type = TypeButtonPay.None, int number = 0)
+    public void init(int id, CallBack_Bool_V callbackPrice, string stringPrice = " ", string stringPriceNot = null, TypeButtonPay type = TypeButtonPay.None, int number = 0)
     {
         // An id of -1 means no pay config, which makes Refresh show the plain price text with no
         // icon.
@@ -87,7 +87,7 @@ public class ButtonPayConfig : MonoBehaviour
         init(m_payConfig, callbackPrice, stringPrice, stringPriceNot, type, number);
     }
 
-    public void init(PayConfigItem payItem, CallBack_Bool_V callbackPrice, string stringPrice = "", string stringPriceNot = null, TypeButtonPay type = TypeButtonPay.None, int number = 0)
+    public void init(PayConfigItem payItem, CallBack_Bool_V callbackPrice, string stringPrice = " ", string stringPriceNot = null, TypeButtonPay type = TypeButtonPay.None, int number = 0)
     {
         m_payConfig = payItem;
         m_callback = callbackPrice;

@@ -17,7 +17,7 @@ public enum TypeButtonPay
     level = Upgrade,
     payItemInfo = Upgrade,
 
-    Normal,
+    Normal = BillPriceInDiamond + 1,
     Double,
     NoLimit,
     IconPayButton,

@@ -16,6 +16,7 @@ public class ProjectControl : MonoBehaviour
     void Start () {
         ZPStudio.Logger.Info("ProjectCtrl Start.");
 	    LTUIInterface.instance.SetUIInterface(new RowingUIGameInterface());
+        ConfigUpdateManager.instance.Initialize();
         
         // Applied after the Info call above, so that message is logged under the previous log
         // type.

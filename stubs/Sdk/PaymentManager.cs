@@ -1,6 +1,7 @@
 // Billing stand-in for the channel's payment SDK: no money changes hands here, so every purchase answers
 // unpaid (the callback gets false). Only a test's own call to AnswerPaidForTest makes it answer paid; a paid
-// purchase of items delivers them, as the channel does.
+// purchase delivers what its pay point sells and coins or diamonds bought to make up a shortfall, as the
+// channel does; an item bought under no pay point (-1) is granted by the game's own callback.
 using System.Collections.Generic;
 
 public class PaymentManager
@@ -22,7 +23,7 @@ public class PaymentManager
     public void StartBuyItem(int payId, int itemId, int count, CallBack_Void_BII callback)
     {
         UnityEngine.Debug.Log("PaymentManager.StartBuyItem " + payId + " item " + itemId + " x" + count + (m_answerPaid ? " paid" : " unpaid"));
-        if (m_answerPaid)
+        if (m_answerPaid && (payId != -1 || itemId == (int)ItemID.DIAMOND || itemId == (int)ItemID.COIN))
         {
             ItemManager.instance.AddItem(itemId, count);
         }

@@ -254,7 +254,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in BehavioursUnder(go.transform))
             {
-                if (!ActiveBetween(mb.gameObject, go))
+                if (mb.m_destroyed || !ActiveBetween(mb.gameObject, go))
                 {
                     continue;
                 }
