@@ -258,7 +258,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in BehavioursUnder(go.transform))
             {
-                if (!ActiveBetween(mb.gameObject, go))
+                if (mb.m_destroyed || !ActiveBetween(mb.gameObject, go))
                 {
                     continue;
                 }
