@@ -283,6 +283,35 @@ public class StartMenuTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void TheMapHoldsAPointForEveryLevelOpensTheLastOnceReachedAndGoesBackToThePrepareScreen()
+    {
+        OpenRoleScreen(0, 0);
+        Items.AddItemTo((int)ItemIDCustom.MODEL_LEVEL, 7);
+        Click(UIMain.c_name, "RolePanel/Start");
+        Click("YPrepareStartPanel", "Start");
+        Transform map = Panel(LevelMapUI.PanelName);
+        List<string> points = new List<string>();
+        foreach (MapItemUI point in map.GetComponentsInChildren<MapItemUI>())
+        {
+            points.Add(point.m_textLevel.text);
+        }
+
+        Click(map, "Map/Point8");
+        string title = TextOf(LevelInfoPage.PanelName, "Info/Title");
+        string target = TextOf(LevelInfoPage.PanelName, "Info/Target");
+        Click(LevelInfoPage.PanelName, "Info/Close");
+        Click(map, "Back");
+
+        Assert.Equal(new[] { "第1关", "第2关", "第3关", "第4关", "第5关", "第6关", "第7关", "第8关" }, points);
+        Assert.Equal("第8关", title);
+        Assert.Equal("击败猫王", target);
+        Assert.Null(Panel(LevelMapUI.PanelName));
+        Assert.Null(Panel(LevelInfoPage.PanelName));
+        Assert.NotNull(Panel("YPrepareStartPanel"));
+        Assert.NotNull(Panel(UIModelShow.c_name));
+    }
+
+    [Fact]
     public void TheEndlessModeStartsTheEndlessLevelFromThePrepareScreen()
     {
         OpenRoleScreen(0, 0);

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The level map: one MapItemUI point per level in level order, and the finger on the next level to
-/// play. Showing the map refreshes the points and centres the map on that level.
+/// play. Showing the map refreshes the points and centres the map on that level; its back button
+/// returns to the pre-match screen.
 /// </summary>
 public class LevelMapUI : MonoBehaviour
 {
@@ -38,6 +39,12 @@ public class LevelMapUI : MonoBehaviour
     public void ClickStart()
     {
         m_objectFinger.SetActive(false);
+    }
+
+    public void OnClickBack()
+    {
+        Hide();
+        UIMain.BackToPrepareGame();
     }
 
     public void RefreshMapToCenter()
