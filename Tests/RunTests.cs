@@ -81,6 +81,23 @@ public class RunTests : RunTest
     }
 
     [Fact]
+    public void TheSecondLevelsCompanionButtonsUseTheSkillOfAnOwnedCompanionAndOfferTheOther()
+    {
+        Items.AddItemTo(1401, 1);
+        Items.AddItemTo(1402, 0);
+        StartLevel(2);
+        Run(30);
+
+        Click(GameRunUI.c_name, "Skill/Skill1");
+        string used = AlertTip();
+        Click(GameRunUI.c_name, "Skill/Skill2");
+
+        Assert.Equal("技能使用成功!", used);
+        Assert.NotNull(Panel("UICompanionUpgrade"));
+        Assert.Equal(GameState.Pause, Master.GameState);
+    }
+
+    [Fact]
     public void TheRunPausesAndResumesThroughTheUIBridge()
     {
         StartLevel(3);

@@ -16,13 +16,22 @@ public class SkillConfig
 
 
 /// <summary>
-/// skills is never filled here, so getSkill returns null unless other code adds entries.
+/// The skills of the skill table, by skill id.
 /// </summary>
 public class SkillConfigManager
 {
     private const string CFG_NAME = "skillConfig";
     private static Dictionary<int, SkillV2> skills = new Dictionary<int, SkillV2>();
-    
+
+    static SkillConfigManager()
+    {
+        List<SkillV2> list = new List<SkillV2>();
+        FileUtil.loadConfig<List<SkillV2>>(CFG_NAME, ref list, null);
+        foreach (SkillV2 skill in list)
+        {
+            skills[skill.skillID] = skill;
+        }
+    }
 
     //根据技能Id返回技能类
     public static SkillV2 getSkill(int skillId)

@@ -1,4 +1,5 @@
-// Engine stand-in: UnityEvent invokes its listeners: those added in code, and the persistent ones a view names.
+// Engine stand-in: UnityEvent invokes its listeners: those added in code, and the persistent ones a view names
+// (`Method` or, with the int argument the view gives, `Method(1)`).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,7 +17,8 @@ namespace UnityEngine.Events
 
         internal void AddPersistent(Object target, string methodName)
         {
-            m_persistent.Add(new PersistentCall { Target = target, MethodName = methodName });
+            string[] call = methodName.Split('(', ')');
+            m_persistent.Add(new PersistentCall { Target = target, MethodName = call[0], Arguments = call.Length > 1 ? new object[] { int.Parse(call[1]) } : null });
         }
 
         public void AddListener(UnityAction call)
@@ -35,7 +37,7 @@ namespace UnityEngine.Events
                 MethodInfo m = call.Target.GetType().GetMethod(call.MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (m != null)
                 {
-                    m.Invoke(call.Target, null);
+                    m.Invoke(call.Target, call.Arguments);
                 }
             }
             foreach (UnityAction call in m_calls.ToArray())
@@ -49,5 +51,6 @@ namespace UnityEngine.Events
     {
         public Object Target;
         public string MethodName;
+        public object[] Arguments;
     }
 }
