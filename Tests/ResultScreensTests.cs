@@ -188,7 +188,7 @@ public class ResultScreensTests : RunTest
         PauseUI.Show();
         Transform pause = Panel("GamePausePanel");
 
-        Assert.Equal("击败10个敌人", TextOf(pause, "Target"));
+        Assert.Equal("跑到终点", TextOf(pause, "Target"));
         Assert.Equal(new[] { "X25", "8", LTUIInterface.instance.GetPlayerRunScore().ToString(), "00:01" },
             new[] { TextOf(pause, "Info/Coin"), TextOf(pause, "Info/Exp"), TextOf(pause, "Info/Score"), TextOf(pause, "Info/Time") });
         Assert.True(pause.Find("Push/VIP").gameObject.activeSelf);

@@ -351,6 +351,24 @@ public class RunCombatTests : RunTest
     }
 
     [Fact]
+    public void ShootingTheCatBossDownMeetsItsLevelsTargetAndWinsTheLevel()
+    {
+        StartLevel(8);
+        Assert.True(RunUntil(() => Live<CatBoss>() != null, 300));
+        CatBoss cat = Live<CatBoss>();
+
+        Assert.True(RunUntil(() =>
+        {
+            ShootAt(cat);
+            return cat.CheckDead();
+        }, 120));
+
+        Assert.Equal("1/1", HUD("EnemyNum/Number").GetComponent<Text>().text);
+        Assert.True(LevelModelManager.Instance.isReachedTarget);
+        Assert.True(RunUntil(() => IsShown("YWinPanel"), 600));
+    }
+
+    [Fact]
     public void TheGunHoldsBackAShotWithinItsFiringRateAndDoubleDamageTimeDoublesItsBullets()
     {
         StartLevel(4);

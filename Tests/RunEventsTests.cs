@@ -492,7 +492,7 @@ public class RunEventsTests : RunTest
         float heldLater = Distance;
         int wave = EnemyManager.Instance.TotalList.Count;
 
-        EnemyManager.Instance.KillAll();
+        EnemyManager.Instance.TotalList[0].OnHurt(100, Vector3.forward);
         Assert.True(RunUntil(() => !FixedPointContainer.Instance.IsStand, 120));
         Run(10);
 

@@ -160,7 +160,7 @@ public class RunTests : RunTest
     [Fact]
     public void ReachingTheEndWithTheLevelsTargetsMetOpensTheWinScreen()
     {
-        StartLevel(1);
+        StartLevel(3);
 
         Assert.True(RunUntil(() => Master.GameState == GameState.LevelComplete, 600));
         bool missionComplete = GameRunUI.instance.m_objectMissionComplete.activeSelf;
@@ -172,9 +172,9 @@ public class RunTests : RunTest
     }
 
     [Fact]
-    public void ReachingTheEndShortOfTheLevelsTargetsOpensTheFailScreen()
+    public void ReachingTheEndOfTheCarrotBossesLevelWithoutBeatingItOpensTheFailScreen()
     {
-        StartLevel(3);
+        StartLevel(5);
 
         Assert.True(RunUntil(() => IsShown("YFailPanel"), 900));
 

@@ -242,6 +242,7 @@ public class CarrotBoss : EnemyBase
                     BossTreasure treasure = treasureBox.GetComponent<BossTreasure>();
                     treasure.SetBossReward(bossReward);
                 }
+                LevelModelManager.Instance.KillEnemy(this);
                 // The boss is despawned in the same frame that the run resumes, so this block runs
                 // once.
                 LTPoolManager.Instance.Despawn(gameObject);

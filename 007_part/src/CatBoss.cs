@@ -181,6 +181,7 @@ public class CatBoss : EnemyBase
                 LTPoolManager.Instance.Despawn(gameObject, 3);
                 GroundManager.instance.groundType = GroundType.Normal;
                 AnimationExpend.PlayAnimation(bossAni, Animation_Name_Hurt, false);
+                LevelModelManager.Instance.KillEnemy(this);
             }
         }
     }
