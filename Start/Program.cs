@@ -96,16 +96,17 @@ public static class Program
     }
 
     /// <summary>
-    /// The run scene: the game control with the level's managers, the managers of the road (the
-    /// levels' and the tutorial's layouts from their view), of the pools, of the enemies' curves,
+    /// The run scene: the game control, in level mode unless the player chose the endless mode, with
+    /// the level's managers (on the endless level unless a level is set up), the managers of the road
+    /// (the levels' and the tutorial's layouts from their view), of the pools, of the enemies' curves,
     /// the bosses' attacks (from their view) and the bullets, the player with its movement states,
     /// and the camera rig. Each root gets its inspector values before it wakes.
     /// </summary>
     public static void BuildRunScene()
     {
         GameObject control = Root("Control");
-        control.AddComponent<GameControl>().isLevelMode = true;
-        control.AddComponent<LevelModelManager>();
+        control.AddComponent<GameControl>().isLevelMode = LevelManager.instance.LevelMode != GameModel.无尽模式;
+        control.AddComponent<LevelModelManager>().levelID = RowingModelLevelInterface.EndlessLevelID;
         control.AddComponent<TutorialManager>().isSkip = false;
         AssetManager assets = control.AddComponent<AssetManager>();
         control.AddComponent<CharacterEventReceiver>();

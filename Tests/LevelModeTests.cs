@@ -54,8 +54,8 @@ public class LevelModeTests : GameTest, IDisposable
 
         ModelLevelManager manager = StartLevelMode();
 
-        Assert.Equal(8, manager.getLevelCount());
-        Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Select(l => manager.getModelLevelMessage(l).levelID));
+        Assert.Equal(9, manager.getLevelCount());
+        Assert.Equal(new[] { 1, 2, 3, 101 }, new[] { 1, 2, 3, 101 }.Select(l => manager.getModelLevelMessage(l).levelID));
         Assert.Equal(new[] { 1, 1, 0 }, new[] { 1, 2, 3 }.Select(l => PlayerUtils.GetInt("game_level_statue_" + l)));
     }
 

@@ -14,30 +14,6 @@ public class OlderScreensBTests : GameTest
     }
 
     [Fact]
-    public void TheFishingActivityStartsTheEndlessRunWithTheCoinsItCosts()
-    {
-        Items.AddItemTo(2, 60);
-        GameDataManager.Initialize();
-        new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
-        ModelLevelUIController.ModelLevelImpl = new RowingModelLevelInterface();
-        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
-
-        UIActivity.Show();
-        Click(Panel("UIActivity"), "Fish");
-        Transform intro = Panel("UIActivityIntroduction");
-        Assert.Equal("出海钓鱼，钓到的鱼可以拿到鱼市卖钱", TextOf(intro, "Introduction"));
-        Click(intro, "Start");
-        ModelLevelUIController.ModelLevelImpl = null;
-
-        Assert.Equal(0, Items.GetItem(2).Count);
-        Assert.Equal(1300, ShipManager.instance.getCurrentShip());
-        Assert.Equal(1, GameDataManager.getVali(G_DataType.noEndLess));
-        Assert.Equal(-1, GameDataManager.getVali(G_DataType.shootFishActivity));
-        Assert.Equal(RowingModelLevelInterface.EndlessLevelID, GameDataManager.getVali(G_DataType.DataKey_RowingModel_CurrentLevel));
-        Assert.Equal(2, Engine.LoadedSceneIndex);
-    }
-
-    [Fact]
     public void TheShootingIntroductionHasNoStartAndTheFishIntroductionCallsBackOnClose()
     {
         UIActivityIntroduction.Show(TypeActivity.Shoot, null);

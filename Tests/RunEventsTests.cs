@@ -409,13 +409,12 @@ public class RunEventsTests : RunTest
     }
 
     /// <summary>
-    /// Level 7 run as an endless run (its control not in level mode) into its deadly drop, the
-    /// run having been revived the given number of times.
+    /// The endless run, whose pieces start as level 7's, into its deadly drop, the run having been
+    /// revived the given number of times.
     /// </summary>
     private static void RunEndlessIntoTheDrop(int revives)
     {
-        StartLevel(7);
-        GameControl.instance.isLevelMode = false;
+        StartEndless();
         GameDataManager.setVal(G_DataType.复活次数, revives);
         Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
     }
@@ -443,6 +442,26 @@ public class RunEventsTests : RunTest
         Assert.Null(Panel("PushPanel"));
         Assert.Null(Panel(GameRunUI.c_name));
         Assert.NotNull(Panel("UIGameResult"));
+    }
+
+    [Fact]
+    public void TheFishingActivityStartsTheEndlessRunWithTheCoinsItCosts()
+    {
+        Items.AddItemTo(2, 60);
+
+        UIActivity.Show();
+        Click(Panel("UIActivity"), "Fish");
+        Transform intro = Panel("UIActivityIntroduction");
+        Assert.Equal("出海钓鱼，钓到的鱼可以拿到鱼市卖钱", TextOf(intro, "Introduction"));
+        Click(intro, "Start");
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
+
+        Assert.Equal(0, Items.GetItem(2).Count);
+        Assert.Equal(1300, ShipManager.instance.getCurrentShip());
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.noEndLess));
+        Assert.Equal(-1, GameDataManager.getVali(G_DataType.shootFishActivity));
+        Assert.Equal(RowingModelLevelInterface.EndlessLevelID, ModelLevelManager.instance.CurLevelID);
+        Assert.True(IsShown(GameRunUI.c_name));
     }
 
     [Fact]
@@ -505,10 +524,10 @@ public class RunEventsTests : RunTest
     [Fact]
     public void AStageEndTriggerOfTheEndlessLevelSetsItsAirEnemies()
     {
-        RunOnAfterTheDrop(() => Distance > 240f);
+        Items.UpgradeItemTo(100, 5);
+        StartEndless();
+        Assert.True(RunUntil(() => Distance > 240f, 1200));
         int level = LevelModelManager.Instance.airEnemyLevel;
-        // The level is played on as the endless level, whose stages these triggers end.
-        LevelModelManager.Instance.levelID = RowingModelLevelInterface.EndlessLevelID;
 
         Assert.True(RunUntil(() => Distance > 250f, 60));
 

@@ -52,6 +52,19 @@ public abstract class RunTest : GameTest
     }
 
     /// <summary>
+    /// The endless mode's button on the role screen and the pre-match screen's start, its tutorial
+    /// done, then frames until the run goes.
+    /// </summary>
+    protected static void StartEndless()
+    {
+        PlayerPrefs.SetInt("IsTutorial" + RowingModelLevelInterface.EndlessLevelID, 0);
+        Click(SelectModelUI.c_name, "Start");
+        Click(UIMain.c_name, "RolePanel/Unlimited");
+        Click("YPrepareStartPanel", "Start");
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
+    }
+
+    /// <summary>
     /// A frame, then the trigger messages the engine's physics would send for the runner's moves: each
     /// trigger collider that the runner's controller now overlaps and did not before, and the runner, get
     /// OnTriggerEnter with the other.

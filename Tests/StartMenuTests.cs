@@ -254,7 +254,6 @@ public class StartMenuTests : GameTest, IDisposable
     public void StartingAnOwnedRoleGoesThroughThePrepareScreenAndTheMapToTheLevelsLoad()
     {
         OpenRoleScreen(0, 0);
-        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
         Click(UIMain.c_name, "RolePanel/Start");
         Engine.Run(30);
 
@@ -315,14 +314,20 @@ public class StartMenuTests : GameTest, IDisposable
     public void TheEndlessModeStartsTheEndlessLevelFromThePrepareScreen()
     {
         OpenRoleScreen(0, 0);
-        Engine.RegisterScene(2, RowingModelLevelInterface.GameSceneName, () => { });
         Click(UIMain.c_name, "RolePanel/Unlimited");
         Click("YPrepareStartPanel", "Start");
+        for (int i = 0; i < 100 && Panel(RowingModelLevelInterface.LoadGameScenePanelName) != null; i++)
+        {
+            Engine.Frame();
+        }
 
         Assert.Equal(1, GameDataManager.getVali(G_DataType.ModeID));
         Assert.Equal(101, ModelLevelManager.instance.CurLevelID);
         Assert.Equal(2, Engine.LoadedSceneIndex);
         Assert.Null(Panel("YPrepareStartPanel"));
+        Assert.Null(Panel(RowingModelLevelInterface.LoadGameScenePanelName));
+        Assert.NotNull(Panel(GameRunUI.c_name));
+        Assert.Equal(GameState.Running, Master.GameState);
     }
 
     [Fact]

@@ -70,15 +70,15 @@ public class ModelLevelManager : MonoBehaviour
     /// <returns></returns>
     public ModelLevelMessage getModelLevelMessage()
     {
-        return levelMessages[curLevelID - 1];
+        return getModelLevelMessage(curLevelID);
     }
 
     /// <summary>
-    /// level is one-based; 0 or anything above the count throws.
+    /// The level of that id, null when the table holds none.
     /// </summary>
     public ModelLevelMessage getModelLevelMessage(int level)
     {
-        return levelMessages[level - 1];
+        return levelMessages.Find(m => m.levelID == level);
     }
 
     public List<ModelLevelSimpleMessage> getAllLevelMessage()
@@ -98,12 +98,12 @@ public class ModelLevelManager : MonoBehaviour
 
     public ModelLevelShowMessage getLevelShowMessage()
     {
-        return new ModelLevelShowMessage(levelMessages[curLevelID - 1], getLevelStarNumer(curLevelID),getPlayerVipLevel());
+        return new ModelLevelShowMessage(getModelLevelMessage(), getLevelStarNumer(curLevelID),getPlayerVipLevel());
     }
 
     public ModelLevelGameMessage getModelLevelGameMessage()
     {
-        return new ModelLevelGameMessage(levelMessages[curLevelID - 1]);
+        return new ModelLevelGameMessage(getModelLevelMessage());
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class ModelLevelManager : MonoBehaviour
 
     public ChallengeFailedResultMessage challengeFailed(int resultNum)
     {
-        return new ChallengeFailedResultMessage(levelMessages[curLevelID - 1], resultNum);
+        return new ChallengeFailedResultMessage(getModelLevelMessage(), resultNum);
     }
 
     /// <summary>
@@ -154,8 +154,8 @@ public class ModelLevelManager : MonoBehaviour
     /// </summary>
     public bool isChallegeFail(int resultNum)
     {
-        int starNum = levelMessages[curLevelID - 1].getResultStarNum(resultNum);
-        return starNum == levelMessages[curLevelID - 1].getStarCondition().Length;
+        int starNum = getModelLevelMessage().getResultStarNum(resultNum);
+        return starNum == getModelLevelMessage().getStarCondition().Length;
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ public class ModelLevelManager : MonoBehaviour
     /// <returns></returns>
     public GameOverMessage gameOverAndGetReward(int resultNum, bool isNormal, bool isSuccess = true, bool isGetReward = true)
     {
-        ModelLevelMessage mlm = levelMessages[curLevelID - 1];
+        ModelLevelMessage mlm = getModelLevelMessage();
         int starNum = mlm.getResultStarNum(resultNum);
         GameOverMessage msgs = new GameOverMessage(mlm
             , starNum, getPlayerVipLevel(), getLevelStarNumer(curLevelID));
@@ -183,7 +183,7 @@ public class ModelLevelManager : MonoBehaviour
 
 			if(getLevelStarNumer(curLevelID) == 0)
             {
-                getRewardByItems(levelMessages[curLevelID - 1].getGiftPackageReward());
+                getRewardByItems(getModelLevelMessage().getGiftPackageReward());
             }
 
 
@@ -192,7 +192,7 @@ public class ModelLevelManager : MonoBehaviour
 			// Pays only newly earned stars. Best 1, now 3 pays getStarReward()[1] and [2].
 			for(; star < starNum; star++)
 			{
-				getRewardByItems(levelMessages[curLevelID - 1].getStarReward()[star]);	
+				getRewardByItems(getModelLevelMessage().getStarReward()[star]);	
 			}
 
 
@@ -215,7 +215,7 @@ public class ModelLevelManager : MonoBehaviour
     {
         if (getPlayerVipLevel() > 0)
         {
-            getRewardByItems(levelMessages[curLevelID - 1].getVIPRewardByVIPLevel(getPlayerVipLevel()));
+            getRewardByItems(getModelLevelMessage().getVIPRewardByVIPLevel(getPlayerVipLevel()));
         }
     }
 
