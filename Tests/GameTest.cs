@@ -45,7 +45,7 @@ public abstract class GameTest : IDisposable
         Dictionary<string, List<OnGameEvent>> listeners =
             (Dictionary<string, List<OnGameEvent>>)typeof(GameEventDispatcher).GetField("events", statics).GetValue(null);
         foreach (Type type in new[] { typeof(LevelManager), typeof(PlayerManager), typeof(VIPManagerY), typeof(ImageShareManager),
-            typeof(GiftManager), typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager) })
+            typeof(GiftManager), typeof(RoleManager), typeof(GunManager), typeof(PetManagerY), typeof(ModelLevelCompleteManager), typeof(PhysicalSystem) })
         {
             FieldInfo field = type.GetField("m_instance", statics) ?? type.GetField("_instance", statics);
             object old = field.GetValue(null);

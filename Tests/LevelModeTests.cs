@@ -1,18 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class LevelModeTests : GameTest, IDisposable
 {
     /// <summary>
-    /// The stamina system reads its saved state again, and the items this mode touches start empty.
+    /// The items this mode touches start empty.
     /// </summary>
     public LevelModeTests()
     {
-        typeof(PhysicalSystem).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (int id in new[] { 1, 2, 31, 240, 241, 803, 809, 1150 })
         {
             Items.AddItemTo(id, 0);
@@ -68,12 +66,13 @@ public class LevelModeTests : GameTest, IDisposable
         Items.AddItemTo(240, 20);
 
         Click(map, "Map/Point2");
-        EnterGameResult result = manager.CheckCanGame(true);
-        Engine.Run(7);
+        string title = TextOf(Panel(LevelInfoPage.PanelName), "Info/Title");
+        Click(LevelInfoPage.PanelName, "Info/Start");
 
-        Assert.Equal("第2关", TextOf(Panel(LevelInfoPage.PanelName), "Info/Title"));
-        Assert.Equal(EnterGameResult.Success, result);
-        Assert.Equal("x12", TextOf(map, "Physical/Point"));
+        Assert.Equal("第2关", title);
+        Assert.Equal(12, Items.GetItem(240).Count);
+        Assert.Equal(2, manager.CurLevelID);
+        Assert.Equal(2, Engine.LoadedSceneIndex);
         Assert.False(LevelMapUI.instance.m_objectFinger.activeSelf);
     }
 
@@ -81,19 +80,23 @@ public class LevelModeTests : GameTest, IDisposable
     public void ALockedLevelOrTooLittleStaminaIsRefusedAndSpendsNothing()
     {
         Items.AddItemTo(1150, 1);
-        ModelLevelManager manager = StartLevelMode();
+        StartLevelMode();
         Transform map = ShowMap();
         Items.AddItemTo(240, 20);
 
         Click(map, "Map/Point3");
         Assert.Equal("关卡尚未解锁", AlertTip());
-        manager.CurLevelID = 3;
-        Assert.Equal(EnterGameResult.Last_Level_Not_Complete, manager.CheckCanGame(true));
-        manager.CurLevelID = 2;
+        LevelInfoPage.Show(3);
+        Click(LevelInfoPage.PanelName, "Info/Start");
+        Assert.Equal("关卡尚未解锁", AlertTip());
+        Click(map, "Map/Point2");
         Items.AddItemTo(240, 5);
-        Assert.Equal(EnterGameResult.Lock_Physical, manager.CheckCanGame(true));
+        Click(LevelInfoPage.PanelName, "Info/Start");
+
+        Assert.NotNull(Panel(UI_ModelLeveBuyPhysicalPanel.c_name));
         Assert.Equal(5, Items.GetItem(240).Count);
-        Assert.Null(Panel(LevelInfoPage.PanelName));
+        Assert.Equal("第2关", TextOf(Panel(LevelInfoPage.PanelName), "Info/Title"));
+        Assert.Equal(1, Engine.LoadedSceneIndex);
     }
 
     [Fact]

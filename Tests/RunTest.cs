@@ -31,12 +31,14 @@ public abstract class RunTest : GameTest
     }
 
     /// <summary>
-    /// The level's page and its start button, then frames until the run goes; the load screen's bar
-    /// is read each frame it shows.
+    /// The level's page and its start button, the levels before it cleared and the stamina full,
+    /// then frames until the run goes; the load screen's bar is read each frame it shows.
     /// </summary>
     protected static List<float> StartLevel(int level, bool tutorialDone = true)
     {
         PlayerPrefs.SetInt("IsTutorial" + level, tutorialDone ? 0 : 1);
+        Items.AddItemTo((int)ItemIDCustom.MODEL_LEVEL, level - 1);
+        Items.AddItemTo((int)ItemIDCustom.PHYSICAL, 100);
         LevelInfoPage.Show(level);
         Click(LevelInfoPage.PanelName, "Info/Start");
         List<float> bar = new List<float>();

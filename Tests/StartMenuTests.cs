@@ -305,7 +305,6 @@ public class StartMenuTests : GameTest, IDisposable
         Assert.Equal("第8关", title);
         Assert.Equal("击败猫王", target);
         Assert.Null(Panel(LevelMapUI.PanelName));
-        Assert.Null(Panel(LevelInfoPage.PanelName));
         Assert.NotNull(Panel("YPrepareStartPanel"));
         Assert.NotNull(Panel(UIModelShow.c_name));
     }

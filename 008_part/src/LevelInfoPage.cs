@@ -199,6 +199,16 @@ public class LevelInfoPage : BaseUIStack
 
     public void OnClickStart()
     {
+        ModelLevelManager.instance.CurLevelID = m_levelID;
+        switch (ModelLevelManager.instance.CheckCanGame(true))
+        {
+            case EnterGameResult.Lock_Physical:
+                UI_ModelLeveBuyPhysicalPanel.Show();
+                return;
+            case EnterGameResult.Last_Level_Not_Complete:
+                UIManager.instance.showAlertTip("关卡尚未解锁");
+                return;
+        }
         // Marks the first play as done so later opens end the guide instead of advancing it.
         PlayerUtils.Save(m_firstPlayTag, 1);
         LevelManager.instance.SetCurrentLevelID(m_levelID);
