@@ -190,6 +190,23 @@ public class RunCombatTests : RunTest
     }
 
     [Fact]
+    public void AParachuteEnemyShotDownDropsItsItemWhichFliesToTheRunnerAndGivesItsPowerUp()
+    {
+        StartLevel(4);
+        Assert.True(RunUntil(() => Enemy<AirEnemy>() != null && Enemy<AirEnemy>().CanShoot(), 300));
+        AirEnemy air = Enemy<AirEnemy>();
+        int charges = Player.character.shieldItemCount;
+
+        ShootAt(air);
+        Assert.True(RunUntil(() => Live<FlyToHero>() != null, 60));
+        FlyToHero item = Live<FlyToHero>();
+        Assert.True(RunUntil(() => item == null, 150));
+
+        Assert.Equal(charges + 1, Player.character.shieldItemCount);
+        Assert.True(Player.character.isShield);
+    }
+
+    [Fact]
     public void TheGroundEnemyComesOutWhenTheRunnerIsNearRunsAtItAndTakesItsShieldWhenTheyMeet()
     {
         StartLevel(4);

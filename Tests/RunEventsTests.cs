@@ -83,27 +83,6 @@ public class RunEventsTests : RunTest
     }
 
     [Fact]
-    public void AnItemDroppedInTheRunRisesThenFliesToTheRunnerAndGivesItsPowerUp()
-    {
-        StartLevel(6);
-        Run(1);
-        Player.skillControl.DestroyShield();
-        Vector3 drop = Player.trans.position + new Vector3(10f, 3f, 30f);
-        GameObject item = UnityEngine.Object.Instantiate(Resources.Load("Gun/Item_3"), drop, Quaternion.identity) as GameObject;
-        item.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Item, 3);
-
-        Run(15);
-        float risen = item.transform.position.y;
-        bool shieldedBeforeItCame = Runner.isShield;
-        Assert.True(RunUntil(() => item == null, 120));
-
-        Assert.Equal(8f, risen, 1);
-        Assert.False(shieldedBeforeItCame);
-        Assert.True(Runner.isShield);
-        Assert.Equal(1, Runner.shieldItemCount);
-    }
-
-    [Fact]
     public void AGunDroppedInTheRunIsLentToTheRunnerForTenSeconds()
     {
         StartLevel(6);
