@@ -283,7 +283,7 @@ public class ModelLevelManager : MonoBehaviour
                 msg.analyzeData();
                 levelMessages.Add(msg);
             }
-            // Sorted by levelID so the index equals levelID - 1 for getModelLevelMessage.
+            // Sorted by levelID, so the levels are listed in order.
             levelMessages.Sort();
             // Runs after the list exists, because it reads level messages.
             ModelLevelCompleteManager.instance.Init();
