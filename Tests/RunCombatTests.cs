@@ -163,6 +163,23 @@ public class RunCombatTests : RunTest
     }
 
     [Fact]
+    public void AParachuteEnemyShotDownDropsItsItemWhichFliesToTheRunnerAndGivesItsPowerUp()
+    {
+        StartLevel(4);
+        Assert.True(RunUntil(() => Enemy<AirEnemy>() != null && Enemy<AirEnemy>().CanShoot(), 300));
+        AirEnemy air = Enemy<AirEnemy>();
+        int charges = Player.character.shieldItemCount;
+
+        ShootAt(air);
+        Assert.True(RunUntil(() => Live<FlyToHero>() != null, 60));
+        FlyToHero item = Live<FlyToHero>();
+        Assert.True(RunUntil(() => item == null, 150));
+
+        Assert.Equal(charges + 1, Player.character.shieldItemCount);
+        Assert.True(Player.character.isShield);
+    }
+
+    [Fact]
     public void TheGroundEnemyComesOutWhenTheRunnerIsNearRunsAtItAndTakesItsShieldWhenTheyMeet()
     {
         StartLevel(4);
@@ -317,6 +334,24 @@ public class RunCombatTests : RunTest
         Assert.True(shielded);
         Assert.False(Player.character.isShield);
         Assert.True(Healthy.instance.HealthyValue < health);
+    }
+
+    [Fact]
+    public void ShootingTheCatBossDownMeetsItsLevelsTargetAndWinsTheLevel()
+    {
+        StartLevel(8);
+        Assert.True(RunUntil(() => Live<CatBoss>() != null, 300));
+        CatBoss cat = Live<CatBoss>();
+
+        Assert.True(RunUntil(() =>
+        {
+            ShootAt(cat);
+            return cat.CheckDead();
+        }, 120));
+
+        Assert.Equal("1/1", HUD("EnemyNum/Number").GetComponent<Text>().text);
+        Assert.True(LevelModelManager.Instance.isReachedTarget);
+        Assert.True(RunUntil(() => IsShown("YWinPanel"), 600));
     }
 
     [Fact]

@@ -83,27 +83,6 @@ public class RunEventsTests : RunTest
     }
 
     [Fact]
-    public void AnItemDroppedInTheRunRisesThenFliesToTheRunnerAndGivesItsPowerUp()
-    {
-        StartLevel(6);
-        Run(1);
-        Player.skillControl.DestroyShield();
-        Vector3 drop = Player.trans.position + new Vector3(10f, 3f, 30f);
-        GameObject item = UnityEngine.Object.Instantiate(Resources.Load("Gun/Item_3"), drop, Quaternion.identity) as GameObject;
-        item.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Item, 3);
-
-        Run(15);
-        float risen = item.transform.position.y;
-        bool shieldedBeforeItCame = Runner.isShield;
-        Assert.True(RunUntil(() => item == null, 120));
-
-        Assert.Equal(8f, risen, 1);
-        Assert.False(shieldedBeforeItCame);
-        Assert.True(Runner.isShield);
-        Assert.Equal(1, Runner.shieldItemCount);
-    }
-
-    [Fact]
     public void AGunDroppedInTheRunIsLentToTheRunnerForTenSeconds()
     {
         Items.AddItemTo(1101, 1);
@@ -415,6 +394,73 @@ public class RunEventsTests : RunTest
         Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
     }
 
+    /// <summary>
+    /// The endless run, whose pieces start as level 7's, into its deadly drop, the run having been
+    /// revived the given number of times.
+    /// </summary>
+    private static void RunEndlessIntoTheDrop(int revives)
+    {
+        StartEndless();
+        GameDataManager.setVal(G_DataType.复活次数, revives);
+        Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
+    }
+
+    [Fact]
+    public void AnEndlessRunsDeathOpensTheSalesPushWhosePaidReviveBillingRefusesAndWhoseCloseShowsTheResult()
+    {
+        RunEndlessIntoTheDrop(0);
+        Assert.True(RunUntil(() => Panel("PushPanel") != null, 60));
+        Transform push = Panel("PushPanel");
+        string revive = TextOf(push, "Continue/Label");
+        string upgrade = TextOf(push, "Buy/Label");
+
+        Click(push, "Continue");
+        Run(2);
+        bool stillOffered = Panel("PushPanel") != null;
+        GameState state = Master.GameState;
+        Click(push, "Close");
+
+        Assert.Equal("复活", revive);
+        Assert.Equal("升级", upgrade);
+        Assert.Null(Panel("GameRevivePanel"));
+        Assert.True(stillOffered);
+        Assert.Equal(GameState.Pause, state);
+        Assert.Null(Panel("PushPanel"));
+        Assert.Null(Panel(GameRunUI.c_name));
+        Assert.NotNull(Panel("UIGameResult"));
+    }
+
+    [Fact]
+    public void TheFishingActivityStartsTheEndlessRunWithTheCoinsItCosts()
+    {
+        Items.AddItemTo(2, 60);
+
+        UIActivity.Show();
+        Click(Panel("UIActivity"), "Fish");
+        Transform intro = Panel("UIActivityIntroduction");
+        Assert.Equal("出海钓鱼，钓到的鱼可以拿到鱼市卖钱", TextOf(intro, "Introduction"));
+        Click(intro, "Start");
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
+
+        Assert.Equal(0, Items.GetItem(2).Count);
+        Assert.Equal(1300, ShipManager.instance.getCurrentShip());
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.noEndLess));
+        Assert.Equal(-1, GameDataManager.getVali(G_DataType.shootFishActivity));
+        Assert.Equal(RowingModelLevelInterface.EndlessLevelID, ModelLevelManager.instance.CurLevelID);
+        Assert.True(IsShown(GameRunUI.c_name));
+    }
+
+    [Fact]
+    public void AnEndlessRunRevivedTwentyTimesEndsInTheGameOverScreenWithoutAnOffer()
+    {
+        RunEndlessIntoTheDrop(20);
+
+        Assert.True(RunUntil(() => Panel("GameOverPanel") != null, 60));
+
+        Assert.Null(Panel("PushPanel"));
+        Assert.Null(Panel(GameRunUI.c_name));
+    }
+
     [Fact]
     public void TheArcTurnTriggerTurnsTheRunnerOverTheDistanceItGives()
     {
@@ -451,7 +497,7 @@ public class RunEventsTests : RunTest
         float heldLater = Distance;
         int wave = EnemyManager.Instance.TotalList.Count;
 
-        EnemyManager.Instance.KillAll();
+        EnemyManager.Instance.TotalList[0].OnHurt(100, Vector3.forward);
         Assert.True(RunUntil(() => !FixedPointContainer.Instance.IsStand, 120));
         Run(10);
 
@@ -459,6 +505,21 @@ public class RunEventsTests : RunTest
         Assert.Equal(held, heldLater);
         Assert.Equal(1, wave);
         Assert.True(Distance > held + 1f);
+    }
+
+    [Fact]
+    public void AStageEndTriggerOfTheEndlessLevelSetsItsAirEnemies()
+    {
+        Items.UpgradeItemTo(100, 5);
+        StartEndless();
+        Assert.True(RunUntil(() => Distance > 240f, 1200));
+        int level = LevelModelManager.Instance.airEnemyLevel;
+
+        Assert.True(RunUntil(() => Distance > 250f, 60));
+
+        Assert.Equal(0, level);
+        Assert.Equal(3, LevelModelManager.Instance.airEnemyLevel);
+        Assert.Equal(50, LevelModelManager.Instance.airEnemyHp);
     }
 
     [Fact]

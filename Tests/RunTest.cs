@@ -31,12 +31,14 @@ public abstract class RunTest : GameTest
     }
 
     /// <summary>
-    /// The level's page and its start button, then frames until the run goes; the load screen's bar
-    /// is read each frame it shows.
+    /// The level's page and its start button, the levels before it cleared and the stamina full,
+    /// then frames until the run goes; the load screen's bar is read each frame it shows.
     /// </summary>
     protected static List<float> StartLevel(int level, bool tutorialDone = true)
     {
         PlayerPrefs.SetInt("IsTutorial" + level, tutorialDone ? 0 : 1);
+        Items.AddItemTo((int)ItemIDCustom.MODEL_LEVEL, level - 1);
+        Items.AddItemTo((int)ItemIDCustom.PHYSICAL, 100);
         LevelInfoPage.Show(level);
         Click(LevelInfoPage.PanelName, "Info/Start");
         List<float> bar = new List<float>();
@@ -49,6 +51,19 @@ public abstract class RunTest : GameTest
             return Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel");
         }, 100));
         return bar;
+    }
+
+    /// <summary>
+    /// The endless mode's button on the role screen and the pre-match screen's start, its tutorial
+    /// done, then frames until the run goes.
+    /// </summary>
+    protected static void StartEndless()
+    {
+        PlayerPrefs.SetInt("IsTutorial" + RowingModelLevelInterface.EndlessLevelID, 0);
+        Click(SelectModelUI.c_name, "Start");
+        Click(UIMain.c_name, "RolePanel/Unlimited");
+        Click("YPrepareStartPanel", "Start");
+        Assert.True(RunUntil(() => Master.GameState == GameState.Running && !IsShown("LoadGameScenePanel"), 100));
     }
 
     /// <summary>
