@@ -22,6 +22,22 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_dir);
         Engine.Reset();
         UnityEngine.Random.InitState(1);
+        NewItems();
+    }
+
+    /// <summary>
+    /// The live items, which the item manager and the managers holding them keep across tests, start
+    /// over with the item table's start values, as a new player's do.
+    /// </summary>
+    private static void NewItems()
+    {
+        Dictionary<int, Item> items = (Dictionary<int, Item>)typeof(ItemManager)
+            .GetField("m_items", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ItemManager.instance);
+        foreach (Item item in items.Values)
+        {
+            item.Count = item.startCount;
+            item.Level = item.startLevel;
+        }
     }
 
     public void Dispose()

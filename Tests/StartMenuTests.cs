@@ -470,6 +470,11 @@ public class StartMenuTests : GameTest, IDisposable
     {
         OpenRoleScreen(0, 0);
         Click(UIMain.c_name, "RolePanel/Pet");
+        int slot = PetManagerY.instance.GetPetOrderByItemID(31);
+        for (int i = 0; i <= PetManagerY.instance.PetCount && PetManagerY.instance.CurrentPetNum != slot; i++)
+        {
+            Click("YPetMainPanel", "Next");
+        }
         Assert.Equal("小狗", TextOf("YPetMainPanel", "PetPanel/Info/Name"));
         Assert.Equal(1, UIManager.instance.GetPanel("YPetMainPanel").transform.Find("PetModel/Model").childCount);
         Click("YPetMainPanel", "Close");
