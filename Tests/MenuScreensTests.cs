@@ -218,6 +218,8 @@ public class MenuScreensTests : GameTest
         OpenPetPageOn(PetManagerY.instance.GetPetOrderByItemID(31));
 
         Assert.Equal("0/1", TextOf(PetPage, "PetPanel/Progress/Text"));
+        Assert.Equal("100", TextOf(PetPage, "PetPanel/UpgradePanel/Damage/Text"));
+        Assert.Equal(200f / 3, ((RectTransform)m_ui.GetPanel(PetPage).transform.Find("PetPanel/UpgradePanel/Damage/Bar")).sizeDelta.x, 3);
         Click(PetPage, "PetPanel/Upgrade");
 
         Assert.Equal(10, Items.GetItem(2).Count);
@@ -291,6 +293,7 @@ public class MenuScreensTests : GameTest
         Assert.Equal("中尉", TextOf(panel, "Level/RankName"));
         Assert.Equal("还差100军功升级到上尉", TextOf(panel, "Level/Need"));
         Assert.Equal("20/100", TextOf(panel, "Level/Exp"));
+        Assert.Equal(0.2f, m_ui.GetPanel(panel).transform.Find("Level/Bar/Fill").GetComponent<Image>().fillAmount, 3);
         Assert.Equal("当前军阶每日可领取: 200  ", TextOf(panel, "Level/DayReward"));
         Assert.Equal("下一军阶每日可领取： 300  ", TextOf(panel, "Level/NextDayReward"));
         Assert.Equal("18元", TextOf(panel, "Upgrade/Pay/Price"));
@@ -489,6 +492,8 @@ public class MenuScreensTests : GameTest
         Assert.False(IsShown(panel, "Gun/Unlock"));
         Assert.Equal("等级1", TextOf(panel, "Gun/UpgradePanel/Level"));
         Assert.Equal("等级6", TextOf(panel, "Gun/UpgradePanel/After/NextLevel"));
+        Transform after = m_ui.GetPanel(panel).transform.Find("Gun/UpgradePanel/After/Damage");
+        Assert.Equal(new[] { 1f / 3, 1f }, new[] { after.Find("Up").GetComponent<Slider>().value, after.Find("Down").GetComponent<Slider>().value });
         Click(panel, "Gun/ToSpecifiedLevel");
 
         Assert.Equal(0, Items.GetItem(1).Count);

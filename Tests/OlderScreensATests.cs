@@ -289,6 +289,7 @@ public class OlderScreensATests : GameTest, IDisposable
         Assert.Equal(new[] { "白银VIP", "金币加成:+10%\n得分加成:+10%" }, new[] { TextOf(vip, "VipName"), TextOf(vip, "Addition") });
         Assert.Equal(new[] { "X20", "X500" }, new[] { TextOf(vip, "Rewards/Reward0/Num"), TextOf(vip, "Rewards/Reward1/Num") });
         Assert.False(Shown(vip, "Rewards/Reward2"));
+        Assert.Matches("^0[4-6]:59:59$", TextOf(vip, "Timer"));
         Assert.Equal(new[] { "开通VIP", "10元" }, new[] { TextOf(vip, "ButtonOne/Label"), TextOf(vip, "ButtonOne/Price") });
 
         Click(vip, "ButtonOne");

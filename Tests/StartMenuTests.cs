@@ -102,15 +102,19 @@ public class StartMenuTests : GameTest, IDisposable
     {
         OpenRoleScreen(0, 0);
         List<string> pages = new List<string>();
+        List<float> points = new List<float>();
+        Transform row = UIManager.instance.GetPanel(UIMain.c_name).transform.Find("Points");
         for (int i = 0; i < 5; i++)
         {
             Click(UIMain.c_name, "Next");
+            points.Add(row.Cast<Transform>().Single(p => p.GetComponent<Image>().sprite.name == "point_fill").localPosition.x);
             pages.Add(IsShown(UIMain.c_name, "GiftPanel")
                 ? "gift " + TextOf(UIMain.c_name, "GiftPanel/Buy/Price")
                 : TextOf(UIMain.c_name, "RolePanel/Info/Name") + " " + (IsShown(UIMain.c_name, "RolePanel/Unlock") ? TextOf(UIMain.c_name, "RolePanel/Unlock/Price") : "owned"));
         }
 
         Assert.Equal(new[] { "狙击手 6元", "突击手 X1000", "医疗兵 X50", "gift 30元", "新兵 owned" }, pages);
+        Assert.Equal(new[] { -50f, 0f, 50f, 100f, -100f }, points);
         Assert.Equal("X200", TextOf(UIMain.c_name, "RolePanel/Upgrade/Price"));
         Assert.Equal("4", TextOf(UIMain.c_name, "RolePanel/Upgrade/Number"));
         Click(UIMain.c_name, "Previous");
@@ -205,6 +209,8 @@ public class StartMenuTests : GameTest, IDisposable
         Click("YRoleUpgradePanel", "Close");
         Assert.Equal("新兵", TextOf(UIMain.c_name, "RolePanel/Info/Name"));
         Assert.Equal("3", TextOf(UIMain.c_name, "RolePanel/Upgrade/Number"));
+        Assert.Equal(new[] { "star_full", "star_full", "star_empty", "star_empty", "star_empty" },
+            UIManager.instance.GetPanel(UIMain.c_name).transform.Find("RolePanel/Info/Blood").Cast<Transform>().Select(s => s.GetComponent<Image>().sprite.name));
     }
 
     /// <summary>
@@ -294,6 +300,23 @@ public class StartMenuTests : GameTest, IDisposable
         Assert.Equal(2, Engine.LoadedSceneIndex);
         Assert.NotNull(Panel(RowingModelLevelInterface.LoadGameScenePanelName));
         Assert.Null(Panel(LevelMapUI.PanelName));
+    }
+
+    [Fact]
+    public void ThePrepareScreensPetAndGunButtonsOpenTheirPagesWhoseCloseGoesBackToIt()
+    {
+        OpenRoleScreen(0, 0);
+        Click(UIMain.c_name, "RolePanel/Start");
+        foreach (string[] button in new[] { new[] { "Pet", "YPetMainPanel" }, new[] { "MainGun", "YGunMainPage" } })
+        {
+            Click("YPrepareStartPanel", button[0]);
+            Assert.NotNull(Panel(button[1]));
+            Click(button[1], "Close");
+
+            Assert.Null(Panel(button[1]));
+            Assert.Null(Panel(UIMain.c_name));
+            Assert.NotNull(Panel("YPrepareStartPanel"));
+        }
     }
 
     [Fact]
