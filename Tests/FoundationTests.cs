@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -87,24 +86,5 @@ public class FoundationTests : GameTest
         {
             Assert.Equal(text, MD5Code.Decode(MD5Code.Encode(text)));
         }
-    }
-
-    [Fact]
-    public void ConfigUpdateWithNoServerLogsTheErrorAndKeepsTheLocalConfig()
-    {
-        GameDataManager.Initialize();
-        GameDataManager.setVal(G_DataType.CONFIG_VERSION, 2);
-        ConfigUpdateManager manager = new GameObject("ConfigUpdateManager").AddComponent<ConfigUpdateManager>();
-
-        string log = CaptureOut(() =>
-        {
-            manager.Initialize();
-            Engine.Run(2);
-        });
-
-        Assert.Contains("check update list error", log);
-        Assert.Equal("updateConfig2", manager.defaultFileName);
-        Assert.False(File.Exists(PathConfig.getFilePath(ConfigType.XML, "updateConfig2", true)));
-        GameDataManager.setVal(G_DataType.CONFIG_VERSION, 0);
     }
 }

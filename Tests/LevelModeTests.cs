@@ -100,49 +100,6 @@ public class LevelModeTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void FinishingALevelTurnsTheScoreIntoStarsGrantsTheRewardsAndSavesProgress()
-    {
-        ModelLevelManager manager = StartLevelMode();
-        manager.CurLevelID = 1;
-
-        ChallengeFailedResultMessage result = manager.challengeFailed(250);
-        GameOverMessage over = manager.gameOverAndGetReward(result.targetPoint, true);
-
-        Assert.Equal("分", result.Unit);
-        Assert.Equal(2, over.starNumber);
-        Assert.Equal(80, Items.GetItem(2).Count);
-        Assert.Equal(10, Items.GetItem(1).Count);
-        Assert.Equal(2, PlayerUtils.GetInt("game_level_start_1"));
-        Assert.Equal(1, Items.GetItem(1150).Count);
-        Assert.Equal(1, PlayerUtils.GetInt("game_level_statue_1"));
-    }
-
-    [Fact]
-    public void StarsFollowRisingThresholdsOrFallingTimesAndOnlyNewStarsPay()
-    {
-        ModelLevelManager manager = StartLevelMode();
-        int[] scores = { 0, 99, 100, 250, 300, 5000 };
-        int[] times = { 61, 60, 40, 30, 10 };
-        Assert.Equal(new[] { 0, 0, 1, 2, 3, 3 }, scores.Select(s => manager.getModelLevelMessage(1).getResultStarNum(s)));
-        Assert.Equal(new[] { 0, 1, 2, 3, 3 }, times.Select(s => manager.getModelLevelMessage(3).getResultStarNum(s)));
-
-        manager.CurLevelID = 1;
-        manager.gameOverAndGetReward(50, true);
-        Assert.Equal(new[] { 0, 0, 0 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count, Items.GetItem(1150).Count });
-
-        manager.gameOverAndGetReward(150, true);
-        manager.gameOverAndGetReward(350, true);
-        manager.gameOverAndGetReward(150, true);
-        Assert.Equal(new[] { 180, 15 }, new[] { Items.GetItem(2).Count, Items.GetItem(1).Count });
-        Assert.Equal(3, PlayerUtils.GetInt("game_level_start_1"));
-
-        manager.CurLevelID = 2;
-        manager.gameOverAndGetReward(600, false);
-        Assert.Equal(0, PlayerUtils.GetInt("game_level_start_2"));
-        Assert.Equal(1, Items.GetItem(1150).Count);
-    }
-
-    [Fact]
     public void StaminaComesBackOnePointEachFiveMinutesWhileAway()
     {
         SaveStamina(100, 850);

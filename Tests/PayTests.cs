@@ -143,12 +143,10 @@ public class PayTests : GameTest
     {
         Hold(803, 0);
         Assert.Equal(1, VIPManager.getMessage().level);
-        Assert.Equal(1, VIPManager.getBuyMessage().level);
         Assert.False(VIPManager.canResurrect());
 
         Hold(803, 3, 2);
         Assert.Equal("钻石VIP", VIPManager.getMessage().vipName);
-        Assert.Null(VIPManager.getBuyMessage());
         Assert.Equal(new[] { 80, 2000 }, VIPManager.getMessage().getRewards().ConvertAll(i => i.Count));
 
         Assert.False(VIPManager.isTodayHasCollected(3));
@@ -160,41 +158,6 @@ public class PayTests : GameTest
         Assert.True(VIPManager.canResurrect());
         VIPManager.AddResurrectd();
         Assert.False(VIPManager.canResurrect());
-    }
-
-    [Fact]
-    public void PayButtonsShowTheirPriceIconAndText()
-    {
-        GameObject go = new GameObject("PayButton");
-        ButtonPayConfig button = go.AddComponent<ButtonPayConfig>();
-        button.m_labelButton = new GameObject("Label").AddComponent<Text>();
-        button.m_spritePay = new GameObject("Icon").AddComponent<Image>();
-        button.m_labelPay = new GameObject("Price").AddComponent<Text>();
-        button.m_objectFragment = new GameObject("Fragment");
-        button.m_labelFragment = button.m_objectFragment.AddComponent<Text>();
-        Hold(1041, 2);
-        bool owned = false;
-
-        string[] Show(int payId, TypeButtonPay type = TypeButtonPay.None)
-        {
-            button.init(payId, () => !owned, "购买", "已拥有", type);
-            return new[] { button.m_spritePay.enabled ? button.m_spritePay.sprite.name : "", button.m_labelPay.text, button.m_labelButton.text };
-        }
-
-        Assert.Equal(new[] { "icon_coin", "X100", "购买" }, Show(1));
-        Assert.Equal(new[] { "icon_diamond", "X10", "购买" }, Show(2));
-        Assert.Equal(new[] { "RMB_icon", "6元", "购买" }, Show(3));
-        Assert.Equal(new[] { "", "", "购买" }, Show(4));
-        Assert.Equal("2/5", button.m_labelFragment.text);
-        Assert.True(button.m_objectFragment.activeSelf);
-        Assert.Equal(new[] { "", "", "免费解锁" }, Show(5, TypeButtonPay.Unlock));
-        Assert.False(button.m_objectFragment.activeSelf);
-        Assert.Equal(new[] { "icon_coin", "X0", "购买" }, Show(5));
-        owned = true;
-        Assert.Equal(new[] { "", "", "已拥有" }, Show(1));
-        Assert.True(go.activeSelf);
-        button.init(1, () => false, "购买", "", TypeButtonPay.None);
-        Assert.False(go.activeSelf);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -300,18 +301,12 @@ public class ResultScreensTests : RunTest
     public void TheLoadScreenFillsAsTheRunSceneLoadsAndClearsTheLevelsRetreats()
     {
         PlayerUtils.Save("game_layer_free_privilege_2", 1);
-        LevelManager.instance.SetCurrentLevelID(2);
-        GameDataManager.setVal(G_DataType.CURRENT_SELECTED_LEVEL_ID, 2);
-        ModelLevelManager.instance.CurLevelID = 2;
 
-        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
-        Transform load = Panel(RowingModelLevelInterface.LoadGameScenePanelName);
+        List<float> bar = StartLevel(2);
 
         Assert.Equal(0, PlayerUtils.GetInt("game_layer_free_privilege_2", -1));
-        Assert.Contains(TextOf(load, "Tips"), new[] { "滑动屏幕切换跑道", "点击敌人进行射击" });
-        Assert.Equal(2, Engine.LoadedSceneIndex);
-        Engine.Run(3);
-        Assert.True(load.Find("Progress").GetComponent<Slider>().value > 0f);
+        Assert.Contains(TextOf(RowingModelLevelInterface.LoadGameScenePanelName, "Tips"), new[] { "滑动屏幕切换跑道", "点击敌人进行射击" });
+        Assert.Contains(bar, value => value > 0f);
     }
 
     [Fact]

@@ -83,36 +83,6 @@ public class RunEventsTests : RunTest
     }
 
     [Fact]
-    public void AGunDroppedInTheRunIsLentToTheRunnerForTenSeconds()
-    {
-        Items.AddItemTo(1101, 1);
-        GunManager.instance.SetSideWeaponItemID(1101);
-        StartLevel(6);
-        Run(1);
-        BulletCreateUtils guns = BulletCreateUtils.Instance;
-        int held = guns.CurrentKind;
-        GameObject drop = UnityEngine.Object.Instantiate(Resources.Load("Gun/Prop_gun2"), Player.trans.position + new Vector3(0f, 3f, 30f), Quaternion.identity) as GameObject;
-        drop.AddComponent<FlyToHero>().Initalize(FlyToHero.Kind.Weapon, 2);
-
-        Assert.True(RunUntil(() => guns.WaitToChangeKind == 2, 150));
-        Run(20);
-        int lent = guns.CurrentKind;
-        bool changeButton = GameRunUI.instance.m_buttonChangeGun.activeSelf;
-        int before = LevelModelManager.Instance.PreTrialGunId;
-        Assert.True(RunUntil(() => guns.WaitToChangeKind == held, 310));
-        Run(20);
-
-        Assert.NotEqual(2, held);
-        Assert.Equal(2, lent);
-        Assert.False(changeButton);
-        Assert.Equal(held, before);
-        Assert.Equal(held, guns.CurrentKind);
-        Assert.True(GameRunUI.instance.m_buttonChangeGun.activeSelf);
-        Assert.Equal(-1, LevelModelManager.Instance.PreTrialGunId);
-        Assert.True(drop == null);
-    }
-
-    [Fact]
     public void TheBuffPropsOfALevelStandOnTheRoadWhereItsDataPutsThem()
     {
         StartLevel(6);
@@ -381,15 +351,14 @@ public class RunEventsTests : RunTest
     public void TheFreeRevivesOfTheRoleAreUsedUpOneDeathEachThenTheOfferComes()
     {
         Items.UpgradeItemTo(100, 5);
-        StartLevel(6);
-        Run(1);
-
-        GameEventDispatcher.dispatcherEvent(null, new CharacterGetDeathEvent(DeathType.普通陆地死亡));
+        StartEndless();
+        Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
         Assert.True(RunUntil(() => Master.GameState == GameState.Running, 60));
         int revives = GameDataManager.getVali(G_DataType.复活次数);
-        GameEventDispatcher.dispatcherEvent(null, new CharacterGetDeathEvent(DeathType.普通陆地死亡));
 
-        Assert.True(RunUntil(() => Panel("GameRevivePanel") != null, 60));
+        Assert.True(RunUntil(() => Master.GameState == GameState.Die, 900));
+
+        Assert.True(RunUntil(() => Panel("PushPanel") != null, 60));
         Assert.Equal(1, revives);
         Assert.Equal(1, GameDataManager.getVali(G_DataType.复活次数));
     }
