@@ -179,7 +179,8 @@ public class LevelModeTests : GameTest, IDisposable
     [Fact]
     public void TheLevelRewardScreenShowsTheScaledCountsAndCollectGrantsThem()
     {
-        Program.BuildUIRoot();
+        NewProcess();
+        StartProgram();
         List<Item> drops = new List<Item> { Items.CloneItem(2, 5), Items.CloneItem(1, 2) };
 
         LevelOverRewardUI.Show(drops, null, true, 1.5f, 0f);

@@ -7,7 +7,8 @@ public class OlderScreensBTests : GameTest
 {
     public OlderScreensBTests()
     {
-        Program.BuildUIRoot();
+        NewProcess();
+        StartProgram();
     }
 
     [Fact]

@@ -9,7 +9,9 @@ public class PayTests : GameTest
 
     public PayTests()
     {
-        m_ui = Program.BuildUIRoot();
+        NewProcess();
+        StartProgram();
+        m_ui = UIManager.instance;
     }
 
     private static void Hold(int itemId, int count, int level = -1)
