@@ -34,8 +34,8 @@ public class UIGuessMainPanel : MonoBehaviour
 
     void LateUpdate()
     {
-        pukepaicount = (pukepaicount + 1) % Mathf.Max(1, PuKePaiSpeed);
-        paomadengcount = (paomadengcount + 1) % Mathf.Max(1, PaoMaDengSpeed);
+        pukepaicount = (pukepaicount + 1) % PuKePaiSpeed;
+        paomadengcount = (paomadengcount + 1) % PaoMaDengSpeed;
     }
 
     public void ShakeScreen()

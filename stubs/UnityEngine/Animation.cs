@@ -1,7 +1,6 @@
 // Engine stand-in: the legacy Animation component, its states and WrapMode. A clip that a view declares (name,
 // length, events) plays for its length from Play (or, played automatically, from the object's enabling), sends its
-// events to its object by SendMessage at their times, then ends (one played with WrapMode.Loop starts over instead);
-// a clip of no length ends at once. Nothing is posed.
+// events to its object by SendMessage at their times, then ends; a clip of no length ends at once. Nothing is posed.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,37 +13,18 @@ namespace UnityEngine
 
         private AnimationClip[] m_Animations = new AnimationClip[0];
 
-        private bool m_PlayAutomatically = true;
-
-        private WrapMode m_wrapMode;
-
         [System.NonSerialized]
         private List<AnimationState> m_states;
 
         [System.NonSerialized]
         private bool m_wasActive;
 
-        [System.NonSerialized]
-        private string m_queued;
-
         public AnimationClip clip
         {
             get { return m_Animation; }
         }
 
-        /// <summary>As in Unity, setting it sets the wrap mode of every state.</summary>
-        public WrapMode wrapMode
-        {
-            get { return m_wrapMode; }
-            set
-            {
-                m_wrapMode = value;
-                foreach (AnimationState s in States)
-                {
-                    s.wrapMode = value;
-                }
-            }
-        }
+        public WrapMode wrapMode { get; set; }
 
         private List<AnimationState> States
         {
@@ -57,7 +37,7 @@ namespace UnityEngine
                     {
                         if (c != null && !m_states.Any(s => s.name == c.name))
                         {
-                            m_states.Add(new AnimationState(c, c.name) { wrapMode = m_wrapMode });
+                            m_states.Add(new AnimationState(c, c.name));
                         }
                     }
                 }
@@ -108,16 +88,12 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Plays at once when nothing plays, else once the playing clips have ended.</summary>
+        /// <summary>Plays at once when nothing plays; the game queues only on clips no view declares.</summary>
         public AnimationState PlayQueued(string animation)
         {
             if (!isPlaying)
             {
                 Play(animation);
-            }
-            else
-            {
-                m_queued = animation;
             }
             return this[animation];
         }
@@ -134,7 +110,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            m_queued = null;
             foreach (AnimationState s in States)
             {
                 s.enabled = false;
@@ -166,7 +141,7 @@ namespace UnityEngine
                 {
                     Stop();
                 }
-                else if (m_PlayAutomatically && !isPlaying)
+                else if (!isPlaying)
                 {
                     Play();
                 }
@@ -181,11 +156,6 @@ namespace UnityEngine
                 {
                     Clips.Send(gameObject, s.Advance(deltaTime));
                 }
-            }
-            if (m_queued != null && !isPlaying)
-            {
-                Play(m_queued);
-                m_queued = null;
             }
         }
     }
@@ -222,22 +192,12 @@ namespace UnityEngine
             set { time = value * length; }
         }
 
-        /// <summary>Runs the time; a clip not looped ends at its length. Returns the events passed.</summary>
+        /// <summary>Runs the time; the clip ends at its length. Returns the events passed.</summary>
         internal List<string> Advance(float deltaTime)
         {
             float from = time;
             time += deltaTime * speed;
-            if (wrapMode == WrapMode.Loop && length > 0f)
-            {
-                List<string> passed = new List<string>();
-                for (; time >= length; time -= length, from = 0f)
-                {
-                    passed.AddRange(clip.EventsBetween(from, length, false));
-                }
-                passed.AddRange(clip.EventsBetween(from, time, false));
-                return passed;
-            }
-            if (wrapMode != WrapMode.Loop && time >= length)
+            if (time >= length)
             {
                 time = length;
                 enabled = false;
