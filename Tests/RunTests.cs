@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class RunTests : RunTest
@@ -81,18 +82,34 @@ public class RunTests : RunTest
     }
 
     [Fact]
-    public void TheSecondLevelsCompanionButtonsUseTheSkillOfAnOwnedCompanionAndOfferTheOther()
+    public void TheSecondLevelsCompanionButtonsUseASkillThatCoolsDownAndOfferTheUpgrade()
     {
         Items.AddItemTo(1401, 1);
         Items.AddItemTo(1402, 0);
         StartLevel(2);
         Run(30);
+        Transform hud = Panel(GameRunUI.c_name);
 
-        Click(GameRunUI.c_name, "Skill/Skill1");
+        Click(hud, "Skill/Skill1");
         string used = AlertTip();
-        Click(GameRunUI.c_name, "Skill/Skill2");
+        Run(1);
+        string countdown = TextOf(hud, "Skill/Skill1/CDText");
+        float fill = hud.Find("Skill/Skill1/CD").GetComponent<Image>().fillAmount;
+        Click(hud, "Skill/Skill1");
+        bool offered = Panel("UICompanionUpgrade") != null && Master.GameState == GameState.Pause;
+        Click("UICompanionUpgrade", "Close");
+        bool cooled = RunUntil(() => string.IsNullOrEmpty(TextOf(hud, "Skill/Skill1/CDText")), 150);
+        Click(hud, "Skill/Skill1");
+        Run(1);
+        string again = TextOf(hud, "Skill/Skill1/CDText");
+        Click(hud, "Skill/Skill2");
 
         Assert.Equal("技能使用成功!", used);
+        Assert.Equal("5", countdown);
+        Assert.Equal(0.5f, fill, 2);
+        Assert.True(offered);
+        Assert.True(cooled);
+        Assert.Equal("5", again);
         Assert.NotNull(Panel("UICompanionUpgrade"));
         Assert.Equal(GameState.Pause, Master.GameState);
     }

@@ -29,6 +29,7 @@ public class SkillConfigManager
         FileUtil.loadConfig<List<SkillV2>>(CFG_NAME, ref list, null);
         foreach (SkillV2 skill in list)
         {
+            skill.Init();
             skills[skill.skillID] = skill;
         }
     }

@@ -82,6 +82,13 @@ public class SkillV2 : IItemData
             _distance = 0.0f;
     }
 
+    public void Init()
+    {
+        cdTimeList = Utils.ParseStringToFloatList(cdTimeStr, ',');
+        durationList = Utils.ParseStringToFloatList(durationStr, ',');
+        distanceList = Utils.ParseStringToFloatList(distanceStr, ',');
+    }
+
     public SkillV2 Clone()
     {
         return new SkillV2()
