@@ -507,22 +507,34 @@ public class StartMenuTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void TheSevenDayRewardGivesTodaysRewardOnceAndMarksItTaken()
+    public void WithTheChannelNetworkSettingTheStartOffersTheSevenDayRewardWhoseGetGivesItOnceADay()
     {
-        OpenRoleScreen(0, 0);
-        SevenDayRewardUI.Show();
-        Assert.Equal(new[] { "金币X500", "点券X10" }, new[] { TextOf(SevenDayRewardUI.c_name, "Day1"), TextOf(SevenDayRewardUI.c_name, "Day2") });
-        Assert.False(IsShown(SevenDayRewardUI.c_name, "Day1/Got"));
+        Environment.SetEnvironmentVariable("CHANNEL_SDK_NETWORK", "1");
+        try
+        {
+            NewProcess();
+            NewPlayer();
+            StartProgram();
+            Assert.Null(Panel(UINetworkLink.c_name));
+            Assert.Equal(new[] { "金币X500", "点券X10" }, new[] { TextOf(SevenDayRewardUI.c_name, "Day1"), TextOf(SevenDayRewardUI.c_name, "Day2") });
+            Assert.False(IsShown(SevenDayRewardUI.c_name, "Day1/Got"));
+            int coins = Items.GetItem(2).Count;
 
-        Click(SevenDayRewardUI.c_name, "Get");
-        Assert.Equal(500, Items.GetItem(2).Count);
-        Assert.Equal("恭喜您获得金币X500", AlertTip());
-        Assert.Null(Panel(SevenDayRewardUI.c_name));
+            Click(SevenDayRewardUI.c_name, "Get");
+            Assert.Equal(coins + 500, Items.GetItem(2).Count);
+            Assert.Equal("恭喜您获得金币X500", AlertTip());
+            Assert.Null(Panel(SevenDayRewardUI.c_name));
 
-        SevenDayRewardUI.Show();
-        Assert.True(IsShown(SevenDayRewardUI.c_name, "Day1/Got"));
-        Click(SevenDayRewardUI.c_name, "Get");
-        Assert.Equal(500, Items.GetItem(2).Count);
-        Assert.Null(Panel(SevenDayRewardUI.c_name));
+            Engine.Reset();
+            NewProcess();
+            StartProgram();
+            Assert.NotNull(Panel(SelectModelUI.c_name));
+            Assert.Null(Panel(SevenDayRewardUI.c_name));
+            Assert.Equal(coins + 500, Items.GetItem(2).Count);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("CHANNEL_SDK_NETWORK", null);
+        }
     }
 }

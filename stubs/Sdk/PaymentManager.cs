@@ -92,10 +92,10 @@ public class PaymentManager
 
     public class PaymentSdk
     {
-        /// <summary>This machine reaches no channel server.</summary>
+        /// <summary>The channel's network answer: none unless the setting CHANNEL_SDK_NETWORK is 1.</summary>
         public bool isHaveInternet
         {
-            get { return false; }
+            get { return System.Environment.GetEnvironmentVariable("CHANNEL_SDK_NETWORK") == "1"; }
         }
 
         /// <summary>The carrier's billing is never set up here, so nothing is done.</summary>
