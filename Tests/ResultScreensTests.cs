@@ -198,16 +198,28 @@ public class ResultScreensTests : RunTest
         Assert.True(pause.Find("Push/VIP").gameObject.activeSelf);
         Assert.Equal(120f, pause.Find("Info").localPosition.y);
 
-        Click(pause, "Push/Buy");
-
-        Assert.Equal(0, Items.GetItem(803).Count);
-        Assert.True(pause.Find("Push").gameObject.activeSelf);
-
         Click(pause, "Close");
 
         Assert.Null(Panel("GamePausePanel"));
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.True(GameRunUI.instance.m_objectControls.activeSelf);
+    }
+
+    [Fact]
+    public void ThePauseStripsVIPIsOwnedOncePaidAndNotWhenBillingRefuses()
+    {
+        StartLevel(3);
+        Click(Panel(GameRunUI.c_name), "Controls/Pause");
+        Transform pause = Panel("GamePausePanel");
+
+        Click(pause, "Push/Buy");
+        bool refused = Items.GetItem(803).Count == 0 && pause.Find("Push").gameObject.activeSelf;
+        PaymentManager.instance.AnswerPaidForTest(true);
+        Click(pause, "Push/Buy");
+
+        Assert.True(refused);
+        Assert.Equal(1, Items.GetItem(803).Count);
+        Assert.False(pause.Find("Push").gameObject.activeSelf);
     }
 
     [Fact]

@@ -320,6 +320,24 @@ public class StartMenuTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void TheLevelDetailsMainGunButtonOpensTheArmouryWhoseCloseGoesBackToTheDetails()
+    {
+        OpenRoleScreen(0, 0);
+        Click(UIMain.c_name, "RolePanel/Start");
+        Click("YPrepareStartPanel", "Start");
+        Click(LevelMapUI.PanelName, "Map/Point1");
+        Click(LevelInfoPage.PanelName, "Info/MainGun");
+        bool opened = Panel("YGunMainPage") != null;
+        Click("YGunMainPage", "Close");
+
+        Assert.True(opened);
+        Assert.Null(Panel("YGunMainPage"));
+        Assert.NotNull(Panel(LevelInfoPage.PanelName));
+        Assert.NotNull(Panel(LevelMapUI.PanelName));
+        Assert.Null(Panel(UIMain.c_name));
+    }
+
+    [Fact]
     public void TheMapHoldsAPointForEveryLevelOpensTheLastOnceReachedAndGoesBackToThePrepareScreen()
     {
         OpenRoleScreen(0, 0);

@@ -238,7 +238,7 @@ public class LevelInfoPage : BaseUIStack
         {
             GunManager.instance.SetCurrentGunNum(0);
         }
-        GunMainPage.Show(0);
+        GunMainPage.MapUIToGunMainPage(0);
     }
     public void OnClickSideGun()
     {
@@ -253,7 +253,7 @@ public class LevelInfoPage : BaseUIStack
         {
             GunManager.instance.SetCurrentGunNum(0);
         }
-        GunMainPage.Show(1);
+        GunMainPage.MapUIToGunMainPage(1);
     }
 
     public void OnClickVIP()

@@ -192,6 +192,18 @@ public class PushHelper : MonoBehaviour
         {
             // Closing on success before the callbacks stops a second purchase from being sent.
             this.gameObject.SetActive(false);// 立即关闭，避免重复发包
+            if (m_gunRecommendPanel.activeSelf)
+            {
+                GunManager.instance.UnlockGunByItemID(m_currentItemID);
+            }
+            else if (m_petRecommendPanel.activeSelf)
+            {
+                PetManagerY.instance.UnLockPetByItemID(m_currentItemID);
+            }
+            else if (m_vipRecommendPanel.activeSelf)
+            {
+                VIPManagerY.instance.UnlockVIP();
+            }
 
             if(m_callBack != null)
             { 
