@@ -8,9 +8,10 @@ using Xunit;
 /// <summary>
 /// Shooting, enemies and bosses in a running level. Level 4 holds a ground, an air and a walking
 /// enemy (its target: two of the air and walking kind), level 5 the carrot boss, level 8 the cat
-/// boss. The stand-in has no physics: a ray hits nothing, so a shot that a ray would have aimed at
-/// an enemy is made by the call the bullet manager makes with the enemy the ray found, and the
-/// engine's trigger messages are sent as the engine would send them.
+/// boss and a parachute enemy that carries a gun. The stand-in has no physics: a ray hits nothing,
+/// so a shot that a ray would have aimed at an enemy is made by the call the bullet manager makes
+/// with the enemy the ray found, and the engine's trigger messages are sent as the engine would
+/// send them.
 /// </summary>
 public class RunCombatTests : RunTest
 {
@@ -179,6 +180,42 @@ public class RunCombatTests : RunTest
         Assert.True(Player.character.isShield);
     }
 
+    /// <summary>
+    /// Level 8's parachute enemy, shot down, drops the gun it carries, which flies to the runner and
+    /// is lent for ten seconds: the shots at the cat boss are that gun's, then the gun held before
+    /// comes back; the win offers the lent gun, bought for the diamonds of its price.
+    /// </summary>
+    [Fact]
+    public void AGunDroppedByAShotDownEnemyIsLentForItsTimeAndTheWinOffersItForItsPrice()
+    {
+        Items.AddItemTo(1, 10);
+        StartLevel(8);
+        Assert.True(RunUntil(() => Enemy<AirEnemy>() != null && Enemy<AirEnemy>().CanShoot(), 300));
+        ShootAt(Enemy<AirEnemy>());
+        Assert.True(RunUntil(() => Gun.CurrentKind == 2, 120));
+        float lentAt = Time.time;
+        CatBoss cat = Live<CatBoss>();
+        Bullet lentShot = null;
+        Assert.True(RunUntil(() =>
+        {
+            lentShot = ShootAt(cat) ?? lentShot;
+            return cat.CheckDead();
+        }, 120));
+        Assert.True(RunUntil(() => Gun.CurrentKind == 1, 330));
+        float lentFor = Time.time - lentAt;
+        Assert.True(RunUntil(() => IsShown("YGameGunBuy"), 600));
+        Transform offer = Panel("YGameGunBuy");
+        string price = TextOf(offer, "Buy/Price");
+        int diamonds = Items.GetItem(1).Count;
+        Click(offer, "Buy");
+
+        Assert.IsType<LightningChainBullet>(lentShot);
+        Assert.InRange(lentFor, 9.8f, 10.5f);
+        Assert.Equal("X10", price);
+        Assert.Equal(1, Items.GetItem(1101).Count);
+        Assert.Equal(diamonds - 10, Items.GetItem(1).Count);
+    }
+
     [Fact]
     public void TheGroundEnemyComesOutWhenTheRunnerIsNearRunsAtItAndTakesItsShieldWhenTheyMeet()
     {
@@ -279,19 +316,41 @@ public class RunCombatTests : RunTest
         Assert.True(boss.transform.position.z > Player.trans.position.z + 30f);
     }
 
+    /// <summary>
+    /// The starting gun's shot breaks the carrot boss's armour: it backs off and rests, and its
+    /// armour comes back; shot on, its armour breaks again, hits in its rest bring its life below
+    /// half and it turns angry; then it dies, its death scene stopping the runner, and its chest
+    /// gives the reward.
+    /// </summary>
     [Fact]
-    public void ShotsBreakTheCarrotBossesArmourThenItsLifeAndTheChestItLeavesGivesItsReward()
+    public void TheCarrotBossShotWithTheStartingGunRestsRefillsItsArmourTurnsAngryAndDiesLeavingItsChest()
     {
         StartLevel(5);
         Assert.True(RunUntil(() => Live<CarrotBoss>() != null && Live<CarrotBoss>().bossAni.IsPlaying("Angry"), 300));
         CarrotBoss boss = Live<CarrotBoss>();
         Image armour = HUD("BossHP/Armor").GetComponent<Image>();
+        Image life = HUD("BossHP/HP").GetComponent<Image>();
+        Func<float> gap = () => boss.transform.position.z - Player.trans.position.z;
+        float before = gap();
         int coins = Items.GetItem(2).Count;
 
         ShootAt(boss);
         Assert.True(RunUntil(() => armour.fillAmount == 0f, 60));
-        Assert.True(RunUntil(() => ShootAt(boss) != null, 30));
-        Assert.True(RunUntil(() => !HUD("BossHP").gameObject.activeSelf, 60));
+        Assert.True(RunUntil(() => gap() < before - 9f, 30));
+        Assert.True(RunUntil(() => armour.gameObject.activeSelf && armour.fillAmount == 1f, 150));
+        float backAfterRest = gap();
+        bool angryBefore = boss.bossAni.IsPlaying("Angry");
+        Assert.True(RunUntil(() =>
+        {
+            ShootAt(boss);
+            return boss.bossAni.IsPlaying("Angry");
+        }, 60));
+        float lifeAngry = life.fillAmount;
+        Assert.True(RunUntil(() =>
+        {
+            ShootAt(boss);
+            return !HUD("BossHP").gameObject.activeSelf;
+        }, 300));
         bool runnerStopped = Player.currentSpeed == 0f;
         bool deathCamera = boss.camera.activeSelf && !CameraFollow.Instance.cam.gameObject.activeSelf;
         Run(30);
@@ -301,6 +360,9 @@ public class RunCombatTests : RunTest
         float score = DynamicData.RunScore;
         Assert.True(RunUntil(() => !chest.gameObject.activeSelf, 200));
 
+        Assert.Equal(before, backAfterRest, 1);
+        Assert.False(angryBefore);
+        Assert.InRange(lifeAngry, 0.01f, 0.49f);
         Assert.True(runnerStopped);
         Assert.True(deathCamera);
         Assert.True(stillThere);
@@ -469,24 +531,24 @@ public class RunCombatTests : RunTest
         Image armour = HUD("BossHP/Armor").GetComponent<Image>();
         Image life = HUD("BossHP/HP").GetComponent<Image>();
 
-        boss.OnHurt(4, Vector3.forward);
-        float armourAfterFour = armour.fillAmount;
-        boss.OnHurt(6, Vector3.forward);
+        boss.OnHurt(32, Vector3.forward);
+        float armourAfterFirst = armour.fillAmount;
+        boss.OnHurt(48, Vector3.forward);
         float armourBroken = armour.fillAmount;
-        boss.OnHurt(5, Vector3.forward);
+        boss.OnHurt(40, Vector3.forward);
         float lifeInRest = life.fillAmount;
         bool armourShownInRest = armour.gameObject.activeSelf;
         Assert.True(RunUntil(() => armour.gameObject.activeSelf, 150));
         float armourAfterRest = armour.fillAmount;
-        boss.OnHurt(10, Vector3.forward);
-        boss.OnHurt(6, Vector3.forward);
+        boss.OnHurt(80, Vector3.forward);
+        boss.OnHurt(48, Vector3.forward);
 
-        Assert.Equal(0.6f, armourAfterFour, 3);
+        Assert.Equal(0.6f, armourAfterFirst, 3);
         Assert.Equal(0f, armourBroken);
         Assert.Equal(0.75f, lifeInRest, 3);
         Assert.False(armourShownInRest);
         Assert.Equal(1f, armourAfterRest);
-        Assert.Equal(18f / 40f, life.fillAmount, 3);
+        Assert.Equal(144f / 320f, life.fillAmount, 3);
         Assert.True(boss.bossAni.IsPlaying("Angry"));
         Assert.False(boss.CheckDead());
     }
