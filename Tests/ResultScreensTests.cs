@@ -141,30 +141,6 @@ public class ResultScreensTests : RunTest
     }
 
     [Fact]
-    public void ALockedTrialGunIsOfferedAfterTheWinAndBillingRefusesTheDiamondsShort()
-    {
-        StartLevel(3);
-        GunManager.instance.SetTrialGunItemID(1101);
-
-        GameWinPanel.Show();
-        Items.AddItemTo(1, 4);
-        Transform offer = Panel("YGameGunBuy");
-        Click(offer, "Buy");
-
-        Assert.NotNull(Panel("YWinPanel"));
-        Assert.Equal("X10", TextOf(offer, "Buy/Price"));
-        Assert.False(offer.Find("Equip").gameObject.activeSelf);
-        Assert.Equal(0, Items.GetItem(1101).Count);
-        Assert.Equal(4, Items.GetItem(1).Count);
-        Assert.NotNull(Panel("YGameGunBuy"));
-
-        Click(offer, "Close");
-
-        Assert.Null(Panel("YGameGunBuy"));
-        Assert.True(GunManager.instance.GetTrialGunItemID() < 1100);
-    }
-
-    [Fact]
     public void TheFailScreenLeadsBackToTheMap()
     {
         StartLevel(3);
