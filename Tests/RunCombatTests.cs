@@ -318,7 +318,8 @@ public class RunCombatTests : RunTest
 
     /// <summary>
     /// The starting gun's shot breaks the carrot boss's armour: it backs off and rests, and its
-    /// armour comes back; shot on, its armour breaks again, hits in its rest bring its life below
+    /// armour comes back; broken again while it calls its minions, it rests and its armour comes
+    /// back again; shot on, its armour breaks again, hits in its rest bring its life below
     /// half and it turns angry; then it dies, its death scene stopping the runner, and its chest
     /// gives the reward.
     /// </summary>
@@ -339,6 +340,11 @@ public class RunCombatTests : RunTest
         Assert.True(RunUntil(() => gap() < before - 9f, 30));
         Assert.True(RunUntil(() => armour.gameObject.activeSelf && armour.fillAmount == 1f, 150));
         float backAfterRest = gap();
+        Assert.True(RunUntil(() => Enemy<Enemy>() != null && Enemy<Enemy>().transform.position.x > 9f, 200));
+        ShootAt(boss);
+        Assert.True(RunUntil(() => armour.fillAmount == 0f, 60));
+        string secondRest = CaptureOut(() => Assert.True(RunUntil(() => armour.gameObject.activeSelf && armour.fillAmount == 1f, 200)));
+        Assert.DoesNotContain("Exception", secondRest);
         bool angryBefore = boss.bossAni.IsPlaying("Angry");
         Assert.True(RunUntil(() =>
         {

@@ -391,9 +391,7 @@ public class CarrotBoss : EnemyBase
                     if (CurrentState == StateFlag.State_Attack)
                     {
                         if (attackIndex >= attackData.Length) attackIndex = 0;
-                        // If the list holds only rest entries, or ends with a rest entry, this
-                        // loop has no stop at the end of the array.
-                        while (attackData[attackIndex].attackType == BossAttackData.AttackType.休息)
+                        while (attackIndex < attackData.Length && attackData[attackIndex].attackType == BossAttackData.AttackType.休息)
                         {
                             attackIndex++;
                         }
@@ -401,7 +399,7 @@ public class CarrotBoss : EnemyBase
                     else if (CurrentState == StateFlag.State_Angry)
                     {
                         if (attackIndex >= angryData.Length) attackIndex = 0;
-                        while (angryData[attackIndex].attackType == BossAttackData.AttackType.休息)
+                        while (attackIndex < angryData.Length && angryData[attackIndex].attackType == BossAttackData.AttackType.休息)
                         {
                             attackIndex++;
                         }
