@@ -48,7 +48,20 @@ public class FoundationTests : GameTest
         GameEventDispatcher.dispatcherEvent(null, new GameEvent("BusTest"));
 
         GameEventDispatcher.removeListener("BusTest", first);
-        Assert.Equal(new[] { "first", "second", "first" }, calls);
+        OnGameEvent last = (sender, evt) => calls.Add("last");
+        OnGameEvent outer = (sender, evt) =>
+        {
+            GameEventDispatcher.dispatcherEvent(null, new GameEvent("BusInner"));
+            GameEventDispatcher.removeListener("BusOuter", last);
+        };
+        GameEventDispatcher.addListener("BusOuter", outer);
+        GameEventDispatcher.addListener("BusOuter", last);
+
+        GameEventDispatcher.dispatcherEvent(null, new GameEvent("BusOuter"));
+        GameEventDispatcher.dispatcherEvent(null, new GameEvent("BusOuter"));
+
+        GameEventDispatcher.removeListener("BusOuter", outer);
+        Assert.Equal(new[] { "first", "second", "first", "last" }, calls);
     }
 
     [Fact]

@@ -32,6 +32,7 @@ public class GameEventDispatcher
     {
         if (evt != null)
         {
+            bool wasDispatching = isDispatching;
             isDispatching = true;
             if (events.ContainsKey(evt.Tag))
             {
@@ -48,7 +49,7 @@ public class GameEventDispatcher
                     }
                 }
             }
-            if (cacheRemove.Count > 0)
+            if (!wasDispatching && cacheRemove.Count > 0)
             {
                 foreach (KeyValuePair<string, OnGameEvent> pair in cacheRemove)
                 {
@@ -63,7 +64,7 @@ public class GameEventDispatcher
                 }
                 cacheRemove.Clear();
             }
-            isDispatching = false;
+            isDispatching = wasDispatching;
         }
     }
 
