@@ -757,8 +757,8 @@ public static class GameHelper
         foreach (var kvp in s_DicPanel)
         {
             // Selecting Panel_Constant shows every registered group. Any other type shows its own
-            // group and destroys the panels of all other groups, including the constant group.
-            if (kvp.Key == eType || EPanelType.Panel_Constant == eType)
+            // group and the constant group, and destroys the panels of all other groups.
+            if (kvp.Key == eType || EPanelType.Panel_Constant == eType || EPanelType.Panel_Constant == kvp.Key)
             {
                 lstPanelName = kvp.Value;
                 for (int i = 0; i < lstPanelName.Count; i++)
