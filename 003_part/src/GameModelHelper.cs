@@ -188,17 +188,21 @@ public class GameModelHelper : MonoBehaviour
 			{
 				// Loads only bundles already cached at the stored version, so startup never starts
 				// a network download; uncached items wait for Download.
-				m_assetFromWWW = WWW.LoadFromCacheOrDownload(s, getVersionByItemID(i));
-				yield return m_assetFromWWW;
+				WWW www = WWW.LoadFromCacheOrDownload(s, getVersionByItemID(i));
+				m_assetFromWWW = www;
+				yield return www;
 
-				if (string.IsNullOrEmpty(m_assetFromWWW.error))
+				if (string.IsNullOrEmpty(www.error))
 				{
 					if (!m_dicModel.ContainsKey(i))
                     {
 						m_dicModel.Add(i, null);
                     }
-					m_dicModel[i] = m_assetFromWWW.assetBundle.LoadAsset<GameObject>(getModelFrontName(i));
+					AssetBundle bundle = www.assetBundle;
+					m_dicModel[i] = bundle.LoadAsset<GameObject>(getModelFrontName(i));
+					bundle.Unload(false);
 				}
+				www.Dispose();
 			}
 		}
 	}
@@ -300,10 +304,11 @@ public class GameModelHelper : MonoBehaviour
 	// 协程下载
 	private IEnumerator Download(int itemID)
 	{
-		m_assetFromWWW = WWW.LoadFromCacheOrDownload(getAssetBundleFileName(itemID), getVersionByItemID(itemID));
-		yield return m_assetFromWWW;
+		WWW www = WWW.LoadFromCacheOrDownload(getAssetBundleFileName(itemID), getVersionByItemID(itemID));
+		m_assetFromWWW = www;
+		yield return www;
 
-		if (m_assetFromWWW != null && string.IsNullOrEmpty(m_assetFromWWW.error))
+		if (www != null && string.IsNullOrEmpty(www.error))
 		{
 			if (!m_dicModel.ContainsKey(itemID))
             {
@@ -312,7 +317,9 @@ public class GameModelHelper : MonoBehaviour
 
 			// The asset name inside the bundle is the last segment of the model path, e.g.
 			// "Models/Hero_3" gives "Hero_3".
-			m_dicModel[itemID] = m_assetFromWWW.assetBundle.LoadAsset<GameObject>(getModelFrontName(itemID));
+			AssetBundle bundle = www.assetBundle;
+			m_dicModel[itemID] = bundle.LoadAsset<GameObject>(getModelFrontName(itemID));
+			bundle.Unload(false);
 			Resources.UnloadUnusedAssets();
 			// Listeners hear only about successful loads, with the full item id.
 			if (m_callback != null)
@@ -330,6 +337,7 @@ public class GameModelHelper : MonoBehaviour
                 addVersionByItemID(itemID);
             }
         }
+		www.Dispose();
 	}
 	public WWW m_assetFromWWW;
 	public void CancelDownLoadAsset()

@@ -10,6 +10,10 @@ namespace UnityEngine
         {
             return null;
         }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+        }
     }
 
     public static class Caching
