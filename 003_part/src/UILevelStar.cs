@@ -19,7 +19,7 @@ public class UILevelStar : MonoBehaviour {
         {
             GameObject newFalling = GameObject.Instantiate<GameObject>(m_fallingBlood.gameObject);
             newFalling.transform.SetParent(m_listBlood[m_bloodNumber - 1].transform);
-            newFalling.transform.position = Vector3.zero;
+            newFalling.transform.localPosition = Vector3.zero;
             newFalling.transform.localScale = m_listBlood[m_bloodNumber - 1].transform.localScale;
             newFalling.SetActive(true);
         }
