@@ -15,8 +15,8 @@ public class UISliderBlood : MonoBehaviour
 
     public void Awake()
     {
-        // A tick-based id keeps each bar's tween separate from others when pausing.
-        m_stringID = "ui_slider_blood_" + System.DateTime.Now.Ticks;
+        // An instance-based id keeps each bar's tween separate from others when pausing.
+        m_stringID = "ui_slider_blood_" + GetInstanceID();
     }
 
     /// <summary>
