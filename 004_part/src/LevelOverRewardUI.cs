@@ -20,6 +20,7 @@ public class LevelOverRewardUI : MonoBehaviour
     private CallBack_Void onCloseEvt;
     private bool showWord;
     private bool isFinal;
+    private bool collected;
     private float m_rate;
     private float m_number;
     private float lastTime;
@@ -58,6 +59,7 @@ public class LevelOverRewardUI : MonoBehaviour
         this.m_number = num;
         CheckButtons();
         lastTime = 0f;
+        collected = false;
         // The list is held by reference, not copied, so changes the caller makes to it before
         // collecting change what is granted.
         rewards = drops;
@@ -110,6 +112,8 @@ public class LevelOverRewardUI : MonoBehaviour
 
     public void OnCollect()
     {
+        if (collected) return;
+        collected = true;
         string word = "";
         int length = rewards.Count;
         for (int i = 0; i < length; i++)
