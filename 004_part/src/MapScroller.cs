@@ -60,7 +60,7 @@ public class MapScroller : MonoBehaviour {
 		// A map no taller than the panel is pinned at minY and Update stops moving it.
 		if (maxHeight <= panelHeight)
 		{
-			_trans.localPosition = new Vector3(0, minY, 0);
+			_trans.localPosition = new Vector3(0, this.minY, 0);
 			isRegisterHeight = false;
 		}else{
 			isRegisterHeight = true;
