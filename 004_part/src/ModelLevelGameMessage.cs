@@ -15,6 +15,7 @@ public class ModelLevelGameMessage
     public ModelLevelGameMessage(ModelLevelMessage message)
     {
         starConditions = new int[message.getStarCondition().Length];
+        System.Array.Copy(message.getStarCondition(), starConditions, starConditions.Length);
         iconSpriteName = message.iconSpriteName;
         targetID = message.levelTargetID;
         unit = message.Unit;
