@@ -157,6 +157,13 @@ public class LevelModeTests : GameTest, IDisposable
         Assert.Equal("购买失败！", AlertTip());
         Assert.False(ModelLevelManager.instance.isPermanent());
         Assert.Equal(60, Items.GetItem(240).Count);
+
+        Items.AddItemTo(240, 95);
+        Items.AddItemTo(2, 2500);
+        Click(panel, "Add");
+        Engine.Run(31);
+        Assert.Equal("105/100", TextOf(panel, "Info"));
+        Assert.Equal(0, Items.GetItem(2).Count);
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class PhysicalSystem
             return false;
         }
 
-        // The return is true even when addPhysicalNumber then clamps the value to the limit.
+        // The return is true once addPhysicalNumber has added the points, even above the limit.
         addPhysicalNumber(value);
 
         return true;
@@ -112,8 +112,8 @@ public class PhysicalSystem
     /// <param name="value"></param>
     private void addPhysicalNumber(int value)
     {
-        ItemManager.instance.AddItem(ItemID.Physical, value);
         changeThePhysicalMessage();
+        ItemManager.instance.AddItem(ItemID.Physical, value);
     }
 
     /// <summary>
@@ -137,8 +137,9 @@ public class PhysicalSystem
             // 不需要更新
             if (physicalPoint.Count >= getPhysicalLimit())
             {
-                ItemManager.instance.AddItem(ItemID.Physical, getPhysicalLimit() - physicalPoint.Count);
                 remainTime = Recover_Interval;
+                Last_Change_Time = now;
+                return;
             }
 
             if (delta >= 0)
