@@ -175,7 +175,7 @@ public class PetModelCtrl : MonoBehaviour {
                 update = false;
             }
 
-            mTrans.localScale = Vector3.one;
+            mTrans.localScale = Vector3.one * curScale;
         }
     }
 
@@ -184,8 +184,8 @@ public class PetModelCtrl : MonoBehaviour {
         // Requires a first child holding "pet/level1" to "pet/level5"; Find returning null makes
         // .gameObject throw.
         var child = this.transform.GetChild(0);
-        // An existing array shorter than MaxPetLevel would overflow in the loop below.
-        if (this.LevelModels == null) this.LevelModels = new GameObject[MaxPetLevel];
+        // An existing array shorter than MaxPetLevel is replaced so the loop below fits.
+        if (this.LevelModels == null || this.LevelModels.Length < MaxPetLevel) this.LevelModels = new GameObject[MaxPetLevel];
         for (var i = 0; i < MaxPetLevel; i++) {
             this.LevelModels[i] = child.Find("pet/level" + (i + 1)).gameObject;
         }
