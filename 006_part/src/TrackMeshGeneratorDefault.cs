@@ -20,6 +20,8 @@ public class TrackMeshGeneratorDefault : TrackMeshGenerator
     /// </summary>
     private static float lastUVoffset = 0;
     private static float lastUVsign = 1;
+    private static float lastRiverUVoffset = 0;
+    private static float lastRiverUVsign = 1;
 
     public void SetColliderMeshCollider(MeshBuilder meshBuilder)
     {
@@ -35,6 +37,8 @@ public class TrackMeshGeneratorDefault : TrackMeshGenerator
         {
             lastUVoffset = 0;
             lastUVsign = 1;
+            lastRiverUVoffset = 0;
+            lastRiverUVsign = 1;
         }
     }
 
@@ -149,8 +153,11 @@ public class TrackMeshGeneratorDefault : TrackMeshGenerator
             uvLeft = new Vector2(u1, uvY);
             uvRight = new Vector2(u2, uvY);
 
-            // Distances use the previous point's segment columns, since left and right are only
-            // advanced afterwards.
+            // Distances use the current point's segment columns, so left and right are advanced
+            // first.
+            left = trackPoint.leftSegment;
+            right = trackPoint.rightSegment;
+
             dLeftToLeftSegment = Vector3.Distance(trackPoint.left, left);
             dLeftSegmentToRightSegment = Vector3.Distance(left, right);
             dRightSegmentToRight = Vector3.Distance(trackPoint.right, right);
@@ -160,9 +167,6 @@ public class TrackMeshGeneratorDefault : TrackMeshGenerator
 
             uvLeftSegment = new Vector2(uLeftSegment, uvY);
             uvRightSegment = new Vector2(uRightSegment, uvY);
-
-            left = trackPoint.leftSegment;
-            right = trackPoint.rightSegment;
 
             float uvY2 = Mathf.Lerp(v1, v2, uvYInterpolatedOffset);
             Vector2 uvLeft2 = new Vector2(u1, uvY2);
@@ -209,8 +213,8 @@ public class TrackMeshGeneratorDefault : TrackMeshGenerator
 
         int intervals =
             Mathf.CeilToInt(trackMaterial.FloorTextureLen / trackMaterial.WAYPOINT_INTERPOLATION_RESOLUTION);
-        float uvYOffsetPerInterval = 1.0f / intervals * lastUVsign;
-        float currentUVOffset = lastUVoffset;
+        float uvYOffsetPerInterval = 1.0f / intervals * lastRiverUVsign;
+        float currentUVOffset = lastRiverUVoffset;
 
         float uvY = currentUVOffset;
 
@@ -292,8 +296,8 @@ public class TrackMeshGeneratorDefault : TrackMeshGenerator
             }
         }
 
-        lastUVoffset = currentUVOffset;
-        lastUVsign = Mathf.Sign(uvYOffsetPerInterval);
+        lastRiverUVoffset = currentUVOffset;
+        lastRiverUVsign = Mathf.Sign(uvYOffsetPerInterval);
     }
 
     /// <summary>
