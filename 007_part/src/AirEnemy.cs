@@ -446,7 +446,7 @@ public class AirEnemy : EnemyBase
         if (crit)
         {
             damage = 2 * damage;
-            BulletCreateUtils.Instance.ResetCritCount();
+            if (BulletCreateUtils.Instance) BulletCreateUtils.Instance.ResetCritCount();
             if (critParticle)
             {
                 Utils.PlayParticleSystem(critParticle);
