@@ -44,6 +44,10 @@ public class Animal : EnemyBase
     void OnEnable()
     {
         curHp = maxHp;
+        if (blood != null)
+        {
+            blood.init(1, curHp, maxHp, 0);
+        }
         model.SetActive(true);
         Utils.SetGameObject_layer(Trans, LayerManager.Instance.EnemyLayer);
 
@@ -85,8 +89,9 @@ public class Animal : EnemyBase
         {
 
             // The hurt clip plays once, then the clip that was playing before the hit resumes
-            // looping.
-            StartCoroutine(AnimPlayOnceCoroutine(Ani_State_Hurt, mAnim.GetCurrentClipName()));
+            // looping, or idle if that clip was the hurt clip.
+            string prevClip = mAnim.GetCurrentClipName();
+            StartCoroutine(AnimPlayOnceCoroutine(Ani_State_Hurt, prevClip == Ani_State_Hurt ? Ani_State_Idle : prevClip));
         }
         else
         {
