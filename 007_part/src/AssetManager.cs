@@ -451,6 +451,14 @@ public class AssetManager : MonoBehaviour
             if (i != (this.SceneId - 1))
             {
                 tmpList = null;
+                foreach (var _list in _dic.Values)
+                {
+                    foreach (var _pooled in _list)
+                    {
+                        if (_pooled != null)
+                            Destroy(_pooled);
+                    }
+                }
                 _dic.Clear();
             }
         }
@@ -481,11 +489,10 @@ public class AssetManager : MonoBehaviour
             }
             yield return new WaitForSeconds(0.2f);
 
-            // When the segment path is used, this adds the same instance again, and the duplicate
-            // check keeps just one.
+            // When the segment path is used, a second copy is built from the segment data.
             if (_obj != null)
             {
-                addObject(_obj, true);
+                addObject(GetRoadSystemObj(_nm), true);
             }
             else if (_objRead != null)
             {
