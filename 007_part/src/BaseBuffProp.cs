@@ -122,6 +122,7 @@ public class BaseBuffProp:MonoBehaviour
         showRate = info.showRate;
         isShow = info.isShow;
         type = info.type;
+        spawnID = info.spawnID;
         // Leaves the prop counted as untouched, so no respawn timing continues after loading.
         isTriggerd = false;
     }
