@@ -347,6 +347,8 @@ public class BuildGroup : MonoBehaviour {
 
     public void DestroyBuild()
     {
+        // Stops the staged loading and material merging so nothing is spawned after teardown.
+        StopAllCoroutines();
         // Materials are restored before the buildings go back to the pool, so pooled objects are
         // returned with their own materials.
         for (int i = 0; i < combines.Count; i++)
