@@ -55,15 +55,24 @@ public class CombineBuildMaterial : MonoBehaviour
 			if (filters[i].gameObject != this.gameObject)
 			{
 				mesh = filters[i].sharedMesh;
-				// Buffers are sized from the first child mesh times the filter count, so this
-				// assumes every child has no more vertices or triangle indices than the first.
+				// Buffers are sized from the summed vertex and triangle index counts of all child meshes.
 				if (vertexsOriginal == null)
 				{
-					vertexsOriginal = new Vector3[mesh.vertices.Length * filters.Length];
-					uvs = new Vector2[mesh.vertices.Length * filters.Length];
-					uvs2 = new Vector2[mesh.vertices.Length * filters.Length];
-					trianglesOriginal = new int[mesh.triangles.Length * filters.Length];
-					tangents = new Vector4[mesh.vertices.Length * filters.Length];
+					int totalVertices = 0;
+					int totalTriangles = 0;
+					for (int f = 0; f < filters.Length; f++)
+					{
+						if (filters[f].gameObject != this.gameObject)
+						{
+							totalVertices += filters[f].sharedMesh.vertices.Length;
+							totalTriangles += filters[f].sharedMesh.triangles.Length;
+						}
+					}
+					vertexsOriginal = new Vector3[totalVertices];
+					uvs = new Vector2[totalVertices];
+					uvs2 = new Vector2[totalVertices];
+					trianglesOriginal = new int[totalTriangles];
+					tangents = new Vector4[totalVertices];
 				}
 				gameObject = filters[i].gameObject;
 				// Maps child vertices from child space through world space into this object's
