@@ -462,10 +462,9 @@ public class Enemy : EnemyBase
                         if (curDistance >= disTarget)
                         {
                             curDistance = disTarget;
-                            // A line entry ends by recycling the enemy, not by running, so this
-                            // path always leaves the scene.
-                            Recycle();
-                            return;
+                            // A line entry ends by switching to running once the target distance
+                            // is reached.
+                            type = EnemyMoveType.Type_Run;
                         }
                         changeShift = (curDistance / disTarget) - changeShift;   // 此次的shift 比例
                         TrackInfoUtils.MoveForward(enemyTrackOut, PlayerControl.Instance.running.MoveDeltaDistance);
