@@ -46,7 +46,7 @@ public class EnemyTrackInfo
                 dis -= t1.wayPointDis - t1.trackPoint.deltaDistance + t2.trackPoint.deltaDistance;
                 // Adds the full node-to-node segments lying between the two positions to the
                 // distance.
-                for (int i = t1.trackPoint.curIndex + 1; i < t2.trackPoint.curIndex - 1; ++i)
+                for (int i = t1.trackPoint.curIndex + 1; i < t2.trackPoint.curIndex; ++i)
                 {
                     dis -= Vector3.Distance(t1.curGroundNodes[i].position, t1.curGroundNodes[i + 1].position);
                 }
@@ -54,7 +54,7 @@ public class EnemyTrackInfo
             else
             {//t2在t1的 后面
                 dis += t2.wayPointDis - t2.trackPoint.deltaDistance + t1.trackPoint.deltaDistance;
-                for (int i = t2.trackPoint.curIndex + 1; i < t1.trackPoint.curIndex - 1; ++i)
+                for (int i = t2.trackPoint.curIndex + 1; i < t1.trackPoint.curIndex; ++i)
                 {
                     dis += Vector3.Distance(t1.curGroundNodes[i].position, t1.curGroundNodes[i + 1].position);
                 }
@@ -65,11 +65,11 @@ public class EnemyTrackInfo
             // t2 lies on the previous ground, so the result is positive: what remains of t2's
             // segment, plus the segments to the end of that ground, plus t1's part of its ground.
             dis += t2.wayPointDis - t2.trackPoint.deltaDistance + t1.trackPoint.deltaDistance;
-            for (int i = t2.trackPoint.curIndex + 1; i < t2.curGroundNodes.Length - 2; ++i)
+            for (int i = t2.trackPoint.curIndex + 1; i < t2.curGroundNodes.Length - 1; ++i)
             {
                 dis += Vector3.Distance(t2.curGroundNodes[i].position, t2.curGroundNodes[i + 1].position);
             }
-            for (int i = 0; i < t1.trackPoint.curIndex - 1; ++i)
+            for (int i = 0; i < t1.trackPoint.curIndex; ++i)
             {
                 dis += Vector3.Distance(t1.curGroundNodes[i].position, t1.curGroundNodes[i + 1].position);
             }
@@ -78,11 +78,11 @@ public class EnemyTrackInfo
         {//t1的下一块地面是t2
             // Mirrors the previous branch with t2 on the next ground, so the result is negative.
             dis -= t1.wayPointDis - t1.trackPoint.deltaDistance + t2.trackPoint.deltaDistance;
-            for (int i = t1.trackPoint.curIndex + 1; i < t1.curGroundNodes.Length - 2; ++i)
+            for (int i = t1.trackPoint.curIndex + 1; i < t1.curGroundNodes.Length - 1; ++i)
             {
                 dis -= Vector3.Distance(t1.curGroundNodes[i].position, t1.curGroundNodes[i + 1].position);
             }
-            for (int i = 0; i < t2.trackPoint.curIndex - 1; ++i)
+            for (int i = 0; i < t2.trackPoint.curIndex; ++i)
             {
                 dis -= Vector3.Distance(t2.curGroundNodes[i].position, t2.curGroundNodes[i + 1].position);
             }
