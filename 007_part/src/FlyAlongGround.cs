@@ -52,6 +52,7 @@ public class FlyAlongGround : MonoBehaviour
 
     public void LateUpdate()
     {
+        if (null == curGround) return;
         lifeTime += Time.deltaTime;
         Trans.position = mPath.GetPositionAtTime(lifeTime) + mFixedOffset;
         if (mPath.IsOver(lifeTime))
