@@ -61,7 +61,7 @@ public class GatlinBullet : Bullet
             }
             if(null == bullet)
             {
-                var dir = (Quaternion.AngleAxis(15 * (i - half), Vector3.forward) * Direction).normalized;
+                var dir = (Quaternion.AngleAxis(15 * (i - half), Vector3.up) * Direction).normalized;
                 var pos = mTransSelf.position + dir * MaxDistance;
                 pos.y = TargetPos.y;
                 bullet = BulletCreateUtils.Instance.CreateBullet(bulletId, mTransSelf,i == 0 ?  Target : null, pos);
