@@ -38,6 +38,7 @@ public class Gold : MonoBehaviour {
         // Stores the spawn local position, which becomes startUpPos when touched.
         TempPos = Self.localPosition;
         GetComponent<Collider>().enabled = true;
+        enabled = true;
     }
 	// Use this for initialization
 	void Start () {
