@@ -232,7 +232,8 @@ public class LevelModelManager : MonoBehaviour
 
     void EndSkill()
     {
-        PlayerControl.Instance.character.healthy.ResetFlash();
+        if (PlayerControl.Instance != null)
+            PlayerControl.Instance.character.healthy.ResetFlash();
     }
 
     /// <summary>
