@@ -69,11 +69,12 @@ public class ObjectSpawn : MonoBehaviour
     //逐帧把生成的物体回收到对象池
     private IEnumerator DestroySpawnCoroutine()
     {
-        // Despawning also runs one object per frame, so objects must not be replaced until this
-        // coroutine finishes.
-        for (int i = 0; i < objects.Length; i++)
+        // Despawning also runs one object per frame, over the array captured when this coroutine
+        // starts, so replacing objects does not affect it.
+        GameObject[] toDespawn = objects;
+        for (int i = 0; i < toDespawn.Length; i++)
         {
-            LTPoolManager.Instance.Despawn(objects[i]);
+            LTPoolManager.Instance.Despawn(toDespawn[i]);
             yield return null;
         }
     }
