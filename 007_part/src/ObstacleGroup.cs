@@ -298,6 +298,8 @@ public class ObstacleGroup:MonoBehaviour
                 dropItemList[i].DestroySelf();
             }
         }
+        dropItemList.Clear();
+        isClear = false;
     }
 
     /// <summary>
