@@ -222,6 +222,7 @@ public class RunTests : RunTest
         Assert.Equal(10f, rightX, 2);
         Assert.Equal(-1, Player.character.trackId);
         Assert.Equal(-10f, Position.x, 2);
+        Assert.Equal(20f, Player.characterState.shiftSpeed);
     }
 
     [Fact]

@@ -66,6 +66,9 @@ public class PlayerControl : CharacterControl
     bool isPushCam = false;
     Vector3 boatPos = Vector3.zero;
 
+    private bool isShiftBoost = false;
+    private float shiftSpeedSave;
+
     public override void Awake()
     {
         base.Awake();
@@ -192,10 +195,15 @@ public class PlayerControl : CharacterControl
     /// </summary>
     IEnumerator doMoveToTargetTrack(float turnSpeed)
     {
-        float turnSave = characterState.shiftSpeed;
+        if (!isShiftBoost)
+        {
+            shiftSpeedSave = characterState.shiftSpeed;
+            isShiftBoost = true;
+        }
         characterState.shiftSpeed = turnSpeed;
         yield return new WaitForSeconds(0.2f);
-        characterState.shiftSpeed = turnSave;
+        characterState.shiftSpeed = shiftSpeedSave;
+        isShiftBoost = false;
     }
 
 
