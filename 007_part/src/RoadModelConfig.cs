@@ -186,7 +186,7 @@ public class RoadModelConfig
 
     private static Quaternion GetWaypointRotation(TrackWaypoint waypoint)
     {
-        return waypoint.rotation * (waypoint.ModelRotation);
+        return waypoint.ModelRotation * (waypoint.rotation);
     }
 
     /// <summary>
