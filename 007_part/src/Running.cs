@@ -449,9 +449,9 @@ public class Running : CharacterState
         // find two nearest point
         var trackNode = ground.trackNode;
         var pos = Self.position;
-        // The last node is never a candidate, so groundPoint2Ind stays at most Length - 2 and the
-        // next-node read below is always in range.
-        for (int i = 0; i < trackNode.Length - 1; i++)
+        // Every node is a candidate, so groundPoint2Ind can reach the last node; the next-node
+        // read below is guarded by the index check.
+        for (int i = 0; i < trackNode.Length; i++)
         {
             var dis = Vector3.Distance(pos, trackNode[i].transform.position);
             // The first two nodes always fill both slots. After that a node replaces them only if
