@@ -70,6 +70,7 @@ public class ShipsControl : MonoBehaviour {
         {
             // The previous model is destroyed before a new one is built, so only one rider is ever
             // under the container.
+            Boat.transform.SetParent(null);
             Destroy(Boat);
             Boat = null;
         }
