@@ -46,6 +46,8 @@ public class SpawnCreater : MonoBehaviour
     public void SetupSplineController(Transform[] trans)
     {
         splineController.SetupSplineController(trans);
+        if (trans != null && trans.Length > 1)
+            splineController.Setup(true, splineInterpolator);
         splinePoints = trans;
     }
 
@@ -223,6 +225,7 @@ public class SpawnCreater : MonoBehaviour
         {
             DestroyImmediate(transform.GetChild(0).gameObject);
         }
+        splinePoints = null;
         
         isCreatedGold = false;
     }
