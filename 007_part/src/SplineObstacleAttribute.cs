@@ -209,13 +209,16 @@ public class SplineObstacleAttribute
             triggerTarget.localRotation = obsInfo.triggerTargetInfo.localRotation;
             triggerTarget.localScale = obsInfo.triggerTargetInfo.localScale;
 
-            BoxCollider triggerCollider = triggerTarget.gameObject.AddComponent<BoxCollider>();
+            BoxCollider triggerCollider = triggerTarget.GetComponent<BoxCollider>();
+            if (triggerCollider == null)
+                triggerCollider = triggerTarget.gameObject.AddComponent<BoxCollider>();
             triggerCollider.center = obsInfo.triggerTargetInfo.center;
             triggerCollider.size = obsInfo.triggerTargetInfo.size;
             triggerCollider.isTrigger = true;
             triggerCollider.gameObject.layer = LayerMask.NameToLayer("Obstacle");
 
-            triggerCollider.gameObject.AddComponent<ActiveTrigger>();
+            if (triggerCollider.GetComponent<ActiveTrigger>() == null)
+                triggerCollider.gameObject.AddComponent<ActiveTrigger>();
         }
     }
 
