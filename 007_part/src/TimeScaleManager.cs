@@ -25,8 +25,10 @@ public class TimeScaleManager : MonoBehaviour {
     public void Reset(bool isTween = true) {
         if (isTween) {
             TweenTo(1, 1);
-        } else 
+        } else {
+            isStart = false;
             Time.timeScale = 1;
+        }
     }
 
     void Update() {
