@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using ZPStudio;
 
@@ -248,9 +249,9 @@ public static class Utils
                 {
                     if (string.IsNullOrEmpty(x)) continue;
                     string _x = x.Trim();
-                    // Text that does not parse adds 0 and uses the current culture's number
+                    // Text that does not parse adds 0 and uses the invariant culture's number
                     // format.
-                    float.TryParse(_x, out value);
+                    float.TryParse(_x, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
                 }
                 catch (System.Exception ex)
                 {
