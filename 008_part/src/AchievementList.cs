@@ -30,6 +30,7 @@ public class AchievementList : MonoBehaviour
             this._trans = this.transform;
         }
         this.maxHeight = height;
+        this.isRegisterHeight = true;
         BoxCollider bc = this._trans.gameObject.GetComponent<BoxCollider>();
         if (this.GetComponent<Collider>() == null)
         {
@@ -66,8 +67,8 @@ public class AchievementList : MonoBehaviour
 
     private void Update()
     {
-        // isRegisterHeight starts false and is never set here, so this block does nothing until
-        // something else enables it.
+        // isRegisterHeight starts false and is set by generalCollider, so this block does nothing until
+        // the content height is known.
         if (isRegisterHeight)
         {
             // Moves a tenth of the remaining distance each frame, so the list eases toward
