@@ -31,4 +31,4 @@ using UnityEngine;using UnityEngine.UI;using Data;using System.Collections;publi
 			ItemManager.instance.AddItem(ItemID.dunpai,5);
 			break;case BuyDiamondType.Type_DoubleCoin:
 			ItemManager.instance.AddItem(ItemID.FanbeiIcon,3);
-			break;}UIManager.instance.HidePanel(Name);}}}}
+			break;}UIManager.instance.HidePanel(Name);if(flag){LTUIInterface.instance.ReverseGameState();}}}}}
