@@ -134,7 +134,7 @@ public class ResultScreensTests : RunTest
         Click(Panel("YVIPPanel"), "Buy");
 
         Assert.Equal(340, unpaid);
-        Assert.Equal(340 + 102 + 90, Items.GetItem(2).Count);
+        Assert.Equal(340 + 12 + 90, Items.GetItem(2).Count);
         Assert.Equal(26, PlayerManager.instance.CurrentAllExp);
         Assert.True(win.Find("VIP/Mark").gameObject.activeSelf);
         Assert.False(win.Find("VIP/Unlock").gameObject.activeSelf);

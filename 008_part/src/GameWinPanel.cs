@@ -193,9 +193,8 @@ public class GameWinPanel : MonoBehaviour {
 
                 float addEXPNum = 0f;
 
-                // The stored coin count already includes level coin rewards, so normal levels add
-                // those rewards' coin share a second time below.
-                ItemManager.instance.AddItem(2, (int)(GameDataManager.getVali(G_DataType.CoinNum) * coinAddRate));
+                // Run coins only; normal levels add the level coin rewards' share below.
+                ItemManager.instance.AddItem(2, (int)(m_coinInLevelNum * coinAddRate));
 
                 if (LevelManager.instance.LevelMode == GameModel.NORMAL) {
                     for (int i = 0; i < m_levelData.m_passRewardArr.Length / 2; ++i) {
