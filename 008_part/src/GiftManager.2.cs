@@ -509,14 +509,14 @@ public class GiftManager
         }
 
         // 进行随机
-        if (itemIDs.Count > 0)
+        if (totalweight > 0)
         {
             int tempRandom = new HowinRandom().Range(0, totalweight);
             int tempindex = 0;
             int weight = itenWeights[tempindex];
-            // The cumulative walk uses a strict >, so a roll equal to a running total stays on
-            // that entry. For example, weights [3,2] with a roll of 3 pick index 0.
-            while (tempRandom > weight)
+            // The cumulative walk uses >=, so a roll equal to a running total moves on to the
+            // next entry. For example, weights [3,2] with a roll of 3 pick index 1.
+            while (tempRandom >= weight)
             {
                 weight += itenWeights[++tempindex];
             }
@@ -556,12 +556,12 @@ public class GiftManager
         }
         
         // 进行随机
-        if (itemidlist.Count > 0)
+        if (totaWeight > 0)
         {
             int tempRandom = new HowinRandom().Range(0, totaWeight);
             int tempindex = 0;
             int weight = itemidweight[tempindex];
-            while (tempRandom > weight)
+            while (tempRandom >= weight)
             {
                 weight += itemidweight[++tempindex];
             }
