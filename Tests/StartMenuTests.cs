@@ -305,6 +305,8 @@ public class StartMenuTests : GameTest, IDisposable
     [Fact]
     public void ThePrepareScreensPetAndGunButtonsOpenTheirPagesWhoseCloseGoesBackToIt()
     {
+        Items.AddItemTo(31, 1);
+        Items.UpgradeItemTo(31, 2);
         OpenRoleScreen(0, 0);
         Click(UIMain.c_name, "RolePanel/Start");
         foreach (string[] button in new[] { new[] { "Pet", "YPetMainPanel" }, new[] { "MainGun", "YGunMainPage" } })
@@ -317,6 +319,11 @@ public class StartMenuTests : GameTest, IDisposable
             Assert.Null(Panel(UIMain.c_name));
             Assert.NotNull(Panel("YPrepareStartPanel"));
         }
+
+        Click("YPrepareStartPanel", "Pet");
+        Click("YPetMainPanel", "PetPanel/Equip");
+        Click("YPetMainPanel", "Close");
+        Assert.Equal("Lv.2", TextOf("YPrepareStartPanel", "Pet/Info/Level"));
     }
 
     [Fact]

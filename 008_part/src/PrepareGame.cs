@@ -122,6 +122,7 @@ public class PrepareGame : BaseUIStack
         // show the upgrade button only below maxLevel.
         if (role.Iitem.Count <= 0){
             m_unlockButton.SetActive(true);
+            m_upgradeToMaxButton.SetActive(false);
             m_unlockRolePay.init(role.unlockPayConfigId, CanUnLockJudge, " ", " ", TypeButtonPay.IconPayButton, 0);
         }
         else
@@ -227,7 +228,7 @@ public class PrepareGame : BaseUIStack
         if (PetManagerY.EquippedPetItemID >= 31)
         {
             PetData petData = PetManagerY.instance.GetPetData(PetManagerY.EquippedPetItemID);
-            m_petInfo.Init(petData.m_name, petData.Iitem.Level - 1, petData.m_spriteName[petData.Iitem.Level - 1], petData.m_power[petData.Iitem.Level - 1]);
+            m_petInfo.Init(petData.m_name, petData.Iitem.Level, petData.m_spriteName[petData.Iitem.Level - 1], petData.m_power[petData.Iitem.Level - 1]);
             if (petData.Iitem.Level < petData.m_maxLevel)
             {
                 m_petUpgradeMark.SetActive(true);
