@@ -109,12 +109,11 @@ public class PushHelper : MonoBehaviour
         m_currentItemPayID = itemData.m_unlockPayID;
 
         GunData tmpGunData = null;
-        if(GunManager.MainWeaponID >= 1100 && GunManager.SideWeaponID >= GunManager.SideWeaponID)
+        if(GunManager.MainWeaponID >= 1100)
         {
             Item main = ItemManager.instance.GetItem(GunManager.MainWeaponID);
-            Item sub = ItemManager.instance.GetItem(GunManager.SideWeaponID);
             // The higher-level equipped weapon is the baseline; on a tie the main weapon wins.
-            if(main.Level >= sub.Level)
+            if(GunManager.SideWeaponID < 1100 || main.Level >= ItemManager.instance.GetItem(GunManager.SideWeaponID).Level)
             {
                 tmpGunData = GunManager.instance.GetGunDataByItemID(GunManager.MainWeaponID);    
             }
