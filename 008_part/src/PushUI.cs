@@ -57,8 +57,8 @@ public class PushUI : MonoBehaviour {
 
     /// <summary>
     /// Order matters. The Resurrect page picks its item first, then initGuidManager may replace
-    /// m_type and m_item with Role_00, and Refresh runs last so the buttons and model show the
-    /// final choice. m_payData keeps whatever was chosen before the guide override.
+    /// m_type, m_item and m_payData with Role_00's, and Refresh runs last so the buttons and model
+    /// show the final choice.
     /// </summary>
     void init(PushPageType pageType, PushType type, int itemID, bool isWin = false, bool isPayDialog = false)
     {
@@ -77,6 +77,30 @@ public class PushUI : MonoBehaviour {
 		{
             m_item = ItemManager.instance.GetItem(itemID);
             m_type = type;
+            switch (m_type)
+            {
+                case PushType.Role:
+                    m_payData = RoleManager.instance.getRoleAttr(m_item.itemId);
+                    break;
+                case PushType.Equip:
+                    m_payData = EquipmentManage.instance.getEquipmentByItemID(m_item.itemId);
+                    break;
+                case PushType.Ship:
+                    m_payData = ShipManager.instance.getShipConfigByItemID(m_item.itemId);
+                    break;
+                case PushType.Hat:
+                    m_payData = HatManager.instance.getHatConfigByItemID(m_item.itemId);
+                    break;
+                case PushType.Backpack:
+                    m_payData = BackpackManager.instance.getBackpackConfigByItemID(m_item.itemId);
+                    break;
+                case PushType.Pet:
+                    m_payData = PetManager.instance.GetPetAttribute(m_item.itemId);
+                    break;
+                default:
+                    m_payData = null;
+                    break;
+            }
 		}        
 
         initGuidManager();
@@ -200,6 +224,7 @@ public class PushUI : MonoBehaviour {
         {
             m_type = PushType.Role;
             m_item = ItemManager.instance.GetItem((int)ItemID.Role_00);
+            m_payData = roleAtt;
             mGuidManager.ShowNextStep();
         }
     }
