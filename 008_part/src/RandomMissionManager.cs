@@ -72,7 +72,7 @@ public class RandomMissionManager : MonoBehaviour
             if (!IsCompletedXiaobai())
             {
                 curMissionType = RandomMissionType.Xiaobai;
-                targetDistance = xiaobaiDistance;
+                targetDistance = (int)GameDataManager.getValf(G_DataType.Distance) + xiaobaiDistance;
             }
             else
             {
