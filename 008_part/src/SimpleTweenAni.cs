@@ -35,7 +35,7 @@ public class SimpleTweenAni : MonoBehaviour
     {
         if (tween != null)
         {
-            tween.Restart(true);
+            tween.Kill();
         }
         switch (aniType)
         {

@@ -154,7 +154,7 @@ namespace DG.Tweening
             GotoElapsed(Math.Max(m_elapsed, loops * m_duration));
         }
 
-        internal void Kill(bool complete)
+        public void Kill(bool complete = false)
         {
             if (complete)
             {
@@ -225,26 +225,6 @@ namespace DG.Tweening
             }
             m_from();
             m_started = true;
-        }
-
-        public void Restart(bool includeDelay)
-        {
-            if (m_killed)
-            {
-                return;
-            }
-            if (m_started)
-            {
-                Render(0f, 0);
-            }
-            m_elapsed = 0f;
-            m_completedLoops = 0;
-            m_completed = false;
-            if (includeDelay)
-            {
-                m_delayElapsed = 0f;
-            }
-            m_playing = true;
         }
     }
 
