@@ -62,6 +62,7 @@ public class UIButtonFish : MonoBehaviour
                 image.transform.localScale = m_listQuality[0].transform.localScale;
             }
             m_listQuality[i].transform.localPosition = new Vector3((i) * m_qualityInterval - startX / 2, 0);
+            m_listQuality[i].gameObject.SetActive(true);
         }
         for (int i = num; i < m_listQuality.Count; i++)
         {
