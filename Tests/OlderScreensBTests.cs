@@ -94,6 +94,9 @@ public class OlderScreensBTests : GameTest
         FishData first = FishManager.instance.getFishDataData()[1201][0];
         Assert.Equal(string.Format("重量:{0:N2}kg", first.weight), TextOf(carp, "Items/Item/Weight"));
         Assert.InRange(first.length, 40f, 60f);
+        Transform other = groups.Select(g => g.transform).First(g => g != carp);
+        Engine.Run(1);
+        Assert.Equal(other.localPosition.y - 80f, carp.localPosition.y);
 
         Click(carp, "Drop");
         Engine.Run(60);

@@ -105,9 +105,9 @@ public class UIFishRewardButton : MonoBehaviour
   {
     if (m_buttonPrevious)
     {
-      // Follows the previous button every frame, offset by its eased fish count times the list
-      // interval. Fully open with 3 fish and an interval of 80, that is 240.
-      transform.localPosition = m_buttonPrevious.transform.localPosition + m_buttonPrevious.getScalePosition() * new Vector3(0, UIFishReward.instance.m_buttonInterval);
+      // Follows the previous button every frame, one button interval below it plus its eased fish
+      // count times its fish interval. Fully open with 3 fish, intervals 80 and 40, that is 200 lower.
+      transform.localPosition = m_buttonPrevious.transform.localPosition - new Vector3(0, UIFishReward.instance.m_buttonInterval + m_buttonPrevious.getScalePosition() * m_buttonPrevious.m_fishInterval);
     }    
   }
 
