@@ -294,6 +294,7 @@ public class UIHat : MonoBehaviour
     {
         if (m_hatIndex == 0) return;
 
+        m_spriteGrade.enabled = true;
         ImageUtil.SetSprite(m_spriteGrade, m_hatConfig.gradeSprite);
         m_labelName.text = m_hatItem.name;
     }
