@@ -39,7 +39,7 @@ public class VIPPurchaseUI : MonoBehaviour
 
     void Flush()
     {
-        message.text = "[77574D]您当前未获得该特权，\n是否升级为[-][D90303]" + vipName + "[-][77574D]?[-]";
+        message.text = "<color=#77574D>您当前未获得该特权，\n是否升级为</color><color=#D90303>" + vipName + "</color><color=#77574D>?</color>";
         labVipName.text = vipName;
     }
 
