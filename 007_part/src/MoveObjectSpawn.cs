@@ -62,9 +62,10 @@ public class MoveObjectSpawn : MonoBehaviour {
 
     private IEnumerator DestroySpawnCoroutine()
     {
-        for (int i = 0; i < objects.Length; i++)
+        GameObject[] toDespawn = objects;
+        for (int i = 0; i < toDespawn.Length; i++)
         {
-            LTPoolManager.Instance.Despawn(objects[i], 0);
+            LTPoolManager.Instance.Despawn(toDespawn[i], 0);
             yield return 1;
         }
     }
