@@ -914,7 +914,7 @@ public static class GameHelper
         float[] floatArr = new float[stringArr.Length];
         for (int i = 0; i < stringArr.Length; i++)
         {
-            floatArr[i] = float.Parse(stringArr[i]);
+            floatArr[i] = float.Parse(stringArr[i], System.Globalization.CultureInfo.InvariantCulture);
         }
         return floatArr;
     }

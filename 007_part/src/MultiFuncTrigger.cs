@@ -100,8 +100,8 @@ public class MultiFuncTrigger : MonoBehaviour
         {
             // The first field is a distance turned into seconds, e.g. 20 at speed 10 gives a
             // 2-second turn.
-            float time = float.Parse(info[0]) / PlayerControl.Instance.speed;
-            var rotation = Quaternion.Euler(new Vector3(float.Parse(info[1]), float.Parse(info[2]), float.Parse(info[3])));
+            float time = float.Parse(info[0], System.Globalization.CultureInfo.InvariantCulture) / PlayerControl.Instance.speed;
+            var rotation = Quaternion.Euler(new Vector3(float.Parse(info[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(info[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(info[3], System.Globalization.CultureInfo.InvariantCulture)));
             PlayerControl.Instance.StartFixedRotate(rotation, time);
         }
     }

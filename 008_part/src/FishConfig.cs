@@ -25,7 +25,7 @@ public class FishConfig
 		{
 			string[] tt = probabilityWithShipLevel.Split(new char[]{','});
 			float probability;
-			if(float.TryParse(tt[level],out probability))
+			if(float.TryParse(tt[level],System.Globalization.NumberStyles.Float|System.Globalization.NumberStyles.AllowThousands,System.Globalization.CultureInfo.InvariantCulture,out probability))
 			{
 				return probability;
 			}

@@ -243,7 +243,7 @@ public class RoleAttr : IItemData, IPayData, IComparable
             string[] strArr = coinAddRateStr.Split(',');
             for (int i = 0; i < strArr.Length; i++)
             {
-                coinAddRateList.Add(float.Parse(strArr[i]));
+                coinAddRateList.Add(float.Parse(strArr[i], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
@@ -252,7 +252,7 @@ public class RoleAttr : IItemData, IPayData, IComparable
             string[] strArr = expAddRateStr.Split(',');
             for (int i = 0; i < strArr.Length; i++)
             {
-                expAddRateList.Add(float.Parse(strArr[i]));
+                expAddRateList.Add(float.Parse(strArr[i], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
@@ -261,7 +261,7 @@ public class RoleAttr : IItemData, IPayData, IComparable
             string[] strArr = propTimeAddStr.Split(',');
             for (int i = 0; i < strArr.Length; i++)
             {
-                propTimeAddList.Add(float.Parse(strArr[i]));
+                propTimeAddList.Add(float.Parse(strArr[i], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 

@@ -55,7 +55,7 @@ public class SkillV2 : IItemData
             splits = v.Split(',');
             if (skillType.ToString() == splits[0])
             {
-                _duration += float.Parse(splits[1]);
+                _duration += float.Parse(splits[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
