@@ -315,13 +315,11 @@ public class TresureBoxEnemy : EnemyBase
                     float curRate = curDistance / disTarget;
                     // 当前距离
                     curDistance += enterSpeed * Time.deltaTime;
-                    // Reaching disTarget removes the enemy at once. disTarget must be nonzero or
-                    // the rate divisions become NaN or infinity.
+                    // disTarget must be nonzero or the rate divisions become NaN or infinity.
                     if (curDistance >= disTarget)
                     {
                         curDistance = disTarget;
-                        Recycle();
-                        return;
+                        type = EnemyMoveType.Type_Run;
                     }
                     // 距离变化比
                     float addRate = curDistance / disTarget - curRate;
