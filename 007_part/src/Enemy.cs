@@ -772,7 +772,7 @@ public class Enemy : EnemyBase
     {
         if (!CheckDead())
         {
-            bool crit = BulletCreateUtils.Instance.IsCrit();
+            bool crit = BulletCreateUtils.Instance && BulletCreateUtils.Instance.IsCrit();
             int tmp = (crit ? 2 : 1) * damage;
             // A crit doubles the damage. The result is at least 1, so every hit lowers HP and
             // shows a number.
