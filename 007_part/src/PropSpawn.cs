@@ -101,6 +101,7 @@ public class PropSpawn : SpawnBase
 		duration = propSpawnInfo.duration;
 		showRate = propSpawnInfo.showRate;
         isShow = propSpawnInfo.isShow;
+		spawnID = propSpawnInfo.spawnID;
 		isTriggered = false;
 	}
 }
