@@ -19,10 +19,10 @@ public class EnemyBase : MonoBehaviour {
 	[UniName("死亡音效")]
 	public AudioClip dieClip;
 
-    bool hy;
+    bool isInGroup;
     public bool IsInGroup {
-        get { return hy; }
-        set { hy = value; }
+        get { return isInGroup; }
+        set { isInGroup = value; }
     }
     /// <summary>
     /// 初始化实例
