@@ -23,7 +23,7 @@ public class LevelModelManager : MonoBehaviour
     public int airEnemyLevel;
     public int airEnemyHp;
 
-    private int iz;
+    private int totalEnemy;
 
     public bool IsPause;
 
@@ -281,8 +281,8 @@ public class LevelModelManager : MonoBehaviour
     /// </summary>
     public int TotalEnemy
     {
-        get { return iz; }
-        private set { iz = value; }
+        get { return totalEnemy; }
+        private set { totalEnemy = value; }
     }
 
     /// <summary>
