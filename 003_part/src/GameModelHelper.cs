@@ -381,13 +381,13 @@ public class GameModelHelper : MonoBehaviour
 			itemID += (int)m_itemIDStart;
         }
         
-        ModelInfoItem n = new ModelInfoItem();
+        ModelInfoItem modelInfo = new ModelInfoItem();
         
         // When the model is absent or null, an empty ModelInfoItem is returned rather than null.
         if (HasModel(itemID))
         {
-            Item ii = ItemManager.instance.GetItem((ItemID)itemID);
-			switch(ii.tag)
+            Item item = ItemManager.instance.GetItem((ItemID)itemID);
+			switch(item.tag)
             {
                 case "role":
                     {
@@ -398,9 +398,9 @@ public class GameModelHelper : MonoBehaviour
                         GameObject g1 = Instantiate(m_prefab);
                         g.transform.parent = g1.transform;
                         g.transform.localPosition = Vector3.zero;
-                        n.modelObj = g1;
-                        n.modelAnim = g.GetComponentInChildren<Animator>();
-                        n.model = g;
+                        modelInfo.modelObj = g1;
+                        modelInfo.modelAnim = g.GetComponentInChildren<Animator>();
+                        modelInfo.model = g;
                         g.name = "PlayerModel";
                         g1.SendMessage("Init", itemID - (int)m_itemIDStart, SendMessageOptions.DontRequireReceiver);
                     }
@@ -411,13 +411,13 @@ public class GameModelHelper : MonoBehaviour
                         GameObject g1 = (GameObject)Instantiate(m_prefab);
                         g.transform.parent = g1.transform;
                         g.transform.localPosition = Vector3.zero;
-                        n.modelObj = g1;
-                        n.modelAnim = g.GetComponentInChildren<Animator>();
+                        modelInfo.modelObj = g1;
+                        modelInfo.modelAnim = g.GetComponentInChildren<Animator>();
                         g.name = "Pet";
                         // Pets and riders pass fixed offsets to Init instead of the group start,
                         // then apply the item level as the skin.
                         g1.SendMessage("Init", itemID - 31, SendMessageOptions.DontRequireReceiver);
-                        g1.SendMessage("UpdateSkin", ii.Level, SendMessageOptions.DontRequireReceiver);
+                        g1.SendMessage("UpdateSkin", item.Level, SendMessageOptions.DontRequireReceiver);
                     }
                     break;
                 case "rider":
@@ -426,24 +426,24 @@ public class GameModelHelper : MonoBehaviour
                         GameObject g1 = (GameObject)Instantiate(m_prefab);
                         g.transform.parent = g1.transform;
                         g.transform.localPosition = Vector3.zero;
-                        n.modelObj = g1;
+                        modelInfo.modelObj = g1;
                         g.name = "Driver";
                         g1.SendMessage("Init", itemID - 930, SendMessageOptions.DontRequireReceiver);
-                        g1.SendMessage("UpdateSkin", ii.Level, SendMessageOptions.DontRequireReceiver);
+                        g1.SendMessage("UpdateSkin", item.Level, SendMessageOptions.DontRequireReceiver);
                     }
                     break;
                 case "equipment":
                     {
                         GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
-                        n.modelObj = g;
-                        n.defaultObj = m_dicModel[itemID];
+                        modelInfo.modelObj = g;
+                        modelInfo.defaultObj = m_dicModel[itemID];
                     }
                     break;
                 case "backpack":
                     {
                         GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
-                        n.modelObj = g;
-                        n.defaultObj = m_dicModel[itemID];
+                        modelInfo.modelObj = g;
+                        modelInfo.defaultObj = m_dicModel[itemID];
                     }
                     break;
                 default:
@@ -454,13 +454,13 @@ public class GameModelHelper : MonoBehaviour
                         if (m_prefab)
                         {
                             g1 = (GameObject)Instantiate(m_prefab);
-                            n.modelObj = g1;
+                            modelInfo.modelObj = g1;
                             g.transform.parent = g1.transform;
                             g.transform.localPosition = Vector3.zero;
                         }
                         else
                         {
-                            n.modelObj = g;
+                            modelInfo.modelObj = g;
                         }
                     }
                     break;
@@ -468,8 +468,8 @@ public class GameModelHelper : MonoBehaviour
         }
 		// defaultObj is always cleared before returning, including the equipment and backpack
 		// results set above.
-		n.defaultObj = null;
-        return n;
+		modelInfo.defaultObj = null;
+        return modelInfo;
     }
 
     //load出骨骼动画
