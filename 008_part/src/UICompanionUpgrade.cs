@@ -176,18 +176,18 @@ public class UICompanionUpgrade : MonoBehaviour {
 
   private void RefreshProperty()
   {
-    AdditionItem a;
+    AdditionItem addition;
     string desc;
 
     // 1 property
-    a = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level - 1, 0));
-    m_listPropettyOne[0].text = m_listPropertyUpgrade[0].text = desc = a.descList[0];
-    m_listPropettyOne[1].text = m_listPropertyUpgrade[1].text = desc = a.descList[1];
+    addition = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level - 1, 0));
+    m_listPropettyOne[0].text = m_listPropertyUpgrade[0].text = desc = addition.descList[0];
+    m_listPropettyOne[1].text = m_listPropertyUpgrade[1].text = desc = addition.descList[1];
 
 
-    a = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level - 1, 1));
-    m_listPropettyOne[2].text = m_listPropertyUpgrade[2].text = desc = a.descList[0];
-    m_listPropettyOne[3].text = m_listPropertyUpgrade[3].text = desc = a.descList[1];
+    addition = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level - 1, 1));
+    m_listPropettyOne[2].text = m_listPropertyUpgrade[2].text = desc = addition.descList[0];
+    m_listPropettyOne[3].text = m_listPropertyUpgrade[3].text = desc = addition.descList[1];
 
     // Slots 4-7 preview the next level. At max level the parents of slots 4 and 6 are hidden
     // instead.
@@ -195,13 +195,13 @@ public class UICompanionUpgrade : MonoBehaviour {
     {
       m_listPropertyUpgrade[4].transform.parent.gameObject.SetActive(true);
       m_listPropertyUpgrade[6].transform.parent.gameObject.SetActive(true);
-      a = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level, 0));
-      m_listPropertyUpgrade[4].text = a.descList[0];
-      m_listPropertyUpgrade[5].text = a.descList[1];
+      addition = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level, 0));
+      m_listPropertyUpgrade[4].text = addition.descList[0];
+      m_listPropertyUpgrade[5].text = addition.descList[1];
 
-      a = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level, 1));
-      m_listPropertyUpgrade[6].text = a.descList[0];
-      m_listPropertyUpgrade[7].text = a.descList[1];
+      addition = AdditionManager.instance.GetAddition(m_companionConfig.getPropertyByLevel(m_companionConfig.Iitem.Level, 1));
+      m_listPropertyUpgrade[6].text = addition.descList[0];
+      m_listPropertyUpgrade[7].text = addition.descList[1];
     }
     else
     {
