@@ -83,7 +83,7 @@ public class GameDataManager
     /// </summary>
     public static int getActivityId()
     {
-        int num = 0;
+        int activityId = 0;
         int month = DateTime.Now.Month;
         int day = DateTime.Now.Day;
         switch (month)
@@ -91,25 +91,25 @@ public class GameDataManager
             case 10:
                 if (day >= 0x1f)
                 {
-                    num = 1;
+                    activityId = 1;
                 }
-                return num;
+                return activityId;
 
             case 11:
                 if (day <= 6)
                 {
-                    num = 1;
+                    activityId = 1;
                 }
-                return num;
+                return activityId;
 
             case 12:
                 if ((day >= 0x13) && (day <= 0x1f))
                 {
-                    num = 2;
+                    activityId = 2;
                 }
-                return num;
+                return activityId;
         }
-        return num;
+        return activityId;
     }
 
     public static Dictionary<int, Item> getCostItems()
