@@ -394,7 +394,7 @@ public class GameModelHelper : MonoBehaviour
                         // Role models get a wrapper instance of m_prefab; the wrapper's Init
                         // receives the 0-based index in this group, and the model must be named
                         // PlayerModel.
-                        GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
+                        GameObject g = Instantiate(m_dicModel[itemID]);
                         GameObject g1 = Instantiate(m_prefab);
                         g.transform.parent = g1.transform;
                         g.transform.localPosition = Vector3.zero;
@@ -407,8 +407,8 @@ public class GameModelHelper : MonoBehaviour
                     break;
                 case "pet":
                     {
-                        GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
-                        GameObject g1 = (GameObject)Instantiate(m_prefab);
+                        GameObject g = Instantiate(m_dicModel[itemID]);
+                        GameObject g1 = Instantiate(m_prefab);
                         g.transform.parent = g1.transform;
                         g.transform.localPosition = Vector3.zero;
                         modelInfo.modelObj = g1;
@@ -422,8 +422,8 @@ public class GameModelHelper : MonoBehaviour
                     break;
                 case "rider":
                     {
-                        GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
-                        GameObject g1 = (GameObject)Instantiate(m_prefab);
+                        GameObject g = Instantiate(m_dicModel[itemID]);
+                        GameObject g1 = Instantiate(m_prefab);
                         g.transform.parent = g1.transform;
                         g.transform.localPosition = Vector3.zero;
                         modelInfo.modelObj = g1;
@@ -434,26 +434,26 @@ public class GameModelHelper : MonoBehaviour
                     break;
                 case "equipment":
                     {
-                        GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
+                        GameObject g = Instantiate(m_dicModel[itemID]);
                         modelInfo.modelObj = g;
                         modelInfo.defaultObj = m_dicModel[itemID];
                     }
                     break;
                 case "backpack":
                     {
-                        GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
+                        GameObject g = Instantiate(m_dicModel[itemID]);
                         modelInfo.modelObj = g;
                         modelInfo.defaultObj = m_dicModel[itemID];
                     }
                     break;
                 default:
                     {
-                        GameObject g = (GameObject)Instantiate(m_dicModel[itemID]);
+                        GameObject g = Instantiate(m_dicModel[itemID]);
                         g.name = "Model";
                         GameObject g1 = null;
                         if (m_prefab)
                         {
-                            g1 = (GameObject)Instantiate(m_prefab);
+                            g1 = Instantiate(m_prefab);
                             modelInfo.modelObj = g1;
                             g.transform.parent = g1.transform;
                             g.transform.localPosition = Vector3.zero;

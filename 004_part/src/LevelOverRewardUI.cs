@@ -75,7 +75,7 @@ public class LevelOverRewardUI : MonoBehaviour
             }
             else
             {
-                GameObject go = (GameObject)GameObject.Instantiate(objRewardModel);
+                GameObject go = GameObject.Instantiate(objRewardModel);
                 go.transform.parent = tranRwardContainer;
                 go.transform.localScale = Vector2.one;
                 lri = go.GetComponent<LevelRewardItemUI>();

@@ -169,7 +169,7 @@ public class MapItemUI : MonoBehaviour
         {
             if(m_currentEffect == null)
             {
-                m_currentEffect =(GameObject) Instantiate(m_effextCurrentLevel) ;
+                m_currentEffect = Instantiate(m_effextCurrentLevel) ;
                 // Moved to the UI layer so UI cameras render the instantiated effect.
                 m_currentEffect.layer = LayerMask.NameToLayer("UI");
                 m_currentEffect.transform.parent = this.transform;

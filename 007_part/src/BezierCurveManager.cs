@@ -13,7 +13,7 @@ public class BezierCurveManager : MonoBehaviour
             {
                 // Falls back to a scene lookup when used before Awake. It throws if that object is
                 // missing.
-                instance = (BezierCurveManager)GameObject.Find("Managers/BezierCurveManager").GetComponent<BezierCurveManager>();
+                instance = GameObject.Find("Managers/BezierCurveManager").GetComponent<BezierCurveManager>();
             }
             return instance;
         }

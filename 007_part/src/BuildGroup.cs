@@ -128,7 +128,7 @@ public class BuildGroup : MonoBehaviour {
 
             for(int i = 0; i < buildList.Length;i++){
             
-                GameObject pPrefab = (GameObject)LTPoolManager.Instance.Spawn_Editor("Build", buildList[i].buildName);
+                GameObject pPrefab = LTPoolManager.Instance.Spawn_Editor("Build", buildList[i].buildName);
 
 				if(pPrefab==null){
                     Debug.LogError("build name " + buildList[i].buildName + " add failed");

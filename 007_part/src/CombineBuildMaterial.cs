@@ -181,7 +181,7 @@ public class CombineBuildMaterial : MonoBehaviour
 			Transform t = transform.GetChild(i);
 			t.gameObject.AddComponent<MeshFilter>().mesh = go.GetComponent<MeshFilter>().sharedMesh;
 			MeshRenderer HH = go.GetComponent<MeshRenderer>();
-			MeshRenderer xx = t.gameObject.AddComponent<MeshRenderer>() as MeshRenderer;
+			MeshRenderer xx = t.gameObject.AddComponent<MeshRenderer>();
 			xx.sharedMaterial = HH.sharedMaterial;
 			xx.lightmapIndex = HH.lightmapIndex;
 			xx.lightmapScaleOffset = HH.lightmapScaleOffset;

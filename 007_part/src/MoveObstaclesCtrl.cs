@@ -140,7 +140,7 @@ public class MoveObstaclesCtrl : MonoBehaviour {
             // s have passed.
             if (child.position.y - target.position.y < 0 && flyTime > 0.2f && splash == null && waterSplash!=null)
             {
-                 splash = (GameObject)GameObject.Instantiate(waterSplash, child.position, Quaternion.identity);
+                 splash = GameObject.Instantiate(waterSplash, child.position, Quaternion.identity);
             }
             // After one second the creature resets and picks up its patrol again.
             if (flyTime > 1)

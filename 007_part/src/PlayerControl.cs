@@ -150,7 +150,7 @@ public class PlayerControl : CharacterControl
         yield return 1;
         GameEventDispatcher.dispatcherEvent(this, new AnimatorEvent(AnimatorEventType.Resurrection,0));
 
-        var go = GameObject.Instantiate(deathGonEffectPrefab) as GameObject;
+        var go = GameObject.Instantiate(deathGonEffectPrefab);
         go.transform.parent = this.trans;
         go.transform.localPosition = Vector3.zero;
         go.transform.localEulerAngles = new Vector3(90, -180, 0);
@@ -423,7 +423,7 @@ public class PlayerControl : CharacterControl
             resurrectClearObstcleEvent = null;
         }
 
-        var go = GameObject.Instantiate(deathGonEffectPrefab) as GameObject;
+        var go = GameObject.Instantiate(deathGonEffectPrefab);
         go.transform.parent = this.trans;
         go.transform.localPosition = Vector3.zero;
         go.transform.localEulerAngles = new Vector3(90, -180, 0);
@@ -703,7 +703,7 @@ public class PlayerControl : CharacterControl
 
         if (DestyorObsEffectPrefab != null&&isEffect)
         {
-            GameObject go = GameObject.Instantiate(DestyorObsEffectPrefab) as GameObject;
+            GameObject go = GameObject.Instantiate(DestyorObsEffectPrefab);
             go.transform.parent = Camera.main.transform;
             // Each track offsets the effect by 0.5 along the camera's x axis.
             go.transform.localPosition = new Vector3(0.02371121f + 0.5f * trackId, -0.2133656f, 2.079678f);

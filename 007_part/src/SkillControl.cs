@@ -44,7 +44,7 @@ public class SkillControl : MonoBehaviour
         characterCtrl.character.isShield = true;
 
         if (shieldParticle != null) Destroy(shieldParticle);
-        shieldParticle = GameObject.Instantiate(ShieldPrefab) as GameObject;
+        shieldParticle = GameObject.Instantiate(ShieldPrefab);
         shieldParticle.transform.parent = trans;
         shieldParticle.transform.localPosition = new Vector3(-1.175018e-07f, 1.344064f, 1.175018e-07f);
         shieldParticle.transform.localRotation = Quaternion.identity;

@@ -125,6 +125,6 @@ public class SpawnManager : MonoBehaviour
     /// <returns></returns>
     public GameObject GetSleighCarModel()
     {
-       return Instantiate(sleighCar) as GameObject;
+       return Instantiate(sleighCar);
     }
 }

@@ -54,7 +54,7 @@ public class UIButtonFish : MonoBehaviour
             {
                 // Extra stars are cloned from the first one, so m_listQuality needs at least one
                 // entry whenever Quality exceeds its count.
-                Image image = (Image)Object.Instantiate(m_listQuality[0]);
+                Image image = Object.Instantiate(m_listQuality[0]);
                 m_listQuality.Add(image);
                 image.transform.parent = m_listQuality[0].transform.parent;
                 // Setting transform.parent keeps the world scale, so the template's local scale is

@@ -124,7 +124,7 @@ public class UIFish : MonoBehaviour
       {
         // Extra buttons are cloned from the first one under the same parent. The list only grows,
         // and surplus buttons are hidden.
-        UIButtonFish ui = Instantiate(m_buttonfish[0]) as UIButtonFish;
+        UIButtonFish ui = Instantiate(m_buttonfish[0]);
         m_buttonfish.Add(ui);
         ui.transform.parent = m_buttonfish[0].transform.parent;
         ui.transform.localScale = m_buttonfish[0].transform.localScale;

@@ -66,7 +66,7 @@ public class UIFishReward : MonoBehaviour
     {
       if (i >= m_listButton.Count)
       {
-        UIFishRewardButton u = Instantiate(m_listButton[0]) as UIFishRewardButton;
+        UIFishRewardButton u = Instantiate(m_listButton[0]);
         m_listButton.Add(u);
         u.transform.parent = m_listButton[0].transform.parent;
         u.transform.localScale = m_listButton[0].transform.localScale;

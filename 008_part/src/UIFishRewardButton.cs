@@ -58,7 +58,7 @@ public class UIFishRewardButton : MonoBehaviour
     {
       if (i >= m_listItem.Count)
       {
-        UIFishRewardButtonItem u = Instantiate(m_listItem[0]) as UIFishRewardButtonItem;
+        UIFishRewardButtonItem u = Instantiate(m_listItem[0]);
         m_listItem.Add(u);
         u.transform.parent = m_listItem[0].transform.parent;
         u.transform.localScale = m_listItem[0].transform.localScale;

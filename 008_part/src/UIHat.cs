@@ -232,7 +232,7 @@ public class UIHat : MonoBehaviour
             {
                 // Extra buttons are cloned from the first one, so the list must hold at least one
                 // button.
-                UIBottomButton newButton = UnityEngine.Object.Instantiate(m_listBottomButton[0], Vector3.zero, Quaternion.identity) as UIBottomButton;
+                UIBottomButton newButton = UnityEngine.Object.Instantiate(m_listBottomButton[0], Vector3.zero, Quaternion.identity);
                 newButton.transform.parent = m_listBottomButton[0].transform.parent;
                 newButton.transform.localScale = Vector3.one;
                 m_listBottomButton.Add(newButton);
