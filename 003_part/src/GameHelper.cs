@@ -382,19 +382,19 @@ public static class GameHelper
         // The image is fitted inside size while keeping its aspect ratio. For example, a 200x100
         // image in a 100x100 box gives scalex 2 and scaley 1, so the result is 100 wide and 50
         // high.
-        float scalex = (float)us.preferredWidth / (float)size.x;
-        float scaley = (float)us.preferredHeight / (float)size.y;
+        float scalex = us.preferredWidth / size.x;
+        float scaley = us.preferredHeight / size.y;
         float scalemax;
         if (scalex >= scaley)
         {
-            scalemax = (float)us.preferredHeight / (float)us.preferredWidth;
-            us.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, (float)size.x);
+            scalemax = us.preferredHeight / us.preferredWidth;
+            us.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size.x);
             us.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, scalemax * (size.x));
         }
         else
         {
-            scalemax = (float)us.preferredWidth / (float)us.preferredHeight;
-            us.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (float)size.y);
+            scalemax = us.preferredWidth / us.preferredHeight;
+            us.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, size.y);
             us.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, scalemax * (size.y));
         }
     }
