@@ -165,7 +165,7 @@ public class PauseUI : MonoBehaviour
     void AddReward()
     {        
         //逃生，给金币
-        ItemManager.instance.AddItem((int)ItemID.Coin, (int)LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemID.Coin)); 
+        ItemManager.instance.AddItem((int)ItemID.Coin, LTUIInterface.instance.GetPlayerSingleRoundCurrency(ItemID.Coin)); 
 
         //逃生，总积分增加
         float tExpRate = PlayerManager.instance.GetExpAddRate();

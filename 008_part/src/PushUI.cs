@@ -67,7 +67,7 @@ public class PushUI : MonoBehaviour {
         m_isPayDialog = isPayDialog;
 
         // Cached so BackFromResurrect can compare it with 3.
-        m_endlessType = GameDataManager.getVali((G_DataType)G_DataType.ENDLESS_Type, false); 
+        m_endlessType = GameDataManager.getVali(G_DataType.ENDLESS_Type, false); 
 
         if (m_pageType == PushPageType.Resurrect)
         {
@@ -394,9 +394,9 @@ public class PushUI : MonoBehaviour {
         GameRunUI.instance.ShowTargetPanel(false);
         // A non-negative MISSION_ID takes the challenge result path. Otherwise the game-over panel
         // is shown and rank data is saved.
-        if (GameDataManager.getVali((G_DataType)G_DataType.MISSION_ID,false) >= 0)
+        if (GameDataManager.getVali(G_DataType.MISSION_ID,false) >= 0)
         {
-            int point = GameDataManager.getVali((G_DataType)G_DataType.RESULT_SCORE,false);
+            int point = GameDataManager.getVali(G_DataType.RESULT_SCORE,false);
             Debug.LogError("point === "+point);
             ChallengeFailedResultMessage challResult = ModelLevelManager.instance.challengeFailed(point);
             // The third argument is false here, while ResurrectUI.OnClose passes true for the same

@@ -112,7 +112,7 @@ public class ResurrectUI : MonoBehaviour
 
     void OnEnable()
     {
-		m_endless = GameDataManager.getVali((G_DataType)G_DataType.ENDLESS_Type, false); 
+		m_endless = GameDataManager.getVali(G_DataType.ENDLESS_Type, false); 
 
         resurrentGroup.transform.localScale = Vector3.one;
         upgradeGroup.transform.localScale = Vector3.one;
@@ -224,9 +224,9 @@ public class ResurrectUI : MonoBehaviour
         GameRunUI.instance.ShowTargetPanel(false);
 
 
-        if (GameDataManager.getVali((G_DataType)G_DataType.MISSION_ID, false) >= 0)
+        if (GameDataManager.getVali(G_DataType.MISSION_ID, false) >= 0)
         {
-            int point = GameDataManager.getVali((G_DataType)G_DataType.RESULT_SCORE, false);
+            int point = GameDataManager.getVali(G_DataType.RESULT_SCORE, false);
             ChallengeFailedResultMessage challResult = ModelLevelManager.instance.challengeFailed(point);
 
             GameOverMessage overMesage = ModelLevelManager.instance.gameOverAndGetReward(challResult.targetPoint, m_endless == 3, true, true);
