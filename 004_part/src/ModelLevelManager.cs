@@ -221,8 +221,7 @@ public class ModelLevelManager : MonoBehaviour
 
     public int getAllStarNumbers()
     {
-        int starNum = ModelLevelCompleteManager.instance.GetAllStarNumber();
-        return starNum;
+        return ModelLevelCompleteManager.instance.GetAllStarNumber();
     }
 
     public int getPhysicalNumber()
@@ -302,8 +301,7 @@ public class ModelLevelManager : MonoBehaviour
 
     int getLevelStarNumer(int level)
     {
-        int starNum = ModelLevelCompleteManager.instance.GetStarNum(level);
-        return starNum;
+        return ModelLevelCompleteManager.instance.GetStarNum(level);
     }
 
 

@@ -128,8 +128,7 @@ public class CustomDataSerializableTrackChunkBehavior : CustomDataSerializableBe
         var chunkNumber = segmentSequence.GetFirstTrackChunkNumber(segmentSequence.chunks[chunkIndex]);
         if (chunkNumber < 0) return null;
 
-        TrackChunk chunk = segmentSequence.GetTrackChunkByNumber(chunkNumber, false);
-        return chunk;
+        return segmentSequence.GetTrackChunkByNumber(chunkNumber, false);
     }
 
     public override bool UseTransformPosition()

@@ -276,8 +276,7 @@ public class AdditionManager : VIPInf
      * */
     public AdditionCount CalcAdditionCount()
     {
-        AdditionCount count = CalcCount();
-        return count;
+        return CalcCount();
     }
 
     /**

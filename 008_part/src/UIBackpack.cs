@@ -315,13 +315,11 @@ public class UIBackpack : MonoBehaviour
 	{
 		foreach (GameObject current in this.m_listObjectUnlock)
 		{
-			GameObject unlockObject = current;
-			unlockObject.SetActive(isUnlock);
+			current.SetActive(isUnlock);
 		}
 		foreach (GameObject current2 in this.m_listObjectUpgrade)
 		{
-			GameObject upgradeObject = current2;
-			upgradeObject.SetActive(isUpgrade);
+			current2.SetActive(isUpgrade);
 		}
 	}
 
