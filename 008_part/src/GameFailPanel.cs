@@ -68,7 +68,7 @@ public class GameFailPanel : MonoBehaviour
         float coinAdd = GameDataManager.getVali(G_DataType.CurDaiBi, false) * expAddRate2;
         m_coinAllNum = (int)coinAdd;
         GameDataManager.setVal(G_DataType.CurDaiBi, m_coinAllNum);
-        ItemManager.instance.AddItem(2, (int)coinAdd);
+        ItemManager.instance.AddItem(ItemID.Coin, (int)coinAdd);
     }
 
     void UploadLog()

@@ -143,7 +143,7 @@ public class GameWinPanel : MonoBehaviour {
         float coinAddRate = PlayerManager.instance.GetCoinAddRate();
 
         // add coin
-        ItemManager.instance.AddItem(2, (int)(GameDataManager.getVali(G_DataType.CoinNum) * coinAddRate));
+        ItemManager.instance.AddItem(ItemID.Coin, (int)(GameDataManager.getVali(G_DataType.CoinNum) * coinAddRate));
 
         if (LevelManager.instance.LevelMode == GameModel.ENDLESS) {
             m_addExpNum = this.GetEXPOfEndlessMode(m_enemyDownInLevelNum) * expAddRate;
@@ -160,12 +160,12 @@ public class GameWinPanel : MonoBehaviour {
                     ItemManager.instance.AddItem(m_levelData.m_passRewardArr[2 * i], m_levelData.m_passRewardArr[2 * i + 1]);
                 }
             }
-            Item item = ItemManager.instance.GetItem(1150);
+            Item item = ItemManager.instance.GetItem(ItemID.MODEL_LEVEL);
             // Item 1150 tracks the highest level cleared: it grows only when this level is the
             // next one, capped at the number of levels.
             if (m_levelData.m_levelID == (item.Count + 1)) {
                 int num = Mathf.Min(m_levelData.m_levelID, LevelManager.instance.LevelDataDic.Count);
-                GameHelper.AddItemTo(ItemManager.instance, 1150, num);
+                GameHelper.AddItemTo(ItemManager.instance, (int)ItemID.MODEL_LEVEL, num);
             }
         }
 

@@ -51,8 +51,8 @@ public class RoleUnlockTipPanel : MonoBehaviour
         // Throws if no role matches the current index.
         m_roleAtt = RoleManager.instance.GetCurrentRoleAttrs();
         PayConfigItem payConfig = PayConfigManager.getPayConfig(m_roleAtt.unlockPayConfigId);
-        Item coinItem = ItemManager.instance.GetItem(2);
-        Item diamondItem = ItemManager.instance.GetItem(1);
+        Item coinItem = ItemManager.instance.GetItem(ItemID.Coin);
+        Item diamondItem = ItemManager.instance.GetItem(ItemID.Diamond);
 
         // Coin price takes priority, then diamond, then money. If every price is 0, the texts keep
         // their previous values.

@@ -219,7 +219,7 @@ public class UIMain : MonoBehaviour
         if (IsChangeRoleIndex)
         {
             // If item 1150 has no count, the index is forced back to 1 before it is read.
-            if (ItemManager.instance.GetItem(1150).Count >= 1)
+            if (ItemManager.instance.GetItem(ItemID.MODEL_LEVEL).Count >= 1)
             {
                 m_roleIndex = RoleManager.instance.GetRoleIndexUseForUIMainPanel();
             }
