@@ -55,6 +55,8 @@ public class LevelModeTests : GameTest, IDisposable
         Assert.Equal(9, manager.getLevelCount());
         Assert.Equal(new[] { 1, 2, 3, 101 }, new[] { 1, 2, 3, 101 }.Select(l => manager.getModelLevelMessage(l).levelID));
         Assert.Equal(new[] { 1, 1, 0 }, new[] { 1, 2, 3 }.Select(l => PlayerUtils.GetInt("game_level_statue_" + l)));
+        Assert.Equal(3, manager.getNextChanllegeLevel());
+        Assert.Equal(new[] { true, true, true, false, false, false }, manager.getAllLevelMessage().Select(m => m.isOpen));
     }
 
     [Fact]

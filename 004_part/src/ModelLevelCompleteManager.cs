@@ -93,12 +93,16 @@ public class ModelLevelCompleteManager {
     }
 
     /// <summary>
-    /// Marks levels 1 through cleared count as Open, capped at the configured level count.
+    /// Marks levels 1 through cleared count as Open, capped at the configured level count, and
+    /// lists each level with whether it can be challenged (one past the cleared count can).
     /// </summary>
     private void openLevel()
     {
         Item i = ItemManager.instance.GetItem(ItemID.MODEL_LEVEL);
         int count = ModelLevelManager.instance.getLevelCount();
+        completeMessages = new List<ModelLevelCompleteMessage>();
+        for (int l = 0; l < count; l++)
+            completeMessages.Add(new ModelLevelCompleteMessage(l + 1, l <= i.Count));
         count = Mathf.Min(count, i.Count);
         ModelLevelMessage mlm;
         for (int l = 0; l < count; l++)

@@ -8,6 +8,12 @@ public class ModelLevelCompleteMessage : IComparable
     int _starNum;
     int _bestScore;
 
+    public ModelLevelCompleteMessage(int levelID, bool canChallenge)
+    {
+        _levelID = levelID;
+        _canChallenge = canChallenge;
+    }
+
     public int CompareTo(object obj)
     {
         ModelLevelCompleteMessage diff = obj as ModelLevelCompleteMessage;
