@@ -560,6 +560,25 @@ public class RunCombatTests : RunTest
     }
 
     [Fact]
+    public void TheCarrotBossAngeredOnItsRestEntryRestsWhenItsArmourBreaksAndDoesNotTurnAngryAgain()
+    {
+        StartLevel(5);
+        Assert.True(RunUntil(() => Live<CarrotBoss>() != null && Live<CarrotBoss>().bossAni.IsPlaying("Angry"), 300));
+        CarrotBoss boss = Live<CarrotBoss>();
+        Image armour = HUD("BossHP/Armor").GetComponent<Image>();
+        Assert.True(RunUntil(() => boss.CheckRest(), 1200));
+
+        for (int hit = 0; hit < 20 && !boss.bossAni.IsPlaying("Angry"); hit++)
+            boss.OnHurt(10, Vector3.forward);
+        Assert.True(boss.bossAni.IsPlaying("Angry"));
+        boss.OnHurt(80, Vector3.forward);
+        boss.OnHurt(10, Vector3.forward);
+
+        Assert.False(boss.bossAni.IsPlaying("Angry"));
+        Assert.True(RunUntil(() => armour.fillAmount == 1f, 150));
+    }
+
+    [Fact]
     public void EveryHitTakesOneFromTheCatBossWhateverItsDamageAndItGoesAWhileAfterItsLast()
     {
         StartLevel(8);

@@ -841,8 +841,9 @@ public class CarrotBoss : EnemyBase
                 }
 
                 // angryProbability is compared as a percentage of HP left. For example, with HP
-                // 200 and a value of 30, the boss turns angry below 60 HP. This happens only once.
-                if (CurrentState != StateFlag.State_Angry && 100 * curHP / HP < angryProbability)
+                // 200 and a value of 30, the boss turns angry below 60 HP. This happens only once:
+                // an angry boss resting after its armor breaks has preState angry.
+                if (CurrentState != StateFlag.State_Angry && preState != StateFlag.State_Angry && 100 * curHP / HP < angryProbability)
                 {
                     CurrentState = StateFlag.State_Angry;
                     startAngry = true;
