@@ -161,6 +161,10 @@ public class RunCombatTests : RunTest
         Assert.Equal(30f, Player.currentSpeed);
         Assert.True(RunUntil(() => IsShown("YWinPanel"), 600));
         Assert.False(IsShown("YFailPanel"));
+        Items.AddItemTo(1, 15);
+        GameRetreatPanel.Show();
+        Click(GameRetreatPanel.Name, "Retreat");
+        Assert.True(CameraFollow.Instance.cam.gameObject.activeSelf);
     }
 
     [Fact]

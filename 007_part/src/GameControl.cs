@@ -115,7 +115,7 @@ public class GameControl : MonoBehaviour
     void EnterGame()
     {
         StartGame();
-        if (PlayerControl.Instance != null || (LevelModelManager.Instance != null && LevelModelManager.Instance.type != LevelType.BossWar))
+        if (PlayerControl.Instance != null && (LevelModelManager.Instance == null || LevelModelManager.Instance.type != LevelType.BossWar))
             PlayerControl.Instance.characterModelCtrl.aniControl.playRun(PlayerControl.Instance.characterModelCtrl.GetRunType());
         SkillController.Instance.canUseSkill = true;
         ShowGameUI();
@@ -154,7 +154,7 @@ public class GameControl : MonoBehaviour
         if (PlayerControl.Instance != null)
             GameEventDispatcher.dispatcherEvent(PlayerControl.Instance, new AnimatorEvent(AnimatorEventType.Run, 0));
         GroundManager.instance.winCamera.gameObject.SetActive(false);
-        Camera.main.gameObject.SetActive(true);
+        CameraFollow.Instance.cam.gameObject.SetActive(true);
     }
     public void ShowGameUI()
     {
