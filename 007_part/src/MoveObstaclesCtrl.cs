@@ -33,7 +33,7 @@ public class MoveObstaclesCtrl : MonoBehaviour {
     void Awake()
     {
         if (GameControl.instance != null)
-            boat = null;
+            boat = PlayerControl.Instance.trans;
         child = transform.GetChild(0);
 		// Captured once, so each OnEnable can put the child back after a flight.
 		orignalPos = child.localPosition;
