@@ -63,7 +63,8 @@ public class KeyframeAnimAttribute
         Transform[] trackNode = ground.trackNodes[0].nodes;
 
         // -1 means KeyFrameAnimLogic found no segment near the enemy, so targetPos keeps its
-        // stored value.
+        // stored value, on this ground.
+        isCurGound = true;
         if (wayPointIndex != -1)
         {
             float keyframeAnimTime = 0;
