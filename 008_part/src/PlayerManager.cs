@@ -477,8 +477,7 @@ public class PlayerManager : IItemData
         float addRate = 1.0f;
 
         RoleAttr role = RoleManager.instance.getRoleAttrsByItemIDByIndex(RoleManager.instance.CurrentRoleIndex);
-        // Adds the role's experience rate here, not a coin rate.
-        addRate += role.CurrentExpAddRate;
+        addRate += role.CurretnCoinAddRate;
 
         if (VIPManagerY.instance.Iitem.Count > 0)
         {
